@@ -1,0 +1,7 @@
+namespace SYSALIN.NA5.UI
+{
+    public class ChangeTextVM
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Infragistics.Windows.DataPresenter;
+using SYSALIN.Win32;
+using System.Windows.Threading;
+using Infragistics.Windows.Controls;
+using SYSALIN.NA5.UI.View.Dialogs;
+using SYSALIN.NA5.BaseObject;
+using SYSALIN.NA5.VM;
+
+namespace SYSALIN.NA5.UI
+{
+    /// <summary>
+    /// Interaction logic for ParameterTab.xaml
+    /// </summary>
+    public partial class ParameterTab : UserControl
+    {
+        #region Constructors
+
+        public ParameterTab()
+        {
+            InitializeComponent();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Focusing an option's value box selects that option's ListBox row by walking up the
+        /// visual tree to the nearest ListBoxItem. If no ListBoxItem is found, the selection is
+        /// left unchanged.
+        /// </summary>
+        private void ValuePartGotFocus(object sender, RoutedEventArgs e)
+        {
+            DependencyObject dp = sender as DependencyObject;
+            while (dp != null)
+            {
+                if (dp is ListBoxItem)
+                {
+                    (dp as ListBoxItem).IsSelected = true;
+                    break;
+                }
+                dp = VisualTreeHelper.GetParent(dp);
+            }
+        }
+
+        private void treeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using SYSALIN.NA5.UI.View.Dialogs;
+
+namespace SYSALIN.NA5.UI
+{
+    /// <summary>
+    /// Interaction logic for StartPageTab.xaml
+    /// </summary>
+    public partial class StartPageTab : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML; no code-behind logic.
+        /// </summary>
+        public StartPageTab()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Demo
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Infragistics.Models.Data.Adapters
+{
+    [global::System.Serializable]
+    public class InternalException : System.Exception
+    {
+        internal InternalException(string message)
+            : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Infragistics.Reports
+{
+	using System;
+	using System.Windows;
+	using System.ComponentModel.Composition;
+	using System.Windows.Controls;
+	using System.Windows.Media.Imaging;
+	using Infragistics.Models.Data;
+    using System.Diagnostics.CodeAnalysis;
+
+	internal class BitmapImageDataType : DataPrimitiveType<BitmapImage>
+	{
+		[SuppressMessage("Microsoft.Security", "CA2104:DoNotDeclareReadOnlyMutableReferenceTypes", Justification = "Is immutable")]
+		public static readonly BitmapImageDataType Instance = new BitmapImageDataType();
+
+		public BitmapImageDataType() : base() { }
+		public BitmapImageDataType(BitmapImage defaultValue) : base(defaultValue) { }
+
+		/// <summary>
+		/// A string that is not an absolute URI throws UriFormatException when the Uri is built;
+		/// empty or null input is not handled here.
+		/// </summary>
+		protected override BitmapImage ValueFromString(string str)
+		{
+			return new BitmapImage(new System.Uri(str));
+		}
+		
+		protected override string ValueToString(BitmapImage value)
+		{
+			// Only the URI path is written out, so the scheme and host are dropped on save.
+			if(null != value)
+				return value.UriSource.AbsolutePath;
+			else
+				return string.Empty;
+		}
+	}
+
+}

@@ -1,0 +1,132 @@
+namespace Infragistics.Reports
+{
+    [System.CodeDom.Compiler.GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
+    internal static class PaperKindDataType
+    {
+        public static readonly Infragistics.Models.Data.DataEnumType Instance;
+        // metadata
+        static PaperKindDataType()
+        {
+            Instance = new Infragistics.Models.Data.DataEnumType("Infragistics.Reports", "PaperKind", typeof(PaperKind), delegate(Infragistics.Models.Data.DataType t) { return PaperKind.A2; }, false);
+            Instance.Values.Capacity = 117;
+
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A2", 0));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A3", 1));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A3Extra", 2));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A3ExtraTransverse", 3));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A3Rotated", 4));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A3Transverse", 5));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A4", 6));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A4Extra", 7));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A4Plus", 8));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A4Rotated", 9));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A4Small", 10));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A4Transverse", 11));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A5", 12));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A5Extra", 13));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A5Rotated", 14));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A5Transverse", 15));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A6", 16));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("A6Rotated", 17));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Aplus", 18));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B4", 19));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B4Envelope", 20));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B4JisRotated", 21));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B5", 22));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B5Envelope", 23));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B5Extra", 24));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B5JisRotated", 25));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B5Transverse", 26));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B6Envelope", 27));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B6Jis", 28));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("B6JisRotated", 29));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("BPlus", 30));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("C3Envelope", 31));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("C4Envelope", 32));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("C5Envelope", 33));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("C65Envelope", 34));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("C6Envelope", 35));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Csheet", 36));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Custom", 37));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("DLEnvelope", 38));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Dsheet", 39));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Esheet", 40));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Executive", 41));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Folio", 42));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("GermanLegalFanfold", 43));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("GermanStandardFanfold", 44));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("InviteEnvelope", 45));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("IsoB4", 46));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("ItalyEnvelope", 47));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseDoublePostcard", 48));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseDoublePostcardRotated", 49));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeChouNumber3", 50));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeChouNumber3Rotated", 51));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeChouNumber4", 52));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeChouNumber4Rotated", 53));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeKakuNumber2", 54));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeKakuNumber2Rotated", 55));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeKakuNumber3", 56));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeKakuNumber3Rotated", 57));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeYouNumber4", 58));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapaneseEnvelopeYouNumber4Rotated", 59));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapanesePostcard", 60));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("JapanesePostcardRotated", 61));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Ledger", 62));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Legal", 63));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LegalExtra", 64));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Letter", 65));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LetterExtra", 66));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LetterExtraTransverse", 67));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LetterPlus", 68));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LetterRotated", 69));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LetterSmall", 70));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("LetterTransverse", 71));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("MonarchEnvelope", 72));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Note", 73));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Number10Envelope", 74));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Number11Envelope", 75));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Number12Envelope", 76));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Number14Envelope", 77));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Number9Envelope", 78));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PersonalEnvelope", 79));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Prc16K", 80));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Prc16KRotated", 81));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Prc32K", 82));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Prc32KBig", 83));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Prc32KBigRotated", 84));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Prc32KRotated", 85));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber1", 86));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber10", 87));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber10Rotated", 88));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber1Rotated", 89));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber2", 90));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber2Rotated", 91));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber3", 92));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber3Rotated", 93));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber4", 94));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber4Rotated", 95));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber5", 96));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber5Rotated", 97));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber6", 98));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber6Rotated", 99));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber7", 100));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber7Rotated", 101));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber8", 102));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber8Rotated", 103));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber9", 104));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("PrcEnvelopeNumber9Rotated", 105));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Quarto", 106));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Standard10x11", 107));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Standard10x14", 108));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Standard11x17", 109));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Standard12x11", 110));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Standard15x11", 111));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Standard9x11", 112));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Statement", 113));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Tabloid", 114));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("TabloidExtra", 115));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("USStandardFanfold", 116));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace DynamicMeasuresInPivotGrid
+{
+    public partial class App : Application
+    {
+    }
+}

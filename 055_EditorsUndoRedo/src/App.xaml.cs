@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace EditorsUndoRedo
+{
+	public partial class App : Application
+	{
+	}
+}

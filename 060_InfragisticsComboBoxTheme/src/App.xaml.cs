@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace InfragisticsComboBoxTheme {
+	public partial class App : Application {
+	}
+}

@@ -1,0 +1,10 @@
+namespace Infragistics.Controls.Editors
+{
+    public enum RichDocumentViewLayoutStyle
+    {
+        /// <summary>
+        /// The only layout style currently defined.
+        /// </summary>
+        WebLayout
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.ObjectModel;
+using Infragistics.Olap;
+
+namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
+{
+    public class QueryMemberSet : Data.Base.QueryMemberSet
+    {
+        #region Constructor
+
+        /// <summary>
+        /// parentInFront and exceptMembers go unchanged to the base member set.
+        /// </summary>
+        public QueryMemberSet(ReadOnlyCollection<ITuple> tuples, OlapElementCollection<IMember> exceptMembers, bool parentInFront)
+            : base(tuples, exceptMembers, parentInFront)
+		{
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace PivotGridTestApp
+{
+    public partial class App : Application
+    {
+    }
+}

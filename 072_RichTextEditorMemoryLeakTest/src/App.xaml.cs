@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace RichTextEditor_MemoryLeakTest
+{
+    public partial class App : Application
+    {
+    }
+}

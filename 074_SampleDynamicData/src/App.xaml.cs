@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SampleDynamicData
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace XamDataChart
+{
+    /// <summary>
+    /// Application Entry point.
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}

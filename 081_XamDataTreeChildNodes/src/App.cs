@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Controls;
+namespace XamDataTreeChildNodes
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
