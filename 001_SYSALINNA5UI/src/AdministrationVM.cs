@@ -1,4 +1,3 @@
-using SYSALIN.Toolkit.WPF;
 using System.Xml;
 
 namespace SYSALIN.NA5.UI

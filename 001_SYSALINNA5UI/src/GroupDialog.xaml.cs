@@ -9,7 +9,6 @@ namespace SYSALIN.NA5.UI
 	using System.Windows.Documents;
 	using System.Windows.Input;
 	using System.Windows.Media;
-	using SYSALIN.NA5.UI.ViewModels;
 
 	#endregion Namespaces
 

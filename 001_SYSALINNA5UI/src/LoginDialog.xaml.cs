@@ -4,7 +4,6 @@ namespace SYSALIN.NA5.UI
 
 	using System.Windows;
 	using System.Windows.Controls;
-	using SYSALIN.NA5.UI.ViewModels;
 
 	#endregion Namespaces
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using SYSALIN.NA5.Service.DataModel;
 
 namespace SYSALIN.NA5.UI
 {

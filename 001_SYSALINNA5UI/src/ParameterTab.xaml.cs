@@ -2,12 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Infragistics.Windows.DataPresenter;
-using SYSALIN.Win32;
 using System.Windows.Threading;
 using Infragistics.Windows.Controls;
-using SYSALIN.NA5.UI.View.Dialogs;
-using SYSALIN.NA5.BaseObject;
-using SYSALIN.NA5.VM;
 
 namespace SYSALIN.NA5.UI
 {

@@ -6,7 +6,6 @@ namespace SYSALIN.NA5.UI
 	using System.Windows.Controls;
 	using System.Xml;
 
-	using SYSALIN.NA5.UI.ViewModels;
 
 	#endregion Namespaces
 

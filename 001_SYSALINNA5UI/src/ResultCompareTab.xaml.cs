@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SYSALIN.Win32;
 using System.Windows.Threading;
 using Infragistics.Windows.DataPresenter;
 

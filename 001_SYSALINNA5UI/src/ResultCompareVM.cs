@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
-using Infragistics.Windows.DataPresenter;
 using Microsoft.Windows.Controls;
-using Microsoft.Windows.Controls.Primitives;
 using System.IO.Packaging;
-using SYSALIN.OpenXmlUtils;
 namespace SYSALIN.NA5.UI
 {
     /// <summary>

@@ -1,11 +1,7 @@
 using SYSALIN.Toolkit;
-using SYSALIN.Toolkit.Models;
-using SYSALIN.Updater.Data;
-using SYSALIN.Updater.Service;
 using Microsoft.Win32;
 using Microsoft.Windows.Controls;
 using NA5.Toolkit.Excel;
-using NA5.Toolkit.PDF;
 using OpenXmlUtils;
 using System;
 using System.Collections.Concurrent;
@@ -20,7 +16,6 @@ using System.Threading;
 using System.Windows.Threading;
 using System.Xml;
 using System.Xml.Serialization;
-using WordUtils;
 
 namespace SYSALIN.NA5.UI
 {

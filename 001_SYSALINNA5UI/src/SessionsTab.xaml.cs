@@ -2,11 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml;
-using SYSALIN.Win32;
 using System.Windows.Threading;
 using Infragistics.Windows.DataPresenter;
-using SYSALIN.NA5.BaseObject;
-using SYSALIN.NA5.VM;
 
 namespace SYSALIN.NA5.UI
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using SYSALIN.NA5.UI.View.Dialogs;
 
 namespace SYSALIN.NA5.UI
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Xml;
 using System.IO;
 using System.Net;
-using SYSALIN.Toolkit.Messaging.Rest.Client;
 
 namespace SYSALIN.NA5.UI
 {

@@ -1,5 +1,4 @@
 using System.CodeDom.Compiler;
-using Infragistics.Models.Data.Ext;
 namespace Infragistics.Models.Data
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Models.Data.Serialization;
 using System.CodeDom.Compiler;
-using Infragistics.Models.Data.Ext;
 namespace Infragistics.Models.Data
 {
     /// <summary>

@@ -108,12 +108,12 @@ namespace Infragistics.Documents.Excel
 						}
 
 						// This only counts as a tint when lumMod + lumOff equals 100 (for example
-						// 60 + 40). The 0.6 factor then lightens the colour. Other pairs fall
+						// 60 + 40). The lumOff factor (0.4) then lightens the colour. Other pairs fall
 						// through to RGB.
 						if( lumMod != null && lumOff != null && Math.Abs( (double)( lumMod.Value + lumOff.Value ) - 100 ) < .00001 )
 						{
 							// Convert to a light/dark factor with tint
-							color = new WorkbookColorInfo(color.ThemeColorType.Value, (double)lumMod.Value / 100);
+							color = new WorkbookColorInfo(color.ThemeColorType.Value, (double)lumOff.Value / 100);
 							return;
 						}
 					}

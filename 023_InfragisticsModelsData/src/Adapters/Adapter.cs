@@ -4,7 +4,6 @@ namespace Infragistics.Models.Data.Adapters
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
 
-    using Infragistics.Models.Data.Metadata;
 
     /// <summary>
     /// The adapters system entry point.

@@ -1,4 +1,3 @@
-using Infragistics.Models.Data.Metadata;
 
 namespace Infragistics.Models.Data.Adapters
 {

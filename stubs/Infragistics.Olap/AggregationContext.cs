@@ -1,0 +1,55 @@
+// Stands in for the OLAP core's aggregation engine used by the flat-data provider.
+using System;
+using System.Globalization;
+
+namespace Infragistics.Olap
+{
+    /// <summary>
+    /// Folds one value into a running cell value: Evaluate(op, { value, previous }).
+    /// A null previous value starts the fold.
+    /// </summary>
+    public class AggregationContext
+    {
+        public virtual object Evaluate(MeasureAggregator aggregator, object[] values)
+        {
+            object value = values[0];
+            object previous = values.Length > 1 ? values[1] : null;
+            switch (aggregator)
+            {
+                case MeasureAggregator.Sum:
+                    if (value == null) return previous;
+                    if (previous == null) return value;
+                    return Add(value, previous);
+                case MeasureAggregator.Count:
+                    if (value == null) return previous;
+                    return previous == null ? 1 : Convert.ToInt32(previous, CultureInfo.InvariantCulture) + 1;
+                case MeasureAggregator.Minimum:
+                    if (value == null) return previous;
+                    if (previous == null) return value;
+                    return Compare(value, previous) < 0 ? value : previous;
+                case MeasureAggregator.Maximum:
+                    if (value == null) return previous;
+                    if (previous == null) return value;
+                    return Compare(value, previous) > 0 ? value : previous;
+                default:
+                    throw new NotSupportedException(aggregator.ToString());
+            }
+        }
+
+        private static object Add(object a, object b)
+        {
+            if (a is decimal || b is decimal)
+                return Convert.ToDecimal(a, CultureInfo.InvariantCulture) + Convert.ToDecimal(b, CultureInfo.InvariantCulture);
+            if (a is double || b is double || a is float || b is float)
+                return Convert.ToDouble(a, CultureInfo.InvariantCulture) + Convert.ToDouble(b, CultureInfo.InvariantCulture);
+            if (a is long || b is long)
+                return Convert.ToInt64(a, CultureInfo.InvariantCulture) + Convert.ToInt64(b, CultureInfo.InvariantCulture);
+            return Convert.ToInt32(a, CultureInfo.InvariantCulture) + Convert.ToInt32(b, CultureInfo.InvariantCulture);
+        }
+
+        private static int Compare(object a, object b)
+        {
+            return Convert.ToDecimal(a, CultureInfo.InvariantCulture).CompareTo(Convert.ToDecimal(b, CultureInfo.InvariantCulture));
+        }
+    }
+}
