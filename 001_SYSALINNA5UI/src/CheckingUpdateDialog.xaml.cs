@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -8,5 +9,17 @@ namespace SYSALIN.NA5.UI
     /// </summary>
     public partial class CheckingUpdateDialog : Window
     {
+        public CheckingUpdateDialog()
+        {
+            InitializeComponent();
+            btnCancel.Click += (sender, e) =>
+            {
+                if (Cancelled != null) Cancelled();
+                Close();
+            };
+        }
+
+        /// <summary>Raised when the user cancels the check.</summary>
+        public event Action Cancelled;
     }
 }

@@ -161,6 +161,7 @@ namespace SYSALIN.NA5.UI
                             c = zs.Read(buffer, 0, 512);
                         }
                         m.Position = 0;
+                        zs = m;
                         #endregion
                         // The decoder is chosen by the Content-Encoding header alone, not by the
                         // content.

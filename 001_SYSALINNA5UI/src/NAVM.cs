@@ -222,7 +222,7 @@ namespace SYSALIN.NA5.UI
                         {
                             // The current user's record is fetched by posting the user name to
                             // "db/user", and the dialog edits that record.
-                            ResetPasswordDialog u = new ResetPasswordDialog(new UserVM(Post<User>("db/user", new string[] { CurrentUserName }), false), false);
+                            ResetPasswordDialog u = new ResetPasswordDialog(new UserVM(Post("db/user", new string[] { CurrentUserName }), false), false);
                             if (u.ShowDialog() == true)
                             {
                                 // Only a dialog result of true counts as a changed password. The

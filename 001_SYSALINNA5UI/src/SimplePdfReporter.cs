@@ -23,8 +23,8 @@ namespace SYSALIN.NA5.UI
 
         const int smallFontSize = 5;
         const int largeFontSize = 8;
-        const Font.FontFamily f1 = Font.FontFamily.TIMES_ROMAN;
-        const Font.FontFamily f2 = Font.FontFamily.COURIER;
+        const int f1 = Font.TIMES_ROMAN;
+        const int f2 = Font.COURIER;
 
         //scanNodeList and sessionNodeList define the session and scan info, while nessusReportItemList
         //contains all results of vulnerabilities(or securities, normal messages).
@@ -137,7 +137,7 @@ namespace SYSALIN.NA5.UI
                 copy.AddPage(copy.GetImportedPage(htmlPdfReader, i + 1));
 
             //now bookmark the htmlPdfReader
-            IList<Dictionary<string, object>> bookmarks = SimpleBookmark.GetBookmark(htmlPdfReader);
+            var bookmarks = SimpleBookmark.GetBookmark(htmlPdfReader);
 
             //move all bookmark page nums up by the single cover page
             SimpleBookmark.ShiftPageNumbers(bookmarks, 1, null);
@@ -219,11 +219,11 @@ namespace SYSALIN.NA5.UI
                 foreach (XmlNode node in sessionNode.SelectNodes("basic/ip_ranges/ip_range"))
                 {
                     // Ranges marked "exclude" are drawn green; every other use value is drawn red.
-                    BaseColor color = BaseColor.RED;
+                    BaseColor color = new BaseColor(255, 0, 0);
 
                     var useValue = node.GetText("use");
                     if (useValue == "exclude")
-                        color = BaseColor.GREEN;
+                        color = new BaseColor(0, 255, 0);
                     var value = node.GetText("value");
 
                     ipDescriptTable.AddCell(createCell(useValue, false, 1, color, smallFontSize));
@@ -383,7 +383,7 @@ namespace SYSALIN.NA5.UI
                 PdfPCell pdfPCellWithTable2 = new PdfPCell(table2);
                 pdfPCellWithTable2.NoWrap = false;
 
-                pdfPCellWithTable2.BackgroundColor = BaseColor.YELLOW;
+                pdfPCellWithTable2.BackgroundColor = new BaseColor(255, 255, 0);
 
                 // Five columns, so together with the one-column "Affected Hosts" label the row
                 // fills all six.
@@ -445,7 +445,7 @@ namespace SYSALIN.NA5.UI
                 int MediumCount = (from p in ris where p.GetText("risk_factor") == "Medium" select p).Count();
                 int LowCount = (from p in ris where p.GetText("risk_factor") == "Low" select p).Count();
                 int NoneCount = (from p in ris where p.GetText("risk_factor") == "None" select p).Count();
-                BaseColor badColor = ((criticalCount > 0) || (HighCount)>0) ? BaseColor.GREEN : BaseColor.RED;
+                BaseColor badColor = ((criticalCount > 0) || (HighCount)>0) ? new BaseColor(255, 0, 0) : new BaseColor(0, 255, 0);
 
                 userTable.AddCell(createCell(ris.Key, false, 1, null));
                 if (ris.Count() > 0)
@@ -532,7 +532,7 @@ namespace SYSALIN.NA5.UI
 
             if (isHeader)
             {
-                c.BackgroundColor = BaseColor.LIGHT_GRAY;
+                c.BackgroundColor = new BaseColor(192, 192, 192);
             }
 
             c.Colspan = colSpan;
@@ -570,12 +570,12 @@ namespace SYSALIN.NA5.UI
             for (int i = 0; i < sessionNodeList.Count; i++)
             {
                 // One untitled section per scan, holding its name, start, end and NVT count.
-                var section = addSection(chapter, "", BaseColor.BLACK);
+                var section = addSection(chapter, "", new BaseColor(0, 0, 0));
 
                 List t3 = new List();
                 t3.IndentationLeft = 3;
 
-                ListItem t0 = new ListItem(FormatScanInfoLine("Scan Name", sessionNodeList[i].GetText("basic/name")), CreateFontByColor(BaseColor.BLUE));
+                ListItem t0 = new ListItem(FormatScanInfoLine("Scan Name", sessionNodeList[i].GetText("basic/name")), CreateFontByColor(new BaseColor(0, 0, 255)));
                 ListItem t1 = new ListItem(FormatScanInfoLine("Scan Begin", scanNodeList[i].GetText("started")));
                 ListItem t2 = new ListItem(FormatScanInfoLine("Scan End", scanNodeList[i].GetText("finished")));
                 // The same plugin count is shown for every scan.
@@ -607,13 +607,13 @@ namespace SYSALIN.NA5.UI
             Chapter totalsChapter = getChapter("Totals");
 
             //session critical
-            AddRiskItemsSection(totalsChapter, "Critical Risks", criticalRiskItems, BaseColor.RED);
+            AddRiskItemsSection(totalsChapter, "Critical Risks", criticalRiskItems, new BaseColor(255, 0, 0));
 
 
-            AddRiskItemsSection(totalsChapter, "High Risks", highRiskItems, BaseColor.MAGENTA);
-            AddRiskItemsSection(totalsChapter, "Medium Risks", mediumRiskItems, BaseColor.BLUE);
-            AddRiskItemsSection(totalsChapter, "Low Risks", lowRiskItems, BaseColor.DARK_GRAY);
-            AddRiskItemsSection(totalsChapter, "Information Notices", informationRiskItems, BaseColor.GREEN);
+            AddRiskItemsSection(totalsChapter, "High Risks", highRiskItems, new BaseColor(255, 0, 255));
+            AddRiskItemsSection(totalsChapter, "Medium Risks", mediumRiskItems, new BaseColor(0, 0, 255));
+            AddRiskItemsSection(totalsChapter, "Low Risks", lowRiskItems, new BaseColor(64, 64, 64));
+            AddRiskItemsSection(totalsChapter, "Information Notices", informationRiskItems, new BaseColor(0, 255, 0));
 
             //add the chapter to the document
             doc.Add(totalsChapter);
@@ -636,7 +636,7 @@ namespace SYSALIN.NA5.UI
         /// </summary>
         private static void GroupByPluginNamesAndHostsCount(Section setcion, string title, IEnumerable<XmlNode> criticalRiskItems)
         {
-            BaseColor color = BaseColor.BLACK;
+            BaseColor color = new BaseColor(0, 0, 0);
             // Grouped by the pluginName attribute, unlike the plugin_name element and pluginID
             // attribute used in other chapters.
             var p2 = from p in criticalRiskItems
@@ -658,9 +658,9 @@ namespace SYSALIN.NA5.UI
             // Distinct hosts across the whole risk level, which can be less than the sum of the
             // rows above. For example, host A with plugins X and Y gives rows of 1 and 1 but a
             // total of 1.
-            t.AddCell(createCell("Number of devices with " + title, false, 1, BaseColor.BLUE));
+            t.AddCell(createCell("Number of devices with " + title, false, 1, new BaseColor(0, 0, 255)));
             var deviceCount = criticalRiskItems.Select(p => p.GetText("../HostProperties/tag[@name='host-ip']")).Distinct().Count();
-            t.AddCell(createCell(deviceCount.ToString(), false, 1, BaseColor.BLUE));
+            t.AddCell(createCell(deviceCount.ToString(), false, 1, new BaseColor(0, 0, 255)));
 
             t.SpacingBefore = 3;
             setcion.Add(t);
@@ -698,8 +698,8 @@ namespace SYSALIN.NA5.UI
             font.SetFamily(f1.ToString());
             font.Size = 15;
             // Only levels 2 and 3 get a colour; other levels keep the font's default.
-            if (level == 2) font.Color = BaseColor.MAGENTA;
-            else if (level == 3) font.Color = BaseColor.DARK_GRAY;
+            if (level == 2) font.Color = new BaseColor(255, 0, 255);
+            else if (level == 3) font.Color = new BaseColor(64, 64, 64);
 
             var p1 = new Paragraph(title, font);
 

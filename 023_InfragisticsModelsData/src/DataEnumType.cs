@@ -7,7 +7,7 @@ namespace Infragistics.Models.Data
     /// Represents an enumeration type.
     /// </summary>
     [GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class DataEnumType : DataType
+    public partial class DataEnumType : DataType
     {
         #region Public Static Fields...
         /// <summary>

@@ -4,7 +4,6 @@ namespace Infragistics.Controls.Grids {
 	using System.Windows.Automation.Peers;
 	using System.Windows.Controls;
 	using System.Windows.Media.Animation;
-	using Core = Infragistics.Controls.Grids.Core;
 
 	#region SpreadsheetCell
 	/// <summary>

@@ -4,7 +4,6 @@ namespace Infragistics.Controls.Grids {
 	using System.Runtime.CompilerServices;
 	using Infragistics;
 	using Infragistics.Documents.Excel;
-	using Core=Infragistics.Controls.Grids.Core;
 
 	#region SpreadsheetCellRange
 	/// <summary>

@@ -6,7 +6,6 @@ namespace Infragistics.Controls.Grids {
 	using System.Windows.Automation.Peers;
 	using System.Windows.Controls;
 	using System.Windows.Media.Animation;
-	using Core = Infragistics.Controls.Grids.Core;
 	using System.Diagnostics.CodeAnalysis;
 
 	#region SpreadsheetEditModeExitedEventArgs

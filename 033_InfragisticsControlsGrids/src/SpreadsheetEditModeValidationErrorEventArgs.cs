@@ -7,7 +7,6 @@ namespace Infragistics.Controls.Grids {
 	using System.Windows.Controls;
 	using System.Windows.Media.Animation;
 	using Excel = Infragistics.Documents.Excel;
-	using Core = Infragistics.Controls.Grids.Core;
 	using System.Diagnostics.CodeAnalysis;
 
 	#region SpreadsheetEditModeValidationErrorEventArgs

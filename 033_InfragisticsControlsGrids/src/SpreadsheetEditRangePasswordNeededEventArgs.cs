@@ -10,7 +10,6 @@ namespace Infragistics.Controls.Grids {
 	using Collections = System.Collections.Generic;
 	using DCollections = Infragistics.Collections;
 	using Excel = Infragistics.Documents.Excel;
-	using Core = Infragistics.Controls.Grids.Core;
 	using System.Diagnostics.CodeAnalysis;
 
 	#region SpreadsheetEditRangePasswordNeededEventArgs

@@ -40,6 +40,11 @@ namespace AddRemoveColumn
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
+            // While the group is in the grid, Add does nothing: adding the same instances again
+            // would put a second column with the same key into the grid.
+            if (xamGrid1.Columns.Contains(virtualSection))
+                return;
+
             newCol.Key = "NewAttribute";
             newCol.HeaderText = "New Attribute";
             newCol.Width = new ColumnWidth(100, false);
@@ -47,8 +52,7 @@ namespace AddRemoveColumn
             virtualSection.HeaderText = "Virtual"; 
 
             // The column goes into the group before the group joins the grid, so it appears under
-            // the "Virtual" grouped header. Pressing Add twice in a row adds the same instances
-            // again; Remove must run between presses.
+            // the "Virtual" grouped header.
             virtualSection.Columns.Add(newCol);
             xamGrid1.Columns.Add(virtualSection); 
         }

@@ -1,6 +1,9 @@
 using Hierchical.Helpers;
 using Hierchical.Model;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel;
 
 namespace Hierchical
@@ -126,8 +129,13 @@ namespace Hierchical
         private void AddEmployee(object obj)
         {
             // The new person is appended to the selected employee's Subordinates, and that
-            // collection change updates the diagram. The id is the root count plus one.
-            SelectedEmployee.Subordinates.Add(new Employee(Employees.Count + 1,"Name",EmployeType.Academic));
+            // collection change updates the diagram. The id is the highest id in the tree plus one.
+            SelectedEmployee.Subordinates.Add(new Employee(MaxId(Employees) + 1,"Name",EmployeType.Academic));
+        }
+
+        private static int MaxId(IEnumerable<Employee> employees)
+        {
+            return employees.Select(e => Math.Max(e.Id, MaxId(e.Subordinates))).DefaultIfEmpty(0).Max();
         }
 
 

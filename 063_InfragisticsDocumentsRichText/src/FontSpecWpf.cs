@@ -160,7 +160,7 @@ namespace Infragistics.Documents.RichText
 			// Nullable properties are taken care of by fallback to the character settings. This does not include fonts
 			// (handled up the stack) or the font size.
 			if (fontSize.Points < 1.0)
-				fontSize = new Extent(1.0, ExtentUnitType.Point);
+				fontSize = new Extent(1.0, ExtentUnitType.Points);
 
 			this._basedOnFont = basedOnFont;
 
@@ -184,14 +184,14 @@ namespace Infragistics.Documents.RichText
 
 			// Cache all of these values to cut down on the metrics calculations we do each time a character
 			// of this font is measured for size and position.
-			this._baseline = new Extent(metricsProvider.GetBaseline(this), ExtentUnitType.Pixel);
-			this._height = new Extent(metricsProvider.GetHeight(this), ExtentUnitType.Pixel);
-			this._widthOfSpace = new Extent(metricsProvider.GetTextWidth(" ", this), ExtentUnitType.Pixel);
-			this._widthOfParagraphMark = new Extent(metricsProvider.GetTextWidth("¶", this), ExtentUnitType.Pixel);
+			this._baseline = new Extent(metricsProvider.GetBaseline(this), ExtentUnitType.LogicalPixels);
+			this._height = new Extent(metricsProvider.GetHeight(this), ExtentUnitType.LogicalPixels);
+			this._widthOfSpace = new Extent(metricsProvider.GetTextWidth(" ", this), ExtentUnitType.LogicalPixels);
+			this._widthOfParagraphMark = new Extent(metricsProvider.GetTextWidth("¶", this), ExtentUnitType.LogicalPixels);
 
 			this._widthOfAverageCharacter = new Extent(
 				(metricsProvider.GetTextWidth("A B C D E F G H I J K L M N O P Q R S T U V W X Y Z", this) - (_widthOfSpace.LogicalPixels * 13)) / 26,
-				ExtentUnitType.Pixel);
+				ExtentUnitType.LogicalPixels);
 		}
 		#endregion //Constructor
 
@@ -271,13 +271,13 @@ namespace Infragistics.Documents.RichText
 		internal Extent DropCapHeight
 		{
 			// The drop-cap height is 80% of the baseline. A 20px baseline gives 16px.
-			get { return new Extent( this._baseline.Emus * DropCap_BaseLineFactor, ExtentUnitType.Emu ); }
+			get { return new Extent( this._baseline.Emus * DropCap_BaseLineFactor, ExtentUnitType.Emus ); }
 		}
 
 		internal Extent DropCapVerticalOffset
 		{
 			// The drop-cap offset is 21% of the height. A 30px height gives 6.3px.
-			get { return new Extent( this._height.Emus * DropCap_VerticalOffsetFactor, ExtentUnitType.Emu ); }
+			get { return new Extent( this._height.Emus * DropCap_VerticalOffsetFactor, ExtentUnitType.Emus ); }
 		}
 
 		internal Extent Height 
@@ -531,7 +531,7 @@ namespace Infragistics.Documents.RichText
 			bool isCharComplexScript = characterType == Serialization.CharacterType.ComplexScript;
 			Extent? fontSizeFromSettings = isCharComplexScript ? charSettings.ComplexScriptFontSize : charSettings.FontSize;
 			// When no size is set, 11 points is used.
-			Extent fontSize = fontSizeFromSettings ?? new Extent(11d, ExtentUnitType.Point);
+			Extent fontSize = fontSizeFromSettings ?? new Extent(11d, ExtentUnitType.Points);
 
 			// Font specifications can be based on other font specifications, so the small caps implementation is similar to
 			// super/subscript.
@@ -587,7 +587,7 @@ namespace Infragistics.Documents.RichText
 			double roundedFontSize = Utilities.MidpointRoundingAwayFromZero(fontSize);
 			// The result is never below 1 point, which matches the floor the FontSpecification
 			// constructor applies.
-			return new Extent(Math.Max(roundedFontSize / 2, 1), ExtentUnitType.Point);
+			return new Extent(Math.Max(roundedFontSize / 2, 1), ExtentUnitType.Points);
 		}
 
 		private static FontSpecification GetCachedFont(

@@ -241,8 +241,7 @@ namespace Infragistics.Documents.RichText
                 case UndoCollectionChangeAction.Replace:
                 case UndoCollectionChangeAction.Remove:
                     TabStop oldValue = collectionChange.OldValue;
-                    // This restores only position and alignment; the leader falls back to None.
-                    this.AddTab(oldValue.Position, oldValue.Alignment);
+                    this.AddTab(oldValue.Position, oldValue.Alignment, oldValue.Leader);
                     break;
             }
         }

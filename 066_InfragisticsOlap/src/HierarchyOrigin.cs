@@ -10,6 +10,8 @@ namespace Infragistics.Olap
     {
         UserDefined = 1,
         SystemEnabled = 2,
-        SystemInternal = 4
+        SystemInternal = 4,
+        CubeAttribute = SystemEnabled,
+        User = UserDefined
     }
 }

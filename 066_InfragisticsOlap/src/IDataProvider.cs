@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Infragistics.Olap.Data.Base;
 using Infragistics.Olap.Data;
-using Infragistics.XmlA.Discovery;
 
 namespace Infragistics.Olap
 {

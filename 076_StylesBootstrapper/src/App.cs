@@ -4,11 +4,17 @@ namespace StylesBootstrapper
 
     public partial class App : Application
     {
-        /// <summary>
-        /// Nothing runs at startup here; the window is built and shown only by HelloBootstrapper.
-        /// </summary>
         public App()
         {
+        }
+
+        /// <summary>
+        /// App.xaml names no start window: HelloBootstrapper applies the theme and builds and shows it.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            new HelloBootstrapper();
         }
     }
 }

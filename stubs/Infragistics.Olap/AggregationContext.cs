@@ -49,7 +49,7 @@ namespace Infragistics.Olap
 
         private static int Compare(object a, object b)
         {
-            return Convert.ToDecimal(a, CultureInfo.InvariantCulture).CompareTo(Convert.ToDecimal(b, CultureInfo.InvariantCulture));
+            return Convert.ToDouble(a, CultureInfo.InvariantCulture).CompareTo(Convert.ToDouble(b, CultureInfo.InvariantCulture));
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.Threading;
-using SR = Infragistics.Models.Resource;
 
 
 namespace Infragistics.Models.Data.Adapters

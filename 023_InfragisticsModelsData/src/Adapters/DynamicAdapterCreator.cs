@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.Reflection.Emit;
-using SR = Infragistics.Models.Resource;
 
 namespace Infragistics.Models.Data.Adapters
 {

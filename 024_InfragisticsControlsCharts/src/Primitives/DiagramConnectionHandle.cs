@@ -72,6 +72,17 @@ namespace Infragistics.Controls.Charts.Primitives
 
         #endregion // UpdatePosition
 
+        #region Reassign
+
+        internal override void Reasign(DiagramItem element)
+        {
+            HandledElement = element;
+            _connection = (DiagramConnection)element;
+            UpdatePosition();
+        }
+
+        #endregion // Reassign
+
         /// <summary>
         /// Sets cursor for the handle.
         /// </summary>

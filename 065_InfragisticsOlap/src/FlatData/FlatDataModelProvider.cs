@@ -8,7 +8,6 @@ namespace Infragistics.Olap.FlatData
     using System.Linq;
     using Infragistics.Olap.Data;
     using Infragistics.Olap.Data.Base;
-    using Infragistics.Olap.Data.ViewModel;
     using System.Reflection;
     using System.ComponentModel.DataAnnotations;
     using Infragistics.Olap.DataSources;

@@ -7,8 +7,10 @@ using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
 using Infragistics.Olap.Data.Xmla;
 using Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008;
-using Infragistics.Olap.Xmla.ServiceReference_Xmla;
 using SqlAnalysisServices2008 = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008;
+using QueryAxis = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.QueryAxis;
+using QueryMemberSet = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.QueryMemberSet;
+using QueryMeasureSet = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.QueryMeasureSet;
 
 namespace Infragistics.Olap.Xmla
 {

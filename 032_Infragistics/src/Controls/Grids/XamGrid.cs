@@ -1455,6 +1455,85 @@ namespace Infragistics.Controls.Grids
 
             PageDownActivateCellInRowRange(firstChildRowIndex, lastChildRowIndex);
         }
+
+        private bool PageDownActivateCellInRowRange(int indexOfFirst, int indexOfLast)
+        {
+            Row rowToActivie = null;
+            bool fSameColumn = false;
+			bool currentActiveCellIsAboveCurrentViewport = false;
+
+            // finds the row to activate, searching up from the bottom of the range
+            int i = indexOfLast;
+            CellBase activeCell = this.ActiveCell;
+			RowBase row = null;
+
+            if (activeCell != null) 
+                row = activeCell.Row;
+            
+            while (rowToActivie == null && i >= indexOfFirst)
+            {
+                Row currRow = this.InternalRows[i] as Row;
+
+                // try to get a row of the same type as the active cell's row
+                if ( activeCell != null )
+                {
+					if (currRow != null && row != null && currRow.ColumnLayout != null && currRow.ColumnLayout == row.ColumnLayout && currRow.RowType == row.RowType)
+                    {
+                        rowToActivie = currRow;
+                        fSameColumn = true;
+                        break;
+                    }
+                }
+                else
+                {
+                    rowToActivie = currRow;
+                }
+
+                i--;
+            }
+
+            if (row != null)
+            {
+                RowBase lastRow = this.InternalRows[indexOfLast];
+
+                if (lastRow != null && row.ColumnLayout == lastRow.ColumnLayout)
+                    currentActiveCellIsAboveCurrentViewport = true;
+            }
+
+            if ( rowToActivie != null )
+            {
+                System.Collections.ObjectModel.Collection<CellBase> rowToActivateCells = 
+                    rowToActivie.VisibleCells;
+
+                CellBase cellToActivate = null;
+
+                // try to find a corresponding cell in the same column as the cell
+                // that had previously been activated
+                if (fSameColumn )
+                {
+                    cellToActivate = rowToActivie.Cells[activeCell.Column];
+
+                    if (cellToActivate != activeCell) 
+                    {
+                        SetActiveCell(cellToActivate, currentActiveCellIsAboveCurrentViewport ? CellAlignment.NotSet : CellAlignment.Bottom, InvokeAction.Keyboard);
+                        return true;
+                    }
+                }
+                // otherwise activate the first cell in that row
+                else if (rowToActivateCells.Count > 0)
+                {
+                    cellToActivate = rowToActivateCells[0];
+
+                    if (cellToActivate != activeCell)
+                    {
+                        SetActiveCell(cellToActivate, CellAlignment.Bottom, InvokeAction.Keyboard);
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
         #endregion //PageUpCallback
     }
 }

@@ -18,6 +18,11 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         /// <summary>
         /// Unknown or undetermined CubeType
         /// </summary>
-        Unknown
+        Unknown,
+
+        /// <summary>
+        /// Linked cube type
+        /// </summary>
+        LinkCube
     }
 }

@@ -9,7 +9,7 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         /// <summary>
         /// Sets and tuples go unchanged to the base query axis.
         /// </summary>
-        public QueryAxis(ReadOnlyCollection<IQuerySet> sets, ReadOnlyCollection<ITuple> tuples)
+        public QueryAxis(ReadOnlyCollection<IQuerySet> sets, ReadOnlyCollection<ITuple> tuples = null)
             : base(sets, tuples)
         {
 		}

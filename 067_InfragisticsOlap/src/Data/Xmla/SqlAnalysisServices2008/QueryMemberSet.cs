@@ -10,8 +10,8 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         /// <summary>
         /// parentInFront and exceptMembers go unchanged to the base member set.
         /// </summary>
-        public QueryMemberSet(ReadOnlyCollection<ITuple> tuples, OlapElementCollection<IMember> exceptMembers, bool parentInFront)
-            : base(tuples, exceptMembers, parentInFront)
+        public QueryMemberSet(ReadOnlyCollection<ITuple> tuples, OlapElementCollection<IMember> excMembers = null, bool memberSetParentInFront = false)
+            : base(tuples, excMembers, memberSetParentInFront)
 		{
         }
 

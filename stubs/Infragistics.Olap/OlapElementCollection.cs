@@ -1,8 +1,9 @@
 // Stands in for the OLAP core's read-only element list, which no folder of the first commit holds.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Infragistics.Olap.Data;
 
-namespace Infragistics.Olap.Data
+namespace Infragistics.Olap
 {
     /// <summary>
     /// A live read-only view over a list of OLAP elements; the string indexer finds an element by

@@ -1,0 +1,10 @@
+namespace SYSALIN
+{
+    public enum HttpCommand
+    {
+        GET,
+        PUT,
+        POST,
+        DELETE
+    }
+}

@@ -1,0 +1,172 @@
+// Members of FieldLayout that its files use and no piece defines.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Data;
+using Infragistics.Windows;
+using Infragistics.Windows.Controls;
+using Infragistics.Windows.Helpers;
+using Infragistics.Windows.Selection;
+using Infragistics.Windows.Resizing;
+using Infragistics.Windows.Commands;
+using Infragistics.Windows.Scrolling;
+using Infragistics.Windows.Editors;
+using Infragistics.Windows.DataPresenter;
+using Infragistics.Windows.DataPresenter.Events;
+using Infragistics.Windows.DataPresenter.Internal;
+using Infragistics.Controls.Layouts.Primitives;
+using Infragistics.Shared;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	partial class FieldLayout
+	{
+		public Infragistics.Windows.DataPresenter.LayoutInfo GetFieldLayoutInfo(bool p1, bool p2) { return default; }
+		public void InvalidateGeneratedStylesAsnyc(bool p1, bool p2) { }
+		public bool IsTreeView { get; set; }
+		public TemplateDataRecordCache TemplateDataRecordCache { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldCollection Fields { get; set; }
+		public bool AutoGenerateFieldsResolved { get; set; }
+		private bool _fieldLayoutInitializedEventRaised;
+		public string GetLabelFromPropertyDescriptor(System.ComponentModel.PropertyDescriptor propertyDescriptor, object source) { return default; }
+		public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
+		public bool IsHorizontal { get; set; }
+		public System.Collections.Generic.IEnumerable<Field> GetAllFields(bool p1) { return default; }
+		private Infragistics.Windows.DataPresenter.FieldLayout _alignmentFieldLayout;
+		private System.Collections.IList _summaryDefinitions;
+		public Infragistics.Windows.DataPresenter.SummaryDefinitionCollection SummaryDefinitions { get; set; }
+		public Infragistics.Windows.DataPresenter.Field GetFieldFromMappedField(object sourceFieldName) { return default; }
+		private System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, Infragistics.Windows.DataPresenter.Field> _fieldMap;
+		private System.Windows.DependencyObject _presenter;
+		public Infragistics.Windows.DataPresenter.FieldLayout AlignmentFieldLayout { get; set; }
+		private bool _areFiltersSynchronized;
+		public object RecordFilters { get; set; }
+		private int _verifiedLayoutManagerVersion;
+		public int LayoutManagerVersion { get; set; }
+		private Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager _cellLayoutManager;
+		private Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager _labelLayoutManager;
+		private System.Collections.IList _sortedFields;
+		public System.Collections.IList SortedFields { get; set; }
+		private Infragistics.Windows.DataPresenter.LayoutInfo _fieldLayoutInfo;
+		private System.Collections.Generic.IEnumerable<Field> _fields;
+		private int _totalColumnsGenerated;
+		private int _totalRowsGenerated;
+		private bool _cachedHasSeparateHeader;
+		public System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey { get; set; }
+		public bool ShouldSerializeSettings() { return default; }
+		public bool ShouldSerializeDescription() { return default; }
+		public bool ShouldSerializeFields() { return default; }
+		public bool ShouldSerializeFieldSettings() { return default; }
+		public bool ShouldSerializeRecordFilters() { return default; }
+		public bool ShouldSerializeSummaryDefinitions() { return default; }
+		public bool ShouldSerializeKey() { return default; }
+		private AutoFitState _autoFitState;
+		private Infragistics.Windows.DataPresenter.FieldLayoutTemplateGenerator _styleGenerator;
+		public void InvalidateGeneratedStyles(bool p1, bool p2) { }
+		public void OnPropertyChanged(string p1) { }
+		private System.Collections.Generic.List<System.WeakReference> _propertyDescriptorProviders;
+		private bool _areTreeFieldMappingsDirty;
+		public bool IsInitialized { get; set; }
+		private bool _isVerifyingTreeMappings;
+		public int GroupByVersion { get; set; }
+		public bool HasFieldSettings { get; set; }
+		public FieldSettings FieldSettings { get; set; }
+		public static readonly System.Windows.DependencyProperty GridColumnWidthVersionProperty;
+		public Infragistics.Windows.DataPresenter.ChildRecordsDisplayOrder ChildRecordsDisplayOrderResolved { get; set; }
+		private Infragistics.Windows.DataPresenter.PlaceholderField[] _placeholderFields;
+		private int _placeholderFieldsVersion;
+		private object _autoSizeInfo;
+		public Infragistics.Windows.DataPresenter.Field ParentField { get; set; }
+		private Infragistics.Windows.DataPresenter.Field _treeField;
+		public Infragistics.Windows.DataPresenter.Field TreeField { get; set; }
+		private Infragistics.Windows.DataPresenter.FieldLayoutSettings _settings;
+		public object InternalVersionProperty { get; set; }
+		private object _autoGeneratedPositions;
+		public Infragistics.Windows.Selection.SelectionStrategyBase GetSelectionStrategyForItem(Infragistics.Windows.DataPresenter.Field field) { return default; }
+		public void BumpLayoutItemVersion() { }
+		public void DirtyFixedState() { }
+		public void BumpRecordIndentVersion() { }
+		private object _fieldCollectionChangePending;
+		private bool _hasUnboundFieldsWithoutBindings;
+		private bool _isInFieldInitialization;
+		private bool _areFieldsInitialized;
+		public object DataContextProperty { get; set; }
+		public object DataContext { get; set; }
+		private Infragistics.Windows.DataPresenter.FieldSettings _cachedFieldSettings;
+		public object OnFieldSettingsPropertyChanged { get; set; }
+		public void ProcessFieldLayoutSettingsPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e, object settings, Infragistics.Windows.DataPresenter.FieldLayout p3, bool p4, Infragistics.Windows.DataPresenter.FieldLayout p5, Infragistics.Windows.DataPresenter.DataPresenterBase presenterBase) { }
+		public int LayoutItemVersion { get; set; }
+		public bool IsDataRecordSizedToContent { get; set; }
+		private System.Collections.Generic.IEnumerable<Field> _pendingFieldsToRefresh;
+		public void BumpRecordFilterVersion() { }
+		public int MaxFieldsToAutoGenerateResolved { get; set; }
+		public void OnPropertyDescriptorAdded(System.ComponentModel.PropertyDescriptor value, Infragistics.Windows.DataPresenter.PropertyDescriptorProvider provider) { }
+		public void InitializeFieldHelper(System.ComponentModel.PropertyDescriptor propertyDescriptor, object source, Infragistics.Windows.DataPresenter.Field[] p3, bool p4, ref int autoGeneratedCount) { }
+		public bool IsAutoFit { get; set; }
+		public void BumpRecordSelectorNumberSizeVersionAsync() { }
+		public Infragistics.Windows.DataPresenter.AutoFitMode AutoFitModeResolved { get; set; }
+		public Infragistics.Windows.DataPresenter.CellPresentation CellPresentation { get; set; }
+		public bool UseCellPresenters { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldLayoutTemplateGenerator StyleGenerator { get; set; }
+		public Infragistics.Windows.DataPresenter.DataRecord TemplateDataRecord { get; set; }
+		public bool WasRemovedFromCollection { get; set; }
+		public System.Windows.Size ExpansionIndicatorSize { get; set; }
+		public object SummaryDefinitionsIfAllocated { get; set; }
+		public int InternalVersion { get; set; }
+		public object AutoSizeInfo { get; set; }
+		public void OnFieldWidthHeightChanged() { }
+		public void BumpSpecialRecordsVersion() { }
+		public void BumpLayoutManagerVersion() { }
+		public Infragistics.Windows.DataPresenter.AutoArrangeCells AutoArrangeCellsResolved { get; set; }
+		public void FlipFieldPositions() { }
+		public Infragistics.Windows.DataPresenter.AddNewRecordLocation AddNewRecordLocationResolved { get; set; }
+		public object GetFixedFieldUITypeResolved(bool isFixed, bool p2) { return default; }
+		public int TotalColumnsGenerated { get; set; }
+		public int TotalRowsGenerated { get; set; }
+		public bool IsAutoFitWidth { get; set; }
+		public bool IsAutoFitHeight { get; set; }
+		public object TemplateGroupByRecord { get; set; }
+		public bool IsGridBagAutoFitWidth { get; set; }
+		public bool IsGridBagAutoFitHeight { get; set; }
+		public object RecordResizingAreaResolved { get; set; }
+		public Infragistics.Windows.DataPresenter.DataRecordSizingMode DataRecordSizingModeResolved { get; set; }
+		public object FieldResizingAreaResolved { get; set; }
+		public bool IsInFieldInitialization { get; set; }
+		public bool ShouldCreateDragFieldLayout { get; set; }
+		public bool IsDefault { get; set; }
+		public bool IsInitialRecordLoaded { get; set; }
+		public Infragistics.Windows.DataPresenter.SupportDataErrorInfo SupportDataErrorInfoResolvedDefault { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager LabelLayoutManager { get; set; }
+		public Infragistics.Windows.DataPresenter.LabelLocation LabelLocationResolved { get; set; }
+		public bool HasStarFieldsX { get; set; }
+		public bool HasStarFieldsY { get; set; }
+		public int TemplateVersion { get; set; }
+		public void EnsureStyleGeneratorInitialized() { }
+		public Infragistics.Windows.Resizing.ResizingMode ResizingModeResolved { get; set; }
+			public Infragistics.Windows.DataPresenter.Field PrimaryField { get; set; }
+		public Infragistics.Windows.DataPresenter.Field ScrollTipField { get; set; }
+		public void OnLabelChanged() { }
+		public Infragistics.Windows.DataPresenter.LabelClickAction GetDefaultLabelClickAction(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public Infragistics.Windows.DataPresenter.SortEvaluationMode SortEvaluationModeResolvedDefault { get; set; }
+		public void OnFieldConverterChanged(Infragistics.Windows.DataPresenter.Field column) { }
+		public Infragistics.Windows.DataPresenter.FieldSettings FieldSettingsIfAllocated { get; set; }
+		public Infragistics.Windows.DataPresenter.ExpandableFieldRecordExpansionMode GetDefaultExpandableFieldRecordExpansionMode(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public Infragistics.Windows.DataPresenter.ExpandableFieldRecordHeaderDisplayMode GetDefaultExpandableFieldRecordHeaderDisplayMode(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public Infragistics.Windows.DataPresenter.FilterClearButtonLocation FilterClearButtonLocationResolved { get; set; }
+		public void OnFieldVisibilityChanged(Infragistics.Windows.DataPresenter.Field p1) { }
+		public bool HasRecordFilters { get; set; }
+		public Infragistics.Windows.DataPresenter.AllowFieldMoving AllowFieldMovingResolved { get; set; }
+		public System.Windows.TextAlignment GetDefaultLabelTextAlignment(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public System.Windows.TextTrimming GetDefaultLabelTextTrimming(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public System.Windows.TextWrapping GetDefaultLabelTextWrapping(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public Infragistics.Windows.DataPresenter.SummaryUIType GetDefaultSummaryUIType(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public bool GetDefaultAllowGroupBy(Infragistics.Windows.DataPresenter.Field p1, bool? p2) { return default; }
+			public int Index { get; set; }
+	}
+}

@@ -1,0 +1,371 @@
+// Stand-in for the XamDiagram control: a canvas that shows its nodes and connections at their
+// world positions (zoom 1, no scrolling, layout or toolbox drops), keeps the selection, starts
+// the first commit's drag/resize controllers and shows its handles through HandlesManager.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using Infragistics.Controls.Charts.DraggingControllers;
+
+[assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Charts")]
+
+namespace Infragistics.Controls.Charts
+{
+    [ContentProperty("Items")]
+    public class XamDiagram : Canvas
+    {
+        internal static Cursor s_connectionDrawCursor = Cursors.Cross;
+
+        private readonly ObservableCollection<DiagramItem> _items = new ObservableCollection<DiagramItem>();
+
+        public XamDiagram()
+        {
+            Background = Brushes.Transparent;
+            ClipToBounds = true;
+            ZoomLevel = 1;
+            WindowRect = new Rect(0, 0, 1, 1);
+            SelectionMode = SelectionMode.Extended;
+            SelectedItems = new DiagramSelectedItemsCollection(this);
+            EditHelper = new DiagramEditHelper(this);
+
+            View = new DiagramView();
+            HandlesLayer = new Canvas();
+            HandlesLayer.Children.Add(View.SelectionRectangle);
+            Panel.SetZIndex(HandlesLayer, int.MaxValue);
+            Children.Add(HandlesLayer);
+
+            _items.CollectionChanged += OnItemsCollectionChanged;
+        }
+
+        #region Properties
+
+        public ObservableCollection<DiagramItem> Items
+        {
+            get { return _items; }
+        }
+
+        public DiagramSelectedItemsCollection SelectedItems { get; private set; }
+
+        public SelectionMode SelectionMode { get; set; }
+
+        public double ZoomLevel { get; set; }
+
+        public Rect WindowRect { get; set; }
+
+        internal bool IsDragging { get; set; }
+
+        internal DiagramEditHelper EditHelper { get; private set; }
+
+        internal DiagramView View { get; private set; }
+
+        internal Canvas HandlesLayer { get; private set; }
+
+        #endregion // Properties
+
+        #region Events
+
+        public event EventHandler<DiagramItemAddingEventArgs> ItemAdding;
+        public event EventHandler<DiagramItemAddedEventArgs> ItemAdded;
+        public event EventHandler<DiagramSelectionChangedEventArgs> SelectionChanged;
+        public event EventHandler<DiagramNodeMovingEventArgs> NodeMoving;
+        public event EventHandler<DiagramNodeMovedEventArgs> NodeMoved;
+        public event EventHandler<DiagramConnectionMovingEventArgs> ConnectionMoving;
+        public event EventHandler<DiagramConnectionMovedEventArgs> ConnectionMoved;
+        public event EventHandler<DiagramNodeResizingEventArgs> NodeResizing;
+        public event EventHandler<DiagramNodeResizedEventArgs> NodeResized;
+
+        internal void RaiseNodeMoving(DiagramNodeMovingEventArgs args) { NodeMoving?.Invoke(this, args); }
+        internal void RaiseNodeMoved(DiagramNodeMovedEventArgs args) { NodeMoved?.Invoke(this, args); }
+        internal void RaiseConnectionMoving(DiagramConnectionMovingEventArgs args) { ConnectionMoving?.Invoke(this, args); }
+        internal void RaiseConnectionMoved(DiagramConnectionMovedEventArgs args) { ConnectionMoved?.Invoke(this, args); }
+        internal void RaiseNodeResizing(DiagramNodeResizingEventArgs args) { NodeResizing?.Invoke(this, args); }
+        internal void RaiseNodeResized(DiagramNodeResizedEventArgs args) { NodeResized?.Invoke(this, args); }
+
+        #endregion // Events
+
+        #region Methods
+
+        /// <summary>
+        /// Adds an item the user creates (copy-drag, toolbox); ItemAdding can refuse it.
+        /// </summary>
+        internal bool AddDiagramItem(DiagramItem item)
+        {
+            DiagramItemAddingEventArgs adding = new DiagramItemAddingEventArgs(item);
+            ItemAdding?.Invoke(this, adding);
+            if (adding.Cancel)
+                return false;
+
+            _items.Add(item);
+            ItemAdded?.Invoke(this, new DiagramItemAddedEventArgs(item));
+            return true;
+        }
+
+        /// <summary>
+        /// Selects an item, alone or added to the selection.
+        /// </summary>
+        internal void SelectDiagramItem(DiagramItem item, bool addToSelection)
+        {
+            if (SelectionMode == SelectionMode.None)
+                return;
+
+            SelectedItems.BeginSelectionChange();
+            if (!addToSelection || SelectionMode == SelectionMode.Single)
+                SelectedItems.Clear();
+            if (!SelectedItems.Contains(item))
+                SelectedItems.Add(item);
+            SelectedItems.EndSelectionChange();
+        }
+
+        internal void HideOptionsPaneButton()
+        {
+        }
+
+        public void RefreshLayout()
+        {
+            InvalidateMeasure();
+            InvalidateArrange();
+        }
+
+        internal Point WorldToViewport(Point point)
+        {
+            return new Point(point.X * ZoomLevel, point.Y * ZoomLevel);
+        }
+
+        internal Rect WorldToViewport(Rect rect)
+        {
+            if (rect.IsEmpty)
+                return rect;
+
+            return new Rect(WorldToViewport(rect.TopLeft), WorldToViewport(rect.BottomRight));
+        }
+
+        internal void OnSelectionChanged(DiagramItem[] removedItems, DiagramItem[] addedItems)
+        {
+            UpdateHandles();
+            SelectionChanged?.Invoke(this, new DiagramSelectionChangedEventArgs(removedItems, addedItems));
+        }
+
+        /// <summary>
+        /// Called when an item moved or was resized, so its handles follow it.
+        /// </summary>
+        internal void OnItemBoundsChanged(DiagramItem item)
+        {
+            if (SelectedItems.Count == 1 && SelectedItems[0] == item)
+            {
+                if (item is DiagramConnection)
+                    HandlesManager.UpdateConnectionHandles(HandlesLayer);
+                else if (item.IsMeasureValid)
+                    HandlesManager.MoveHandles(item, HandlesLayer);
+            }
+            else if (SelectedItems.Count > 1 && SelectedItems.Contains(item))
+            {
+                HandlesManager.PositionHandles(new List<DiagramItem>(SelectedItems), HandlesLayer);
+            }
+        }
+
+        private void UpdateHandles()
+        {
+            HandlesManager.RemoveAllHandles(HandlesLayer);
+
+            if (SelectedItems.Count == 1)
+            {
+                DiagramItem item = SelectedItems[0];
+                if (item is DiagramConnection)
+                    HandlesManager.AddConnectionResizeHandles(item, HandlesLayer);
+                else
+                    HandlesManager.AddResizeHandles(item, HandlesLayer);
+            }
+            else if (SelectedItems.Count > 1)
+            {
+                HandlesManager.AddBoundingRectangle(new List<DiagramItem>(SelectedItems), HandlesLayer);
+            }
+        }
+
+        private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null)
+            {
+                foreach (DiagramItem item in e.OldItems)
+                {
+                    SelectedItems.Remove(item);
+                    Children.Remove(item);
+                    item.Diagram = null;
+                }
+            }
+
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                SelectedItems.Clear();
+                for (int i = Children.Count - 1; i >= 0; i--)
+                    if (Children[i] is DiagramItem)
+                        Children.RemoveAt(i);
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (DiagramItem item in e.NewItems)
+                {
+                    item.Diagram = this;
+                    Children.Add(item);
+                    item.UpdateLocation();
+                }
+            }
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+
+            if (!e.Handled && e.OriginalSource == this)
+                SelectedItems.Clear();
+        }
+
+        #endregion // Methods
+    }
+
+    /// <summary>
+    /// How many items can be selected.
+    /// </summary>
+    public enum SelectionMode
+    {
+        None,
+        Single,
+        Extended,
+    }
+
+    /// <summary>
+    /// The visuals the diagram shares between its items: one selection rectangle.
+    /// </summary>
+    internal class DiagramView
+    {
+        public DiagramView()
+        {
+            SelectionRectangle = new Rectangle
+            {
+                Stroke = Brushes.DodgerBlue,
+                StrokeDashArray = new DoubleCollection { 2, 2 },
+                IsHitTestVisible = false,
+                Visibility = Visibility.Collapsed,
+            };
+        }
+
+        public Rectangle SelectionRectangle { get; private set; }
+    }
+
+    /// <summary>
+    /// Runs one drag controller at a time.
+    /// </summary>
+    internal class DiagramEditHelper
+    {
+        private readonly XamDiagram _diagram;
+        private DragControllerBase _controller;
+
+        public DiagramEditHelper(XamDiagram diagram)
+        {
+            _diagram = diagram;
+        }
+
+        public bool IsDragging
+        {
+            get { return _diagram.IsDragging; }
+        }
+
+        public bool BeginDrag(bool copy, DragControllerBase controller)
+        {
+            if (_controller != null)
+                return false;
+
+            _controller = controller;
+            if (controller.StartDrag(copy))
+                return true;
+
+            _controller = null;
+            return false;
+        }
+
+        public void EndDrag(bool cancel)
+        {
+            DragControllerBase controller = _controller;
+            _controller = null;
+            if (controller != null)
+                controller.StopDrag(cancel);
+        }
+    }
+
+    /// <summary>
+    /// The selected items; changes between BeginSelectionChange and EndSelectionChange raise one
+    /// SelectionChanged.
+    /// </summary>
+    public class DiagramSelectedItemsCollection : Collection<DiagramItem>
+    {
+        private readonly XamDiagram _diagram;
+        private int _changeDepth;
+        private List<DiagramItem> _before;
+
+        internal DiagramSelectedItemsCollection(XamDiagram diagram)
+        {
+            _diagram = diagram;
+        }
+
+        public void BeginSelectionChange()
+        {
+            if (_changeDepth++ == 0)
+                _before = new List<DiagramItem>(this);
+        }
+
+        public void EndSelectionChange()
+        {
+            if (--_changeDepth > 0)
+                return;
+
+            List<DiagramItem> before = _before;
+            _before = null;
+
+            List<DiagramItem> removed = before.FindAll(i => !Contains(i));
+            List<DiagramItem> added = new List<DiagramItem>(this).FindAll(i => !before.Contains(i));
+            if (removed.Count > 0 || added.Count > 0)
+                _diagram.OnSelectionChanged(removed.ToArray(), added.ToArray());
+        }
+
+        protected override void InsertItem(int index, DiagramItem item)
+        {
+            BeginSelectionChange();
+            base.InsertItem(index, item);
+            EndSelectionChange();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            BeginSelectionChange();
+            base.RemoveItem(index);
+            EndSelectionChange();
+        }
+
+        protected override void SetItem(int index, DiagramItem item)
+        {
+            BeginSelectionChange();
+            base.SetItem(index, item);
+            EndSelectionChange();
+        }
+
+        protected override void ClearItems()
+        {
+            BeginSelectionChange();
+            base.ClearItems();
+            EndSelectionChange();
+        }
+    }
+
+    /// <summary>
+    /// Stand-in for the diagram toolbox control (no shapes to drag).
+    /// </summary>
+    public class XamDiagramToolbox : Control
+    {
+    }
+}

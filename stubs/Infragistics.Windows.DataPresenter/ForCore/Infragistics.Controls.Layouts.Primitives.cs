@@ -1,0 +1,62 @@
+// GENHEADER
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Data;
+using Infragistics.Windows;
+using Infragistics.Windows.Controls;
+using Infragistics.Windows.Helpers;
+using Infragistics.Windows.Selection;
+using Infragistics.Windows.Resizing;
+using Infragistics.Windows.Commands;
+using Infragistics.Windows.Scrolling;
+using Infragistics.Windows.Editors;
+using Infragistics.Windows.DataPresenter;
+using Infragistics.Windows.DataPresenter.Events;
+using Infragistics.Windows.DataPresenter.Internal;
+using Infragistics.Controls.Layouts.Primitives;
+using Infragistics.Shared;
+
+namespace Infragistics.Controls.Layouts.Primitives
+{
+	public partial class CalcSizeLayoutContainer
+	{
+		public static object Instance { get; set; }
+	}
+
+	public partial interface IGridBagConstraint
+	{
+	}
+
+	public partial interface ILayoutItem
+	{
+	}
+
+	public enum ItemSizeType
+	{
+		Preferred,
+		AutoFit,
+		Fixed,
+		AutoMode,
+	}
+
+	public partial class LayoutItemSize
+	{
+		public static LayoutItemSize Width { get; set; }
+		public static LayoutItemSize Height { get; set; }
+	}
+
+	public enum LayoutManagerType
+	{
+		Record,
+		Header,
+	}
+
+}
+

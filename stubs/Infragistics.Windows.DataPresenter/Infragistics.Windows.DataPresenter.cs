@@ -1,0 +1,1463 @@
+// GENHEADER
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Data;
+using Infragistics.Windows;
+using Infragistics.Windows.Controls;
+using Infragistics.Windows.Helpers;
+using Infragistics.Windows.Selection;
+using Infragistics.Windows.Resizing;
+using Infragistics.Windows.Commands;
+using Infragistics.Windows.Scrolling;
+using Infragistics.Windows.Editors;
+using Infragistics.Windows.DataPresenter;
+using Infragistics.Windows.DataPresenter.Events;
+using Infragistics.Windows.DataPresenter.Internal;
+using Infragistics.Controls.Layouts.Primitives;
+using Infragistics.Shared;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	public enum AddNewRecordLocation
+	{
+		OnBottom,
+	}
+
+	public enum AllowFieldFixing
+	{
+		No,
+		Far,
+		Near,
+		NearOrFar,
+	}
+
+	public enum AllowFieldMoving
+	{
+		No,
+	}
+
+	public partial class AsyncPageCommand
+	{
+		public AsyncPageCommand(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
+	}
+
+	public enum AutoArrangeCells
+	{
+		TopToBottom,
+	}
+
+	public enum AutoFitMode
+	{
+		Inherit,
+		OnlyWithVisibleStarFields,
+		Never,
+		Always,
+		ExtendLastField,
+		Default,
+	}
+
+	public enum AutoFitState
+	{
+		None,
+		Width,
+		Height,
+		WidthAndHeight,
+			GetValueOrDefault,
+		HasValue,
+	}
+
+	public enum AutoSizeCalculationFlags
+	{
+		RecalculateRecords,
+		UseTemplateRecordAsFallback,
+	}
+
+	public partial class AutoSizeFieldHelper
+	{
+		public AutoSizeFieldHelper(System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, Infragistics.Windows.DataPresenter.AutoSizeFieldSettings> autoSizeSettingsList, Infragistics.Windows.DataPresenter.FieldLayout owner) { }
+		public static object GetCellElement(System.Windows.Controls.Control child, bool p2) { return default; }
+		public static int GetNestingDepth(RecordManager recordManager) { return default; }
+		public bool ExitEditModeIfNeeded() { return default; }
+		public bool Calculate(object records, int nestingDepth, AutoSizeCalculationFlags calcFlags, object p4) { return default; }
+		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> GetPreferredSizes(FieldGridBagLayoutManager layoutManager, System.Collections.Generic.IList<FieldLayoutItemBase> fieldLayoutItemsToSize) { return default; }
+		public double GetExtent(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+			public AutoSizeFieldHelper(Infragistics.Windows.DataPresenter.Field p1, Infragistics.Windows.DataPresenter.FieldAutoSizeOptions options, Infragistics.Windows.DataPresenter.FieldAutoSizeScope scope) { }
+	}
+
+	public partial class BindingListChangedEventManager
+	{
+		public static void RemoveListener(System.ComponentModel.IBindingList p1, object dataSourceRootListChangeListener) { }
+		public static void AddListener(System.ComponentModel.IBindingList p1, object dataSourceRootListChangeListener) { }
+	}
+
+	public enum BindingRetentionMode
+	{
+		AutoRelease,
+	}
+
+	public enum BindingType
+	{
+		Unbound,
+		UseNameBinding,
+	}
+
+	public partial class CardView
+	{
+		public Infragistics.Windows.DataPresenter.CardViewSettings ViewSettings { get; set; }
+	}
+
+	public partial class CardViewCard
+	{
+		public bool IsCollapsed { get; set; }
+	}
+
+	public partial class CardViewPanel
+	{
+		public CardViewSettings ViewSettings { get; set; }
+	}
+
+	public partial class CardViewSettings
+	{
+		public bool AllowCardWidthResizing { get; set; }
+		public bool AllowCardHeightResizing { get; set; }
+		public Infragistics.Windows.DataPresenter.PanelNavigationDirection Padding { get; set; }
+			public System.Windows.Controls.Orientation Orientation { get; set; }
+		public double CardWidth { get; set; }
+		public double CardHeight { get; set; }
+	}
+
+	public partial class Cell
+	{
+		public Field Field { get; set; }
+		public CellValuePresenter AssociatedCellValuePresenter { get; set; }
+		public void EndEditMode(bool p1) { }
+		public DataRecord Record { get; set; }
+		public bool IsInEditMode { get; set; }
+		public bool IsEditingAllowed { get; set; }
+		public bool IsActive { get; set; }
+		public void FocusIfActive() { }
+		public bool IsSelected { get; set; }
+		public void InternalSelect(bool p1) { }
+		public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
+		public System.Type EditAsTypeResolved { get; set; }
+			public bool IsOnSameTier(Infragistics.Windows.DataPresenter.Cell activeCell, System.Windows.Controls.Orientation tierOrientation) { return default; }
+	}
+
+	public enum CellClickAction
+	{
+		EnterEditModeIfAllowed,
+		SelectCell,
+		SelectRecord,
+	}
+
+	public enum CellContainerGenerationMode
+	{
+		PreLoad,
+	}
+
+	public partial class CellElementKey
+	{
+		public CellElementKey(Infragistics.Windows.DataPresenter.Field p1) { }
+	}
+
+	public enum CellPageSpanStrategy
+	{
+		Continue,
+	}
+
+	public partial class CellPlaceholder
+	{
+		public CellPlaceholder(bool isCardView) { }
+		public static readonly System.Windows.DependencyProperty IsLabelProperty;
+		public static readonly System.Windows.DependencyProperty FieldProperty;
+		public static bool IsInMeasure { get; set; }
+		public Infragistics.Windows.DataPresenter.Field Field { get; set; }
+		public System.Windows.Controls.Control ChildCellElement { get; set; }
+		public void EnsureHasOwnControl() { }
+		public void SetValue(object isLabelProperty, bool isLabel) { }
+	}
+
+	public enum CellPresentation
+	{
+		CardView,
+		GridView,
+	}
+
+	public partial class CellPresenter
+	{
+		public CellValuePresenter CellValuePresenter { get; set; }
+		public LabelPresenter LabelPresenter { get; set; }
+		public void InvalidateLayoutElement() { }
+	}
+
+	public partial class CellPresenterLayoutElementBase
+	{
+		public System.Windows.Point TranslatePoint(System.Windows.Point p1, CellPresenter cellPresenter) { return default; }
+	}
+
+	public partial class CellTextConverterInfo
+	{
+		public static CellTextConverterInfo GetCachedConverter(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public void ConvertDisplayText(string p1, out System.Exception conversionError) { }
+	}
+
+	public partial class CellValuePresenter
+	{
+		public bool StartEditMode() { return default; }
+		public System.Windows.Point TranslatePoint(System.Windows.Point p1, Infragistics.Windows.DataPresenter.DataPresenterBase p2) { return default; }
+		public Cell Cell { get; set; }
+		public Record Record { get; set; }
+		public object Editor { get; set; }
+	}
+
+	public partial class CheckBoxField
+	{
+		public static readonly System.Windows.DependencyProperty IsThreeStateProperty;
+	}
+
+	public enum ChildRecordsDisplayOrder
+	{
+		AfterParent,
+	}
+
+	public partial class CloneBehaviorAttribute : Attribute
+	{
+	}
+
+	public partial class ComboBoxField
+	{
+		public static readonly System.Windows.DependencyProperty ComboBoxStyleProperty;
+		public static readonly System.Windows.DependencyProperty DisplayMemberPathProperty;
+		public static readonly System.Windows.DependencyProperty DisplayValueSourceProperty;
+		public static readonly System.Windows.DependencyProperty DropDownButtonDisplayModeProperty;
+		public static readonly System.Windows.DependencyProperty DropDownButtonStyleProperty;
+		public static readonly System.Windows.DependencyProperty DropDownResizeModeProperty;
+		public static readonly System.Windows.DependencyProperty IsEditableProperty;
+		public static readonly System.Windows.DependencyProperty ItemsSourceProperty;
+		public static readonly System.Windows.DependencyProperty LimitToListProperty;
+		public static readonly System.Windows.DependencyProperty MaxDropDownHeightProperty;
+		public static readonly System.Windows.DependencyProperty MaxDropDownWidthProperty;
+		public static readonly System.Windows.DependencyProperty MinDropDownWidthProperty;
+		public static readonly System.Windows.DependencyProperty PreDropDownAreaTemplateProperty;
+		public static readonly System.Windows.DependencyProperty PostDropDownAreaTemplateProperty;
+		public static readonly System.Windows.DependencyProperty ValuePathProperty;
+	}
+
+	public partial class CPGridBagLayoutManager
+	{
+		public CPGridBagLayoutManager(Infragistics.Windows.DataPresenter.Field p1, System.Windows.Size constrainedSize) { }
+		public void Initialize(object p1, System.Windows.Rect empty, System.Windows.Rect empty3, System.Windows.Rect empty4) { }
+		public bool ExpandToFitHeight { get; set; }
+		public bool ExpandToFitWidth { get; set; }
+		public System.Windows.Size ConstrainedSize { get; set; }
+	}
+
+	public partial class CustomFilterSelectionControl
+	{
+		public CustomFilterSelectionControl(RecordFilter recordFilter, System.Data.RecordManager recordManager) { }
+		public static readonly System.Windows.DependencyProperty TitleDescriptionProperty;
+		public bool IsDirty { get; set; }
+		public object CancelMessageText { get; set; }
+		public object CancelMessageTitle { get; set; }
+	}
+
+	public enum DataBoundFieldType
+	{
+		Property,
+	}
+
+	public enum DataDisplayMode
+	{
+		FlattenedHierarchical,
+	}
+
+	public partial class DataErrorInfo
+	{
+		public DataErrorInfo(DataRecord record, Infragistics.Windows.DataPresenter.Field field, System.Exception exception, DataErrorOperation operation, string message) { }
+	}
+
+	public partial class DataErrorMessageDelegate
+	{
+		public DataErrorMessageDelegate(object displayDataError) { }
+	}
+
+	public enum DataErrorOperation
+	{
+	}
+
+	public partial class DataItemPresenter
+	{
+		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.FrameworkElement resizableItem) { return default; }
+	}
+
+	public enum DataItemUpdateTrigger
+	{
+		Default,
+		OnLeaveCell,
+	}
+
+	public static partial class DataPresenterBrushKeys
+	{
+		public static object TreeLinePen { get; set; }
+	}
+
+	public static partial class DataPresenterCommands
+	{
+		public static readonly DataPresenterCommands FlipOrientation;
+		public static readonly DataPresenterCommands ClearAllSelected;
+		public static readonly DataPresenterCommands DeleteSelectedDataRecords;
+		public static readonly DataPresenterCommands CollapseRecord;
+		public static readonly DataPresenterCommands ExpandRecord;
+		public static readonly DataPresenterCommands StartEditMode;
+		public static readonly DataPresenterCommands EndEditModeAndAcceptChanges;
+		public static readonly DataPresenterCommands EndEditModeAndDiscardChanges;
+		public static readonly DataPresenterCommands EndEditModeAndCommitRecord;
+		public static readonly DataPresenterCommands CommitChangesToActiveRecord;
+		public static readonly DataPresenterCommands DiscardChangesToActiveRecord;
+		public static readonly DataPresenterCommands CommitChangesToAllRecords;
+		public static readonly DataPresenterCommands DiscardChangesToAllRecords;
+		public static readonly DataPresenterCommands RecordAbove;
+		public static readonly DataPresenterCommands RecordBelow;
+		public static readonly DataPresenterCommands RecordLeft;
+		public static readonly DataPresenterCommands RecordRight;
+		public static readonly DataPresenterCommands RecordNext;
+		public static readonly DataPresenterCommands RecordPrevious;
+		public static readonly DataPresenterCommands RecordFirstDisplayed;
+		public static readonly DataPresenterCommands RecordLastDisplayed;
+		public static readonly DataPresenterCommands RecordFirstOverall;
+		public static readonly DataPresenterCommands RecordLastOverall;
+		public static readonly DataPresenterCommands RecordPageAbove;
+		public static readonly DataPresenterCommands RecordPageBelow;
+		public static readonly DataPresenterCommands RecordPageLeft;
+		public static readonly DataPresenterCommands RecordPageRight;
+		public static readonly DataPresenterCommands CellAbove;
+		public static readonly DataPresenterCommands CellBelow;
+		public static readonly DataPresenterCommands CellLeft;
+		public static readonly DataPresenterCommands CellRight;
+		public static readonly DataPresenterCommands CellNext;
+		public static readonly DataPresenterCommands CellPrevious;
+		public static readonly DataPresenterCommands CellNextByTab;
+		public static readonly DataPresenterCommands CellPreviousByTab;
+		public static readonly DataPresenterCommands CellFirstDisplayed;
+		public static readonly DataPresenterCommands CellLastDisplayed;
+		public static readonly DataPresenterCommands CellFirstOverall;
+		public static readonly DataPresenterCommands CellLastOverall;
+		public static readonly DataPresenterCommands CellFirstInRecord;
+		public static readonly DataPresenterCommands CellLastInRecord;
+		public static readonly DataPresenterCommands CellPageAbove;
+		public static readonly DataPresenterCommands CellPageBelow;
+		public static readonly DataPresenterCommands CellPageLeft;
+		public static readonly DataPresenterCommands CellPageRight;
+		public static readonly DataPresenterCommands ToggleActiveCellSelectionState;
+		public static readonly DataPresenterCommands ToggleActiveRecordSelectionState;
+		public static readonly DataPresenterCommands ClearActiveCellFilters;
+		public static readonly DataPresenterCommands ToggleFilterOperatorDropDown;
+		public static readonly DataPresenterCommands ClearActiveRecordCellFilters;
+		public static readonly DataPresenterCommands FixFieldFar;
+		public static readonly DataPresenterCommands FixFieldNear;
+		public static readonly DataPresenterCommands UnfixField;
+		public static readonly DataPresenterCommands FixRecordTop;
+		public static readonly DataPresenterCommands FixRecordBottom;
+		public static readonly DataPresenterCommands UnfixRecord;
+		public static readonly DataPresenterCommands Undo;
+		public static readonly DataPresenterCommands Redo;
+		public static readonly DataPresenterCommands Cut;
+		public static readonly DataPresenterCommands Copy;
+		public static readonly DataPresenterCommands Paste;
+		public static readonly DataPresenterCommands ClearCellContents;
+		public static readonly DataPresenterCommands ToggleRecordIsExpanded;
+		public static readonly DataPresenterCommands AutoSizeField;
+		public static readonly DataPresenterCommands ShowFieldChooser;
+		public static readonly DataPresenterCommands ToggleCardCollapsedState;
+		public static readonly DataPresenterCommands ToggleEmptyCardCellsCollapsedState;
+		public static readonly DataPresenterCommands CancelExport;
+		public static CommandsBase Instance { get; set; }
+			public object InternalStatusControl { get; set; }
+	}
+
+	public partial class DataPresenterExportControlBase
+	{
+		public static object CloneHelper(SummaryDefinition sourceSummary, bool p2) { return default; }
+	}
+
+	public partial class DataPresenterGeneric
+	{
+	}
+
+	public partial class DataPresenterReportControl
+	{
+		public ReportSection Section { get; set; }
+	}
+
+	public partial class DataRecord
+	{
+		public static DataRecord Create(RecordCollectionBase dataRecordsColl, object dataItem, bool p3, int p4, out bool summaryRecordCreated) { return default; }
+		public Infragistics.Windows.DataPresenter.FieldLayout.LayoutPropertyDescriptorProvider PropertyDescriptorProvider { get; set; }
+		public bool IsDataChanged { get; set; }
+		public void CancelUpdate() { }
+		public Cell FirstDisplayedCell { get; set; }
+		public Infragistics.Windows.DataPresenter.Cell LastDisplayedCell { get; set; }
+		public object[] DataItem { get; set; }
+		public bool HasSelectedCells { get; set; }
+		public bool IsDeleted { get; set; }
+		public void RefreshCellValues(System.Collections.Generic.List<Infragistics.Windows.DataPresenter.Field> fieldsToRefresh, bool p2) { }
+		public void FireInitializeRecord() { }
+		public System.ComponentModel.PropertyDescriptor GetPropertyDescriptor(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public Cell GetCellIfAllocated(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public bool GetIsEditingAllowed(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+			public object GetCellClickActionResolved(Infragistics.Windows.DataPresenter.Field field) { return default; }
+		public bool IsAddRecord { get; set; }
+		public object Cells { get; set; }
+			public bool IsStillValid { get; set; }
+	}
+
+	public partial class DataRecordCellArea
+	{
+	}
+
+	public partial class DataRecordPresenter
+	{
+		public DataRecord DataRecord { get; set; }
+		public CellValuePresenter[] GetChildCellValuePresenters() { return default; }
+		public double AutoFitCellAreaHeight { get; set; }
+		public double AutoFitCellAreaWidth { get; set; }
+		public void PrepareContainerForItem(DataRecord templateRecord) { }
+		public void InitializeHeaderContent(bool p1) { }
+	}
+
+	public enum DataRecordSizingMode
+	{
+		IndividuallySizable,
+		SizedToContentAndIndividuallySizable,
+		SizableSynchronized,
+	}
+
+	public partial class DataSourceRootListChangeListener
+	{
+		public DataSourceRootListChangeListener(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
+	}
+
+	public enum DataValueChangedScope
+	{
+		Default,
+		OnlyRecordsInView,
+	}
+
+	public partial class DataViewPropertyDescriptorProvider
+	{
+		public System.Data.DataView View { get; set; }
+	}
+
+	public partial class DateTimeField
+	{
+		public static readonly System.Windows.DependencyProperty AllowDropDownProperty;
+	}
+
+	public enum EditModeBehaviorOnDataUpdate
+	{
+		Default,
+		UpdateEditValue,
+	}
+
+	public enum EditorPropId
+	{
+		AcceptsReturn,
+		AcceptsTab,
+		HorizontalScrollbarVisibility,
+		TextAlignment,
+		TextWrapping,
+		VerticalScrollbarVisibility,
+	}
+
+	public enum ExcelStyleFilterSearchOperator
+	{
+		Default,
+		Like,
+	}
+
+	public partial class ExpandableFieldRecord
+	{
+		public bool HasVisibleChildren { get; set; }
+		public bool IsHeaderVisible { get; set; }
+	}
+
+	public enum ExpandableFieldRecordExpansionMode
+	{
+		ExpandAlways,
+		Default,
+		ShowExpansionIndicatorIfSiblingsExist,
+	}
+
+	public enum ExpandableFieldRecordHeaderDisplayMode
+	{
+		NeverDisplayHeader,
+		Default,
+		AlwaysDisplayHeader,
+	}
+
+	public partial class ExportLayoutInformation
+	{
+		public ExportLayoutInformation(Infragistics.Windows.DataPresenter.FieldLayout fieldLayout, bool header) { }
+		public FieldPosition? GetFieldPosition(object p1, bool header) { return default; }
+	}
+
+	public enum FieldAutoSizeOptions
+	{
+		None,
+		Label,
+		All,
+	}
+
+	public enum FieldAutoSizeScope
+	{
+		Default,
+		RecordsInView,
+		ViewableRecords,
+	}
+
+	public partial class FieldCalculationSettings
+	{
+	}
+
+	public partial class FieldCollection
+	{
+		public int Version { get; set; }
+		public int IndexOf(string propertyName) { return default; }
+		public Infragistics.Windows.DataPresenter.Field GetFieldFromPropertyDescriptor(System.ComponentModel.PropertyDescriptor propertyDescriptor) { return default; }
+		public void RefreshDataValueChangedCounts() { }
+		public void OnFieldNameChanged(Infragistics.Windows.DataPresenter.Field field, string p2, string p3) { }
+	}
+
+	public partial class FieldGridBagLayoutManager
+	{
+		public static object ConvertLayoutItems(object resizableItems) { return default; }
+		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> PerformAutoSize(object instance, System.Windows.Rect p2, System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> preferredSizes, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, out System.Collections.Generic.Dictionary<ILayoutItem, bool> growItems, out System.Collections.Generic.Dictionary<ILayoutItem, bool> shrinkItems, bool resizeInXAxis, bool p9) { return default; }
+		public bool ResizeItems(System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> desiredSizes, bool resizeInXAxis, object p3, bool p4, object preferred, System.Collections.Generic.Dictionary<ILayoutItem, bool> p6) { return default; }
+		public FieldLayoutItemBase GetLayoutItem(Infragistics.Windows.DataPresenter.Field field, bool isLabel) { return default; }
+		public object CellPanel { get; set; }
+		public void InitializePanelReference(VirtualizingDataRecordCellPanel cellPanelForResize) { }
+		public void InvalidateLayout() { }
+		public void VerifyLayout() { }
+		public void GetResizeRange(object instance, object availableRect, FieldLayoutItemBase item, out double minWidthDelta, out double maxWidthDelta, out double minHeightDelta, out double maxHeightDelta, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p10) { }
+		public void LayoutContainer(object instance, object itemSize) { }
+		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> ResizeItem(object instance, object itemSize, FieldLayoutItemBase labelLayoutItem, double p4, double p5, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p8, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedFrozenItemSizeDeltas, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedNonFrozenItemSizeDeltas) { return default; }
+		public System.Windows.Size CalculatePreferredSize() { return default; }
+	}
+
+	public enum FieldGroupByMode
+	{
+		Default,
+		Text,
+		OutlookDate,
+		Value,
+	}
+
+	public partial class FieldLayoutItem
+	{
+		public FieldLayoutItem(Infragistics.Windows.DataPresenter.Field p1, bool p2) { }
+	}
+
+	public partial class FieldLayoutItemBase
+	{
+		public static bool ShouldSynchronize(LayoutItemSize sizeType, Infragistics.Windows.DataPresenter.Field p2) { return default; }
+		public Infragistics.Windows.DataPresenter.Field Field { get; set; }
+		public bool IsLabel { get; set; }
+		public object RecordSizingMode { get; set; }
+	}
+
+	public partial class FieldLayoutSettings
+	{
+		public bool HasFieldBinding { get; set; }
+		public void SetCurrentValue(object dataContextProperty, object dataContext) { }
+	}
+
+	public partial class FieldLayoutTemplateGenerator
+	{
+		public bool IsGeneratingTemplates { get; set; }
+		public void GenerateTemplates() { }
+		public System.Windows.Controls.ColumnDefinition DefaultColumnDefinition { get; set; }
+		public System.Windows.Controls.RowDefinition DefaultRowDefinition { get; set; }
+		public System.Windows.Controls.Grid TemplateGrid { get; set; }
+			public Infragistics.Windows.DataPresenter.GridFieldMap GridFieldMap { get; set; }
+	}
+
+	public partial class FieldLength
+	{
+		public static FieldLength? Empty { get; set; }
+		public bool IsStar { get; set; }
+		public bool IsAbsolute { get; set; }
+		public double Value { get; set; }
+		public bool IsAnyAuto { get; set; }
+		public bool IsInitialAuto { get; set; }
+			public bool HasValue { get; set; }
+	}
+
+	public partial class FieldPosition
+	{
+		public int Row { get; set; }
+		public int Column { get; set; }
+		public int RowSpan { get; set; }
+		public int ColumnSpan { get; set; }
+			public bool HasValue { get; set; }
+		public object Value { get; set; }
+	}
+
+	public partial class FieldPositionAction
+	{
+		public FieldPositionAction(Infragistics.Windows.DataPresenter.Field[] p1, object p2, object p3, FixedFieldLocation fixedLocation) { }
+		public static object GetUndoReason(FieldPositionChangeReason changeReason) { return default; }
+	}
+
+	public enum FieldPositionChangeReason
+	{
+		Unfix,
+		Fix,
+	}
+
+	public enum FieldResizingArea
+	{
+		CellsOnly,
+		LabelsOnly,
+	}
+
+	public partial class FieldSettings
+	{
+		public static readonly System.Windows.DependencyProperty CellValuePresenterStyleSelectorProperty;
+		public static readonly System.Windows.DependencyProperty EditorStyleSelectorProperty;
+		public static readonly System.Windows.DependencyProperty CollapseWhenEmptyProperty;
+		public static readonly System.Windows.DependencyProperty DataValueChangedHistoryLimitProperty;
+		public static readonly System.Windows.DependencyProperty DataValueChangedNotificationsActiveProperty;
+		public static readonly System.Windows.DependencyProperty DataValueChangedScopeProperty;
+		public static readonly System.Windows.DependencyProperty EditModeBehaviorOnDataUpdateProperty;
+		public static readonly System.Windows.DependencyProperty ExcelStyleFilterSearchOperatorProperty;
+		public static readonly System.Windows.DependencyProperty FilterConditionOptimizationThresholdProperty;
+		public static readonly System.Windows.DependencyProperty FilterComparerProperty;
+		public static readonly System.Windows.DependencyProperty FilterEvaluatorProperty;
+		public static readonly System.Windows.DependencyProperty SupportDataErrorInfoProperty;
+		public static readonly System.Windows.DependencyProperty WidthProperty;
+		public static readonly System.Windows.DependencyProperty HeightProperty;
+		public static readonly System.Windows.DependencyProperty ForceCellVirtualizationProperty;
+		public static readonly System.Windows.DependencyProperty AutoSizeOptionsProperty;
+		public static readonly System.Windows.DependencyProperty AutoSizeScopeProperty;
+		public static readonly System.Windows.DependencyProperty FilterLabelIconDropDownTypeProperty;
+		public static readonly System.Windows.DependencyProperty AllowEditProperty;
+		public static readonly System.Windows.DependencyProperty AllowFixingProperty;
+		public static readonly System.Windows.DependencyProperty AllowGroupByProperty;
+		public static readonly System.Windows.DependencyProperty AllowHidingProperty;
+		public static readonly System.Windows.DependencyProperty AllowRecordFilteringProperty;
+		public static readonly System.Windows.DependencyProperty AllowResizeProperty;
+		public static readonly System.Windows.DependencyProperty CellValuePresenterStyleProperty;
+		public static readonly System.Windows.DependencyProperty EditorStyleProperty;
+		public static readonly System.Windows.DependencyProperty EditorTypeProperty;
+		public static readonly System.Windows.DependencyProperty EditAsTypeProperty;
+		public static readonly System.Windows.DependencyProperty GroupByModeProperty;
+		public bool HasFieldBinding { get; set; }
+		public void SetCurrentValue(object dataContextProperty, object dataContext) { }
+		public System.Collections.IComparer GroupByComparer { get; set; }
+		public IGroupByEvaluator GroupByEvaluator { get; set; }
+		public FieldGroupByMode GroupByMode { get; set; }
+		public System.Windows.Style GroupByRecordPresenterStyle { get; set; }
+		public InvalidValueBehavior InvalidValueBehavior { get; set; }
+		public LabelClickAction LabelClickAction { get; set; }
+		public System.Collections.IComparer SortComparer { get; set; }
+		public double LabelHeight { get; set; }
+		public double LabelMaxHeight { get; set; }
+		public double LabelMaxWidth { get; set; }
+		public double LabelMinHeight { get; set; }
+		public double CellWidth { get; set; }
+		public DataItemUpdateTrigger DataItemUpdateTrigger { get; set; }
+		public System.Type EditorType { get; set; }
+		public System.Type EditAsType { get; set; }
+		public System.Windows.Visibility? CellVisibilityWhenGrouped { get; set; }
+		public ExpandableFieldRecordExpansionMode ExpandableFieldRecordExpansionMode { get; set; }
+		public ExpandableFieldRecordHeaderDisplayMode ExpandableFieldRecordHeaderDisplayMode { get; set; }
+		public System.Windows.Style FilterCellEditorStyle { get; set; }
+		public System.Windows.Style FilterCellValuePresenterStyle { get; set; }
+		public System.Windows.Visibility? FilterClearButtonVisibility { get; set; }
+		public FilterEvaluationTrigger FilterEvaluationTrigger { get; set; }
+		public FilterOperandUIType FilterOperandUIType { get; set; }
+		public ComparisonOperator? FilterOperatorDefaultValue { get; set; }
+		public ComparisonOperatorFlags? FilterOperatorDropDownItems { get; set; }
+		public FieldSortComparisonType FilterStringComparisonType { get; set; }
+		public bool? AllowCellVirtualization { get; set; }
+		public double LabelMinWidth { get; set; }
+		public System.Windows.TextAlignment? LabelTextAlignment { get; set; }
+		public System.Windows.TextTrimming? LabelTextTrimming { get; set; }
+		public System.Windows.TextWrapping? LabelTextWrapping { get; set; }
+		public double LabelWidth { get; set; }
+		public NonSpecificNotificationBehavior NonSpecificNotificationBehavior { get; set; }
+		public bool ShouldSerialize() { return default; }
+		public FieldSortComparisonType SortComparisonType { get; set; }
+		public SummaryUIType SummaryUIType { get; set; }
+		public bool? AllowGroupBy { get; set; }
+		public System.Windows.Style CellPresenterStyle { get; set; }
+		public System.Windows.Style CellValuePresenterStyle { get; set; }
+		public System.Windows.Style EditorStyle { get; set; }
+	}
+
+	public partial class FieldSize
+	{
+		public FieldSize(double naN) { }
+		public FieldSize(double newValue, object type) { }
+		public static FieldSize Empty { get; set; }
+		public bool HasExplicitSize { get; set; }
+		public double Value { get; set; }
+		public bool HasAutoModeSize { get; set; }
+		public bool Equals(FieldSize cellHeight) { return default; }
+		public object Type { get; set; }
+		public bool IsAuto { get; set; }
+	}
+
+	public enum FieldSortComparisonType
+	{
+		CaseInsensitive,
+		Default,
+		CaseSensitive,
+	}
+
+	public partial class FieldSortDescription
+	{
+		public FieldSortDescription(string name, object direction, object isGroupBy) { }
+		public object Direction { get; set; }
+		public bool IsGroupBy { get; set; }
+		public Infragistics.Windows.DataPresenter.Field Field { get; set; }
+		public string FieldName { get; set; }
+	}
+
+	public partial class FieldSortDescriptionCollection
+	{
+	}
+
+	public partial class FilterCell
+	{
+		public void ClearActiveFilters(bool p1) { }
+	}
+
+	public partial class FilterCellElementKey
+	{
+		public FilterCellElementKey(Infragistics.Windows.DataPresenter.Field p1) { }
+	}
+
+	public partial class FilterCellValuePresenter
+	{
+		public Field Field { get; set; }
+		public bool IsOperatorDropDownOpen { get; set; }
+	}
+
+	public enum FilterClearButtonLocation
+	{
+		FilterCell,
+		RecordSelectorAndFilterCell,
+	}
+
+	public partial class FilterConditionEvaluationContextBase
+	{
+		public static object FilterValueEntryBase { get; set; }
+		public static System.Type GetValueTypeForQuantitativeFilterComparison(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+	}
+
+	public enum FilterEvaluationTrigger
+	{
+		Default,
+		OnCellValueChange,
+	}
+
+	public enum FilterLabelIconDropDownType
+	{
+		Default,
+		SingleSelect,
+	}
+
+	public enum FilterOperandUIType
+	{
+		Combo,
+		Disabled,
+		UseFieldEditor,
+		None,
+		ExcelStyle,
+		Default,
+		DropDownList,
+	}
+
+	public partial class FilterRecord
+	{
+		public void ClearActiveFilters(bool p1) { }
+	}
+
+	public partial class FixedAreaScrollHelper
+	{
+		public FixedAreaScrollHelper(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
+	}
+
+	public partial class FixedFarConverter
+	{
+		public static System.Windows.Data.IMultiValueConverter Instance { get; set; }
+	}
+
+	public enum FixedFieldLocation
+	{
+		FixedToFarEdge,
+		FixedToNearEdge,
+		Scrollable,
+	}
+
+	public enum FixedRecordLocation
+	{
+		FixedToTop,
+		FixedToBottom,
+		Scrollable,
+	}
+
+	public partial class GridDefinitionLayoutItem
+	{
+		public GridDefinitionLayoutItem(System.Windows.Controls.ColumnDefinition column, int i, bool useCellPresenters) { }
+		public static bool IsItemNeeded(System.Windows.Controls.ColumnDefinition column) { return default; }
+	}
+
+	public partial class GridFieldMap
+	{
+		public GridFieldMap(object styleGenerator, bool header, Infragistics.Windows.DataPresenter.Field[,] map, ExportLayoutInformation layoutInfo) { }
+			public int GetNavigationIndex(Infragistics.Windows.DataPresenter.Field p1, object navigationIndexCompressedCell) { return default; }
+	}
+
+	public partial class GridViewBase
+	{
+		internal protected virtual bool IsCrossLevelSelectionSupported { get { return default; } }
+		internal protected virtual bool IsFixingSupportedForNestedRecords { get { return default; } }
+		internal virtual bool IsTreeView { get { return default; } }
+		internal protected virtual Type ItemsPanelType { get { return default; } }
+		internal virtual double LevelIndentationResolved { get { return default; } }
+	}
+
+	public partial class GridViewPanelFlat
+	{
+		internal virtual void OnViewSettingsPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) { }
+		public void SetValue(System.Windows.DependencyProperty connectorLinePenProperty, System.Windows.Media.Pen value) { }
+		internal virtual GridViewSettingsBase CreateDefaultViewSettings() { return default; }
+		internal virtual bool DoesRecordHaveHeaderAndChildrenBeforeIt(Record record, HeaderPlacement headerPlacement, int? visibleIndex) { return default; }
+		internal virtual double GetRecordIndent(Record record) { return default; }
+		internal virtual double HeightInfiniteContainersResolved { get { return default; } }
+		internal virtual double WidthInfiniteContainersResolved { get { return default; } }
+	}
+
+	public partial class GridViewSettingsBase
+	{
+		public virtual void Reset() { }
+		public virtual bool ShouldSerialize() { return default; }
+		protected internal virtual void OnControlInitialized() { }
+	}
+
+	public partial class GroupByArea
+	{
+		public GroupByArea(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
+	}
+
+	public partial class GroupByAreaBase
+	{
+	}
+
+	public enum GroupByAreaLocation
+	{
+		None,
+		AboveDataArea,
+	}
+
+	public partial class GroupByEvaluatorFactory
+	{
+		public static IGroupByEvaluator CreateEvaluator(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+	}
+
+	public partial class GroupByRecord
+	{
+		public GroupByRecord(object groupByField, RecordCollectionBase groupByRecordsColl, Infragistics.Windows.DataPresenter.GroupInfo groupInfo) { }
+		public static bool ShouldDisplaySummaries(GroupByRecord record) { return default; }
+		public string DescriptionWithSummaries { get; set; }
+		public Infragistics.Windows.DataPresenter.Field GroupByField { get; set; }
+		public int ScrollCountInternal { get; set; }
+		public object CommonValueInternal { get; set; }
+		public void FireInitializeRecord() { }
+		public RecordCollectionBase ChildRecordsInternal { get; set; }
+		public Infragistics.Shared.DynamicResourceString DynamicDesriptionString { get; set; }
+		public void DirtyDescriptionWithSummaries() { }
+		public RecordCollection ChildRecords { get; set; }
+	}
+
+	public partial class HeaderedGridViewFieldLayoutTemplateGenerator
+	{
+		public HeaderedGridViewFieldLayoutTemplateGenerator(Infragistics.Windows.DataPresenter.FieldLayout fieldLayout, System.Windows.Controls.Orientation vertical) { }
+	}
+
+	public partial class HeaderLabelArea
+	{
+	}
+
+	public enum HeaderPlacement
+	{
+	}
+
+	public partial class HeaderPresenter
+	{
+		public static readonly System.Windows.DependencyProperty ContentTemplateProperty;
+		public static readonly System.Windows.DependencyProperty InternalVersionProperty;
+		public Infragistics.Windows.DataPresenter.FieldLayout Content { get; set; }
+		public void SetBinding(object contentTemplateProperty, object p2) { }
+	}
+
+	public partial class HeaderRecord
+	{
+	}
+
+	public partial interface IFilterEvaluator
+	{
+	}
+
+	public partial interface IGroupByEvaluator
+	{
+		public object GetGroupByValue(GroupByRecord templateGroupByRecord, DataRecord templateRecord) { return default; }
+	}
+
+	public partial interface IViewPanel
+	{
+		public Infragistics.Windows.DataPresenter.PanelLayoutStyle LayoutStyle { get; set; }
+		public Record GetNavigationTargetRecord(object activeRecord, PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, object acrossParentsNoWrap, System.Type p7) { return default; }
+		public Record GetFirstDisplayedRecord(System.Type targetRecordType) { return default; }
+		public object GetLastDisplayedRecord(System.Type targetRecordType) { return default; }
+		public object GetFirstOverallRecord(System.Type targetRecordType) { return default; }
+		public object GetLastOverallRecord(System.Type targetRecordType) { return default; }
+		public void EnsureRecordIsVisible(Record targetRecord) { }
+		public void Scroll(object pageAbove) { }
+		public bool EnsureCellIsVisible(Cell currentCell) { return default; }
+		public void OnSelectedItemsChanged() { }
+	}
+
+	public partial interface IViewPanelInfo
+	{
+		public int OverallScrollCount { get; set; }
+	}
+
+	public partial class KeyDownInfo
+	{
+		public KeyDownInfo(System.Windows.Input.Key key, System.Windows.Input.ModifierKeys modifiers) { }
+	}
+
+	public enum LabelClickAction
+	{
+		Default,
+		Nothing,
+		SortByMultipleFields,
+		SortByOneFieldOnly,
+		SortByOneFieldOnlyTriState,
+		SortByMultipleFieldsTriState,
+	}
+
+	public partial class LabelElementKey
+	{
+		public LabelElementKey(Infragistics.Windows.DataPresenter.Field p1) { }
+	}
+
+	public enum LabelLocation
+	{
+		InCells,
+	}
+
+	public partial class LabelPresenter
+	{
+		public bool IsInGroupByArea { get; set; }
+		public bool IsInFieldChooser { get; set; }
+		public DataPresenterBase DataPresenter { get; set; }
+	}
+
+	public partial class LinqQueryManager
+	{
+		public LinqQueryManager(System.Collections.IEnumerable source, System.Type t) { }
+		public static System.Type GetListElementType(System.ComponentModel.ICollectionView view, bool p2) { return default; }
+	}
+
+	public abstract partial class ListSynchronizer<TSource, TDest>
+	{
+		protected virtual void OnSource_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { }
+		protected virtual void Synchronize() { }
+		protected virtual void RaiseDestCollectionEvent(System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { }
+	}
+
+	public partial class MaskedTextField
+	{
+		public static readonly System.Windows.DependencyProperty AllowShiftingAcrossSectionsProperty;
+		public static readonly System.Windows.DependencyProperty AutoFillDateProperty;
+		public static readonly System.Windows.DependencyProperty ClipModeProperty;
+		public static readonly System.Windows.DependencyProperty DataModeProperty;
+		public static readonly System.Windows.DependencyProperty DisplayModeProperty;
+		public static readonly System.Windows.DependencyProperty MaskProperty;
+		public static readonly System.Windows.DependencyProperty PadCharProperty;
+		public static readonly System.Windows.DependencyProperty PromptCharProperty;
+		public static readonly System.Windows.DependencyProperty SelectAllBehaviorProperty;
+		public static readonly System.Windows.DependencyProperty SpinButtonDisplayModeProperty;
+		public static readonly System.Windows.DependencyProperty SpinButtonStyleProperty;
+		public static readonly System.Windows.DependencyProperty SpinIncrementProperty;
+		public static readonly System.Windows.DependencyProperty SpinWrapProperty;
+		public static readonly System.Windows.DependencyProperty TabNavigationProperty;
+		public static readonly System.Windows.DependencyProperty TrimFractionalZerosProperty;
+	}
+
+	public partial class NegateConverter
+	{
+		public static System.Windows.Data.IValueConverter Instance { get; set; }
+	}
+
+	public enum NonSpecificNotificationBehavior
+	{
+		Default,
+		RefreshValue,
+	}
+
+	public enum PanelLayoutStyle
+	{
+		CardViewVertical,
+		GridViewHorizontal,
+		Custom,
+	}
+
+	public enum PanelNavigationDirection
+	{
+		Up,
+		Down,
+		Left,
+		Right,
+		CustomForward,
+		CustomBackward,
+			Top,
+		Bottom,
+	}
+
+	public enum PanelNavigationScrollType
+	{
+		PageAbove,
+		PageBelow,
+		PageLeft,
+		PageRight,
+	}
+
+	public enum PanelSiblingNavigationStyle
+	{
+		AcrossParentsNoWrap,
+	}
+
+	public partial class PropertyDescriptorProvider
+	{
+		public System.ComponentModel.PropertyDescriptorCollection GetProperties() { return default; }
+		public object Source { get; set; }
+	}
+
+	public partial class Record
+	{
+		public RecordManager RecordManager { get; set; }
+		public bool ExpandCollapse(bool p1, bool p2, bool p3) { return default; }
+		public void FocusIfActive() { }
+		public bool IsFixed { get; set; }
+		public object ParentCollection { get; set; }
+		public bool IsSelected { get; set; }
+		public FixedRecordLocation FixedLocation { get; set; }
+		public bool IsFixedLocationAllowed(FixedRecordLocation location) { return default; }
+		public bool IsExpanded { get; set; }
+		public bool ToggleContainingCardCollapsedState(bool p1) { return default; }
+		public bool ToggleContainingCardEmptyCellsCollapsedState(bool p1) { return default; }
+		public void InternalSelect(bool p1) { }
+		public Infragistics.Windows.DataPresenter.FieldLayout FieldLayout { get; set; }
+		public RecordPresenter AssociatedRecordPresenter { get; set; }
+		public bool IsSpecialRecord { get; set; }
+		public int NestingDepthOfDataRcds { get; set; }
+		public Record ParentDataRecord { get; set; }
+		public bool IsLastVisibleSibling { get; set; }
+		public bool IsFirstVisibleSibling { get; set; }
+		public bool HasChildrenInternal { get; set; }
+		public int OverallScrollPosition { get; set; }
+		public FieldGridBagLayoutManager GetLayoutManager(bool p1) { return default; }
+		public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
+		public int NestingDepth { get; set; }
+			public Infragistics.Windows.DataPresenter.RecordType RecordType { get; set; }
+		public bool IsActive { get; set; }
+			public object ParentRecord { get; set; }
+			public bool IsStillValid { get; set; }
+	}
+
+	public partial class RecordCellAreaBase
+	{
+	}
+
+	public partial class RecordCollection
+	{
+		private Infragistics.Windows.DataPresenter.DataRecordsSynchronizer _recordsSynchronizer;
+		private GroupsSynchronizer _groupsSynchronizer;
+	}
+
+	public partial class RecordCollectionBase
+	{
+		public System.Collections.IList SparseArray { get; set; }
+		public void RaiseChangeEvents(bool p1) { }
+		private GroupsSynchronizer _groupsSynchronizer;
+		public Infragistics.Windows.DataPresenter.Field GroupByField { get; set; }
+		public void InitializeGroupByField() { }
+		private object _recordsSynchronizer;
+		public RecordManager ParentRecordManager { get; set; }
+	}
+
+	public partial class RecordFilter
+	{
+		public Field Field { get; set; }
+	}
+
+	public partial class RecordFixedStateAction
+	{
+		public RecordFixedStateAction(Record[] p1, object fixedLocation) { }
+	}
+
+	public partial class RecordListControl
+	{
+	}
+
+	public partial class RecordManager
+	{
+		public System.Collections.IEnumerable DataSource { get; set; }
+		public void OnGroupyByRecordDisposed(GroupByRecord groupByRecord) { }
+		public System.Collections.IList Unsorted { get; set; }
+		public GroupByRecord GetExternalGroupingTemplateRecords(object field, object item, object value, out DataRecord templateRecord) { return default; }
+			public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
+		public Infragistics.Windows.DataPresenter.RecordCollectionBase GroupsInternal { get; set; }
+			public void UpdateRecordsWithPendingChanges(bool p1, bool p2) { }
+		public object ViewableRecords { get; set; }
+		public void SetActiveRecordFromCurrentItem() { }
+		public void VerifySort() { }
+	}
+
+	public partial class RecordPresenter
+	{
+		public static object TemplateRecordPresenterId { get; set; }
+		public Record Record { get; set; }
+		public bool IsHeaderRecord { get; set; }
+		public System.Windows.FrameworkElement TreeExpander { get; set; }
+		public bool HasHeaderContent { get; set; }
+		public System.Windows.FrameworkElement GetRecordContentSite() { return default; }
+		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.Controls.Panel panel) { return default; }
+		protected virtual void OnRecordChanged(Record oldRecord, Record newRecord) { }
+		protected virtual void OnRecordPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e) { }
+		internal virtual void PrepareContainerForItem(object item, bool isUsedForHeaderOnly) { }
+		public Infragistics.Windows.DataPresenter.FieldLayout FieldLayout { get; set; }
+		public object NestedContent { get; set; }
+		public System.Windows.FrameworkElement GetNestedContentSite() { return default; }
+		internal virtual ControlTemplate GetDefaultTemplateProperty( DependencyProperty templateProperty ) { return default; }
+		internal virtual string GetRecordDescription( ) { return default; }
+	}
+
+	public enum RecordResizingArea
+	{
+		CellsOnly,
+		RecordSelectorsOnly,
+	}
+
+	public partial class RecordSelector
+	{
+	}
+
+	public enum RecordType
+	{
+		SummaryRecord,
+		GroupByFieldLayout,
+	}
+
+	public partial class ReportLayoutInfo
+	{
+		public ReportLayoutInfo(double offset, double panelExtent, Infragistics.Windows.DataPresenter.FieldLayout fieldLayout) { }
+	}
+
+	public partial class ReportViewBase
+	{
+		public CellPageSpanStrategy CellPageSpanStrategy { get; set; }
+	}
+
+	public partial class SelectedCellCollection
+	{
+		public int Count { get; set; }
+	}
+
+	public enum SelectedDataItemsScope
+	{
+		RecordsOnly,
+		RecordsOrCells,
+	}
+
+	public partial class SelectedItemHolder
+	{
+		public SelectedItemHolder(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
+		public System.Collections.IEnumerable Cells { get; set; }
+		public System.Collections.IEnumerable Records { get; set; }
+		public System.Collections.IList Fields { get; set; }
+		public bool HasCells { get; set; }
+		public bool HasRecords { get; set; }
+		public bool HasFields { get; set; }
+			public bool IsSelectionSameForItemType(System.Type p1, Infragistics.Windows.DataPresenter.SelectedItemHolder selected) { return default; }
+		public void InternalClearSelection(bool p1, bool p2, bool p3, bool p4) { }
+	}
+
+	public partial class SelectedRecordCollection
+	{
+		public int Count { get; set; }
+	}
+
+	public enum SelectionDepthMode
+	{
+		Single,
+		VisibleOnly,
+	}
+
+	public partial class SortedFieldsToCollectionViewSynchronizer
+	{
+		public bool EnsureGroupDescriptionsSynchronized() { return default; }
+	}
+
+	public enum SortEvaluationMode
+	{
+		UseCollectionView,
+	}
+
+	public partial class SortingAction
+	{
+		public SortingAction(Infragistics.Windows.DataPresenter.Field p1, bool isInGroupByArea, System.Windows.Input.ModifierKeys modifiers) { }
+	}
+
+	public enum States
+	{
+		RecordLastDisplayed,
+		RecordFirstDisplayed,
+	}
+
+	public partial class SummaryDefinition
+	{
+		public object Calculator { get; set; }
+		public object Key { get; set; }
+		public object SourceFieldName { get; set; }
+		public string PositionFieldName { get; set; }
+		public bool IsVisible { get; set; }
+			public System.Windows.Input.ModifierKeys Modifiers { get; set; }
+		public int TickCount { get; set; }
+	}
+
+	public partial class SummaryDefinitionCollection
+	{
+			public int SummariesVersion { get; set; }
+	}
+
+	public partial class SummaryDisplayAreaContext
+	{
+	}
+
+	public partial class SummaryRecord
+	{
+		public SummaryDisplayAreaContext SummaryDisplayAreaContext { get; set; }
+		public System.Collections.Generic.IEnumerable<SummaryResult> SummaryResults { get; set; }
+	}
+
+	public partial class SummaryResult
+	{
+		public Infragistics.Windows.DataPresenter.Field PositionFieldResolved { get; set; }
+	}
+
+	public partial class SummaryStringFormatsParser
+	{
+		public static bool IsValid(string value, out string errorMessage) { return default; }
+		public static object Parse(string stringFormats, out string error) { return default; }
+	}
+
+	public enum SummaryUIType
+	{
+		Default,
+		MultiSelectForNumericsOnly,
+	}
+
+	public enum SupportDataErrorInfo
+	{
+		CellsOnly,
+		RecordsAndCells,
+	}
+
+	public partial class TabularReportView
+	{
+		public double LevelIndentation { get; set; }
+	}
+
+	public partial class TemplateEditor
+	{
+		public static readonly System.Windows.DependencyProperty DisplayDataTemplateProperty;
+		public static readonly System.Windows.DependencyProperty DisplayDataTemplateSelectorProperty;
+		public static readonly System.Windows.DependencyProperty EditDataTemplateProperty;
+		public static readonly System.Windows.DependencyProperty EditDataTemplateSelectorProperty;
+	}
+
+	public partial class TemplateField
+	{
+		public static readonly System.Windows.DependencyProperty DisplayTemplateProperty;
+		public static readonly System.Windows.DependencyProperty DisplayTemplateSelectorProperty;
+		public static readonly System.Windows.DependencyProperty EditTemplateProperty;
+		public static readonly System.Windows.DependencyProperty EditTemplateSelectorProperty;
+	}
+
+	public partial class TextFieldBase
+	{
+		public static readonly System.Windows.DependencyProperty NullTextProperty;
+		public static readonly System.Windows.DependencyProperty ValueToDisplayTextConverterProperty;
+	}
+
+	public partial class TreeCellValuePresenter
+	{
+		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.Controls.Panel panel) { return default; }
+	}
+
+	public enum TreeViewFilterResultsDisplayMode
+	{
+		ShowWithAncestors,
+	}
+
+	public enum TreeViewTreeLineVisibility
+	{
+		Visible,
+	}
+
+	public enum UIOperation
+	{
+		FieldAutoSizing,
+		FieldResizing,
+		RecordResizing,
+	}
+
+	public partial class UnboundCell
+	{
+	}
+
+	public partial class UnboundField
+	{
+		public static readonly System.Windows.DependencyProperty BindingPathProperty;
+		public static readonly System.Windows.DependencyProperty BindingModeProperty;
+		public System.Windows.PropertyPath BindingPath { get; set; }
+		public object Binding { get; set; }
+		public object BindingMode { get; set; }
+	}
+
+	public partial class ViewableRecordCollection
+	{
+		public int Count { get; set; }
+		public int CountOfFixedRecordsOnBottom { get; set; }
+		public int CountOfFixedRecordsOnTop { get; set; }
+	}
+
+	public partial class ViewBase
+	{
+		internal protected virtual bool IsAutoFitWidthSupported { get; set; }
+		internal protected virtual bool IsAutoFitHeightSupported { get; set; }
+		public bool IsLogicalFieldWidthResizingAllowed { get; set; }
+			internal protected virtual System.Windows.Controls.Orientation LogicalOrientation { get; set; }
+		public System.Windows.Controls.ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
+		public System.Windows.Controls.ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
+		internal protected virtual bool IsGroupBySupported { get; set; }
+		public bool IsLogicalFieldHeightResizingAllowed { get; set; }
+		public bool HasLogicalOrientation { get; set; }
+	}
+
+	public enum ViewStateChangedAction
+	{
+		InvalidateMeasure,
+		InvalidateFieldLayouts,
+	}
+
+	public partial class VirtualizingDataRecordCellPanel
+	{
+		public static void ApplyTemplateRecursively(System.Windows.Controls.Control child) { }
+		public static System.Windows.Size GetTemplateItemSize(Infragistics.Windows.DataPresenter.Field p1, bool p2) { return default; }
+		public FieldGridBagLayoutManager GetResizeLayoutManager() { return default; }
+		public System.Windows.Size LayoutManagerSize { get; set; }
+		public void InitializeCachedDimensions() { }
+		public void ReleaseCachedDimensions() { }
+		public sbyte GetScrollableViewport(double paddedPanelExtent, bool p2) { return default; }
+	}
+
+	public enum VisibilityWhenGrouped
+	{
+		Show,
+	}
+
+	public partial class VisibleDataBlock
+	{
+		public static System.Collections.Generic.List<VisibleDataBlock> Create(System.Collections.Generic.List<RecordPresenter> p1) { return default; }
+		public RecordManager RecordManager { get; set; }
+		public object Fields { get; set; }
+	}
+
+	public partial class XamDataGrid
+	{
+	}
+
+	public partial class XamDataPresenter
+	{
+	}
+
+	public static partial class GridUtilities
+	{
+		public static object NotifyCollectionChangedEventArgs_Reset { get; set; }
+		public static void ValidateNotNull(Infragistics.Windows.DataPresenter.FieldLayout fieldLayout) { }
+		public static RecordCollectionBase GetParentCollection(RecordCollectionBase records) { return default; }
+		public static bool AreKeysEqual(string p1, string propertyName) { return default; }
+		public static object CreateGridBagLayoutManager(Infragistics.Windows.DataPresenter.FieldLayout p1, object record) { return default; }
+		public static bool ShouldSerialize(Infragistics.Windows.DataPresenter.FieldLayout p1) { return default; }
+		public static double RoundToIntegralDevicePixel(double dpiFactor, double thickness) { return default; }
+		public static System.Windows.Point AdjustPoint(System.Windows.Point point1, double dpiFactor, System.Windows.Thickness thickness) { return default; }
+		public static void LogDebuggerError(string p1) { }
+		public static void NotifyCalcAdapter(object presenter, Infragistics.Windows.DataPresenter.FieldLayout p2, string p3, object p4) { }
+		public static ItemLayoutInfo[] ToArray(System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, ItemLayoutInfo>.ValueCollection values) { return default; }
+		public static bool AreClose(double p1, double nearOffset) { return default; }
+		public static void Swap(System.Collections.Generic.IComparer<ItemLayoutInfo>[] sortComparers, int p2, int p3) { }
+		public static Infragistics.Windows.DataPresenter.Field GetFieldFromControl(object childCellElement) { return default; }
+		public static System.Windows.Controls.ViewBase GetView(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public static void SetValue(bool[] rows, object row, object rowSpan, bool p4) { }
+		public static void SwapValues(ref int outerIndex, ref int innerIndex) { }
+		public static RecordManager GetFieldRecordManager(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.DataPresenter.Field field, bool p3) { return default; }
+		public static int Compare(object fixedLocation, object fixedLocation2) { return default; }
+		public static bool IsNullOrEmpty(object value) { return default; }
+		public static bool IncludesFixedButton(object p1) { return default; }
+		public static void LogDebuggerWarning(string p1) { }
+		public static ExpansionIndicator GetExpansionIndicator(DataRecordPresenter lastRecordPresenter) { return default; }
+		public static bool IsLabelAboveBelowCell(object cellContentAlignmentResolved) { return default; }
+		public static bool IsLabelLeftRightCell(object cellContentAlignmentResolved) { return default; }
+		public static void SetCurrentValueIfSourceDefault(Infragistics.Windows.DataPresenter.Field p1, object dataContextProperty, object p3) { }
+		public static bool IsVariableHeightRecordMode(object recordSizingMode) { return default; }
+	}
+
+	public partial class ItemLayoutInfo
+	{
+		public ItemLayoutInfo(int j, int i) { }
+		public ItemLayoutInfo(int column, int row, int columnSpan, int rowSpan) { }
+		public static bool HasSamePosition(ItemLayoutInfo oldItemLayoutInfo, ItemLayoutInfo newItemLayoutInfo) { return default; }
+		public static bool AreEqual(ItemLayoutInfo original, ItemLayoutInfo value) { return default; }
+		public static ItemLayoutInfo Create(Infragistics.Windows.DataPresenter.Field p1, FieldPosition position) { return default; }
+		public void SetPosition(FieldPosition position) { }
+		public void UpdateExplicitSetPositionTimeStamp() { }
+		public int Column { get; set; }
+		public int ColumnSpan { get; set; }
+		public int Row { get; set; }
+		public int RowSpan { get; set; }
+		public bool IsCollapsed { get; set; }
+		public ItemLayoutInfo Clone() { return default; }
+		private FixedFieldLocation _fixedLocation;
+		private object _explicitSetPositionTimeStamp;
+		public bool Contains(int column, int row) { return default; }
+		public int RowBottom { get; set; }
+		public int ColumnRight { get; set; }
+		public System.Windows.Visibility Visibility { get; set; }
+	}
+
+}
+

@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using SYSALIN;
+using SYSALIN.NA5.UI;
+using Xunit;
+
+namespace NA5.Tests
+{
+    /// <summary>
+    /// Runs the server stand-in on 127.0.0.1:6666 (the client's port) and logs the client in as
+    /// admin, the way the login dialog does.
+    /// </summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        public NA5Server.Server Server { get; private set; }
+
+        public ServerFixture()
+        {
+            Server = new NA5Server.Server();
+            Server.Start();
+            var login = new LoginVM();
+            login.LogonNode.SetText("host", "127.0.0.1");
+            login.LogonNode.SetText("user", "admin");
+            login.Password = NA5Server.Server.AdminPassword;
+            if (!login.Logon()) throw new InvalidOperationException("login failed");
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
+
+        /// <summary>
+        /// Runs a command's action. VMCommand.Execute only adds the wait cursor of the WPF main
+        /// window around it, which does not exist under Mono.
+        /// </summary>
+        public static void Run(VMCommand command, object parameter = null)
+        {
+            Assert.True(command.CanExecute(parameter));
+            var action = (Action<object>)typeof(VMCommand).GetField("_execute", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(command);
+            action(parameter);
+        }
+
+        public bool Called(string method)
+        {
+            lock (Server.Calls) return Server.Calls.Any(p => p.Key == method);
+        }
+    }
+
+    [CollectionDefinition("server")]
+    public class ServerCollection : ICollectionFixture<ServerFixture>
+    {
+    }
+}
