@@ -7,6 +7,8 @@ using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008;
 using Infragistics.Olap.Data.Base;
 using Infragistics.Olap.Xmla;
+using Result = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Result;
+using ResultAxis = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.ResultAxis;
 
 namespace Infragistics.Olap.Adomd
 {
@@ -34,7 +36,7 @@ namespace Infragistics.Olap.Adomd
 
             // The settings must be AdomdConnectionSettings, otherwise the cast throws; each call
             // opens a fresh client connection.
-            AdomdConnection adomdConnection = new Microsoft.AnalysisServices.AdomdClient.AdomdConnection(((AdomdConnectionSettings)connection.ConnectionSettings).ConnectionString);
+            var adomdConnection = new Microsoft.AnalysisServices.AdomdClient.AdomdConnection(((AdomdConnectionSettings)connection.ConnectionSettings).ConnectionString);
             adomdConnection.Open();
 
             var cmd = new Microsoft.AnalysisServices.AdomdClient.AdomdCommand(commandString, adomdConnection);

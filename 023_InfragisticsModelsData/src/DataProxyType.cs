@@ -52,7 +52,7 @@ namespace Infragistics.Models.Data
 		/// </summary>
 		/// <param name="targetType">Target type.</param>
 		/// <param name="generatedPropertyCount">Generated property count.</param>
-		public static DataProxyType Create(Type targetType, int generatedPropertyCount)
+		public static DataProxyType Create(Type targetType, int generatedPropertyCount = 0)
 		{
 			// Only IList decides whether the collection builder is used. Both builders are generic
 			// over the target type, which lets the instance factories be strongly typed lambdas

@@ -27,17 +27,13 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class ExpandableFieldRecordPresenter
 	{
-		public DataPresenterGeneric DataPresenterGeneric { get; set; }
-		public System.Windows.DependencyProperty TemplateGridViewProperty { get; set; }
-		public System.Windows.DependencyProperty TemplateCardViewProperty { get; set; }
+		public static readonly System.Windows.DependencyProperty TemplateGridViewProperty;
+		public static readonly System.Windows.DependencyProperty TemplateCardViewProperty;
 		public bool IsClearingBindings { get; set; }
-		public System.Windows.DependencyProperty IsExpandedProperty { get; set; }
+		public static readonly System.Windows.DependencyProperty IsExpandedProperty;
 		public void InvalidateGridViewPanelFlat() { }
 		public object ExpansionIndicatorVisibilityProperty { get; set; }
 		public void SetBinding(object expansionIndicatorVisibilityProperty, System.Windows.Data.Binding b) { }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 	}

@@ -23,7 +23,7 @@ namespace Infragistics.Windows.DataPresenter
     // users to wipe out our default style by setting the style property
     // to an instance of these element
 	[DesignTimeVisible(false)]
-	public class ExpandableFieldRecordPresenter : RecordPresenter
+	public partial class ExpandableFieldRecordPresenter : RecordPresenter
 	{
 		/// <summary>
 		/// Set once inside the lock and never reset, so the resource style is read at most once per

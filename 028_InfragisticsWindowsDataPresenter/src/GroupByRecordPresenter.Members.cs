@@ -27,17 +27,12 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class GroupByRecordPresenter
 	{
-		public DataPresenterGeneric DataPresenterGeneric { get; set; }
-		public System.Windows.DependencyProperty TemplateGridViewProperty { get; set; }
-		public System.Windows.DependencyProperty TemplateCardViewProperty { get; set; }
+		public static readonly System.Windows.DependencyProperty TemplateGridViewProperty;
+		public static readonly System.Windows.DependencyProperty TemplateCardViewProperty;
 		public void InvalidateGridViewPanelFlat() { }
 		public void InvalidateStyle() { }
-		public void SetValue(System.Windows.DependencyPropertyKey shouldDisplaySummaryCellsPropertyKey, bool shouldDisplayCells) { }
 		public void InitializeGroupByRecordContentVisibility(bool p1) { }
 		public void InitializeNestedContent(System.Windows.FrameworkElement nestedContent) { }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 	}

@@ -20,7 +20,7 @@ namespace Infragistics.Windows.DataPresenter
     // users to wipe out our default style by setting the style property
     // to an instance of these element
 	[DesignTimeVisible(false)]
-	public class GroupByRecordPresenter : RecordPresenter
+	public partial class GroupByRecordPresenter : RecordPresenter
 	{
 		/// <summary>
 		/// Tracks the group-by field's resolved style; replacing or clearing it on each record

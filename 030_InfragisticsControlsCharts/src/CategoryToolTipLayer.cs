@@ -546,7 +546,7 @@ namespace Infragistics.Controls.Charts
 			// RenderFrame hides the container too.
 			if (dataContexts.Count == 0)
 			{
-				this.CategoryToolTipView.HideTooltip();
+				this.CategoryToolTipView.HideContainer(container);
 				return;
 			}
 

@@ -277,12 +277,12 @@ namespace Infragistics.Controls.Charts
 			set
 			{
 				_selectedSlices.IsAttached = false;
-				_selectedSlices.Chart = this;
 				_selectedSlices = value;
+				_selectedSlices.Chart = this;
 				_selectedSlices.IsAttached = true;
 				_selectedSlices.UseForSelection = true;
-				foreach (SliceItem item in _selectedSlices)
-					item.Slice.IsSelected = true;
+				foreach (Slice item in _selectedSlices)
+					item.IsSelected = true;
 			}
 		}
 
@@ -299,12 +299,12 @@ namespace Infragistics.Controls.Charts
 			set
 			{
 				_explodedSlices.IsAttached = false;
-				_explodedSlices.Chart = this;
 				_explodedSlices = value;
+				_explodedSlices.Chart = this;
 				_explodedSlices.IsAttached = true;
 				_explodedSlices.UseForSelection = false;
-				foreach (SliceItem item in _explodedSlices)
-					item.Slice.IsExploded = true;
+				foreach (Slice item in _explodedSlices)
+					item.IsExploded = true;
 			}
 		}
 
@@ -376,7 +376,7 @@ namespace Infragistics.Controls.Charts
 		/// </summary>
 		/// <param name="slice">The slice to select or deselect.</param>
 		/// <param name="shouldSelect">Whether the slice should be selected or not.</param>
-		protected internal virtual void SelectSlice(SliceItem slice, bool shouldSelect)
+		protected internal virtual void SelectSlice(Slice slice, bool shouldSelect)
 		{
 			// Has no effect while AllowSliceSelection is false. The Contains checks keep Add from
 			// creating duplicates and Remove from running on absent slices.
@@ -402,7 +402,7 @@ namespace Infragistics.Controls.Charts
 		/// </summary>
 		/// <param name="slice">The slice to explode or un-explode.</param>
 		/// <param name="explode">Whether the slice should be exploded or not.</param>
-		protected internal virtual void ExplodeSlice(SliceItem slice, bool explode)
+		protected internal virtual void ExplodeSlice(Slice slice, bool explode)
 		{
 			// Has no effect while AllowSliceExplosion is false. The Contains checks keep the
 			// collection free of duplicates.

@@ -30,5 +30,7 @@ namespace Infragistics.Windows.DataPresenter
 		public void Initialize(object createDataRecordCallback, object initDataRecordCallback, object p3, object getDataObjectFromDataRecord) { }
 		public void ReinitializeSource(System.Collections.ObjectModel.ReadOnlyObservableCollection<object> items) { }
 		public void OnSource_CollectionChanged(Infragistics.Windows.DataPresenter.CollectionViewGroupInfo p1, object notifyCollectionChangedEventArgs_Reset) { }
+			private Disposable _disposable;
+		private System.Collections.Generic.IList<object> _source;
 	}
 }

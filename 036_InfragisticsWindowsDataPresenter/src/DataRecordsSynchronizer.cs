@@ -8,7 +8,7 @@ namespace Infragistics.Windows.DataPresenter
 	/// This class helps synchronize the DataRecords in a RecordCollectionBase collection with the 
 	/// data objects in a data object list.
 	/// </summary>
-	internal class DataRecordsSynchronizer : ListSynchronizer<object, DataRecord>
+	internal partial class DataRecordsSynchronizer : ListSynchronizer<object, DataRecord>
 	{
 		#region Member Variables
 

@@ -28,7 +28,8 @@ namespace Infragistics.Windows.DataPresenter
 	partial class GroupsSynchronizer
 	{
 		public void Initialize(object createGroupByRecordCallback, object initGroupByRecordCallback, object disposeGroupByRecord, object getGroupObjectFromGroupByRecord) { }
-		private Disposable _disposable;
-		private System.Collections.IList _source;
+		internal Disposable _disposable;
+		internal System.Collections.IList _source;
+			public void ReinitializeSource(System.Collections.ObjectModel.ReadOnlyObservableCollection<object> items) { }
 	}
 }

@@ -12,7 +12,7 @@ namespace Infragistics.Windows.DataPresenter
 	/// This class helps synchronize the groups in a GroupByRecord collection with the 
 	/// group objects in a group object list.
 	/// </summary>
-	internal class GroupsSynchronizer : ListSynchronizer<object, GroupByRecord>
+	internal partial class GroupsSynchronizer : ListSynchronizer<object, GroupByRecord>
 	{
 		#region Member Variables
 

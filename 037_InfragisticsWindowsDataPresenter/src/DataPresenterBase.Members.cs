@@ -28,50 +28,52 @@ namespace Infragistics.Windows.DataPresenter
 	partial class DataPresenterBase
 	{
 		public System.Collections.Generic.List<Infragistics.Windows.DataPresenter.RecordPresenter> GetRecordPresentersInView(bool p1, bool p2, bool p3, bool p4) { return default; }
-		public static string GetString(string p1) { return default; }
+		internal static string GetString(string name, params object[] args)
+		{
+			return SR.GetString(name, args);
+		}
 		public bool IsTreeView { get; set; }
-		public object CustomizationsManager { get; set; }
+		public CustomizationsManager CustomizationsManager { get; set; }
 		public bool HasFieldSettings { get; set; }
 		public FieldSettings FieldSettings { get; set; }
 		public Infragistics.Windows.DataPresenter.FieldLayout DefaultFieldLayout { get; set; }
 		public object ViewableRecords { get; set; }
-		public bool InternalSelectItem(Infragistics.Windows.DataPresenter.Field field, bool isSingleSelect, bool p3) { return default; }
+		public bool InternalSelectItem(object field, bool isSingleSelect, bool p3) { return default; }
 		public Infragistics.Windows.DataPresenter.SelectedItemHolder SelectedItems { get; set; }
 		public Infragistics.Windows.DataPresenter.Record[] GetRecordsInView(bool p1) { return default; }
 		public object ActiveRecordInternal { get; set; }
 		public bool IsReportControl { get; set; }
-		public void InternalRemoveLogicalChild(Infragistics.Windows.DataPresenter.DataRecordPresenter lastRecordPresenter) { }
+		public void InternalRemoveLogicalChild(System.Windows.Controls.Control lastRecordPresenter) { }
 		public Infragistics.Windows.DataPresenter.ViewBase CurrentViewInternal { get; set; }
 		public bool AutoFitResolved { get; set; }
 		public object AutoFit { get; set; }
-		public object History { get; set; }
+		public DataPresenterHistory History { get; set; }
 		public void BumpScrollCountRecalcVersion() { }
 		public Infragistics.Windows.DataPresenter.CellContainerGenerationMode SummaryCellContainerGenerationMode { get; set; }
-		public void InternalAddLogicalChild(Infragistics.Windows.DataPresenter.DataRecordPresenter recordPresenter) { }
+		public void InternalAddLogicalChild(System.Windows.Controls.Control recordPresenter) { }
 		public void BumpGroupByAreaStyleVersion() { }
 		public void DirtyFieldChooserFields() { }
-		public void InvalidateGeneratedStylesAsync(bool p1) { }
-		public System.Windows.UIElement CurrentPanel { get; set; }
-		private object _commandsBeingExecuted;
-		public System.Collections.Generic.IEnumerable<FieldLayout> FieldLayouts { get; set; }
+		public void InvalidateGeneratedStylesAsync(bool p1 = false) { }
+		public FrameworkElement CurrentPanel { get; set; }
+		internal int _commandsBeingExecuted;
+		public FieldLayoutCollection FieldLayouts { get; set; }
 		public bool ClearAllSelected() { return default; }
 		public bool DeleteSelectedRecords(bool p1) { return default; }
 		public Infragistics.Windows.DataPresenter.Record ActiveRecord { get; set; }
 		public Infragistics.Windows.DataPresenter.Cell ActiveCell { get; set; }
 		public void CommitChangesToRecord(Infragistics.Windows.DataPresenter.DataRecord record) { }
-		private object _recordWhoseChangesAreBeingDiscarded;
-		private RecordManager _recordManager;
-		private Infragistics.Windows.DataPresenter.Record _pivotRecord;
-		public void SetPivotMember(ref object pivotRecord, Infragistics.Windows.DataPresenter.DataRecord dataRecord) { }
-		private Infragistics.Windows.DataPresenter.Cell _pivotCell;
+		internal object _recordWhoseChangesAreBeingDiscarded;
+		internal RecordManager _recordManager;
+		internal Infragistics.Windows.DataPresenter.Record _pivotRecord;
+		internal Infragistics.Windows.DataPresenter.Cell _pivotCell;
 		public void BringRecordIntoView(Infragistics.Windows.DataPresenter.Record recordTarget) { }
-		private bool _invalidateGeneratedStylesPending;
+		internal bool _invalidateGeneratedStylesPending;
 		public void OnInvalidateGeneratedStyles() { }
-		private bool _isInPageUpDown;
-		private Infragistics.Windows.Commands.CommandWrapper _asyncCommand;
+		internal bool _isInPageUpDown;
+		internal AsyncCommand _asyncCommand;
 		public void SelectFirstOrLastDisplayedRecord(bool p1, bool augment, bool toggle) { }
 		public Infragistics.Windows.DataPresenter.Cell GetNavigationTargetCell(Infragistics.Windows.DataPresenter.Cell activeCell, Infragistics.Windows.DataPresenter.PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, Infragistics.Windows.DataPresenter.PanelSiblingNavigationStyle panelSiblingNavigationStyle) { return default; }
-		private bool _snaking;
+		internal bool _snaking;
 		public void BringCellIntoView(Infragistics.Windows.DataPresenter.Cell targetCell) { }
 		public Infragistics.Windows.DataPresenter.DataRecord FirstOverallDataRecord { get; set; }
 		public Infragistics.Windows.DataPresenter.DataRecord LastOverallDataRecord { get; set; }
@@ -79,111 +81,113 @@ namespace Infragistics.Windows.DataPresenter
 		public void ClearActiveCell() { }
 		public bool EndEditMode(bool p1, bool p2) { return default; }
 		public bool IsUndoEnabled { get; set; }
-		private object _history;
-		public object ClipboardOperationInfo { get; set; }
+		internal DataPresenterHistory _history;
+		public ClipboardOperationInfo ClipboardOperationInfo { get; set; }
 		public Infragistics.Windows.DataPresenter.Record GetRecord(Infragistics.Windows.Commands.ExecuteCommandInfo commandInfo) { return default; }
 		public void ShowFieldChooser(Infragistics.Windows.DataPresenter.FieldLayout fieldLayout, bool p2, bool p3) { }
-		public Infragistics.Windows.DataPresenter.DataPresenterCommands ExportHelper { get; set; }
-		private bool _isSettingSelectedDataItems;
+		public DataPresenterExportHelper ExportHelper { get; set; }
+		internal bool _isSettingSelectedDataItems;
 		public Infragistics.Windows.DataPresenter.SelectedDataItemsScope SelectedDataItemsScope { get; set; }
 		public object[] SelectedDataItems { get; set; }
-		private Infragistics.Windows.DataPresenter.SelectedItemHolder _selectedItems;
-		public object SelectedDataItemsProperty { get; set; }
-		public void SetCurrentValue(object selectedDataItemsProperty, object[] resultItemsArray) { }
-		private System.WeakReference _previousSelectedRecord;
-		public object SelectedDataItemProperty { get; set; }
-		private bool _processingFieldAutoSize;
-		private System.Collections.IList _fieldLayoutsAutoSizePending;
-		private object _pendingFieldAutoSize;
-		public object OnPerformFieldAutoSize { get; set; }
+		internal Infragistics.Windows.DataPresenter.SelectedItemHolder _selectedItems;
+		public System.Windows.DependencyProperty SelectedDataItemsProperty { get; set; }
+		internal System.WeakReference _previousSelectedRecord;
+		public System.Windows.DependencyProperty SelectedDataItemProperty { get; set; }
+		internal bool _processingFieldAutoSize;
+		internal System.Collections.IList _fieldLayoutsAutoSizePending;
+		internal object _pendingFieldAutoSize;
+		private object OnPerformFieldAutoSize(object arg)
+		{
+			this._pendingFieldAutoSize = null;
+			return null;
+		}
 		public void WireLayoutUpdated(MethodDelegate p1) { }
 		public object OnLayoutUpdated { get; set; }
 		public bool IsFixedFieldsSupportedResolved { get; set; }
 		public bool IsExportControl { get; set; }
-		private object _treeFilterManager;
-		private object _dataSourceRootList;
-		private DataSourceRootListChangeListener _dataSourceRootListChangeListener;
-		public object HorizontalScrollBarVisibilityPropertyKey { get; set; }
-		public void SetValue(object horizontalScrollBarVisibilityPropertyKey, object p2) { }
-		public object VerticalScrollBarVisibilityPropertyKey { get; set; }
-		private object _activeRecord;
-		private object _activeCell;
+		internal GridUtilities.TreeViewFilterManager _treeFilterManager;
+		internal object _dataSourceRootList;
+		internal DataSourceRootListChangeListener _dataSourceRootListChangeListener;
+		public System.Windows.DependencyProperty HorizontalScrollBarVisibilityPropertyKey { get; set; }
+		public System.Windows.DependencyProperty VerticalScrollBarVisibilityPropertyKey { get; set; }
+		internal object _activeRecord;
+		internal object _activeCell;
 		public Infragistics.Windows.DataPresenter.FieldSettings FieldSettingsIfAllocated { get; set; }
 		public void RemoveStatusControl(object internalStatusControl) { }
-		private System.Windows.Controls.Grid _contentSiteGrid;
+		internal System.Windows.Controls.Grid _contentSiteGrid;
 		public void GetGroupByAndDataAreaRows(ref int groupByAreaRow, ref int dataAreaRow) { }
-		private System.Windows.Controls.Grid _dataAreaGrid;
+		internal System.Windows.Controls.Grid _dataAreaGrid;
 		public System.Windows.UIElement CurrentRecordListControl { get; set; }
-		private object _contentSiteDataAreaContent;
+		internal object _contentSiteDataAreaContent;
 		public Infragistics.Windows.DataPresenter.GroupByAreaBase GetGroupByAreaResolved(bool p1) { return default; }
 		public void AddStatusControl(object internalStatusControl) { }
 		public object DataSource { get; set; }
-		private System.Collections.IList _dataItems;
+		internal System.Collections.IList _dataItems;
 		public void InitializeRecordManagerDataSource() { }
 		public Infragistics.Windows.DataPresenter.GroupByAreaLocation GroupByAreaLocation { get; set; }
-		private object _pendingSelectedDataItemsOperation;
-		private Infragistics.Windows.DataPresenter.Field _pivotField;
+		internal object _pendingSelectedDataItemsOperation;
+		internal Infragistics.Windows.DataPresenter.Field _pivotField;
 		public System.Collections.Generic.IList<Infragistics.Windows.DataPresenter.FieldLayoutItemBase> GetAllResizableFieldItems(Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel dataRecordCellArea, Infragistics.Windows.DataPresenter.Field field, bool isLabel, bool resizeInXAxis, bool p5) { return default; }
-		public bool VerifyOperationIsAllowed(Infragistics.Windows.DataPresenter.UIOperation fieldAutoSizing) { return default; }
+		public bool VerifyOperationIsAllowed(object fieldAutoSizing) { return default; }
 		public object Records { get; set; }
-		private bool _initialResizeIsPending;
+		internal bool _initialResizeIsPending;
 		public void AddVisualChild(System.Windows.FrameworkElement resizerBar) { }
-		private ResizeController _resizeController;
+		internal ResizeController _resizeController;
 		public void InitializeSpacingOnResizeController() { }
-		private bool _isDerived;
-		private bool? _cachedAutoFit;
+		internal bool _isDerived;
+		internal bool? _cachedAutoFit;
 		public static readonly System.Windows.DependencyProperty AutoFitProperty;
-		private bool _cachedIsNestedDataDisplayEnabled;
+		internal bool _cachedIsNestedDataDisplayEnabled;
 		public static readonly System.Windows.DependencyProperty IsNestedDataDisplayEnabledProperty;
-		private Infragistics.Windows.DataPresenter.CellContainerGenerationMode _cachedCellContainerGenerationMode;
+		internal Infragistics.Windows.DataPresenter.CellContainerGenerationMode _cachedCellContainerGenerationMode;
 		public static readonly System.Windows.DependencyProperty CellContainerGenerationModeProperty;
-		private bool _cachedIsUndoEnabled;
+		internal bool _cachedIsUndoEnabled;
 		public static readonly System.Windows.DependencyProperty IsUndoEnabledProperty;
-		public bool GetValue(object isUndoEnabledProperty) { return default; }
-		public object OnUnloaded { get; set; }
+		private void OnUnloaded(object sender, RoutedEventArgs e)
+		{
+		}
 		public static readonly System.Windows.DependencyProperty GroupByAreaProperty;
-		private Infragistics.Windows.DataPresenter.FixedAreaScrollHelper _fixedScrollHelper;
-		private Infragistics.Controls.TouchScrollHelper _scrollHelper;
-		private System.Windows.Size _lastMeasureSize;
+		internal Infragistics.Windows.DataPresenter.FixedAreaScrollHelper _fixedScrollHelper;
+		internal Infragistics.Controls.TouchScrollHelper _scrollHelper;
+		internal System.Windows.Size _lastMeasureSize;
 		public void BumpGridMeasureVersion() { }
-		private GroupByArea _groupByArea;
+		internal GroupByArea _groupByArea;
 		public static readonly System.Windows.DependencyProperty FieldLayoutSettingsProperty;
-		public void CoerceValue(object fieldLayoutSettingsProperty) { }
 		public static readonly System.Windows.DependencyProperty FieldSettingsProperty;
-		public static object ViewableRecordsPropertyKey { get; set; }
+		public static System.Windows.DependencyProperty ViewableRecordsPropertyKey { get; set; }
 		public RecordManager RecordManager { get; set; }
 		public bool IsApplyingCustomizations { get; set; }
-		private Infragistics.Windows.DataPresenter.SummaryDefinition _lastKeyDownInfo;
-		private Infragistics.Windows.DataPresenter.DataPresenterBase _fieldDragManager;
-		private System.Windows.Input.MouseButtonEventArgs _previewMouseDownArgs;
-		private int _renderVersion;
-		public static object RenderVersionPropertyKey { get; set; }
+		internal KeyDownInfo _lastKeyDownInfo;
+		internal Infragistics.Windows.DataPresenter.DataPresenterBase _fieldDragManager;
+		internal System.Windows.Input.MouseButtonEventArgs _previewMouseDownArgs;
+		internal int _renderVersion;
+		public static System.Windows.DependencyProperty RenderVersionPropertyKey { get; set; }
 		public static readonly System.Windows.DependencyProperty SortRecordsByDataTypeProperty;
 		public void BumpSortVersion() { }
 		public static readonly System.Windows.DependencyProperty DataSourceProperty;
-		public static object DataSourceInternalPropertyKey { get; set; }
+		public static System.Windows.DependencyProperty DataSourceInternalPropertyKey { get; set; }
 		public static readonly System.Windows.DependencyProperty DataSourceInternalProperty;
 		public bool IsExporting { get; set; }
 		public bool SuppressExportingDataSourceException { get; set; }
-		private bool _dataSourceHasBeenCleared;
+		internal bool _dataSourceHasBeenCleared;
 		public void ClearUndoHistory() { }
-		private int _fieldLayoutAutoSizeViewableCount;
+		internal int _fieldLayoutAutoSizeViewableCount;
 		public void ResetAllRecordsAutoSizeMaxDepth() { }
 		public void OnProcessSortCriteria(object defaultFieldLayout) { }
-		private object _dataSourceRootChildListWrappers;
+		internal object _dataSourceRootChildListWrappers;
 		public void ClearActiveRecord(bool p1) { }
 		public static readonly System.Windows.DependencyProperty GroupByAreaLocationProperty;
 		public static readonly System.Windows.DependencyProperty GroupByAreaStyleProperty;
 		public void SetGroupByAreaStyle() { }
 		public static readonly System.Windows.DependencyProperty GroupByAreaFieldLabelStyleProperty;
 		public static readonly System.Windows.DependencyProperty GroupByAreaFieldLabelStyleSelectorProperty;
-		private System.ComponentModel.INotifyPropertyChanged _x_FieldSettings;
-		private System.ComponentModel.INotifyPropertyChanged _x_FieldLayoutSettings;
+		internal System.ComponentModel.INotifyPropertyChanged _x_FieldSettings;
+		internal System.ComponentModel.INotifyPropertyChanged _x_FieldLayoutSettings;
 		public static readonly System.Windows.DependencyProperty CurrentViewProperty;
-		private System.Windows.UIElement _rootRecordListControl;
+		internal System.Windows.UIElement _rootRecordListControl;
 		public void OnIsFocusWithinChanged(bool p1) { }
-		private object _defaultConverterCulture;
-		public void RaiseEventHelper(Infragistics.Windows.DataPresenter.Events.AssigningFieldLayoutToItemEventArgs args) { }
+		internal object _defaultConverterCulture;
+		public void RaiseEventHelper(System.EventArgs args) { }
 		public static readonly System.Windows.RoutedEvent AssigningFieldLayoutToItemEvent;
 		public static readonly System.Windows.RoutedEvent QuerySummaryResultEvent;
 		public System.Globalization.CultureInfo DefaultConverterCulture { get; set; }
@@ -191,7 +195,7 @@ namespace Infragistics.Windows.DataPresenter
 		public static readonly System.Windows.RoutedEvent CellActivatingEvent;
 		public static readonly System.Windows.RoutedEvent CellChangedEvent;
 		public static readonly System.Windows.RoutedEvent CellDeactivatingEvent;
-		private System.EventHandler<Infragistics.Windows.DataPresenter.Events.CellsInViewChangedEventArgs> _cellsInViewChangedEventHandler;
+		internal System.EventHandler<Infragistics.Windows.DataPresenter.Events.CellsInViewChangedEventArgs> _cellsInViewChangedEventHandler;
 		public static readonly System.Windows.RoutedEvent CellUpdatingEvent;
 		public static readonly System.Windows.RoutedEvent CellUpdatedEvent;
 		public static readonly System.Windows.RoutedEvent ClipboardCopyingEvent;
@@ -199,16 +203,16 @@ namespace Infragistics.Windows.DataPresenter
 		public static readonly System.Windows.RoutedEvent ClipboardPastingEvent;
 		public static readonly System.Windows.RoutedEvent CustomFilterSelectionControlOpeningEvent;
 		public static readonly System.Windows.RoutedEvent DataErrorEvent;
-		private object _dataValueChanged;
+		internal EventHandler<DataValueChangedEventArgs> _dataValueChanged;
 		public static readonly System.Windows.RoutedEvent DataValueChangedEvent;
 		public static readonly System.Windows.RoutedEvent EditModeEndedEvent;
 		public static readonly System.Windows.RoutedEvent EditModeEndingEvent;
 		public static readonly System.Windows.RoutedEvent EditModeStartedEvent;
 		public static readonly System.Windows.RoutedEvent EditModeStartingEvent;
 		public static readonly System.Windows.RoutedEvent EditModeValidationErrorEvent;
-		private object _executingCommand;
+		internal EventHandler<Infragistics.Windows.Controls.Events.ExecutingCommandEventArgs> _executingCommand;
 		public static readonly System.Windows.RoutedEvent ExecutingCommandEvent;
-		private object _executedCommand;
+		internal EventHandler<Infragistics.Windows.Controls.Events.ExecutedCommandEventArgs> _executedCommand;
 		public static readonly System.Windows.RoutedEvent ExecutedCommandEvent;
 		public static readonly System.Windows.RoutedEvent FieldChooserOpeningEvent;
 		public static readonly System.Windows.RoutedEvent FieldLayoutInitializingEvent;
@@ -217,59 +221,59 @@ namespace Infragistics.Windows.DataPresenter
 		public static readonly System.Windows.RoutedEvent FieldPositionChangingEvent;
 		public static readonly System.Windows.RoutedEvent GroupingEvent;
 		public static readonly System.Windows.RoutedEvent GroupedEvent;
-		private object _initializeCellValuePresenter;
+		internal EventHandler<InitializeCellValuePresenterEventArgs> _initializeCellValuePresenter;
 		public static readonly System.Windows.RoutedEvent InitializeCellValuePresenterEvent;
-		private object _initializeRecord;
+		internal EventHandler<InitializeRecordEventArgs> _initializeRecord;
 		public static readonly System.Windows.RoutedEvent InitializeRecordEvent;
-		private object _cachedInitializeRecordEventSuppressed;
+		internal object _cachedInitializeRecordEventSuppressed;
 		public bool IsEventSuppressed(object initializeRecordEvent) { return default; }
 		public bool SuspendInitializeRecordFor(Infragistics.Windows.DataPresenter.Record record) { return default; }
 		public void ResumeInitializeRecordFor(Infragistics.Windows.DataPresenter.Record record) { }
 		public static readonly System.Windows.RoutedEvent InitializeTemplateAddRecordEvent;
-		private object _recordActivated;
+		internal EventHandler<RecordActivatedEventArgs> _recordActivated;
 		public static readonly System.Windows.RoutedEvent RecordActivatedEvent;
-		public object RecordActivatingEvent { get; set; }
-		private System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordActivatingEventArgs> _recordActivatingDelegate;
-		public object RecordAddingEvent { get; set; }
-		public object RecordAddedEvent { get; set; }
-		public object RecordCollapsedEvent { get; set; }
-		public object RecordCollapsingEvent { get; set; }
-		public object RecordDeactivatingEvent { get; set; }
-		private System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordDeactivatingEventArgs> _recordDeactivatingDelegate;
-		public object RecordFixedLocationChangedEvent { get; set; }
-		public object RecordFixedLocationChangingEvent { get; set; }
-		public object RecordsDeletedEvent { get; set; }
-		public object RecordsDeletingEvent { get; set; }
-		public object RecordExpandedEvent { get; set; }
-		public object RecordExpandingEvent { get; set; }
-		public object RecordFilterChangedEvent { get; set; }
-		public object RecordFilterChangingEvent { get; set; }
-		public object RecordFilterDropDownItemInitializingEvent { get; set; }
-		public object RecordFilterDropDownOpeningEvent { get; set; }
-		public object RecordFilterDropDownPopulatingEvent { get; set; }
-		public object RecordUpdateCancelingEvent { get; set; }
-		public object RecordUpdateCanceledEvent { get; set; }
-		public object RecordUpdatingEvent { get; set; }
-		public object RecordUpdatedEvent { get; set; }
-		public object SelectedItemsChangedEvent { get; set; }
-		private object _selectedItemsChangePending;
-		public object SelectedItemsChangingEvent { get; set; }
-		public object SortingEvent { get; set; }
-		public object SortedEvent { get; set; }
-		public object RecordsInViewChangedEvent { get; set; }
-		private System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordsInViewChangedEventArgs> _recordsInViewChangedDelegate;
+		public System.Windows.RoutedEvent RecordActivatingEvent { get; set; }
+		internal System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordActivatingEventArgs> _recordActivatingDelegate;
+		public System.Windows.RoutedEvent RecordAddingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordAddedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordCollapsedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordCollapsingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordDeactivatingEvent { get; set; }
+		internal System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordDeactivatingEventArgs> _recordDeactivatingDelegate;
+		public System.Windows.RoutedEvent RecordFixedLocationChangedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordFixedLocationChangingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordsDeletedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordsDeletingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordExpandedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordExpandingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordFilterChangedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordFilterChangingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordFilterDropDownItemInitializingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordFilterDropDownOpeningEvent { get; set; }
+		public System.Windows.RoutedEvent RecordFilterDropDownPopulatingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordUpdateCancelingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordUpdateCanceledEvent { get; set; }
+		public System.Windows.RoutedEvent RecordUpdatingEvent { get; set; }
+		public System.Windows.RoutedEvent RecordUpdatedEvent { get; set; }
+		public System.Windows.RoutedEvent SelectedItemsChangedEvent { get; set; }
+		internal object _selectedItemsChangePending;
+		public System.Windows.RoutedEvent SelectedItemsChangingEvent { get; set; }
+		public System.Windows.RoutedEvent SortingEvent { get; set; }
+		public System.Windows.RoutedEvent SortedEvent { get; set; }
+		public System.Windows.RoutedEvent RecordsInViewChangedEvent { get; set; }
+		internal System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordsInViewChangedEventArgs> _recordsInViewChangedDelegate;
 		public int ScrollVersion { get; set; }
-		private object _postRecordsInViewChangedOperation;
-		public object SummaryResultChangedEvent { get; set; }
-		public object SummarySelectionControlClosedEvent { get; set; }
+		internal object _postRecordsInViewChangedOperation;
+		public System.Windows.RoutedEvent SummaryResultChangedEvent { get; set; }
+		public System.Windows.RoutedEvent SummarySelectionControlClosedEvent { get; set; }
 		public Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel GetCellPanelForResize(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.DataPresenter.Record record) { return default; }
 		public Infragistics.Windows.DataPresenter.Field GetFieldForRecordResize(Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager manager) { return default; }
 		public void ConstrainFixedFieldMaxExtent(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.Resizing.ResizeConstraints constraints, Infragistics.Windows.DataPresenter.Field field, Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel cellPanelForResize) { }
 		public void RemoveVisualChild(System.Windows.FrameworkElement resizerBar) { }
-		private bool _bypassScrollIntoView;
-		private Infragistics.Windows.Selection.ISelectableItem _itemPendingScrollItemIntoView;
+		internal bool _bypassScrollIntoView;
+		internal Infragistics.Windows.Selection.ISelectableItem _itemPendingScrollItemIntoView;
 		public void BringFieldIntoView(Infragistics.Windows.DataPresenter.Field field) { }
-		public object SelectionSnapshot { get; set; }
+		public SelectionSnapshot SelectionSnapshot { get; set; }
 		public bool InternalSelectRange(Infragistics.Windows.Selection.ISelectableItem item, bool p2, bool p3) { return default; }
 		public double CalculateScrollOffsetFactorInRecords(Infragistics.Windows.Scrolling.ScrollSpeed speed, double viewportWidth) { return default; }
 		public double CalculateScrollOffsetFactorInPixels(Infragistics.Windows.Scrolling.ScrollSpeed speed, double viewportWidth) { return default; }
@@ -277,5 +281,72 @@ namespace Infragistics.Windows.DataPresenter
 		public void InvalidateItemsHost() { }
 			public Infragistics.Windows.DataPresenter.Record DragField { get; set; }
 		public void OnDragEnd(System.Windows.Input.MouseEventArgs e, bool p2) { }
+			public bool IsSynchronousControl { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get; set; }
+
+		internal void SetPivotMember<T>(ref T member, T value) where T : class
+		{
+			member = value;
+		}
+
+		SelectionStrategyBase ISelectionHost.GetSelectionStrategyForItem(ISelectableItem item)
+		{
+			// One strategy per presenter; it selects through this host.
+			if (_selectionStrategy == null)
+				_selectionStrategy = new DataPresenterSelectionStrategy(this);
+
+			return _selectionStrategy;
+		}
+
+		void ISelectionHost.SetPivotItem(ISelectableItem item, bool isRangeSelect)
+		{
+			Record record = item as Record;
+			Cell cell = item as Cell;
+			Field field = item as Field;
+
+			if (record != null)
+				this.SetPivotMember<Record>(ref this._pivotRecord, record);
+			else if (cell != null)
+				this.SetPivotMember<Cell>(ref this._pivotCell, cell);
+			else if (field != null)
+				this.SetPivotMember<Field>(ref this._pivotField, field);
+		}
+
+		long ICommandHost.GetCurrentState(long statesToQuery)
+		{
+			long state = 0L;
+			Record[] recordsInView = this.GetRecordsInView(false);
+			IList viewable = this.ViewableRecords as IList;
+
+			if (viewable != null && viewable.Count > 0 && recordsInView != null && recordsInView.Length > 0)
+			{
+				if (recordsInView[0] == viewable[0])
+					state |= (long)States.RecordFirstDisplayed;
+
+				if (recordsInView[recordsInView.Length - 1] == viewable[viewable.Count - 1])
+					state |= (long)States.RecordLastDisplayed;
+			}
+
+			return state & statesToQuery;
+		}
+
+		int IViewPanelInfo.OverallScrollCount
+		{
+			get
+			{
+				IList viewable = this.ViewableRecords as IList;
+				return viewable != null ? viewable.Count : 0;
+			}
+		}
+
+		bool IWeakEventListener.ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
+		{
+			// The root list of the data source changed: the scroll count must be recounted.
+			_cachedOverallScrollCountDirty = true;
+			this.InvalidateMeasure();
+			return true;
+		}
+
+		private SelectionStrategyBase _selectionStrategy;
 	}
 }

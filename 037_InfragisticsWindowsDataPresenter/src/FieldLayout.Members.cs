@@ -33,32 +33,32 @@ namespace Infragistics.Windows.DataPresenter
 		public TemplateDataRecordCache TemplateDataRecordCache { get; set; }
 		public Infragistics.Windows.DataPresenter.FieldCollection Fields { get; set; }
 		public bool AutoGenerateFieldsResolved { get; set; }
-		private bool _fieldLayoutInitializedEventRaised;
+		internal bool _fieldLayoutInitializedEventRaised;
 		public string GetLabelFromPropertyDescriptor(System.ComponentModel.PropertyDescriptor propertyDescriptor, object source) { return default; }
 		public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
 		public bool IsHorizontal { get; set; }
 		public System.Collections.Generic.IEnumerable<Field> GetAllFields(bool p1) { return default; }
-		private Infragistics.Windows.DataPresenter.FieldLayout _alignmentFieldLayout;
-		private System.Collections.IList _summaryDefinitions;
+		internal Infragistics.Windows.DataPresenter.FieldLayout _alignmentFieldLayout;
+		internal SummaryDefinitionCollection _summaryDefinitions;
 		public Infragistics.Windows.DataPresenter.SummaryDefinitionCollection SummaryDefinitions { get; set; }
 		public Infragistics.Windows.DataPresenter.Field GetFieldFromMappedField(object sourceFieldName) { return default; }
-		private System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, Infragistics.Windows.DataPresenter.Field> _fieldMap;
-		private System.Windows.DependencyObject _presenter;
+		internal System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, Infragistics.Windows.DataPresenter.Field> _fieldMap;
+		internal DataPresenterBase _presenter;
 		public Infragistics.Windows.DataPresenter.FieldLayout AlignmentFieldLayout { get; set; }
-		private bool _areFiltersSynchronized;
-		public object RecordFilters { get; set; }
-		private int _verifiedLayoutManagerVersion;
+		internal bool _areFiltersSynchronized;
+		public RecordFilterCollection RecordFilters { get; set; }
+		internal int _verifiedLayoutManagerVersion;
 		public int LayoutManagerVersion { get; set; }
-		private Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager _cellLayoutManager;
-		private Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager _labelLayoutManager;
-		private System.Collections.IList _sortedFields;
-		public System.Collections.IList SortedFields { get; set; }
-		private Infragistics.Windows.DataPresenter.LayoutInfo _fieldLayoutInfo;
-		private System.Collections.Generic.IEnumerable<Field> _fields;
-		private int _totalColumnsGenerated;
-		private int _totalRowsGenerated;
-		private bool _cachedHasSeparateHeader;
-		public System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey { get; set; }
+		internal Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager _cellLayoutManager;
+		internal Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager _labelLayoutManager;
+		internal System.Collections.IList _sortedFields;
+		public FieldSortDescriptionCollection SortedFields { get; set; }
+		internal Infragistics.Windows.DataPresenter.LayoutInfo _fieldLayoutInfo;
+		internal FieldCollection _fields;
+		internal int _totalColumnsGenerated;
+		internal int _totalRowsGenerated;
+		internal bool _cachedHasSeparateHeader;
+		internal static readonly System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey;
 		public bool ShouldSerializeSettings() { return default; }
 		public bool ShouldSerializeDescription() { return default; }
 		public bool ShouldSerializeFields() { return default; }
@@ -66,44 +66,43 @@ namespace Infragistics.Windows.DataPresenter
 		public bool ShouldSerializeRecordFilters() { return default; }
 		public bool ShouldSerializeSummaryDefinitions() { return default; }
 		public bool ShouldSerializeKey() { return default; }
-		private AutoFitState _autoFitState;
-		private Infragistics.Windows.DataPresenter.FieldLayoutTemplateGenerator _styleGenerator;
+		internal AutoFitState _autoFitState;
+		internal Infragistics.Windows.DataPresenter.FieldLayoutTemplateGenerator _styleGenerator;
 		public void InvalidateGeneratedStyles(bool p1, bool p2) { }
-		public void OnPropertyChanged(string p1) { }
-		private System.Collections.Generic.List<System.WeakReference> _propertyDescriptorProviders;
-		private bool _areTreeFieldMappingsDirty;
+		internal System.Collections.Generic.List<System.WeakReference> _propertyDescriptorProviders;
+		internal bool _areTreeFieldMappingsDirty;
 		public bool IsInitialized { get; set; }
-		private bool _isVerifyingTreeMappings;
+		internal bool _isVerifyingTreeMappings;
 		public int GroupByVersion { get; set; }
 		public bool HasFieldSettings { get; set; }
 		public FieldSettings FieldSettings { get; set; }
 		public static readonly System.Windows.DependencyProperty GridColumnWidthVersionProperty;
 		public Infragistics.Windows.DataPresenter.ChildRecordsDisplayOrder ChildRecordsDisplayOrderResolved { get; set; }
-		private Infragistics.Windows.DataPresenter.PlaceholderField[] _placeholderFields;
-		private int _placeholderFieldsVersion;
-		private object _autoSizeInfo;
+		internal Infragistics.Windows.DataPresenter.PlaceholderField[] _placeholderFields;
+		internal int _placeholderFieldsVersion;
+		internal object _autoSizeInfo;
 		public Infragistics.Windows.DataPresenter.Field ParentField { get; set; }
-		private Infragistics.Windows.DataPresenter.Field _treeField;
+		internal Infragistics.Windows.DataPresenter.Field _treeField;
 		public Infragistics.Windows.DataPresenter.Field TreeField { get; set; }
-		private Infragistics.Windows.DataPresenter.FieldLayoutSettings _settings;
+		internal Infragistics.Windows.DataPresenter.FieldLayoutSettings _settings;
 		public object InternalVersionProperty { get; set; }
-		private object _autoGeneratedPositions;
+		internal Infragistics.Windows.DataPresenter.LayoutInfo _autoGeneratedPositions;
 		public Infragistics.Windows.Selection.SelectionStrategyBase GetSelectionStrategyForItem(Infragistics.Windows.DataPresenter.Field field) { return default; }
 		public void BumpLayoutItemVersion() { }
 		public void DirtyFixedState() { }
 		public void BumpRecordIndentVersion() { }
-		private object _fieldCollectionChangePending;
-		private bool _hasUnboundFieldsWithoutBindings;
-		private bool _isInFieldInitialization;
-		private bool _areFieldsInitialized;
+		internal object _fieldCollectionChangePending;
+		internal bool _hasUnboundFieldsWithoutBindings;
+		internal bool _isInFieldInitialization;
+		internal bool _areFieldsInitialized;
 		public object DataContextProperty { get; set; }
 		public object DataContext { get; set; }
-		private Infragistics.Windows.DataPresenter.FieldSettings _cachedFieldSettings;
+		internal Infragistics.Windows.DataPresenter.FieldSettings _cachedFieldSettings;
 		public object OnFieldSettingsPropertyChanged { get; set; }
 		public void ProcessFieldLayoutSettingsPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e, object settings, Infragistics.Windows.DataPresenter.FieldLayout p3, bool p4, Infragistics.Windows.DataPresenter.FieldLayout p5, Infragistics.Windows.DataPresenter.DataPresenterBase presenterBase) { }
 		public int LayoutItemVersion { get; set; }
 		public bool IsDataRecordSizedToContent { get; set; }
-		private System.Collections.Generic.IEnumerable<Field> _pendingFieldsToRefresh;
+		internal System.Collections.Generic.IEnumerable<Field> _pendingFieldsToRefresh;
 		public void BumpRecordFilterVersion() { }
 		public int MaxFieldsToAutoGenerateResolved { get; set; }
 		public void OnPropertyDescriptorAdded(System.ComponentModel.PropertyDescriptor value, Infragistics.Windows.DataPresenter.PropertyDescriptorProvider provider) { }
@@ -117,9 +116,9 @@ namespace Infragistics.Windows.DataPresenter
 		public Infragistics.Windows.DataPresenter.DataRecord TemplateDataRecord { get; set; }
 		public bool WasRemovedFromCollection { get; set; }
 		public System.Windows.Size ExpansionIndicatorSize { get; set; }
-		public object SummaryDefinitionsIfAllocated { get; set; }
+		public Infragistics.Windows.DataPresenter.SummaryDefinitionCollection SummaryDefinitionsIfAllocated { get; set; }
 		public int InternalVersion { get; set; }
-		public object AutoSizeInfo { get; set; }
+		public AutoSizeFieldLayoutInfo AutoSizeInfo { get; set; }
 		public void OnFieldWidthHeightChanged() { }
 		public void BumpSpecialRecordsVersion() { }
 		public void BumpLayoutManagerVersion() { }

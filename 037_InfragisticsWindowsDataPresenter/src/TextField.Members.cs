@@ -27,6 +27,5 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class TextField
 	{
-		public void SetValue(System.Windows.DependencyProperty acceptsReturnProperty, bool? value) { }
 	}
 }

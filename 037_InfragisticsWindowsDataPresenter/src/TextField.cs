@@ -27,7 +27,7 @@ namespace Infragistics.Windows.DataPresenter
 	/// <seealso cref="NumericFieldBase"/>
 	/// <seealso cref="UnboundField"/>
 	/// <seealso cref="UnboundNumericField"/>
-	public class TextField : TextFieldBase
+	public partial class TextField : TextFieldBase
 	{
 		/// <summary>
 		/// Returns the default editor type used by the <see cref="EditAsType"/> property if it is explicitly set to null.

@@ -14,7 +14,7 @@ namespace Infragistics.Windows.DataPresenter
     /// This adorner draws tree connector lines over one area of the record panel, chosen by Area.
     /// In ArrangeOverride it clips itself to the column that holds the tree cell.
     /// </summary>
-    internal class TreeLineRenderer : AdornerEx
+    internal partial class TreeLineRenderer : AdornerEx
     {
         internal enum Area
         {

@@ -27,7 +27,6 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class TreeView
 	{
-		public void SetValue(System.Windows.DependencyProperty viewSettingsProperty, Infragistics.Windows.DataPresenter.TreeViewSettings viewSettings) { }
 		public void RaiseViewStateChanged(Infragistics.Windows.DataPresenter.Events.ViewStateChangedEventArgs p1) { }
 	}
 }

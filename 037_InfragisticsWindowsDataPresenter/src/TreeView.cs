@@ -15,7 +15,7 @@ namespace Infragistics.Windows.DataPresenter
 	/// View that implements GarnoZoTree style. Records are displayed in
 	/// a hierarchical fashion using the provided FieldLayout definitions.
 	/// </summary>
-	public class TreeView : GridViewBase
+	public partial class TreeView : GridViewBase
 	{
         #region Private Members
 

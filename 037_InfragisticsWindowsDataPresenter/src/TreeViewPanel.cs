@@ -15,7 +15,7 @@ namespace Infragistics.Windows.DataPresenter
     /// A <see cref="GridViewPanelFlat"/> that arranges the records of a <see cref="TreeView"/> and draws the tree lines between them.
     /// </summary>
     /// <seealso cref="TreeView"/>
-	public sealed class TreeViewPanel : GridViewPanelFlat
+	public sealed partial class TreeViewPanel : GridViewPanelFlat
 	{
 		#region Member Variables
 

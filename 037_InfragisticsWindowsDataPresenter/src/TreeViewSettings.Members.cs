@@ -27,6 +27,5 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class TreeViewSettings
 	{
-		public void SetValue(System.Windows.DependencyProperty filterResultsDisplayModeProperty, Infragistics.Windows.DataPresenter.TreeViewFilterResultsDisplayMode value) { }
 	}
 }

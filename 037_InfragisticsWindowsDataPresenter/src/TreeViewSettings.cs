@@ -11,7 +11,7 @@ namespace Infragistics.Windows.DataPresenter
     /// </summary>
     /// <see cref="DataPresenterBase.ViewSettings"/>
     /// <see cref="ViewSettingsBase"/>
-    public class TreeViewSettings : GridViewSettingsBase
+    public partial class TreeViewSettings : GridViewSettingsBase
     {
 
         #region Properties

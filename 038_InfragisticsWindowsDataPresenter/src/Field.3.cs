@@ -652,7 +652,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				InvalidValueBehavior ivb = Infragistics.Windows.Editors.InvalidValueBehavior.Default;
 
-				if ( this.GetIsEditorPropSet( Field.EditorPropId.InvalidValueBehavior ) )
+				if ( this.GetIsEditorPropSet( 1L << (int)Field.EditorPropId.InvalidValueBehavior ) )
 				{
 					InvalidValueBehavior? ivbLocal = this.InvalidValueBehavior;
 

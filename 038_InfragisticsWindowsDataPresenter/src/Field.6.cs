@@ -1211,9 +1211,8 @@ namespace Infragistics.Windows.DataPresenter
 		protected internal virtual void SynchronizeEditorProperty( string propertyName, ValueEditor editor, bool isInFilterCell )
 		{
 			// For a field that was ever a tree field, editor setting 22 is cleared on the editor
-			// while the field itself has no bit for it. Note that the mask 22L is the value 22,
-			// not bit 22.
-			if ( _wasEverTreeField && ( _editorPropsSetBits & 22L ) == 0L )
+			// while the field itself has no bit for it.
+			if ( _wasEverTreeField && ( _editorPropsSetBits & ( 1L << 22 ) ) == 0L )
 				this.ClearEditorProperty( editor, 22 );
 
 			// Nothing changed since the editor settings were last synced, so there is nothing to

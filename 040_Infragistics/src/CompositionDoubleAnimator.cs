@@ -112,6 +112,10 @@ namespace Infragistics
             {
                 this.TransitionProgress = this.From + ((this.To - this.From) * this.EasingFunction.Ease(_currentTime));
             }
+
+            PropertyChangedEventHandler handler = this.PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs("TransitionProgress"));
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Reports.Engine.Generic;
 using Infragistics.Reports.Expressions;
 
 namespace Infragistics.Reports.Engine

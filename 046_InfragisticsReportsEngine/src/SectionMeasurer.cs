@@ -1,5 +1,4 @@
 using Infragistics.Models.Data;
-using Infragistics.Reports.Engine.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Instance = Infragistics.Reports.Instance;

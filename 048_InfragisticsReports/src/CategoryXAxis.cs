@@ -5,7 +5,6 @@ namespace Infragistics.Reports
 	using System.Diagnostics.CodeAnalysis;
 	using System.Xml.Serialization;
 	using System.CodeDom.Compiler;
-	using Markup=Infragistics.Models.Data.Metadata.Markup;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
 	

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Controls.Reports.Serialization;
 using Infragistics.Models.Data;
-using Infragistics.Reports.Data;
 
 namespace Infragistics.Reports
 {

@@ -1,5 +1,4 @@
 using System.CodeDom.Compiler;
-using Infragistics.Controls.Reports.Serialization;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 

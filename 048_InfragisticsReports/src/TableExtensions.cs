@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Reports;
-using Infragistics.Reports.Util;
 
 namespace Infragistics.Reports {
   /// <summary>

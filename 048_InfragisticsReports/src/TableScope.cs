@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.DataFormats;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Reports;
 

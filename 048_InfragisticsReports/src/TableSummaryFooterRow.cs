@@ -1,5 +1,4 @@
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.DataFormats;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Reports;
 

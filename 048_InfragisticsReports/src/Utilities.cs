@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Media;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Reports.Expressions;
-using Infragistics.Shared;
 using Color = System.Windows.Media.Color;
 
 namespace Infragistics.Reports

@@ -124,7 +124,7 @@ namespace Infragistics.Controls.Grids
 			{
 				if (value)
 				{
-					this.GridLayout.Grid.SelectRow(this, PivotInvokeAction.Code);
+					this.GridLayout.Grid.SelectRow(this, PivotInvokeAction.Code, 1);
 				}
 				else
 				{

@@ -9,7 +9,6 @@ using System.ComponentModel.DataAnnotations;
 using Infragistics.Excel;
 using Infragistics.Excel.CalcEngine;
 using Infragistics.Olap.Data;
-using Infragistics.Olap.Dynamic;
 using Infragistics.Olap.FlatData;
 
 

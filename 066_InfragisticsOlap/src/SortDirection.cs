@@ -24,5 +24,9 @@ namespace Infragistics.Olap
 		/// Descending comparison of measure values preserving hierarchy order.
 		/// </summary>
 		BDESC,
+
+		Ascending = ASC,
+
+		Descending = DESC,
 	}
 }

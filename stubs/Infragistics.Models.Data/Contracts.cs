@@ -175,6 +175,12 @@ namespace Infragistics.Models.Data
 			this.OnChanged(DataCollectionChangedAction.Remove, item, index, null, -1);
 		}
 
+		public void InsertRange(int index, object[] items)
+		{
+			for (int i = 0; i < items.Length; i++)
+				this.Insert(index + i, items[i]);
+		}
+
 		public void RemoveRange(int index, int count)
 		{
 			for (int i = 0; i < count; i++)

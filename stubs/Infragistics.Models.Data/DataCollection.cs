@@ -33,6 +33,7 @@ namespace Infragistics.Models.Data
 		DataProperty OwnerProperty { get; }
 		DataObject Owner { get; }
 		void RemoveRange(int index, int count);
+		void InsertRange(int index, object[] items);
 		event EventHandler<DataCollectionChangedEventArgs> CollectionChanged;
 	}
 
@@ -159,6 +160,18 @@ namespace Infragistics.Models.Data
 				return false;
 			this.RemoveAt(index);
 			return true;
+		}
+
+		public void InsertRange(int index, object[] items)
+		{
+			if (items.Length == 0)
+				return;
+			for (int i = 0; i < items.Length; i++)
+				this.SetParent(default(T), (T)items[i]);
+			var typed = new T[items.Length];
+			Array.Copy(items, typed, items.Length);
+			_items.InsertRange(index, typed);
+			this.OnChanged(DataCollectionChangedAction.Add, null, -1, false, items, index, true);
 		}
 
 		public void RemoveAt(int index)

@@ -9,7 +9,7 @@ using Infragistics.Models.Data.Bindings.Evaluation;
 namespace Infragistics.Models.Data.Bindings.Evaluation
 {
 	/// <summary>Something an evaluation depends on; it forgets the sources when a binding re-evaluates or unbinds.</summary>
-	public interface IEvaluationDependency
+	public interface IEvaluationDependency : IDataUnbindable
 	{
 		void UnregisterDependencies(IEvaluationSource source1, IEvaluationSource source2);
 	}
@@ -45,6 +45,7 @@ namespace Infragistics.Models.Data.Bindings
 	/// <summary>Context handed to converters (the running evaluation).</summary>
 	public interface IConvertContext
 	{
+		void Bind(object source, object target, DataBindingDefinition[] bindingDefinitions);
 	}
 
 	public interface IDataConverter
@@ -63,6 +64,65 @@ namespace Infragistics.Models.Data.Bindings
 
 	public static class DataConverterCatalog
 	{
+		private static readonly Dictionary<KeyValuePair<Type, Type>, IDataConverter> _Converters = new Dictionary<KeyValuePair<Type, Type>, IDataConverter>();
+
+		/// <summary>Registers the converter used by bindings between the two value types.</summary>
+		public static void Register<TFrom, TTo>(IDataConverter converter)
+		{
+			lock (_Converters)
+				_Converters[new KeyValuePair<Type, Type>(typeof(TFrom), typeof(TTo))] = converter;
+		}
+
+		private static readonly Dictionary<Type, IDataConverter> _Instances = new Dictionary<Type, IDataConverter>();
+
+		/// <summary>The shared instance of a converter type.</summary>
+		public static IDataConverter GetConverterInstance(Type converterType)
+		{
+			lock (_Instances)
+			{
+				IDataConverter converter;
+				if (!_Instances.TryGetValue(converterType, out converter))
+					_Instances.Add(converterType, converter = (IDataConverter)Activator.CreateInstance(converterType));
+				return converter;
+			}
+		}
+
+		/// <summary>The registered converter between the value types, or null.</summary>
+		public static IDataConverter GetConverter<TFrom, TTo>()
+		{
+			return GetConverter(typeof(TFrom), typeof(TTo));
+		}
+
+		/// <summary>The converter between the item types of two collections, or null.</summary>
+		public static IDataConverter GetItemConverter(System.Collections.IEnumerable sourceCollection, System.Collections.IList targetCollection)
+		{
+			Type sourceItemType = GetItemType(sourceCollection);
+			Type targetItemType = GetItemType(targetCollection);
+			if (sourceItemType == null || targetItemType == null || targetItemType.IsAssignableFrom(sourceItemType))
+				return null;
+			return GetConverter(sourceItemType, targetItemType);
+		}
+
+		private static IDataConverter GetConverter(Type from, Type to)
+		{
+			IDataConverter converter;
+			lock (_Converters)
+				return _Converters.TryGetValue(new KeyValuePair<Type, Type>(from, to), out converter) ? converter : null;
+		}
+
+		private static Type GetItemType(object collection)
+		{
+			var dataCollection = collection as IDataCollection;
+			if (dataCollection != null)
+				return dataCollection.ItemType.InstanceType;
+			foreach (Type intf in collection.GetType().GetInterfaces())
+			{
+				if (intf.IsGenericType && intf.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+					return intf.GetGenericArguments()[0];
+			}
+			return null;
+		}
+
 		/// <summary>Returns the converter typed for the value types, wrapping an untyped one.</summary>
 		public static DataConverter<TFrom, TTo> GetConcreteConverter<TFrom, TTo>(IDataConverter converter)
 		{
@@ -116,6 +176,16 @@ namespace Infragistics.Models.Data
 				}
 				return false;
 			}
+		}
+
+		public bool HasDependency(string memberName)
+		{
+			for (int i = 0; i < this.Count; i++)
+			{
+				if (this[i].MemberName == memberName)
+					return true;
+			}
+			return false;
 		}
 
 		public bool HasBoundProperty(string memberName)

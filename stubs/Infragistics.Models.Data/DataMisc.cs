@@ -14,6 +14,8 @@ namespace Infragistics.Models.Data
 	public interface IDataProxy
 	{
 		object TargetObject { get; }
+		bool IsModified { get; }
+		void MarkModified();
 		bool RegisterParentProxy(IDataProxy parent, DataProperty parentProperty);
 		void UnregisterParentProxy(IDataProxy parent, DataProperty parentProperty);
 		void RegisterGetProxyFromProperty(IDataProxy value, DataProperty property);
@@ -222,6 +224,14 @@ namespace Infragistics.Models.Data
 	{
 		string Serialize(DataEventCommand command);
 		DataEventCommand Deserialize(string value);
+	}
+
+	public class DataException : Exception
+	{
+		public DataException(string message)
+			: base(message)
+		{
+		}
 	}
 
 	public class DataObjectAttachedEventArgs : EventArgs

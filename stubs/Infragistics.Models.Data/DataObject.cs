@@ -250,6 +250,11 @@ namespace Infragistics.Models.Data
 			return true;
 		}
 
+		void Bindings.IDataUnbindable.Unbind()
+		{
+			DataDependencyManager.UnregisterDependencies(_dependencies);
+		}
+
 		void IEvaluationDependency.UnregisterDependencies(IEvaluationSource source1, IEvaluationSource source2)
 		{
 			DataDependencyManager.UnregisterDependencies(source1, source2, _dependencies);

@@ -95,6 +95,8 @@ namespace Infragistics.Models.Data
 
 		public string FullName { get { return GetFullNameWithTypeArguments(_namespace, _name, _typeArguments); } }
 
+		public string AssemblyQualifiedName { get { return this.FullName + ", " + this.AssemblyName; } }
+
 		public string AssemblyName { get { return DataTypeCatalog.GetAssemblyName(_instanceType.Assembly); } }
 
 		public DataTypeKind Kind { get { return _kind; } }
@@ -194,10 +196,10 @@ namespace Infragistics.Models.Data
 			return Comparer.Default;
 		}
 
-		/// <summary>Finds a property by name on this type or its base types.</summary>
-		public DataProperty GetProperty(string name)
+		/// <summary>Finds a property by name on this type (and its base types when inherited is set).</summary>
+		public DataProperty GetProperty(string name, bool inherited = true, bool throwExceptionIfNotFound = false)
 		{
-			for (DataType type = this; type != null; type = type.BaseType)
+			for (DataType type = this; type != null; type = inherited ? type.BaseType : null)
 			{
 				var members = type.Members;
 				for (int i = 0; i < members.Count; i++)
@@ -209,14 +211,20 @@ namespace Infragistics.Models.Data
 				if (type == DataObject.DataTypeInstance)
 					break;
 			}
+			if (throwExceptionIfNotFound)
+				throw new ArgumentException(SR.PropertyDoesNotExist(name));
 			return null;
 		}
 
 		/// <summary>Finds an extension property by name among the members of this type.</summary>
-		public DataProperty GetExtensionProperty(string name)
+		public DataProperty GetExtensionProperty(string name, bool inherited = true, bool throwExceptionIfNotFound = false)
 		{
-			var property = this.GetProperty(name);
-			return property != null && property.IsExtension ? property : null;
+			var property = this.GetProperty(name, inherited, false);
+			if (property != null && property.IsExtension)
+				return property;
+			if (throwExceptionIfNotFound)
+				throw new ArgumentException(SR.PropertyDoesNotExist(name));
+			return null;
 		}
 
 		public T GetMetadata<T>() where T : DataObject
@@ -373,6 +381,11 @@ namespace Infragistics.Models.Data
 			new DataType[] { DataTypeCatalog.GetDataType(typeof(T), true) });
 	}
 
+	/// <summary>
+	/// Flags of a data property. The model code names some flags in several ways; those names point
+	/// at one flag (Private, IsNotSerializable... at NotPersistent; AttachedExtension... at Extension;
+	/// IsReference at NotSetParent).
+	/// </summary>
 	[Flags]
 	public enum DataPropertyFlags
 	{
@@ -389,6 +402,29 @@ namespace Infragistics.Models.Data
 		Hidden = 0x200,
 		CustomDefault = 0x400,
 		ReadWriteCalculated = 0x800 | Calculated,
+		Nullable = 0x1000,
+		ReadOnly = 0x2000,
+		Inherited = 0x4000,
+		OverrideInheritability = 0x8000,
+		DirtyItemAffectsParent = 0x10000,
+		Alterable = 0x20000,
+		Settable = 0x40000,
+		DataObject = 0x80000,
+		DesignTimeOnly = 0x100000,
+		AllowsEmptyString = 0x200000,
+		CollectionDespiteSerializable = 0x400000,
+		Default = None,
+		Private = NotPersistent,
+		NotSerializable = NotPersistent,
+		NonSerializeable = NotPersistent,
+		IsNotSerializable = NotPersistent,
+		AttachedExtension = Extension,
+		IsExtension = Extension,
+		TreatAsAttachedPropertyDefinition = Extension,
+		IsReference = NotSetParent,
+		ReadonlyProperty = ReadOnly,
+		IsInherited = Inherited,
+		IsDataObject = DataObject,
 	}
 
 	/// <summary>Serializable data type of <see cref="DataPropertyFlags"/>.</summary>

@@ -141,7 +141,7 @@ namespace Infragistics.Models.Data.Serialization
 	public interface IDataCustomReader
 	{
 		void BeginRead();
-		void EndRead(DataObject obj);
+		void EndRead(object obj);
 		void SetPropertyValue(DataObject obj, DataProperty property, object value);
 		void InsertItem(DataObject obj, DataProperty property, IDataCollection collection, int index, object item);
 	}

@@ -242,8 +242,9 @@ namespace Infragistics.Models.Data.Transactions
 				return;
 			}
 
+			// Without autocommit, changes made outside a transaction are not recorded.
 			if (!_manager.Autocommit)
-				throw new InvalidOperationException(SR.NoTransactionInProgress);
+				return;
 
 			transaction = _manager.BeginTransaction();
 			transaction.Add(operation);

@@ -49,14 +49,24 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class GroupByArea : GroupByAreaBase { }
 	public partial class CustomFilterSelectionControl : Control { }
 
-	public abstract partial class Record : PropertyChangeNotifier, ISelectableItem { }
+	public abstract partial class Record : PropertyChangeNotifier, ISelectableItem
+	{
+		bool ISelectableItem.IsDraggable { get { return false; } }
+		bool ISelectableItem.IsSelectable { get { return true; } }
+		bool ISelectableItem.IsTabStop { get { return true; } }
+	}
 	public partial class DataRecord : Record { }
 	public partial class GroupByRecord : Record { }
 	public partial class ExpandableFieldRecord : Record { }
 	public partial class FilterRecord : DataRecord { }
 	public partial class SummaryRecord : Record { }
 	public partial class HeaderRecord : Record { }
-	public partial class Cell : PropertyChangeNotifier, ISelectableItem { }
+	public partial class Cell : PropertyChangeNotifier, ISelectableItem
+	{
+		bool ISelectableItem.IsDraggable { get { return false; } }
+		bool ISelectableItem.IsSelectable { get { return true; } }
+		bool ISelectableItem.IsTabStop { get { return true; } }
+	}
 	public partial class UnboundCell : Cell { }
 	public partial class FilterCell : Cell { }
 
@@ -69,7 +79,9 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class MaskedTextField : TextFieldBase { }
 
 	public partial class FieldCollection : ObservableCollection<Field> { }
-	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout> { }
+	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout> { 		public void OnDataSourceChanged() { }
+		public void BumpSortVersions() { }
+	}
 	public partial class SummaryDefinitionCollection : ObservableCollection<SummaryDefinition> { }
 	public partial class FieldSortDescriptionCollection : ObservableCollection<FieldSortDescription> { }
 	public partial class SummaryDefinition : DependencyObjectNotifier { }

@@ -27,7 +27,6 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 {
 	public partial class DataPresenterBaseAutomationPeer
 	{
-		public DataPresenterBaseAutomationPeer(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
 	}
 
 }

@@ -25,37 +25,27 @@ using Infragistics.Shared;
 
 namespace Infragistics.Windows.DataPresenter.Events
 {
-	public partial class AssigningFieldLayoutToItemEventArgs : EventArgs
+	public partial class AssigningFieldLayoutToItemEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CellActivatedEventArgs : EventArgs
+	public partial class CellActivatedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CellActivatingEventArgs : EventArgs
+	public partial class CellActivatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CellChangedEventArgs : EventArgs
+	public partial class CellChangedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CellDeactivatingEventArgs : EventArgs
+	public partial class CellDeactivatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CellsInViewChangedEventArgs : EventArgs
+	public partial class CellsInViewChangedEventArgs : RoutedEventArgs
 	{
 	}
 
@@ -65,335 +55,227 @@ namespace Infragistics.Windows.DataPresenter.Events
 		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CellUpdatingEventArgs : EventArgs
+	public partial class CellUpdatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class ClipboardCopyingEventArgs : EventArgs
+	public partial class ClipboardCopyingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class ClipboardOperationErrorEventArgs : EventArgs
+	public partial class ClipboardOperationErrorEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class ClipboardPastingEventArgs : EventArgs
+	public partial class ClipboardPastingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class CustomFilterSelectionControlOpeningEventArgs : EventArgs
+	public partial class CustomFilterSelectionControlOpeningEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
 		public CustomFilterSelectionControlOpeningEventArgs(RecordFilter recordFilter, CustomFilterSelectionControl customDialog) { }
-		public bool Cancel { get; set; }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class DataErrorEventArgs : EventArgs
+	public partial class DataErrorEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
 		public DataErrorEventArgs(DataErrorInfo info) { }
-		public bool Cancel { get; set; }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 		public string Message { get; set; }
 	}
 
-	public partial class DataValueChangedEventArgs : EventArgs
+	public partial class DataValueChangedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class EditModeEndedEventArgs : EventArgs
+	public partial class EditModeEndedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class EditModeEndingEventArgs : EventArgs
+	public partial class EditModeEndingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class EditModeStartedEventArgs : EventArgs
+	public partial class EditModeStartedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class EditModeStartingEventArgs : EventArgs
+	public partial class EditModeStartingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class EditModeValidationErrorEventArgs : EventArgs
+	public partial class EditModeValidationErrorEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class FieldChooserOpeningEventArgs : EventArgs
+	public partial class FieldChooserOpeningEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class FieldLayoutInitializedEventArgs : EventArgs
+	public partial class FieldLayoutInitializedEventArgs : RoutedEventArgs
 	{
 		public FieldLayoutInitializedEventArgs(Infragistics.Windows.DataPresenter.FieldLayout layout) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class FieldLayoutInitializingEventArgs : EventArgs
+	public partial class FieldLayoutInitializingEventArgs : RoutedEventArgs
 	{
 		public FieldLayoutInitializingEventArgs(Infragistics.Windows.DataPresenter.FieldLayout layout) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class FieldPositionChangedEventArgs : EventArgs
+	public partial class FieldPositionChangedEventArgs : RoutedEventArgs
 	{
 		public FieldPositionChangedEventArgs(Infragistics.Windows.DataPresenter.Field field, FieldPositionChangeReason changeReason) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class FieldPositionChangingEventArgs : EventArgs
+	public partial class FieldPositionChangingEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
 		public FieldPositionChangingEventArgs(Infragistics.Windows.DataPresenter.Field field, FieldPositionChangeReason changeReason) { }
-		public bool Cancel { get; set; }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class GroupedEventArgs : EventArgs
+	public partial class GroupedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class GroupingEventArgs : EventArgs
+	public partial class GroupingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class InitializeCellValuePresenterEventArgs : EventArgs
+	public partial class InitializeCellValuePresenterEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class InitializeRecordEventArgs : EventArgs
+	public partial class InitializeRecordEventArgs : RoutedEventArgs
 	{
 		public InitializeRecordEventArgs(Record record, bool reInitialize, bool sortvalueChanged) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class InitializeTemplateAddRecordEventArgs : EventArgs
+	public partial class InitializeTemplateAddRecordEventArgs : RoutedEventArgs
 	{
 		public InitializeTemplateAddRecordEventArgs(DataRecord record) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class QuerySummaryResultEventArgs : EventArgs
+	public partial class QuerySummaryResultEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordActivatedEventArgs : EventArgs
+	public partial class RecordActivatedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordActivatingEventArgs : EventArgs
+	public partial class RecordActivatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordAddedEventArgs : EventArgs
+	public partial class RecordAddedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordAddingEventArgs : EventArgs
+	public partial class RecordAddingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordCollapsedEventArgs : EventArgs
+	public partial class RecordCollapsedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordCollapsingEventArgs : EventArgs
+	public partial class RecordCollapsingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordDeactivatingEventArgs : EventArgs
+	public partial class RecordDeactivatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordExpandedEventArgs : EventArgs
+	public partial class RecordExpandedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordExpandingEventArgs : EventArgs
+	public partial class RecordExpandingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFilterChangedEventArgs : EventArgs
+	public partial class RecordFilterChangedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFilterChangingEventArgs : EventArgs
+	public partial class RecordFilterChangingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFilterDropDownItemInitializingEventArgs : EventArgs
+	public partial class RecordFilterDropDownItemInitializingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFilterDropDownOpeningEventArgs : EventArgs
+	public partial class RecordFilterDropDownOpeningEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFilterDropDownPopulatingEventArgs : EventArgs
+	public partial class RecordFilterDropDownPopulatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFixedLocationChangedEventArgs : EventArgs
+	public partial class RecordFixedLocationChangedEventArgs : RoutedEventArgs
 	{
 		public RecordFixedLocationChangedEventArgs(Record record) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordFixedLocationChangingEventArgs : EventArgs
+	public partial class RecordFixedLocationChangingEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
 		public RecordFixedLocationChangingEventArgs(Record record, FixedRecordLocation location) { }
-		public bool Cancel { get; set; }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordsDeletedEventArgs : EventArgs
+	public partial class RecordsDeletedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordsDeletingEventArgs : EventArgs
+	public partial class RecordsDeletingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordsInViewChangedEventArgs : EventArgs
+	public partial class RecordsInViewChangedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordUpdateCanceledEventArgs : EventArgs
+	public partial class RecordUpdateCanceledEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordUpdateCancelingEventArgs : EventArgs
+	public partial class RecordUpdateCancelingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordUpdatedEventArgs : EventArgs
+	public partial class RecordUpdatedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class RecordUpdatingEventArgs : EventArgs
+	public partial class RecordUpdatingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SelectedItemsChangedEventArgs : EventArgs
+	public partial class SelectedItemsChangedEventArgs : RoutedEventArgs
 	{
 		public SelectedItemsChangedEventArgs(object selectedItemsChangePending) { }
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SelectedItemsChangingEventArgs : EventArgs
+	public partial class SelectedItemsChangingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SortedEventArgs : EventArgs
+	public partial class SortedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SortingEventArgs : EventArgs
+	public partial class SortingEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SummaryResultChangedEventArgs : EventArgs
+	public partial class SummaryResultChangedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SummarySelectionControlClosedEventArgs : EventArgs
+	public partial class SummarySelectionControlClosedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
-	public partial class SummarySelectionControlOpeningEventArgs : EventArgs
+	public partial class SummarySelectionControlOpeningEventArgs : RoutedEventArgs
 	{
 	}
 

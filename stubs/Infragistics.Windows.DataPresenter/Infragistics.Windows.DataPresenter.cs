@@ -70,31 +70,13 @@ namespace Infragistics.Windows.DataPresenter
 		Height,
 		WidthAndHeight,
 			GetValueOrDefault,
-		HasValue,
+			HasValue,
 	}
 
 	public enum AutoSizeCalculationFlags
 	{
 		RecalculateRecords,
 		UseTemplateRecordAsFallback,
-	}
-
-	public partial class AutoSizeFieldHelper
-	{
-		public AutoSizeFieldHelper(System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, Infragistics.Windows.DataPresenter.AutoSizeFieldSettings> autoSizeSettingsList, Infragistics.Windows.DataPresenter.FieldLayout owner) { }
-		public static object GetCellElement(System.Windows.Controls.Control child, bool p2) { return default; }
-		public static int GetNestingDepth(RecordManager recordManager) { return default; }
-		public bool ExitEditModeIfNeeded() { return default; }
-		public bool Calculate(object records, int nestingDepth, AutoSizeCalculationFlags calcFlags, object p4) { return default; }
-		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> GetPreferredSizes(FieldGridBagLayoutManager layoutManager, System.Collections.Generic.IList<FieldLayoutItemBase> fieldLayoutItemsToSize) { return default; }
-		public double GetExtent(Infragistics.Windows.DataPresenter.Field p1) { return default; }
-			public AutoSizeFieldHelper(Infragistics.Windows.DataPresenter.Field p1, Infragistics.Windows.DataPresenter.FieldAutoSizeOptions options, Infragistics.Windows.DataPresenter.FieldAutoSizeScope scope) { }
-	}
-
-	public partial class BindingListChangedEventManager
-	{
-		public static void RemoveListener(System.ComponentModel.IBindingList p1, object dataSourceRootListChangeListener) { }
-		public static void AddListener(System.ComponentModel.IBindingList p1, object dataSourceRootListChangeListener) { }
 	}
 
 	public enum BindingRetentionMode
@@ -205,7 +187,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class CellTextConverterInfo
 	{
 		public static CellTextConverterInfo GetCachedConverter(Infragistics.Windows.DataPresenter.Field p1) { return default; }
-		public void ConvertDisplayText(string p1, out System.Exception conversionError) { }
+		public void ConvertDisplayText(string p1, out System.Exception conversionError) { conversionError = default; }
 	}
 
 	public partial class CellValuePresenter
@@ -214,7 +196,7 @@ namespace Infragistics.Windows.DataPresenter
 		public System.Windows.Point TranslatePoint(System.Windows.Point p1, Infragistics.Windows.DataPresenter.DataPresenterBase p2) { return default; }
 		public Cell Cell { get; set; }
 		public Record Record { get; set; }
-		public object Editor { get; set; }
+		public ValueEditor Editor { get; set; }
 	}
 
 	public partial class CheckBoxField
@@ -225,10 +207,6 @@ namespace Infragistics.Windows.DataPresenter
 	public enum ChildRecordsDisplayOrder
 	{
 		AfterParent,
-	}
-
-	public partial class CloneBehaviorAttribute : Attribute
-	{
 	}
 
 	public partial class ComboBoxField
@@ -261,11 +239,11 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class CustomFilterSelectionControl
 	{
-		public CustomFilterSelectionControl(RecordFilter recordFilter, System.Data.RecordManager recordManager) { }
+		public CustomFilterSelectionControl(RecordFilter recordFilter, object recordManager) { }
 		public static readonly System.Windows.DependencyProperty TitleDescriptionProperty;
 		public bool IsDirty { get; set; }
-		public object CancelMessageText { get; set; }
-		public object CancelMessageTitle { get; set; }
+		public string CancelMessageText { get; set; }
+		public string CancelMessageTitle { get; set; }
 	}
 
 	public enum DataBoundFieldType
@@ -281,11 +259,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class DataErrorInfo
 	{
 		public DataErrorInfo(DataRecord record, Infragistics.Windows.DataPresenter.Field field, System.Exception exception, DataErrorOperation operation, string message) { }
-	}
-
-	public partial class DataErrorMessageDelegate
-	{
-		public DataErrorMessageDelegate(object displayDataError) { }
 	}
 
 	public enum DataErrorOperation
@@ -308,83 +281,9 @@ namespace Infragistics.Windows.DataPresenter
 		public static object TreeLinePen { get; set; }
 	}
 
-	public static partial class DataPresenterCommands
-	{
-		public static readonly DataPresenterCommands FlipOrientation;
-		public static readonly DataPresenterCommands ClearAllSelected;
-		public static readonly DataPresenterCommands DeleteSelectedDataRecords;
-		public static readonly DataPresenterCommands CollapseRecord;
-		public static readonly DataPresenterCommands ExpandRecord;
-		public static readonly DataPresenterCommands StartEditMode;
-		public static readonly DataPresenterCommands EndEditModeAndAcceptChanges;
-		public static readonly DataPresenterCommands EndEditModeAndDiscardChanges;
-		public static readonly DataPresenterCommands EndEditModeAndCommitRecord;
-		public static readonly DataPresenterCommands CommitChangesToActiveRecord;
-		public static readonly DataPresenterCommands DiscardChangesToActiveRecord;
-		public static readonly DataPresenterCommands CommitChangesToAllRecords;
-		public static readonly DataPresenterCommands DiscardChangesToAllRecords;
-		public static readonly DataPresenterCommands RecordAbove;
-		public static readonly DataPresenterCommands RecordBelow;
-		public static readonly DataPresenterCommands RecordLeft;
-		public static readonly DataPresenterCommands RecordRight;
-		public static readonly DataPresenterCommands RecordNext;
-		public static readonly DataPresenterCommands RecordPrevious;
-		public static readonly DataPresenterCommands RecordFirstDisplayed;
-		public static readonly DataPresenterCommands RecordLastDisplayed;
-		public static readonly DataPresenterCommands RecordFirstOverall;
-		public static readonly DataPresenterCommands RecordLastOverall;
-		public static readonly DataPresenterCommands RecordPageAbove;
-		public static readonly DataPresenterCommands RecordPageBelow;
-		public static readonly DataPresenterCommands RecordPageLeft;
-		public static readonly DataPresenterCommands RecordPageRight;
-		public static readonly DataPresenterCommands CellAbove;
-		public static readonly DataPresenterCommands CellBelow;
-		public static readonly DataPresenterCommands CellLeft;
-		public static readonly DataPresenterCommands CellRight;
-		public static readonly DataPresenterCommands CellNext;
-		public static readonly DataPresenterCommands CellPrevious;
-		public static readonly DataPresenterCommands CellNextByTab;
-		public static readonly DataPresenterCommands CellPreviousByTab;
-		public static readonly DataPresenterCommands CellFirstDisplayed;
-		public static readonly DataPresenterCommands CellLastDisplayed;
-		public static readonly DataPresenterCommands CellFirstOverall;
-		public static readonly DataPresenterCommands CellLastOverall;
-		public static readonly DataPresenterCommands CellFirstInRecord;
-		public static readonly DataPresenterCommands CellLastInRecord;
-		public static readonly DataPresenterCommands CellPageAbove;
-		public static readonly DataPresenterCommands CellPageBelow;
-		public static readonly DataPresenterCommands CellPageLeft;
-		public static readonly DataPresenterCommands CellPageRight;
-		public static readonly DataPresenterCommands ToggleActiveCellSelectionState;
-		public static readonly DataPresenterCommands ToggleActiveRecordSelectionState;
-		public static readonly DataPresenterCommands ClearActiveCellFilters;
-		public static readonly DataPresenterCommands ToggleFilterOperatorDropDown;
-		public static readonly DataPresenterCommands ClearActiveRecordCellFilters;
-		public static readonly DataPresenterCommands FixFieldFar;
-		public static readonly DataPresenterCommands FixFieldNear;
-		public static readonly DataPresenterCommands UnfixField;
-		public static readonly DataPresenterCommands FixRecordTop;
-		public static readonly DataPresenterCommands FixRecordBottom;
-		public static readonly DataPresenterCommands UnfixRecord;
-		public static readonly DataPresenterCommands Undo;
-		public static readonly DataPresenterCommands Redo;
-		public static readonly DataPresenterCommands Cut;
-		public static readonly DataPresenterCommands Copy;
-		public static readonly DataPresenterCommands Paste;
-		public static readonly DataPresenterCommands ClearCellContents;
-		public static readonly DataPresenterCommands ToggleRecordIsExpanded;
-		public static readonly DataPresenterCommands AutoSizeField;
-		public static readonly DataPresenterCommands ShowFieldChooser;
-		public static readonly DataPresenterCommands ToggleCardCollapsedState;
-		public static readonly DataPresenterCommands ToggleEmptyCardCellsCollapsedState;
-		public static readonly DataPresenterCommands CancelExport;
-		public static CommandsBase Instance { get; set; }
-			public object InternalStatusControl { get; set; }
-	}
-
 	public partial class DataPresenterExportControlBase
 	{
-		public static object CloneHelper(SummaryDefinition sourceSummary, bool p2) { return default; }
+		public static object CloneHelper(Infragistics.Windows.DependencyObjectNotifier sourceSummary, bool p2) { return default; }
 	}
 
 	public partial class DataPresenterGeneric
@@ -398,7 +297,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class DataRecord
 	{
-		public static DataRecord Create(RecordCollectionBase dataRecordsColl, object dataItem, bool p3, int p4, out bool summaryRecordCreated) { return default; }
+		public static DataRecord Create(RecordCollectionBase dataRecordsColl, object dataItem, bool p3, int p4, out bool summaryRecordCreated) { summaryRecordCreated = default; return default; }
 		public Infragistics.Windows.DataPresenter.FieldLayout.LayoutPropertyDescriptorProvider PropertyDescriptorProvider { get; set; }
 		public bool IsDataChanged { get; set; }
 		public void CancelUpdate() { }
@@ -414,8 +313,7 @@ namespace Infragistics.Windows.DataPresenter
 		public bool GetIsEditingAllowed(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 			public object GetCellClickActionResolved(Infragistics.Windows.DataPresenter.Field field) { return default; }
 		public bool IsAddRecord { get; set; }
-		public object Cells { get; set; }
-			public bool IsStillValid { get; set; }
+		public CellCollection Cells { get; set; }
 	}
 
 	public partial class DataRecordCellArea
@@ -437,11 +335,6 @@ namespace Infragistics.Windows.DataPresenter
 		IndividuallySizable,
 		SizedToContentAndIndividuallySizable,
 		SizableSynchronized,
-	}
-
-	public partial class DataSourceRootListChangeListener
-	{
-		public DataSourceRootListChangeListener(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
 	}
 
 	public enum DataValueChangedScope
@@ -524,6 +417,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class FieldCalculationSettings
 	{
+			public string Formula { get; set; }
 	}
 
 	public partial class FieldCollection
@@ -533,6 +427,7 @@ namespace Infragistics.Windows.DataPresenter
 		public Infragistics.Windows.DataPresenter.Field GetFieldFromPropertyDescriptor(System.ComponentModel.PropertyDescriptor propertyDescriptor) { return default; }
 		public void RefreshDataValueChangedCounts() { }
 		public void OnFieldNameChanged(Infragistics.Windows.DataPresenter.Field field, string p2, string p3) { }
+			public void BumpVersion() { }
 	}
 
 	public partial class FieldGridBagLayoutManager
@@ -545,7 +440,7 @@ namespace Infragistics.Windows.DataPresenter
 		public void InitializePanelReference(VirtualizingDataRecordCellPanel cellPanelForResize) { }
 		public void InvalidateLayout() { }
 		public void VerifyLayout() { }
-		public void GetResizeRange(object instance, object availableRect, FieldLayoutItemBase item, out double minWidthDelta, out double maxWidthDelta, out double minHeightDelta, out double maxHeightDelta, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p10) { }
+		public void GetResizeRange(object instance, object availableRect, FieldLayoutItemBase item, out double minWidthDelta, out double maxWidthDelta, out double minHeightDelta, out double maxHeightDelta, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p10) { minWidthDelta = default; maxWidthDelta = default; minHeightDelta = default; maxHeightDelta = default; }
 		public void LayoutContainer(object instance, object itemSize) { }
 		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> ResizeItem(object instance, object itemSize, FieldLayoutItemBase labelLayoutItem, double p4, double p5, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p8, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedFrozenItemSizeDeltas, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedNonFrozenItemSizeDeltas) { return default; }
 		public System.Windows.Size CalculatePreferredSize() { return default; }
@@ -556,7 +451,7 @@ namespace Infragistics.Windows.DataPresenter
 		Default,
 		Text,
 		OutlookDate,
-		Value,
+			Value,
 	}
 
 	public partial class FieldLayoutItem
@@ -588,7 +483,7 @@ namespace Infragistics.Windows.DataPresenter
 			public Infragistics.Windows.DataPresenter.GridFieldMap GridFieldMap { get; set; }
 	}
 
-	public partial class FieldLength
+	public partial struct FieldLength
 	{
 		public static FieldLength? Empty { get; set; }
 		public bool IsStar { get; set; }
@@ -596,17 +491,14 @@ namespace Infragistics.Windows.DataPresenter
 		public double Value { get; set; }
 		public bool IsAnyAuto { get; set; }
 		public bool IsInitialAuto { get; set; }
-			public bool HasValue { get; set; }
 	}
 
-	public partial class FieldPosition
+	public partial struct FieldPosition
 	{
 		public int Row { get; set; }
 		public int Column { get; set; }
 		public int RowSpan { get; set; }
 		public int ColumnSpan { get; set; }
-			public bool HasValue { get; set; }
-		public object Value { get; set; }
 	}
 
 	public partial class FieldPositionAction
@@ -702,7 +594,7 @@ namespace Infragistics.Windows.DataPresenter
 		public System.Windows.Style EditorStyle { get; set; }
 	}
 
-	public partial class FieldSize
+	public partial struct FieldSize
 	{
 		public FieldSize(double naN) { }
 		public FieldSize(double newValue, object type) { }
@@ -711,7 +603,7 @@ namespace Infragistics.Windows.DataPresenter
 		public double Value { get; set; }
 		public bool HasAutoModeSize { get; set; }
 		public bool Equals(FieldSize cellHeight) { return default; }
-		public object Type { get; set; }
+		public Infragistics.Windows.DataPresenter.ItemSizeType Type { get; set; }
 		public bool IsAuto { get; set; }
 	}
 
@@ -733,6 +625,9 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class FieldSortDescriptionCollection
 	{
+			public void BeginUpdate() { }
+		public void EndUpdate() { }
+		public int CountOfGroupByFields { get; set; }
 	}
 
 	public partial class FilterCell
@@ -759,7 +654,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class FilterConditionEvaluationContextBase
 	{
-		public static object FilterValueEntryBase { get; set; }
+		public static FilterValueEntry FilterValueEntryBase { get; set; }
 		public static System.Type GetValueTypeForQuantitativeFilterComparison(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 	}
 
@@ -817,8 +712,8 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class GridDefinitionLayoutItem
 	{
-		public GridDefinitionLayoutItem(System.Windows.Controls.ColumnDefinition column, int i, bool useCellPresenters) { }
-		public static bool IsItemNeeded(System.Windows.Controls.ColumnDefinition column) { return default; }
+		public GridDefinitionLayoutItem(System.Windows.Controls.DefinitionBase column, int i, bool useCellPresenters) { }
+		public static bool IsItemNeeded(System.Windows.Controls.DefinitionBase column) { return default; }
 	}
 
 	public partial class GridFieldMap
@@ -834,6 +729,8 @@ namespace Infragistics.Windows.DataPresenter
 		internal virtual bool IsTreeView { get { return default; } }
 		internal protected virtual Type ItemsPanelType { get { return default; } }
 		internal virtual double LevelIndentationResolved { get { return default; } }
+		internal protected virtual DataDisplayMode SupportedDataDisplayMode { get { return default; } }
+		internal protected virtual FieldLayoutTemplateGenerator GetFieldLayoutTemplateGenerator(FieldLayout fieldLayout) { return default; }
 	}
 
 	public partial class GridViewPanelFlat
@@ -920,31 +817,34 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial interface IGroupByEvaluator
 	{
-		public object GetGroupByValue(GroupByRecord templateGroupByRecord, DataRecord templateRecord) { return default; }
+		object GetGroupByValue(GroupByRecord templateGroupByRecord, DataRecord templateRecord);
 	}
 
 	public partial interface IViewPanel
 	{
-		public Infragistics.Windows.DataPresenter.PanelLayoutStyle LayoutStyle { get; set; }
-		public Record GetNavigationTargetRecord(object activeRecord, PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, object acrossParentsNoWrap, System.Type p7) { return default; }
-		public Record GetFirstDisplayedRecord(System.Type targetRecordType) { return default; }
-		public object GetLastDisplayedRecord(System.Type targetRecordType) { return default; }
-		public object GetFirstOverallRecord(System.Type targetRecordType) { return default; }
-		public object GetLastOverallRecord(System.Type targetRecordType) { return default; }
-		public void EnsureRecordIsVisible(Record targetRecord) { }
-		public void Scroll(object pageAbove) { }
-		public bool EnsureCellIsVisible(Cell currentCell) { return default; }
-		public void OnSelectedItemsChanged() { }
+		Infragistics.Windows.DataPresenter.PanelLayoutStyle LayoutStyle { get; }
+		Record GetNavigationTargetRecord(object activeRecord, PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, object acrossParentsNoWrap, System.Type p7);
+		Record GetFirstDisplayedRecord(System.Type targetRecordType);
+		object GetLastDisplayedRecord(System.Type targetRecordType);
+		object GetFirstOverallRecord(System.Type targetRecordType);
+		object GetLastOverallRecord(System.Type targetRecordType);
+		bool EnsureRecordIsVisible(Record targetRecord);
+		void Scroll(object pageAbove);
+		bool EnsureCellIsVisible(Cell currentCell);
+		void OnSelectedItemsChanged();
 	}
 
 	public partial interface IViewPanelInfo
 	{
-		public int OverallScrollCount { get; set; }
+		int OverallScrollCount { get; }
 	}
 
 	public partial class KeyDownInfo
 	{
 		public KeyDownInfo(System.Windows.Input.Key key, System.Windows.Input.ModifierKeys modifiers) { }
+			public System.Windows.Input.Key Key { get; set; }
+		public System.Windows.Input.ModifierKeys Modifiers { get; set; }
+		public int TickCount { get; set; }
 	}
 
 	public enum LabelClickAction
@@ -977,7 +877,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class LinqQueryManager
 	{
 		public LinqQueryManager(System.Collections.IEnumerable source, System.Type t) { }
-		public static System.Type GetListElementType(System.ComponentModel.ICollectionView view, bool p2) { return default; }
+		public static System.Type GetListElementType(object view, bool p2) { return default; }
 	}
 
 	public abstract partial class ListSynchronizer<TSource, TDest>
@@ -1061,7 +961,7 @@ namespace Infragistics.Windows.DataPresenter
 		public bool ExpandCollapse(bool p1, bool p2, bool p3) { return default; }
 		public void FocusIfActive() { }
 		public bool IsFixed { get; set; }
-		public object ParentCollection { get; set; }
+		public RecordCollectionBase ParentCollection { get; set; }
 		public bool IsSelected { get; set; }
 		public FixedRecordLocation FixedLocation { get; set; }
 		public bool IsFixedLocationAllowed(FixedRecordLocation location) { return default; }
@@ -1093,7 +993,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class RecordCollection
 	{
-		private Infragistics.Windows.DataPresenter.DataRecordsSynchronizer _recordsSynchronizer;
+			private Infragistics.Windows.DataPresenter.DataRecordsSynchronizer _recordsSynchronizer;
 		private GroupsSynchronizer _groupsSynchronizer;
 	}
 
@@ -1101,11 +1001,12 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public System.Collections.IList SparseArray { get; set; }
 		public void RaiseChangeEvents(bool p1) { }
-		private GroupsSynchronizer _groupsSynchronizer;
+		internal GroupsSynchronizer _groupsSynchronizer;
 		public Infragistics.Windows.DataPresenter.Field GroupByField { get; set; }
 		public void InitializeGroupByField() { }
-		private object _recordsSynchronizer;
+		internal Infragistics.Windows.DataPresenter.DataRecordsSynchronizer _recordsSynchronizer;
 		public RecordManager ParentRecordManager { get; set; }
+			public Infragistics.Windows.DataPresenter.ViewableRecordCollection ViewableRecords { get; set; }
 	}
 
 	public partial class RecordFilter
@@ -1126,12 +1027,12 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public System.Collections.IEnumerable DataSource { get; set; }
 		public void OnGroupyByRecordDisposed(GroupByRecord groupByRecord) { }
-		public System.Collections.IList Unsorted { get; set; }
-		public GroupByRecord GetExternalGroupingTemplateRecords(object field, object item, object value, out DataRecord templateRecord) { return default; }
+		public System.Collections.Generic.IList<DataRecord> Unsorted { get; set; }
+		public GroupByRecord GetExternalGroupingTemplateRecords(object field, object item, object value, out DataRecord templateRecord) { templateRecord = default; return default; }
 			public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
 		public Infragistics.Windows.DataPresenter.RecordCollectionBase GroupsInternal { get; set; }
 			public void UpdateRecordsWithPendingChanges(bool p1, bool p2) { }
-		public object ViewableRecords { get; set; }
+		public ViewableRecordCollection ViewableRecords { get; set; }
 		public void SetActiveRecordFromCurrentItem() { }
 		public void VerifySort() { }
 	}
@@ -1183,7 +1084,8 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class SelectedCellCollection
 	{
-		public int Count { get; set; }
+			public void InternalAddRange(Infragistics.Windows.DataPresenter.SelectedCellCollection cells) { }
+		public void InternalSetList(Infragistics.Windows.DataPresenter.SelectedCellCollection cells) { }
 	}
 
 	public enum SelectedDataItemsScope
@@ -1195,9 +1097,9 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class SelectedItemHolder
 	{
 		public SelectedItemHolder(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
-		public System.Collections.IEnumerable Cells { get; set; }
-		public System.Collections.IEnumerable Records { get; set; }
-		public System.Collections.IList Fields { get; set; }
+		public SelectedCellCollection Cells { get; set; }
+		public SelectedRecordCollection Records { get; set; }
+		public SelectedFieldCollection Fields { get; set; }
 		public bool HasCells { get; set; }
 		public bool HasRecords { get; set; }
 		public bool HasFields { get; set; }
@@ -1207,7 +1109,8 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class SelectedRecordCollection
 	{
-		public int Count { get; set; }
+			public void InternalAddRange(Infragistics.Windows.DataPresenter.SelectedRecordCollection records) { }
+		public void InternalSetList(Infragistics.Windows.DataPresenter.SelectedRecordCollection records) { }
 	}
 
 	public enum SelectionDepthMode
@@ -1231,16 +1134,17 @@ namespace Infragistics.Windows.DataPresenter
 		public SortingAction(Infragistics.Windows.DataPresenter.Field p1, bool isInGroupByArea, System.Windows.Input.ModifierKeys modifiers) { }
 	}
 
-	public enum States
+	[Flags]
+	public enum States : long
 	{
-		RecordLastDisplayed,
-		RecordFirstDisplayed,
+		RecordFirstDisplayed = 0x20,
+		RecordLastDisplayed = 0x40,
 	}
 
 	public partial class SummaryDefinition
 	{
 		public object Calculator { get; set; }
-		public object Key { get; set; }
+		public System.Windows.Input.Key Key { get; set; }
 		public object SourceFieldName { get; set; }
 		public string PositionFieldName { get; set; }
 		public bool IsVisible { get; set; }
@@ -1251,6 +1155,8 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class SummaryDefinitionCollection
 	{
 			public int SummariesVersion { get; set; }
+			public void BumpSummariesVersion() { }
+			public void BumpDataVersion() { }
 	}
 
 	public partial class SummaryDisplayAreaContext
@@ -1270,8 +1176,8 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class SummaryStringFormatsParser
 	{
-		public static bool IsValid(string value, out string errorMessage) { return default; }
-		public static object Parse(string stringFormats, out string error) { return default; }
+		public static bool IsValid(string value, out string errorMessage) { errorMessage = default; return default; }
+		public static System.Collections.Generic.Dictionary<object, object> Parse(string stringFormats, out string error) { return default; }
 	}
 
 	public enum SummaryUIType
@@ -1289,14 +1195,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class TabularReportView
 	{
 		public double LevelIndentation { get; set; }
-	}
-
-	public partial class TemplateEditor
-	{
-		public static readonly System.Windows.DependencyProperty DisplayDataTemplateProperty;
-		public static readonly System.Windows.DependencyProperty DisplayDataTemplateSelectorProperty;
-		public static readonly System.Windows.DependencyProperty EditDataTemplateProperty;
-		public static readonly System.Windows.DependencyProperty EditDataTemplateSelectorProperty;
 	}
 
 	public partial class TemplateField
@@ -1350,6 +1248,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class ViewableRecordCollection
 	{
+		public Record this[int index] { get { return null; } }
 		public int Count { get; set; }
 		public int CountOfFixedRecordsOnBottom { get; set; }
 		public int CountOfFixedRecordsOnTop { get; set; }
@@ -1394,7 +1293,7 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public static System.Collections.Generic.List<VisibleDataBlock> Create(System.Collections.Generic.List<RecordPresenter> p1) { return default; }
 		public RecordManager RecordManager { get; set; }
-		public object Fields { get; set; }
+		public System.Collections.Generic.IList<Field> Fields { get; set; }
 	}
 
 	public partial class XamDataGrid
@@ -1408,20 +1307,20 @@ namespace Infragistics.Windows.DataPresenter
 	public static partial class GridUtilities
 	{
 		public static object NotifyCollectionChangedEventArgs_Reset { get; set; }
-		public static void ValidateNotNull(Infragistics.Windows.DataPresenter.FieldLayout fieldLayout) { }
+		public static void ValidateNotNull(object fieldLayout) { }
 		public static RecordCollectionBase GetParentCollection(RecordCollectionBase records) { return default; }
 		public static bool AreKeysEqual(string p1, string propertyName) { return default; }
-		public static object CreateGridBagLayoutManager(Infragistics.Windows.DataPresenter.FieldLayout p1, object record) { return default; }
-		public static bool ShouldSerialize(Infragistics.Windows.DataPresenter.FieldLayout p1) { return default; }
+		public static Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager CreateGridBagLayoutManager(Infragistics.Windows.DataPresenter.FieldLayout p1, object record) { return default; }
+		public static bool ShouldSerialize(Infragistics.Windows.DependencyObjectNotifier p1) { return default; }
 		public static double RoundToIntegralDevicePixel(double dpiFactor, double thickness) { return default; }
 		public static System.Windows.Point AdjustPoint(System.Windows.Point point1, double dpiFactor, System.Windows.Thickness thickness) { return default; }
 		public static void LogDebuggerError(string p1) { }
-		public static void NotifyCalcAdapter(object presenter, Infragistics.Windows.DataPresenter.FieldLayout p2, string p3, object p4) { }
-		public static ItemLayoutInfo[] ToArray(System.Collections.Generic.Dictionary<Infragistics.Windows.DataPresenter.Field, ItemLayoutInfo>.ValueCollection values) { return default; }
+		public static void NotifyCalcAdapter(object presenter, System.Windows.DependencyObject p2, string p3, object p4) { }
+		public static ItemLayoutInfo[] ToArray(object values) { return default; }
 		public static bool AreClose(double p1, double nearOffset) { return default; }
 		public static void Swap(System.Collections.Generic.IComparer<ItemLayoutInfo>[] sortComparers, int p2, int p3) { }
 		public static Infragistics.Windows.DataPresenter.Field GetFieldFromControl(object childCellElement) { return default; }
-		public static System.Windows.Controls.ViewBase GetView(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public static Infragistics.Windows.DataPresenter.ViewBase GetView(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 		public static void SetValue(bool[] rows, object row, object rowSpan, bool p4) { }
 		public static void SwapValues(ref int outerIndex, ref int innerIndex) { }
 		public static RecordManager GetFieldRecordManager(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.DataPresenter.Field field, bool p3) { return default; }
@@ -1429,7 +1328,7 @@ namespace Infragistics.Windows.DataPresenter
 		public static bool IsNullOrEmpty(object value) { return default; }
 		public static bool IncludesFixedButton(object p1) { return default; }
 		public static void LogDebuggerWarning(string p1) { }
-		public static ExpansionIndicator GetExpansionIndicator(DataRecordPresenter lastRecordPresenter) { return default; }
+		public static ExpansionIndicator GetExpansionIndicator(Infragistics.Windows.DataPresenter.RecordPresenter lastRecordPresenter) { return default; }
 		public static bool IsLabelAboveBelowCell(object cellContentAlignmentResolved) { return default; }
 		public static bool IsLabelLeftRightCell(object cellContentAlignmentResolved) { return default; }
 		public static void SetCurrentValueIfSourceDefault(Infragistics.Windows.DataPresenter.Field p1, object dataContextProperty, object p3) { }
@@ -1451,12 +1350,36 @@ namespace Infragistics.Windows.DataPresenter
 		public int RowSpan { get; set; }
 		public bool IsCollapsed { get; set; }
 		public ItemLayoutInfo Clone() { return default; }
-		private FixedFieldLocation _fixedLocation;
-		private object _explicitSetPositionTimeStamp;
+		internal FixedFieldLocation _fixedLocation;
+		internal Infragistics.Windows.DataPresenter.Field.EditorPropertyInfo _explicitSetPositionTimeStamp;
 		public bool Contains(int column, int row) { return default; }
 		public int RowBottom { get; set; }
 		public int ColumnRight { get; set; }
 		public System.Windows.Visibility Visibility { get; set; }
+	}
+
+	public enum ItemSizeType
+	{
+		Preferred,
+		AutoFit,
+		Fixed,
+		AutoMode,
+	}
+
+	public enum LayoutManagerType
+	{
+		Record,
+		Header,
+	}
+
+	public partial class CellCollection
+	{
+	}
+
+	public partial class DataPresenterExportHelper
+	{
+		public bool CancelExport(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { return default; }
+		public object InternalStatusControl { get; set; }
 	}
 
 }

@@ -14,6 +14,5 @@ namespace Infragistics.Windows.Classification { internal static class NamespaceM
 namespace Infragistics.Windows.Editors.Events { internal static class NamespaceMarker_Infragistics_Windows_Editors_Events { } }
 namespace Infragistics.Windows.DataPresenter.FieldLayoutPanels { internal static class NamespaceMarker_Infragistics_Windows_DataPresenter_FieldLayoutPanels { } }
 namespace Infragistics.Windows.DataPresenter.Extensibility { internal static class NamespaceMarker_Infragistics_Windows_DataPresenter_Extensibility { } }
-namespace Infragistics.Windows.Media { internal static class NamespaceMarker_Infragistics_Windows_Media { } }
 namespace Infragistics.Windows.Themes { internal static class NamespaceMarker_Infragistics_Windows_Themes { } }
 namespace Infragistics.Windows.Controls.Events { internal static class NamespaceMarker_Infragistics_Windows_Controls_Events { } }

@@ -1,8 +1,9 @@
-// Stands in for the control library's XamComboEditor, XamCheckEditor and TemplateEditor (editors assembly): the combo editor that 080 and the DataPresenter's combo fields use, the check editor of boolean fields and the template editor of template fields. Plain stand-ins: no drop-down, no template.
+// Stands in for the control library's XamComboEditor, XamCheckEditor and TemplateEditor (editors assembly): the combo editor that 080 and the DataPresenter's combo fields use, the check editor of boolean fields and the template editor of template fields. Plain stand-ins: their default templates are a ComboBox and a CheckBox bound to the editor's properties.
 using System;
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace Infragistics.Windows.Editors
 {
@@ -11,6 +12,31 @@ namespace Infragistics.Windows.Editors
 	/// </summary>
 	public class XamComboEditor : TextEditorBase
 	{
+		static XamComboEditor()
+		{
+			FrameworkElementFactory comboBox = new FrameworkElementFactory(typeof(ComboBox));
+			BindToTemplatedParent(comboBox, ItemsControl.ItemsSourceProperty, "ItemsSource", BindingMode.OneWay);
+			BindToTemplatedParent(comboBox, ItemsControl.DisplayMemberPathProperty, "DisplayMemberPath", BindingMode.OneWay);
+			BindToTemplatedParent(comboBox, System.Windows.Controls.Primitives.Selector.SelectedValuePathProperty, "ValuePath", BindingMode.OneWay);
+			BindToTemplatedParent(comboBox, System.Windows.Controls.Primitives.Selector.SelectedItemProperty, "SelectedItem", BindingMode.TwoWay);
+			BindToTemplatedParent(comboBox, ComboBox.TextProperty, "Text", BindingMode.TwoWay);
+			BindToTemplatedParent(comboBox, ComboBox.IsEditableProperty, "IsEditable", BindingMode.OneWay);
+			BindToTemplatedParent(comboBox, ComboBox.IsReadOnlyProperty, "IsReadOnly", BindingMode.OneWay);
+
+			ControlTemplate template = new ControlTemplate(typeof(XamComboEditor));
+			template.VisualTree = comboBox;
+			template.Seal();
+			TemplateProperty.OverrideMetadata(typeof(XamComboEditor), new FrameworkPropertyMetadata(template));
+		}
+
+		internal static void BindToTemplatedParent(FrameworkElementFactory factory, DependencyProperty property, string path, BindingMode mode)
+		{
+			Binding binding = new Binding(path);
+			binding.RelativeSource = RelativeSource.TemplatedParent;
+			binding.Mode = mode;
+			factory.SetBinding(property, binding);
+		}
+
 		public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource",
 			typeof(IEnumerable), typeof(XamComboEditor), new FrameworkPropertyMetadata(null));
 
@@ -118,6 +144,45 @@ namespace Infragistics.Windows.Editors
 		{
 			get { return typeof(object); }
 		}
+
+		/// <summary>
+		/// The text of an item: its DisplayMemberPath property when set, else the item itself as text.
+		/// </summary>
+		protected override string ConvertValueToText(object value)
+		{
+			string path = this.DisplayMemberPath;
+
+			if (value != null && !string.IsNullOrEmpty(path))
+			{
+				System.ComponentModel.PropertyDescriptor property = System.ComponentModel.TypeDescriptor.GetProperties(value).Find(path, false);
+				if (property != null)
+					value = property.GetValue(value);
+			}
+
+			return base.ConvertValueToText(value);
+		}
+
+		/// <summary>
+		/// Typed text selects the item whose text it is; other text becomes the value unless LimitToList is set.
+		/// </summary>
+		protected override bool TryConvertTextToValue(string text, out object value)
+		{
+			IEnumerable items = this.ItemsSource;
+			if (items != null)
+			{
+				foreach (object item in items)
+				{
+					if (string.Equals(this.ConvertValueToText(item), text, StringComparison.CurrentCulture))
+					{
+						value = item;
+						return true;
+					}
+				}
+			}
+
+			value = text;
+			return !this.LimitToList;
+		}
 	}
 
 	/// <summary>Whether a combo editor shows the item's display text or its value.</summary>
@@ -151,6 +216,18 @@ namespace Infragistics.Windows.Editors
 	/// </summary>
 	public class XamCheckEditor : ValueEditor
 	{
+		static XamCheckEditor()
+		{
+			FrameworkElementFactory checkBox = new FrameworkElementFactory(typeof(CheckBox));
+			XamComboEditor.BindToTemplatedParent(checkBox, System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, "IsChecked", BindingMode.TwoWay);
+			XamComboEditor.BindToTemplatedParent(checkBox, System.Windows.Controls.Primitives.ToggleButton.IsThreeStateProperty, "IsThreeState", BindingMode.OneWay);
+
+			ControlTemplate template = new ControlTemplate(typeof(XamCheckEditor));
+			template.VisualTree = checkBox;
+			template.Seal();
+			TemplateProperty.OverrideMetadata(typeof(XamCheckEditor), new FrameworkPropertyMetadata(template));
+		}
+
 		public static readonly DependencyProperty IsThreeStateProperty = DependencyProperty.Register("IsThreeState",
 			typeof(bool), typeof(XamCheckEditor), new FrameworkPropertyMetadata(false));
 
@@ -172,6 +249,11 @@ namespace Infragistics.Windows.Editors
 		private static void OnIsCheckedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			((XamCheckEditor)d).Value = e.NewValue;
+		}
+
+		protected override void OnValueChanged(object oldValue, object newValue)
+		{
+			this.IsChecked = newValue is bool ? (bool?)(bool)newValue : null;
 		}
 
 		protected override Type DefaultValueType

@@ -1,8 +1,9 @@
-// Stands in for the control library's text-based editors (editors assembly): TextEditorBase, XamTextEditor, XamMaskedEditor, XamNumericEditor, XamCurrencyEditor and XamDateTimeEditor, with the properties the DataPresenter's fields copy onto them and the ExecutingCommand event that 055 handles. Plain stand-ins: no mask engine, no template.
+// Stands in for the control library's text-based editors (editors assembly): TextEditorBase, XamTextEditor, XamMaskedEditor, XamNumericEditor, XamCurrencyEditor and XamDateTimeEditor, with the properties the DataPresenter's fields copy onto them and the ExecutingCommand event that 055 handles. Plain stand-ins: no mask engine; the default template is a TextBox bound to Text, and a masked editor asks ExecutingCommand before the TextBox runs Undo/Redo.
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using Infragistics.Windows.Controls.Events;
 
 namespace Infragistics.Windows.Editors
@@ -12,6 +13,48 @@ namespace Infragistics.Windows.Editors
 	/// </summary>
 	public abstract class TextEditorBase : ValueEditor
 	{
+		static TextEditorBase()
+		{
+			TemplateProperty.OverrideMetadata(typeof(TextEditorBase), new FrameworkPropertyMetadata(CreateDefaultTemplate()));
+		}
+
+		/// <summary>
+		/// A TextBox bound both ways to the editor's Text (and to its IsReadOnly).
+		/// </summary>
+		private static ControlTemplate CreateDefaultTemplate()
+		{
+			FrameworkElementFactory textBox = new FrameworkElementFactory(typeof(TextBox));
+
+			Binding text = new Binding("Text");
+			text.RelativeSource = RelativeSource.TemplatedParent;
+			text.Mode = BindingMode.TwoWay;
+			text.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+			textBox.SetBinding(TextBox.TextProperty, text);
+
+			Binding readOnly = new Binding("IsReadOnly");
+			readOnly.RelativeSource = RelativeSource.TemplatedParent;
+			textBox.SetBinding(TextBox.IsReadOnlyProperty, readOnly);
+
+			ControlTemplate template = new ControlTemplate(typeof(TextEditorBase));
+			template.VisualTree = textBox;
+			template.Seal();
+			return template;
+		}
+
+		protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
+		{
+			base.OnGotKeyboardFocus(e);
+			this.StartEditMode();
+		}
+
+		protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)
+		{
+			base.OnLostKeyboardFocus(e);
+
+			if (!this.IsKeyboardFocusWithin)
+				this.EndEditMode(true, false);
+		}
+
 		public static readonly DependencyProperty NullTextProperty = DependencyProperty.Register("NullText",
 			typeof(string), typeof(TextEditorBase), new FrameworkPropertyMetadata(string.Empty));
 
@@ -121,6 +164,28 @@ namespace Infragistics.Windows.Editors
 	/// </summary>
 	public class XamMaskedEditor : TextEditorBase
 	{
+		public XamMaskedEditor()
+		{
+			// Preview handlers run before the inner TextBox's own Undo/Redo bindings, so a handler of
+			// ExecutingCommand can cancel the command before the text changes.
+			CommandManager.AddPreviewExecutedHandler(this, new ExecutedRoutedEventHandler(OnPreviewCommandExecuted));
+		}
+
+		private void OnPreviewCommandExecuted(object sender, ExecutedRoutedEventArgs e)
+		{
+			RoutedCommand command = e.Command as RoutedCommand;
+
+			if (command != ApplicationCommands.Undo && command != ApplicationCommands.Redo)
+				return;
+
+			ExecutingCommandEventArgs executing = new ExecutingCommandEventArgs(command, e.Parameter);
+			executing.RoutedEvent = ExecutingCommandEvent;
+			this.RaiseEvent(executing);
+
+			if (executing.Cancel)
+				e.Handled = true;
+		}
+
 		public static readonly DependencyProperty MaskProperty = DependencyProperty.Register("Mask",
 			typeof(string), typeof(XamMaskedEditor), new FrameworkPropertyMetadata(null));
 
@@ -166,23 +231,14 @@ namespace Infragistics.Windows.Editors
 		public static readonly DependencyProperty TrimFractionalZerosProperty = DependencyProperty.Register("TrimFractionalZeros",
 			typeof(bool), typeof(XamMaskedEditor), new FrameworkPropertyMetadata(false));
 
-		/// <summary>Raised before the editor runs one of its commands (undo, redo, ...); Cancel stops it.</summary>
+		/// <summary>Raised before the editor runs Undo or Redo; Cancel stops it.</summary>
 		public static readonly RoutedEvent ExecutingCommandEvent = EventManager.RegisterRoutedEvent("ExecutingCommand",
 			RoutingStrategy.Bubble, typeof(EventHandler<ExecutingCommandEventArgs>), typeof(XamMaskedEditor));
-
-		public static readonly RoutedEvent ExecutedCommandEvent = EventManager.RegisterRoutedEvent("ExecutedCommand",
-			RoutingStrategy.Bubble, typeof(EventHandler<ExecutedCommandEventArgs>), typeof(XamMaskedEditor));
 
 		public event EventHandler<ExecutingCommandEventArgs> ExecutingCommand
 		{
 			add { this.AddHandler(ExecutingCommandEvent, value); }
 			remove { this.RemoveHandler(ExecutingCommandEvent, value); }
-		}
-
-		public event EventHandler<ExecutedCommandEventArgs> ExecutedCommand
-		{
-			add { this.AddHandler(ExecutedCommandEvent, value); }
-			remove { this.RemoveHandler(ExecutedCommandEvent, value); }
 		}
 
 		public string Mask
@@ -219,24 +275,6 @@ namespace Infragistics.Windows.Editors
 		{
 			get { return (MaskMode)this.GetValue(ClipModeProperty); }
 			set { this.SetValue(ClipModeProperty, value); }
-		}
-
-		/// <summary>
-		/// Raises ExecutingCommand for the command and, unless a handler cancels, ExecutedCommand; returns whether the command may run.
-		/// </summary>
-		protected bool RaiseCommandEvents(System.Windows.Input.RoutedCommand command, object parameter)
-		{
-			ExecutingCommandEventArgs executing = new ExecutingCommandEventArgs(command, parameter);
-			executing.RoutedEvent = ExecutingCommandEvent;
-			this.RaiseEvent(executing);
-
-			if (executing.Cancel)
-				return false;
-
-			ExecutedCommandEventArgs executed = new ExecutedCommandEventArgs(command, parameter);
-			executed.RoutedEvent = ExecutedCommandEvent;
-			this.RaiseEvent(executed);
-			return true;
 		}
 	}
 

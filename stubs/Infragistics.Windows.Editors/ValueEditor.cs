@@ -16,6 +16,12 @@ namespace Infragistics.Windows.Editors
 	{
 		private bool _syncingValueAndText;
 
+		static ValueEditor()
+		{
+			// The element of the template (TextBox, ComboBox, CheckBox) takes the tab stop, not the editor around it.
+			IsTabStopProperty.OverrideMetadata(typeof(ValueEditor), new FrameworkPropertyMetadata(false));
+		}
+
 		#region Dependency properties
 
 		public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",
@@ -258,9 +264,18 @@ namespace Infragistics.Windows.Editors
 
 			if (e.Property == ValueProperty)
 			{
+				editor.OnValueChanged(e.OldValue, e.NewValue);
+
 				RoutedPropertyChangedEventArgs<object> args = new RoutedPropertyChangedEventArgs<object>(e.OldValue, e.NewValue, ValueChangedEvent);
 				editor.RaiseEvent(args);
 			}
+		}
+
+		/// <summary>
+		/// Called when Value changes, before ValueChanged is raised.
+		/// </summary>
+		protected virtual void OnValueChanged(object oldValue, object newValue)
+		{
 		}
 
 		private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

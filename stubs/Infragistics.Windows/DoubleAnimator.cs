@@ -8,8 +8,6 @@ namespace Infragistics
 	/// </summary>
 	public abstract class DoubleAnimator
 	{
-		private double _transitionProgress;
-
 		/// <summary>Start value.</summary>
 		public double From { get; set; }
 
@@ -26,25 +24,7 @@ namespace Infragistics
 		public bool Active { get; protected set; }
 
 		/// <summary>The current animated value.</summary>
-		public double TransitionProgress
-		{
-			get { return _transitionProgress; }
-			protected set
-			{
-				_transitionProgress = value;
-				this.OnTransitionProgressChanged();
-			}
-		}
-
-		/// <summary>Raised whenever <see cref="TransitionProgress"/> is set.</summary>
-		public event System.EventHandler TransitionProgressChanged;
-
-		protected virtual void OnTransitionProgressChanged()
-		{
-			System.EventHandler handler = this.TransitionProgressChanged;
-			if (handler != null)
-				handler(this, System.EventArgs.Empty);
-		}
+		public double TransitionProgress { get; protected set; }
 
 		/// <summary>True when a pending value should be pushed out with <see cref="Flush"/>.</summary>
 		public abstract bool NeedsFlush { get; }

@@ -1,4 +1,4 @@
-// Stands in for the control library's Utilities (core assembly, Infragistics.Windows): general WPF helpers called by the DataPresenter, the charts, the grids and the programs (tree walking, bindings, styles, message boxes, licence validation).
+// Stands in for the control library's Utilities (core assembly, Infragistics.Windows and Infragistics.Windows.Helpers): general WPF helpers called by the DataPresenter, the charts, the grids and the programs (tree walking, bindings, styles, message boxes, licence validation). The DataPresenter names the class under both namespaces, so Helpers.Utilities derives from it and shares its static members.
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -7,8 +7,12 @@ using System.Windows.Media;
 
 namespace Infragistics.Windows
 {
-	public static partial class Utilities
+	public partial class Utilities
 	{
+		protected Utilities()
+		{
+		}
+
 		#region Tree walking
 
 		/// <summary>
@@ -40,6 +44,17 @@ namespace Infragistics.Windows
 		public static DependencyObject GetDescendantFromType(DependencyObject ancestor, Type type, bool allowSubclass)
 		{
 			return FindDescendant(ancestor, delegate(DependencyObject d) { return IsOfType(d, type, allowSubclass); });
+		}
+
+		/// <summary>
+		/// Returns the first visual descendant of type T (breadth first) that filter accepts (any, when filter is null), or null.
+		/// </summary>
+		public static T GetDescendantFromType<T>(DependencyObject ancestor, bool allowSubclass, Predicate<T> filter) where T : DependencyObject
+		{
+			return (T)FindDescendant(ancestor, delegate(DependencyObject d)
+			{
+				return IsOfType(d, typeof(T), allowSubclass) && (filter == null || filter((T)d));
+			});
 		}
 
 		/// <summary>
@@ -293,5 +308,18 @@ namespace Infragistics.Windows
 		}
 
 		#endregion // Misc
+	}
+}
+
+namespace Infragistics.Windows.Helpers
+{
+	/// <summary>
+	/// The same helpers under the Helpers namespace (static members of the base class).
+	/// </summary>
+	public class Utilities : Infragistics.Windows.Utilities
+	{
+		private Utilities()
+		{
+		}
 	}
 }

@@ -76,7 +76,7 @@ namespace NA5Server
                 HttpListenerContext context;
                 try { context = _listener.GetContext(); }
                 catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                new Thread(() => Serve(context)) { IsBackground = true }.Start();
             }
         }
 
@@ -151,7 +151,14 @@ namespace NA5Server
                 case "db/scan_subtracts_of_session":
                     return Array(_scans.Where(p => (string)p.Element("session") == body).Select(p =>
                         new XElement("scan", p.Element("_id"), p.Element("state"), p.Element("session"), p.Element("started"), p.Element("finished"))));
-                case "db/scan": return Inner(Find(_scans, body));
+                case "db/scan":
+                    {
+                        // A full scan carries its reports' content, which the compare picks.
+                        var scan = new XElement(Find(_scans, body));
+                        foreach (var report in scan.Elements("reports").Elements("report"))
+                            report.Add(Find(_reports, (string)report.Element("_id")).Elements().Where(p => p.Name != "_id" && p.Name != "type"));
+                        return Inner(scan);
+                    }
                 case "db/delete_scan": _scans.Remove(Find(_scans, body)); Changed(body); return "";
                 case "db/poll_scans":
                     {
@@ -391,7 +398,7 @@ namespace NA5Server
             };
             Func<string, XElement[], XElement> host = (ip, items) => new XElement("ReportHost", new XAttribute("name", ip),
                 new XElement("HostProperties", new XElement("tag", new XAttribute("name", "host-ip"), ip)), items);
-            return new XElement("report", new XElement("_id", id), Policy(), new XElement("Report", new XAttribute("name", "Lab network"),
+            return new XElement("report", new XElement("_id", id), new XElement("type", "nessus"), Policy(), new XElement("Report", new XAttribute("name", "Lab network"),
                 host("10.0.0.1", new[] { item("0", "tcp", "10180", "0", "The host is up."), item("22", "tcp", "10267", "0", "SSH-2.0-OpenSSH_7.2"), item("443", "tcp", "42873", "3", "RC4") }),
                 host("10.0.0.3", new[] { item("80", "tcp", "57608", "4", "Server: Apache/2.2.3"), item("80", "tcp", "26928", "2", "MD5") })));
         }

@@ -30,7 +30,7 @@ namespace Olap.Tests
             };
         }
 
-        private static IResult Run(FlatDataSource dataSource)
+        internal static IResult Run(FlatDataSource dataSource)
         {
             var done = new ManualResetEventSlim();
             dataSource.ResultChanged += (s, e) => { if (dataSource.Result != null) done.Set(); };
@@ -39,7 +39,7 @@ namespace Olap.Tests
             return dataSource.Result;
         }
 
-        private static string Cell(IResult result, string row, string column)
+        internal static string Cell(IResult result, string row, string column)
         {
             int r = result.RowAxis.Tuples.ToList().FindIndex(t => t.Members[0].Caption == row);
             int c = result.ColumnAxis.Tuples.ToList().FindIndex(t => t.Members[0].Caption == column);

@@ -33,42 +33,13 @@ namespace Olap.Tests
             "<CellData><Cell CellOrdinal=\"0\"><Value>3</Value><FmtValue>3.00</FmtValue></Cell><Cell CellOrdinal=\"1\"><Value>12.5</Value><FmtValue>12.50</FmtValue></Cell></CellData>" +
             "</root></return></ExecuteResponse></soap:Body></soap:Envelope>";
 
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         [Fact]
         public void SendsTheMdxOfAQueryAndReadsTheDataSetIntoAResult()
         {
-            int port = FreePort();
-            string prefix = "http://127.0.0.1:" + port + "/xmla/";
-            string request = null;
-            var listener = new HttpListener();
-            listener.Prefixes.Add(prefix);
-            listener.Start();
-            var server = new Thread(() =>
-            {
-                HttpListenerContext context = listener.GetContext();
-                using (var reader = new StreamReader(context.Request.InputStream))
-                {
-                    request = reader.ReadToEnd();
-                }
-                byte[] body = Encoding.UTF8.GetBytes(Answer);
-                context.Response.ContentType = "text/xml; charset=utf-8";
-                context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            });
-            server.IsBackground = true;
-            server.Start();
+            var server = new LoopbackXmla(Answer);
             try
             {
-                var connection = new XmlaConnection(new XmlaConnectionSettings { ServerUri = new Uri(prefix) });
+                var connection = new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri });
                 var command = new XmlaCommand(connection);
 
                 var cube = new Ssas.Cube("Sales Cube", "Sales Cube", string.Empty, Ssas.CubeType.Cube, "Db", DateTime.Now, DateTime.Now);
@@ -92,12 +63,12 @@ namespace Olap.Tests
                 command.ExecuteCommandCompleted += (s, e) => { completed = e; done.Set(); };
                 command.ExecuteCommandAsync(query);
 
-                Assert.True(done.Wait(TimeSpan.FromSeconds(30)), "request: " + request);
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)), "request: " + server.Request);
                 Assert.Null(completed.Error);
-                Assert.Contains("ON COLUMNS", request);
-                Assert.Contains("[Measures].[Sales]", request);
-                Assert.Contains("[City].[City].[All]", request);
-                Assert.Contains("FROM [Sales Cube]", request);
+                Assert.Contains("ON COLUMNS", server.Request);
+                Assert.Contains("[Measures].[Sales]", server.Request);
+                Assert.Contains("[City].[City].[All]", server.Request);
+                Assert.Contains("FROM [Sales Cube]", server.Request);
 
                 IResult result = completed.Result;
                 Assert.Equal(2, result.RowAxis.Tuples.Count);
@@ -107,8 +78,54 @@ namespace Olap.Tests
             }
             finally
             {
-                listener.Close();
+                server.Dispose();
             }
+        }
+    }
+}
+
+namespace Olap.Tests
+{
+    /// <summary>
+    /// Answers one SOAP request on loopback with the given text and keeps the request.
+    /// </summary>
+    internal sealed class LoopbackXmla : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+
+        public LoopbackXmla(string answer)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            this.Uri = new Uri("http://127.0.0.1:" + port + "/xmla/");
+            _listener.Prefixes.Add(this.Uri.ToString());
+            _listener.Start();
+            var thread = new Thread(() =>
+            {
+                HttpListenerContext context = _listener.GetContext();
+                using (var reader = new StreamReader(context.Request.InputStream))
+                {
+                    this.Request = reader.ReadToEnd();
+                }
+                byte[] body = Encoding.UTF8.GetBytes(answer);
+                context.Response.ContentType = "text/xml; charset=utf-8";
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public Uri Uri { get; private set; }
+
+        public string Request { get; private set; }
+
+        public void Dispose()
+        {
+            _listener.Close();
         }
     }
 }

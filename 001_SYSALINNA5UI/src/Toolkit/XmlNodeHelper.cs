@@ -112,11 +112,12 @@ namespace SYSALIN
 
         /// <summary>
         /// Removes the scanner's product name, in both casings, from every text and attribute
-        /// value under the node, as VMBase does for the server's error text.
+        /// value of a report's results (its Report element), as VMBase does for the server's error
+        /// text. The report's type and policy are left as they are.
         /// </summary>
         public static void ClearNessus(XmlNode node)
         {
-            foreach (XmlNode text in node.SelectNodes(".//text() | .//@*"))
+            foreach (XmlNode text in node.SelectNodes("Report//text() | Report//@*"))
             {
                 if (text.Value != null && text.Value.IndexOf("essus", StringComparison.Ordinal) >= 0)
                     text.Value = text.Value.Replace("nessus", "").Replace("Nessus", "");

@@ -45,7 +45,7 @@ namespace Infragistics.Models.Data.Bindings
 		[SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", MessageId = "targetDefault", Justification = "It is defined to be able to infer the value types with its ussage without specifing all the generic types.")]
 		public static DataBindingDefinition OneTime<TSource, TTarget, TSourceValue, TTargetValue>(TSource sourceDefault, TTarget targetDefault,
 			Func<TSource, DataEvaluation, TSourceValue> getSourceValue, Func<TTarget, TTargetValue> getTargetValue, Action<TTarget, DataEvaluation, TTargetValue> setTargetValue,
-			IDataConverter converter, DataBindingDefinition[] valueBindings)
+			IDataConverter converter, DataBindingDefinition[] valueBindings = null)
 		{
 			// sourceDefault, targetDefault and getTargetValue are ignored. They only let the
 			// compiler infer the generic arguments.
@@ -73,7 +73,7 @@ namespace Infragistics.Models.Data.Bindings
 		[SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", MessageId = "sourceDefault", Justification = "It is defined to be able to infer the value types with its ussage without specifing all the generic types.")]
 		public static DataBindingDefinition SourceToTarget<TSource, TTarget, TSourceValue, TTargetValue>(TSource sourceDefault, TTarget targetDefault,
 			Func<TSource, DataEvaluation, TSourceValue> getSourceValue, Func<TTarget, TTargetValue> getTargetValue, Action<TTarget, DataEvaluation, TTargetValue> setTargetValue,
-			IDataConverter converter, DataBindingDefinition[] valueBindings)
+			IDataConverter converter, DataBindingDefinition[] valueBindings = null)
 		{
 			// sourceDefault, targetDefault and getTargetValue are ignored. They only let the
 			// compiler infer the generic arguments.
@@ -83,7 +83,7 @@ namespace Infragistics.Models.Data.Bindings
 		/// <summary>
 		/// Builds an item binding over an untyped source collection, with no sort and no filter.
 		/// </summary>
-		public static DataBindingDefinition SourceItems<TSource, TTarget>(Func<TSource, DataEvaluation, IEnumerable> getSourceCollection, Func<TTarget, DataEvaluation, IList> getTargetCollection, IDataConverter converter, DataBindingDefinition[] itemBindings)
+		public static DataBindingDefinition SourceItems<TSource, TTarget>(Func<TSource, DataEvaluation, IEnumerable> getSourceCollection, Func<TTarget, DataEvaluation, IList> getTargetCollection, IDataConverter converter, DataBindingDefinition[] itemBindings = null)
 		{
 			return new SourceItemsBindingDefinition<TSource, TTarget>(getSourceCollection, getTargetCollection, converter, itemBindings);
 		}

@@ -3,7 +3,6 @@ using System.Globalization;
 using IR = Infragistics.Reports;
 using IRI = Infragistics.Reports.Instance;
 using Infragistics.Models.Data;
-using Infragistics.Reports.Data;
 
 namespace Infragistics.Reports.Engine.Controls
 {

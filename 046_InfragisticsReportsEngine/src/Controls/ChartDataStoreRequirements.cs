@@ -19,7 +19,7 @@ namespace Infragistics.Reports.Engine.Controls
             _chart = chart as IRI.Chart;
         }
 
-        public IR.Data.DataStoreRequirement[] GetDataRequirements()
+        public DataStoreRequirement[] GetDataRequirements()
         {
             List<IR.Data.DataStoreRequirement> dataRequirements = new List<IR.Data.DataStoreRequirement>();
             int cnt = 0;

@@ -1,5 +1,4 @@
 using Infragistics.Reports.Engine.Data;
-using Infragistics.Reports.Engine.Serialization;
 using Infragistics.Reports.Expressions;
 
 namespace Infragistics.Reports.Engine

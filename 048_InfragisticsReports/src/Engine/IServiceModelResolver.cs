@@ -1,8 +1,6 @@
 using System.Xml.XPath;
-using Infragistics.Reports.Engine.Serialization;
 using Infragistics.Reports.Logging;
 using Infragistics.Reports.Engine.Data;
-using Infragistics.Reports.Core;
 using Infragistics.Reports.Expressions;
 using Infragistics.Reports.Client;
 

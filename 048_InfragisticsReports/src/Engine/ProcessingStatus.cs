@@ -1,4 +1,3 @@
-using Infragistics.Reports.Output;
 
 namespace Infragistics.Reports.Engine
 {

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Globalization;
 using System.Linq.Expressions;
-using Infragistics.Reports.Data;
 using Infragistics.Reports;
 
 namespace Infragistics.Reports.Expressions

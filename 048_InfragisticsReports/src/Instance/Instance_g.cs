@@ -11,10 +11,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics;
     using Infragistics.Collections;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Binding;
-    using Infragistics.Models.Data.Schema;
     using Infragistics.Models.Data.Serialization;
-    using Infragistics.Models.Data.TypeConverters;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     
@@ -184,11 +181,8 @@ namespace Infragistics.Reports.Instance {
     using Infragistics;
     using Infragistics.Collections;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Binding;
     using Infragistics.Models.Data.Clone;
-    using Infragistics.Models.Data.Schema;
     using Infragistics.Models.Data.Serialization;
-    using Infragistics.Models.Data.TypeConverters;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     
@@ -250,10 +244,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics;
     using Infragistics.Collections;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Binding;
-    using Infragistics.Models.Data.Schema;
     using Infragistics.Models.Data.Serialization;
-    using Infragistics.Models.Data.TypeConverters;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     
@@ -399,11 +390,8 @@ namespace Infragistics.Reports.Instance {
     using Infragistics;
     using Infragistics.Collections;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Binding;
     using Infragistics.Models.Data.Clone;
-    using Infragistics.Models.Data.Schema;
     using Infragistics.Models.Data.Serialization;
-    using Infragistics.Models.Data.TypeConverters;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     
@@ -567,10 +555,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics;
     using Infragistics.Collections;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Binding;
-    using Infragistics.Models.Data.Schema;
     using Infragistics.Models.Data.Serialization;
-    using Infragistics.Models.Data.TypeConverters;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     

@@ -1,7 +1,5 @@
 using System;
-using Infragistics.Reports.Custom;
 using Infragistics.Reports.Client;
-using Infragistics.Reports.Core;
 
 namespace Infragistics.Reports.Logging
 {

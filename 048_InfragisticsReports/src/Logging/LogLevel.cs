@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Infragistics.Runtime.Utilities;
 
 namespace Infragistics.Reports.Logging
 {

@@ -9,8 +9,6 @@ using Infragistics.Reports.Expressions;
 using Infragistics.Reports.Client;
 using Infragistics.Reports.Engine;
 using Infragistics.Reports.Instance;
-using Infragistics.Reports.Imaging;
-using Infragistics.Reports.Core;
 
 namespace Infragistics.Reports.Model
 {

@@ -57,7 +57,7 @@ namespace TestValvivikProject.CustomControls
             obj.SetValue(AltImageSrcProperty, value);
         }
 
-        public static Visibility GetIsSearchIconVisible(DependencyObject obj)
+        public static Visibility GetSearchIconVisible(DependencyObject obj)
         {
             return (Visibility)obj.GetValue(SearchIconVisibleProperty);
         }

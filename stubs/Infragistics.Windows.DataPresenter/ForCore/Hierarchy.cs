@@ -1,21 +1,18 @@
-// Stands in for the base classes of the control library's core and editors assemblies that the DataPresenter derives from
-// (control base, property-change notifier, adorner, tool window, value editors).
+// Stands in for core-assembly types that the DataPresenter names in namespaces where core does not (yet) have them:
+// DependencyObjectNotifier in Infragistics.Windows (core has it in .Helpers, which Field.2/Field.7 do not import) and
+// the ExpansionIndicator under Infragistics.Windows.Controls.
 using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
+using System.Windows.Controls.Primitives;
 
 namespace Infragistics.Windows.Controls
 {
 	/// <summary>
-	/// Base class of the library's controls.
+	/// The expand/collapse toggle shown on expandable records.
 	/// </summary>
-	public abstract partial class IGControlBase : Control { }
-
-	public partial class ToolWindow : ContentControl { }
-	public partial class ExpansionIndicator : ToggleButtonBase { }
-	public abstract class ToggleButtonBase : System.Windows.Controls.Primitives.ToggleButton { }
+	public partial class ExpansionIndicator : ToggleButton { }
 }
 
 namespace Infragistics.Windows
@@ -27,35 +24,16 @@ namespace Infragistics.Windows
 	{
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		protected virtual void RaisePropertyChangedEvent(string propertyName)
+		protected void RaisePropertyChangedEvent(string propertyName)
 		{
-			this.OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+			this.OnPropertyChanged(propertyName);
 		}
 
-		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
+		protected virtual void OnPropertyChanged(string propertyName)
 		{
 			PropertyChangedEventHandler handler = this.PropertyChanged;
 			if (handler != null)
-				handler(this, e);
+				handler(this, new PropertyChangedEventArgs(propertyName));
 		}
 	}
-}
-
-namespace Infragistics.Windows.Internal
-{
-	public abstract partial class AdornerEx : Adorner
-	{
-		protected AdornerEx(UIElement adornedElement) : base(adornedElement) { }
-	}
-}
-
-namespace Infragistics.Windows.Editors
-{
-	public abstract partial class ValueEditor : Control { }
-	public abstract partial class TextEditorBase : ValueEditor { }
-	public partial class XamTextEditor : TextEditorBase { }
-	public partial class XamMaskedEditor : TextEditorBase { }
-	public partial class XamDateTimeEditor : XamMaskedEditor { }
-	public partial class XamComboEditor : TextEditorBase { }
-	public partial class XamCheckEditor : ValueEditor { }
 }

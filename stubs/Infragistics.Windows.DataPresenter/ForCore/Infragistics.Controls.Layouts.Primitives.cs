@@ -38,24 +38,10 @@ namespace Infragistics.Controls.Layouts.Primitives
 	{
 	}
 
-	public enum ItemSizeType
-	{
-		Preferred,
-		AutoFit,
-		Fixed,
-		AutoMode,
-	}
-
 	public partial class LayoutItemSize
 	{
 		public static LayoutItemSize Width { get; set; }
 		public static LayoutItemSize Height { get; set; }
-	}
-
-	public enum LayoutManagerType
-	{
-		Record,
-		Header,
 	}
 
 }

@@ -25,13 +25,9 @@ using Infragistics.Shared;
 
 namespace Infragistics.Windows.Reporting
 {
-	public partial interface IEmbeddedVisualPaginatorFactory
-	{
-	}
-
 	public partial class ReportSection
 	{
-		public object Report { get; set; }
+		public ReportBase Report { get; set; }
 	}
 
 }

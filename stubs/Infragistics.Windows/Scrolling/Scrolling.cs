@@ -1,4 +1,4 @@
-// Stands in for the control library's scrolling contracts (core assembly, Infragistics.Windows.Scrolling, Infragistics.Windows.Reporting, Infragistics.Controls): marker interfaces that the DataPresenter implements, the auto-scroll direction and speed of drag selection, and the touch scroll helper (plain stand-in: it keeps its element and host, and leaves manipulation to WPF).
+// Stands in for the control library's scrolling contracts (core assembly, Infragistics.Windows.Scrolling, Infragistics.Controls): marker interfaces that the DataPresenter implements, the auto-scroll direction and speed of drag selection, and the touch scroll helper (plain stand-in: it keeps its element and host, and leaves manipulation to WPF).
 using System.Windows;
 
 namespace Infragistics.Windows.Scrolling
@@ -27,16 +27,6 @@ namespace Infragistics.Windows.Scrolling
 		Fast,
 		Faster,
 		Fastest
-	}
-}
-
-namespace Infragistics.Windows.Reporting
-{
-	/// <summary>
-	/// A control that can create a paginator to print or export itself inside a report.
-	/// </summary>
-	public interface IEmbeddedVisualPaginatorFactory
-	{
 	}
 }
 

@@ -1,0 +1,14 @@
+namespace TestValvivikProject
+{
+    /// <summary>
+    /// Kind of value a FieldItemMetadata holds as text.
+    /// </summary>
+    public enum FieldType
+    {
+        Text,
+        Boolean,
+        Date,
+        Time,
+        Enum
+    }
+}

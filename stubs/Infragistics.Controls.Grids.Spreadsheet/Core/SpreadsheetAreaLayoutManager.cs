@@ -1,0 +1,337 @@
+// Stands in for the spreadsheet core's area layout manager (the engine that lays out panes, headers,
+// scroll bars, splitters, the tab area and the in-place editor and calls the platform layer through the
+// overridables below). Plain: it lays out nothing, so none of the overridables is called by it.
+using System.Collections.Generic;
+using System.Windows;
+using Infragistics.Controls.Grids.Primitives;
+
+namespace Infragistics.Controls.Grids.Core
+{
+	internal abstract class SpreadsheetAreaLayoutManager
+	{
+		internal Spreadsheet Spreadsheet { get; set; }
+
+		internal PixelConverter PixelConverter { get; set; }
+
+		internal Rect RectWithinTabsAndScrollbars { get; set; }
+
+		protected const int ZIndex_InPlaceEditorBackground = 10;
+		protected const int ZIndex_InPlaceEditor = 11;
+		protected const int ZIndex_ScrollBars = 20;
+		protected const int ZIndex_Splitter = 30;
+		protected const int ZIndex_SplitterIntersection = 31;
+		protected const int ZIndex_SplitterPreview = 32;
+		protected const int ZIndex_TabArea = 40;
+		protected const int ZIndex_TabAreaSplitter = 41;
+		protected const int ZIndex_InputMessage = 50;
+
+		/// <summary>
+		/// The header layers of the row (or column) scroll regions.
+		/// </summary>
+		internal class RowColumnInfo
+		{
+			public RowColumnInfo()
+			{
+				this.HeaderLayerInfos = new List<SheetLayerInfo<SpreadsheetScrollRegion>>();
+			}
+
+			public IList<SheetLayerInfo<SpreadsheetScrollRegion>> HeaderLayerInfos { get; private set; }
+		}
+
+		protected SpreadsheetAreaLayoutManager()
+		{
+			this.RowInfo = new RowColumnInfo();
+			this.ColumnInfo = new RowColumnInfo();
+			this.PaneInfos = new List<SheetLayerInfo<SpreadsheetPane>>();
+		}
+
+		protected RowColumnInfo RowInfo { get; private set; }
+
+		protected RowColumnInfo ColumnInfo { get; private set; }
+
+		protected IList<SheetLayerInfo<SpreadsheetPane>> PaneInfos { get; private set; }
+
+		internal ExcelSheetPaneManager SheetPaneManager { get; set; }
+
+		internal SpreadsheetTabManager TabManager { get; set; }
+
+		protected SpreadsheetPane GetInPlaceEditorPane()
+		{
+			return null;
+		}
+
+		internal void CancelElementDrag()
+		{
+			this.CancelElementDragOverride();
+		}
+
+		protected void OnElementDragMouseMove(Point panelPoint)
+		{
+		}
+
+		protected void OnElementDragMouseUp()
+		{
+		}
+
+		public virtual Size Arrange(Size finalSize)
+		{ return finalSize; }
+
+		protected virtual void CancelElementDragOverride()
+		{ }
+
+		protected virtual double GetRelativeWindowDpiOffsetX(double x)
+		{ return default(double); }
+
+		protected virtual double GetRelativeWindowDpiOffsetY(double y)
+		{ return default(double); }
+
+		protected virtual void InitializeSplitterIntersectionRect(Rect intersectionRect)
+		{ }
+
+		protected virtual void CreateInPlaceEditor()
+		{ }
+
+		protected virtual void RemoveInPlaceEditor()
+		{ }
+
+		protected virtual void MeasureInPlaceEditor(Size size)
+		{ }
+
+		protected virtual void ArrangeInPlaceEditor(Rect rect, Rect paneAreaClipRect)
+		{ }
+
+		protected virtual double GetPreferredInPlaceEditorHeight()
+		{ return default(double); }
+
+		protected virtual void CreateInPlaceEditorBackground()
+		{ }
+
+		protected virtual void RemoveInPlaceEditorBackground()
+		{ }
+
+		protected virtual void MeasureInPlaceEditorBackground(Size size)
+		{ }
+
+		protected virtual void ArrangeInPlaceEditorBackground(Rect backgroundRect, Rect paneAreaClipRect)
+		{ }
+
+		protected virtual void CreateInputMessageControl()
+		{ }
+
+		protected virtual void RemoveInputMessageControl()
+		{ }
+
+		protected virtual void MeasureInputMessageControl(Size size)
+		{ }
+
+		protected virtual void ArrangeInputMessageControl(Rect rect)
+		{ }
+
+		protected virtual double PreferredInputMessageControlHeight
+		{ get { return default(double); } }
+
+		protected virtual double PreferredInputMessageControlWidth
+		{ get { return default(double); } }
+
+		protected virtual void HideInputMessageControl()
+		{ }
+
+		protected virtual void ShowInputMessageControl(string message, string title)
+		{ }
+
+		protected virtual void InvalidateArrange()
+		{ }
+
+		protected virtual void InvalidateMeasure()
+		{ }
+
+		protected virtual Rect GetRelativeLayerBounds<T>(ElementLayerContainer<T> layer)
+		{ return default(Rect); }
+
+		protected virtual void MeasureLayerContainer<T>(ElementLayerContainer<T> layer, Size size)
+		{ }
+
+		protected virtual void ArrangeLayerContainer<T>(ElementLayerContainer<T> layer, Rect rect)
+		{ }
+
+		protected virtual ElementLayerContainer<SpreadsheetScrollRegion> CreateHeaderLayer(SpreadsheetScrollRegion scrollRegion)
+		{ return default(ElementLayerContainer<SpreadsheetScrollRegion>); }
+
+		protected virtual ElementLayerContainer<SpreadsheetPane> CreatePaneLayer(SpreadsheetPane pane)
+		{ return default(ElementLayerContainer<SpreadsheetPane>); }
+
+		protected virtual void OnLayerContainerRemoved<T>(ElementLayerContainer<T> layer)
+		{ }
+
+		public virtual Size Measure(Size availableSize)
+		{ return new Size(); }
+
+		protected virtual void OnSheetPaneManagerChanged(ExcelSheetPaneManager oldValue, ExcelSheetPaneManager newValue)
+		{ }
+
+		protected virtual void OnSubObjectPropertyChanged(object sender, string property, object extraInfo)
+		{ }
+
+		protected virtual void OnTabManagerChanged(SpreadsheetTabManager oldValue, SpreadsheetTabManager newValue)
+		{ }
+
+		protected virtual void RemoveScrollBar(IPlatformScrollBarAdapter scrollBar)
+		{ }
+
+		protected virtual void InitializeScrollBar(IPlatformScrollBarAdapter scrollBar, SpreadsheetScrollInfo scrollInfo)
+		{ }
+
+		protected virtual void MeasureScrollBar(IPlatformScrollBarAdapter scrollBar, Size size)
+		{ }
+
+		protected virtual double GetPreferredScrollBarHeight(IPlatformScrollBarAdapter scrollBar)
+		{ return default(double); }
+
+		protected virtual double GetPreferredScrollBarWidth(IPlatformScrollBarAdapter scrollBar)
+		{ return default(double); }
+
+		protected virtual IPlatformScrollBarAdapter CreateScrollBar(ScrollInfoOrientation orientation)
+		{ return default(IPlatformScrollBarAdapter); }
+
+		protected virtual void ArrangeScrollBar(IPlatformScrollBarAdapter scrollBar, Rect rect)
+		{ }
+
+		protected virtual void ArrangeSelectAllButton(Rect rect)
+		{ }
+
+		protected virtual void CreateSelectAllButton()
+		{ }
+
+		protected virtual void RemoveSelectAllButton()
+		{ }
+
+		protected virtual void MeasureSelectAllButton(Size size)
+		{ }
+
+		protected virtual void InvalidateSelectAllButton()
+		{ }
+
+		protected virtual void ArrangeSplitter(bool isRow, Rect rect)
+		{ }
+
+		protected virtual void MeasureSplitter(bool isRow, Size size)
+		{ }
+
+		protected virtual void CreateSplitter(bool isRow)
+		{ }
+
+		protected virtual void RemoveSplitter(bool isRow)
+		{ }
+
+		protected virtual void InitializeSplitter(bool isRow, bool isEnabled, SpreadsheetScrollRegion regionBefore, SpreadsheetScrollRegion regionAfter)
+		{ }
+
+		protected virtual double GetPreferredSplitterThickness(bool isRow)
+		{ return default(double); }
+
+		protected virtual void ArrangeSplitterIntersection(Rect rect)
+		{ }
+
+		protected virtual void MeasureSplitterIntersection(Size size)
+		{ }
+
+		protected virtual void RemoveSplitterIntersection()
+		{ }
+
+		protected virtual void CreateSplitterIntersection()
+		{ }
+
+		protected virtual void CreateSplitterPreview(bool isRow)
+		{ }
+
+		protected virtual void ArrangeSplitterPreview(bool isRow, Rect rect)
+		{ }
+
+		protected virtual void RemoveSplitterPreview(bool isRow)
+		{ }
+
+		protected virtual void MeasureSplitterPreview(bool isRow, Size size)
+		{ }
+
+		protected virtual bool StartDragOverride(SpreadsheetCursor cursor)
+		{ return default(bool); }
+
+		protected virtual void ArrangeTabAreaBackground(Rect rect)
+		{ }
+
+		protected virtual void RemoveTabAreaBackground()
+		{ }
+
+		protected virtual void CreateTabAreaBackground()
+		{ }
+
+		protected virtual void MeasureTabAreaBackground(Size size)
+		{ }
+
+		protected virtual void ArrangeTabAreaBorder(Rect rect)
+		{ }
+
+		protected virtual void MeasureTabAreaBorder(Size size)
+		{ }
+
+		protected virtual void RemoveTabAreaBorder()
+		{ }
+
+		protected virtual void CreateTabAreaBorder()
+		{ }
+
+		protected virtual double PreferredTabAreaBorderHeight
+		{ get { return default(double); } }
+
+		protected virtual void ArrangeTabItemArea(Rect rect)
+		{ }
+
+		protected virtual void MeasureTabItemArea(Size size)
+		{ }
+
+		protected virtual double PreferredTabItemAreaWidth
+		{ get { return default(double); } }
+
+		protected virtual double PreferredTabItemAreaHeight
+		{ get { return default(double); } }
+
+		protected virtual void RemoveTabItemArea()
+		{ }
+
+		protected virtual void CreateTabItemArea()
+		{ }
+
+		protected virtual void ArrangeTabItemAreaSplitter(Rect rect)
+		{ }
+
+		protected virtual void RemoveTabItemAreaSplitter()
+		{ }
+
+		protected virtual void CreateTabItemAreaSplitter()
+		{ }
+
+		protected virtual void MeasureTabItemAreaSplitter(Size size)
+		{ }
+
+		protected virtual double PreferredTabItemAreaSplitterHeight
+		{ get { return default(double); } }
+
+		protected virtual double PreferredTabItemAreaSplitterWidth
+		{ get { return default(double); } }
+
+		protected virtual Point TransformPointFromPanel(SheetLayerInfo<SpreadsheetPane> paneLayer, Point panelPoint)
+		{ return default(Point); }
+
+		protected virtual Point TransformPointFromControl(Point controlPoint)
+		{ return default(Point); }
+
+		protected virtual Point TransformPointFromPanel(SheetLayerInfo<SpreadsheetScrollRegion> paneLayer, Point panelPoint)
+		{ return default(Point); }
+
+		protected virtual Rect TransformBoundsToPanel(SheetLayerInfo<SpreadsheetPane> paneLayer, Rect panelPanelBounds)
+		{ return default(Rect); }
+
+		protected virtual Point TransformPointToPanel(SheetLayerInfo<SpreadsheetPane> paneLayer, Point panelPanelPoint)
+		{ return default(Point); }
+	}
+}

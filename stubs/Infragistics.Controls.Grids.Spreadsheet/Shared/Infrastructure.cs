@@ -1,0 +1,244 @@
+// Helpers of the control library's core that the spreadsheet uses and the core assembly does not hold
+// (property-change notifier, cancellable event args, dependency-property registration, presentation and
+// weak-reference helpers, boxed values), written for real from their use in the spreadsheet.
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Input;
+
+namespace Infragistics
+{
+	/// <summary>
+	/// Base of objects that report property changes, to event handlers and to registered listeners.
+	/// </summary>
+	public abstract class PropertyChangeNotifierExtended : INotifyPropertyChanged
+	{
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		protected virtual void OnPropertyChanged(string propertyName)
+		{
+			this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+	}
+
+	/// <summary>
+	/// Event arguments whose handler may cancel the action.
+	/// </summary>
+	public class CancellableEventArgs : EventArgs
+	{
+		public bool Cancel { get; set; }
+	}
+
+	/// <summary>
+	/// Shared boxed values.
+	/// </summary>
+	internal static class KnownBoxes
+	{
+		public static readonly object TrueBox = true;
+		public static readonly object FalseBox = false;
+	}
+
+	internal static class CoreUtilities
+	{
+		/// <summary>
+		/// The target of a weak reference; null for a null or collected reference.
+		/// </summary>
+		public static object GetWeakReferenceTargetSafe(WeakReference weakReference)
+		{
+			return weakReference != null ? weakReference.Target : null;
+		}
+
+		public static void ValidateNotNull(object value)
+		{
+			ValidateNotNull(value, null);
+		}
+
+		public static void ValidateNotNull(object value, string paramName)
+		{
+			if (value == null)
+				throw new ArgumentNullException(paramName);
+		}
+	}
+
+	internal static class DependencyPropertyUtilities
+	{
+		public static PropertyMetadata CreateMetadata(object defaultValue, PropertyChangedCallback changed)
+		{
+			return new PropertyMetadata(defaultValue, changed);
+		}
+
+		public static DependencyProperty Register(string name, Type propertyType, Type ownerType, object defaultValue, PropertyChangedCallback changed)
+		{
+			return DependencyProperty.Register(name, propertyType, ownerType, new PropertyMetadata(defaultValue, changed));
+		}
+
+		public static DependencyProperty Register(string name, Type propertyType, Type ownerType, PropertyMetadata metadata)
+		{
+			return DependencyProperty.Register(name, propertyType, ownerType, metadata);
+		}
+
+		public static DependencyPropertyKey RegisterReadOnly(string name, Type propertyType, Type ownerType, object defaultValue, PropertyChangedCallback changed)
+		{
+			return DependencyProperty.RegisterReadOnly(name, propertyType, ownerType, new PropertyMetadata(defaultValue, changed));
+		}
+	}
+
+	internal static class PresentationUtilities
+	{
+		/// <summary>
+		/// The key pressed, looking through the system key (Alt combinations) and the IME's processed key.
+		/// </summary>
+		public static Key GetKey(KeyEventArgs e)
+		{
+			if (e.Key == Key.System)
+				return e.SystemKey;
+			if (e.Key == Key.ImeProcessed)
+				return e.ImeProcessedKey;
+			return e.Key;
+		}
+
+		/// <summary>
+		/// Whether all of the required modifiers are pressed and none other than those and the allowed ones.
+		/// </summary>
+		public static bool IsModifierPressed(ModifierKeys required, ModifierKeys allowed)
+		{
+			ModifierKeys modifiers = Keyboard.Modifiers;
+			return (modifiers & required) == required && (modifiers & ~(required | allowed)) == 0;
+		}
+
+		public static bool HasFocus(UIElement element)
+		{
+			return element.IsKeyboardFocusWithin;
+		}
+
+		public static IInputElement GetElementWithKeyboardFocus()
+		{
+			return Keyboard.FocusedElement;
+		}
+	}
+}
+
+namespace Infragistics
+{
+	/// <summary>
+	/// Hears the property changes of the objects it is added to.
+	/// </summary>
+	internal interface IPropertyChangeListener
+	{
+		void OnPropertyValueChanged(object sender, string property, object extraInfo);
+	}
+
+	/// <summary>
+	/// A listener that passes each change to a handler of its owner.
+	/// </summary>
+	internal class PropertyChangeListener<TOwner> : IPropertyChangeListener
+		where TOwner : class
+	{
+		private readonly Action<object, string, object> _handler;
+
+		public PropertyChangeListener(TOwner owner, Action<object, string, object> handler, bool useWeakReference = true)
+		{
+			this.Owner = owner;
+			_handler = handler;
+		}
+
+		public TOwner Owner { get; private set; }
+
+		public void OnPropertyValueChanged(object sender, string property, object extraInfo)
+		{
+			_handler(sender, property, extraInfo);
+		}
+	}
+
+	/// <summary>
+	/// Converts between logical and device pixels, snapping to the device-pixel grid.
+	/// </summary>
+	internal partial class PixelConverter
+	{
+		/// <summary>
+		/// The value rounded to the nearest device pixel.
+		/// </summary>
+		public double Snap(double value)
+		{
+			double factor = this.LogicalToDevicePixelFactor;
+			return Math.Round(value / factor) * factor;
+		}
+
+		/// <summary>
+		/// The value rounded to the nearest device pixel, halves rounding up.
+		/// </summary>
+		public double SnapUp(double value)
+		{
+			double factor = this.LogicalToDevicePixelFactor;
+			return Math.Floor(value / factor + 0.5) * factor;
+		}
+	}
+
+	/// <summary>
+	/// A range of values from Start to End.
+	/// </summary>
+	internal struct Range<T>
+	{
+		public Range(T start, T end)
+			: this()
+		{
+			this.Start = start;
+			this.End = end;
+		}
+
+		public T Start { get; private set; }
+		public T End { get; private set; }
+	}
+}
+
+namespace Infragistics.Collections
+{
+	/// <summary>
+	/// A sparse two-dimensional list: items by row and column.
+	/// </summary>
+	internal class MDList<T>
+	{
+		private readonly System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<int, T>> _rows = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<int, T>>();
+
+		public bool HasRow(int row)
+		{
+			return _rows.ContainsKey(row);
+		}
+
+		public T this[int row, int column]
+		{
+			get
+			{
+				System.Collections.Generic.Dictionary<int, T> items;
+				T item;
+				return _rows.TryGetValue(row, out items) && items.TryGetValue(column, out item) ? item : default(T);
+			}
+			set
+			{
+				System.Collections.Generic.Dictionary<int, T> items;
+				if (!_rows.TryGetValue(row, out items))
+					_rows[row] = items = new System.Collections.Generic.Dictionary<int, T>();
+				items[column] = value;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A sparse two-dimensional set of flags by row and column.
+	/// </summary>
+	internal class MDBitArray
+	{
+		private readonly MDList<bool> _bits = new MDList<bool>();
+
+		public bool HasRow(int row)
+		{
+			return _bits.HasRow(row);
+		}
+
+		public bool this[int row, int column]
+		{
+			get { return _bits[row, column]; }
+			set { _bits[row, column] = value; }
+		}
+	}
+}

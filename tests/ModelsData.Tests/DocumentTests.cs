@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Clone;
+using Infragistics.Models.Data.Visitors;
+using Xunit;
+
+namespace ModelsData.Tests
+{
+	public class DocumentTests
+	{
+		[Fact]
+		public void DocumentFindsObjectsByIdAndTheirAncestors()
+		{
+			var root = SerializationTests.Sample();
+			var friend = root.Friends[1];
+			var document = new DataDocument(root, true);
+
+			Assert.Same(friend, document.GetByUuid(DataId.GetUuid(friend)));
+			Assert.Equal(new[] { root }, document.GetAncestors<Person>(friend).ToArray());
+			Assert.Same(root, document.GetParent<Person>(root.Partner));
+		}
+
+		[Fact]
+		public void DocumentFollowsAddedAndRemovedObjects()
+		{
+			var root = SerializationTests.Sample();
+			var document = new DataDocument(root);
+			Person attached = null;
+			document.DataObjectAttached += (s, e) => attached = e.Object as Person;
+			var newcomer = new Person { Name = "Fay" };
+
+			root.Friends.Add(newcomer);
+			Assert.True(document.Contains(newcomer));
+			Assert.Same(newcomer, attached);
+
+			root.Friends.Remove(newcomer);
+			Assert.False(document.Contains(newcomer));
+		}
+
+		[Fact]
+		public void ObjectWithAnotherParentStaysInTheDocument()
+		{
+			var root = SerializationTests.Sample();
+			var document = new DataDocument(root);
+			document.DataObjectAttached += (s, e) => { };
+			var shared = new Person();
+			root.Friends[0].Partner = shared;
+			root.Friends[1].Partner = shared;
+
+			root.Friends[0].Partner = null;
+
+			Assert.True(document.Contains(shared));
+		}
+
+		[Fact]
+		public void CloneIsDeepAndEqual()
+		{
+			var root = SerializationTests.Sample();
+
+			var clone = root.Clone();
+
+			Assert.NotSame(root.Friends[0], clone.Friends[0]);
+			Assert.True(new EqualsVisitor().AreEqual(root, clone));
+			clone.Partner.Age = 8;
+			Assert.False(new EqualsVisitor().AreEqual(root, clone));
+		}
+
+		[Fact]
+		public void CloneKeepsUuidOnlyWhenAsked()
+		{
+			var root = SerializationTests.Sample();
+			var id = DataId.GenerateUuid(root);
+
+			Assert.Equal(Guid.Empty, DataId.GetUuid(root.Clone()));
+			Assert.Equal(id, DataId.GetUuid(root.Clone(true)));
+			Assert.Null(root.Clone(true, Person.PartnerProperty).Partner);
+		}
+	}
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Serialization.Migration;
+using Xunit;
+
+namespace ModelsData.Tests
+{
+	public class SerializationTests
+	{
+		internal static Person Sample()
+		{
+			var root = new Person { Name = "Ann", Age = 40 };
+			root.Partner = new Person { Name = "Bob", Age = 41 };
+			root.Friends.Add(new Person { Name = "Cid" });
+			root.Friends.Add(new Person { Name = "Dee", Age = 7 });
+			return root;
+		}
+
+		[Fact]
+		public void TypeCatalogMapsClrTypeDataTypeAndXmlNamespace()
+		{
+			var assemblyName = typeof(Person).Assembly.GetName().Name;
+
+			Assert.Same(Person.DataTypeInstance, DataTypeCatalog.GetDataType(typeof(Person)));
+			Assert.Same(Person.DataTypeInstance, DataTypeCatalog.GetDataType("urn:tests:models", "Person", null));
+			Assert.Equal("urn:tests:models", DataTypeCatalog.GetXmlNamespace(assemblyName, "ModelsData.Tests"));
+			Assert.Same(DataBuiltInTypes.Int, DataTypeCatalog.GetDataType(typeof(int)));
+			Assert.Same(Person.AgeProperty, Person.DataTypeInstance.GetProperty("Age"));
+		}
+
+		[Fact]
+		public void ModelWrittenToXmlReadsBackEqual()
+		{
+			var root = Sample();
+
+			string xml = new DataDocument(root).ToXml();
+			var read = DataXmlReader.LoadFromString<Person>(xml);
+
+			Assert.Equal("Ann", read.Name);
+			Assert.Equal(41, read.Partner.Age);
+			Assert.Equal(new[] { "Cid", "Dee" }, read.Friends.Select(f => f.Name));
+			Assert.Equal(7, read.Friends[1].Age);
+		}
+
+		[Fact]
+		public void UuidsAreWrittenAndReadBack()
+		{
+			var root = Sample();
+			var id = DataId.GenerateUuid(root.Friends[1]);
+
+			var read = DataXmlReader.LoadFromString<Person>(new DataDocument(root).ToXml());
+
+			Assert.Equal(id, DataId.GetUuid(read.Friends[1]));
+			Assert.Equal(Guid.Empty, DataId.GetUuid(read.Friends[0]));
+		}
+
+		[Fact]
+		public void UpdateResetsPropertiesMissingFromTheXml()
+		{
+			var person = new Person { Name = "Old", Age = 5 };
+
+			DataXmlReader.UpdateFromString(person, "<Person xmlns='urn:tests:models' Name='New' />");
+
+			Assert.Equal("New", person.Name);
+			Assert.Equal(0, person.Age);
+		}
+
+		[Fact]
+		public void OldModelIsMigratedWhileReading()
+		{
+			var manager = new DataMigrationManager();
+			manager.Register("People", "1", DataMigrationManager.LastVersion, (doc, services) =>
+			{
+				var old = doc.Root;
+				old.Name = services.DefaultNamespace + "Person";
+				old.SetAttributeValue("Name", (string)old.Attribute("FullName"));
+				old.Attribute("FullName").Remove();
+			});
+			const string oldXml = "<?Infragistics.Models version=\"1\" name=\"People\"?><OldPerson xmlns='urn:tests:models' FullName='Eve' />";
+
+			var read = DataXmlReader.LoadFromString<Person>(oldXml, new DataXmlReaderSettings { MigrationManager = manager });
+
+			Assert.Equal("Eve", read.Name);
+		}
+
+		[Fact]
+		public void MigrationWithoutPathFails()
+		{
+			var manager = new DataMigrationManager();
+			const string oldXml = "<?Infragistics.Models version=\"1\" name=\"People\"?><OldPerson xmlns='urn:tests:models' />";
+
+			var error = Assert.Throws<MigrationException>(() => DataXmlReader.LoadFromString<Person>(oldXml, new DataXmlReaderSettings { MigrationManager = manager }));
+
+			Assert.Equal(MigrationError.NoAvailableMigrationPath, error.Error);
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Threading;
+using Infragistics.Olap;
+using Infragistics.Olap.Data;
+using Infragistics.Olap.Excel;
+using Infragistics.Olap.FlatData;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace Olap.Tests
+{
+    public class ExcelFlatDataTests
+    {
+        private static MemoryStream Sheet()
+        {
+            var workbook = new XSSFWorkbook();
+            var sheet = workbook.CreateSheet("Sheet1");
+            object[][] rows =
+            {
+                new object[] { "City", "Product", "Amount" },
+                new object[] { "Sofia", "A", 1.0 },
+                new object[] { "Sofia", "B", 2.0 },
+                new object[] { "Varna", "A", 5.0 },
+                new object[] { "Varna", "A", 7.0 },
+            };
+            for (int r = 0; r < rows.Length; r++)
+            {
+                var row = sheet.CreateRow(r);
+                for (int c = 0; c < rows[r].Length; c++)
+                {
+                    var cell = row.CreateCell(c);
+                    if (rows[r][c] is double) cell.SetCellValue((double)rows[r][c]);
+                    else cell.SetCellValue((string)rows[r][c]);
+                }
+            }
+            var buffer = new MemoryStream();
+            workbook.Write(buffer, true);
+            buffer.Position = 0;
+            return buffer;
+        }
+
+        [Fact]
+        public void LoadsAWorksheetAsFlatDataAndPivotsIt()
+        {
+            var loaded = new ManualResetEventSlim();
+            var settings = new ExcelDataConnectionSettings();
+            settings.ItemsSourceChanged += (s, e) => loaded.Set();
+            settings.WorksheetName = "Sheet1";
+            settings.GeneratedTypeName = "ExcelData";
+            settings.FileStream = Sheet();
+            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
+
+            var dataSource = new FlatDataSource();
+            dataSource.Cube = DataSourceBase.GenerateInitialCube("ExcelData");
+            dataSource.Rows = DataSourceBase.GenerateInitialItems("[City]");
+            dataSource.Columns = DataSourceBase.GenerateInitialItems("[Product]");
+            dataSource.Measures = DataSourceBase.GenerateInitialItems("Amount");
+            dataSource.ConnectionSettings = settings;
+
+            IResult result = FlatDataPivotTests.Run(dataSource);
+
+            Assert.Equal("12", FlatDataPivotTests.Cell(result, "Varna", "A"));
+            Assert.Equal("2", FlatDataPivotTests.Cell(result, "Sofia", "B"));
+        }
+    }
+}
