@@ -34,7 +34,5 @@ namespace Infragistics.Windows.DataPresenter
 		public void InvalidateGridViewPanelFlat() { }
 		public object ExpansionIndicatorVisibilityProperty { get; set; }
 		public void SetBinding(object expansionIndicatorVisibilityProperty, System.Windows.Data.Binding b) { }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 	}
 }

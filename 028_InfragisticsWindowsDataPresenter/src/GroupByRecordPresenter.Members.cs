@@ -33,7 +33,5 @@ namespace Infragistics.Windows.DataPresenter
 		public void InvalidateStyle() { }
 		public void InitializeGroupByRecordContentVisibility(bool p1) { }
 		public void InitializeNestedContent(System.Windows.FrameworkElement nestedContent) { }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
-			public DataPresenterGeneric DataPresenterGeneric { get; set; }
 	}
 }

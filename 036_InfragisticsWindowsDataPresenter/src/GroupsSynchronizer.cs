@@ -168,7 +168,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		// TFS79800
 		// 
-		protected override void OnSource_CollectionChanged( object sender, NotifyCollectionChangedEventArgs e )
+		protected internal override void OnSource_CollectionChanged( object sender, NotifyCollectionChangedEventArgs e )
 		{
 			// Let us ensure that GroupDescriptions are synchronized having synchronized with the 
 			// group-by records since GroupByRecords get synced indirectly and that GroupByRecords 

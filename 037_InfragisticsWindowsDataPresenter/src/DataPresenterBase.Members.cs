@@ -37,7 +37,7 @@ namespace Infragistics.Windows.DataPresenter
 		public bool HasFieldSettings { get; set; }
 		public FieldSettings FieldSettings { get; set; }
 		public Infragistics.Windows.DataPresenter.FieldLayout DefaultFieldLayout { get; set; }
-		public object ViewableRecords { get; set; }
+		public ViewableRecordCollection ViewableRecords { get; set; }
 		public bool InternalSelectItem(object field, bool isSingleSelect, bool p3) { return default; }
 		public Infragistics.Windows.DataPresenter.SelectedItemHolder SelectedItems { get; set; }
 		public Infragistics.Windows.DataPresenter.Record[] GetRecordsInView(bool p1) { return default; }
@@ -101,8 +101,20 @@ namespace Infragistics.Windows.DataPresenter
 			this._pendingFieldAutoSize = null;
 			return null;
 		}
-		public void WireLayoutUpdated(MethodDelegate p1) { }
-		public object OnLayoutUpdated { get; set; }
+		internal void WireLayoutUpdated(GridUtilities.MethodDelegate callback)
+		{
+			EventHandler handler = null;
+			handler = delegate(object sender, EventArgs e)
+			{
+				this.LayoutUpdated -= handler;
+				callback();
+			};
+			this.LayoutUpdated += handler;
+		}
+		private void OnLayoutUpdated()
+		{
+			this.InvalidateArrange();
+		}
 		public bool IsFixedFieldsSupportedResolved { get; set; }
 		public bool IsExportControl { get; set; }
 		internal GridUtilities.TreeViewFilterManager _treeFilterManager;
@@ -154,7 +166,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal GroupByArea _groupByArea;
 		public static readonly System.Windows.DependencyProperty FieldLayoutSettingsProperty;
 		public static readonly System.Windows.DependencyProperty FieldSettingsProperty;
-		public static System.Windows.DependencyProperty ViewableRecordsPropertyKey { get; set; }
+		internal static readonly System.Windows.DependencyPropertyKey ViewableRecordsPropertyKey;
 		public RecordManager RecordManager { get; set; }
 		public bool IsApplyingCustomizations { get; set; }
 		internal KeyDownInfo _lastKeyDownInfo;
@@ -316,7 +328,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			long state = 0L;
 			Record[] recordsInView = this.GetRecordsInView(false);
-			IList viewable = this.ViewableRecords as IList;
+			ViewableRecordCollection viewable = this.ViewableRecords;
 
 			if (viewable != null && viewable.Count > 0 && recordsInView != null && recordsInView.Length > 0)
 			{
@@ -334,7 +346,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-				IList viewable = this.ViewableRecords as IList;
+				ViewableRecordCollection viewable = this.ViewableRecords;
 				return viewable != null ? viewable.Count : 0;
 			}
 		}

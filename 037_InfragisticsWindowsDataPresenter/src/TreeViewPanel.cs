@@ -135,7 +135,7 @@ namespace Infragistics.Windows.DataPresenter
 					if (_treeLineVisibilityTracker == null)
 						_treeLineVisibilityTracker = new PropertyValueTracker(this, "ViewSettings.TreeLineVisibility", new PropertyValueTracker.PropertyValueChangedHandler(OnLineSettingsChanged), true);
 
-					if (TreeViewTreeLineVisibility.Visible == settings.TreeLineVisibility)
+					if (Visibility.Visible == settings.TreeLineVisibility)
 					{
 						AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
 						// With no adorner layer yet, no renderers are created, and a later measure

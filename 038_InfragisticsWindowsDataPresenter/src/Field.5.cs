@@ -1139,7 +1139,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region DoesPropertyMatch
 		internal bool DoesPropertyMatch( PropertyDescriptor pd )
 		{
-			if ( pd == null || this._cachedBindingType != DataBoundFieldType.Property )
+			if ( pd == null || this._cachedBindingType != BindingType.UseNameBinding )
 				return false;
 
 			// To keep the computational complexity managable we just compare the names.

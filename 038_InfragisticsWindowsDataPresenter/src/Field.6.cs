@@ -1091,7 +1091,7 @@ namespace Infragistics.Windows.DataPresenter
             // reinit if the visibility is dependent on whether 
             // it is a groupby
             //
-            if (this.CellVisibilityWhenGroupedResolved != VisibilityWhenGrouped.Show)
+            if (this.CellVisibilityWhenGroupedResolved != Visibility.Visible)
 				this.RaisePropertyChangedEvent("VisibilityResolved");
 		}
 

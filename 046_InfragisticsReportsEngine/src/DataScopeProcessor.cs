@@ -2,11 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Model = Infragistics.Reports;
 using Instance = Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using Model = Infragistics.Reports;
+
     /// <summary>
     /// Processes a section scope by splitting its children into repeated summary headers and
     /// footers, top and bottom content, and body headers, details and footers, each with its own

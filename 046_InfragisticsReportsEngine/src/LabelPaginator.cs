@@ -138,9 +138,9 @@ namespace Infragistics.Reports.Engine
         static void CheckSizing(Instance.Label label)
         {
             if (label.BorderThickness.Top.InPixels >= label.HeightInPx)
-                label.BorderThickness = new Thickness(label.BorderThickness.Left, new Measure(label.HeightInPx, Unit.Pixel), label.BorderThickness.Right, new Measure(0, Unit.Pixel));
+                label.BorderThickness = new Thickness(label.BorderThickness.Left, new Measure(label.HeightInPx, Unit.Pixels), label.BorderThickness.Right, new Measure(0, Unit.Pixels));
             else if (label.BorderThickness.Top.InPixels + label.BorderThickness.Bottom.InPixels >= label.HeightInPx)
-                label.BorderThickness = new Thickness(label.BorderThickness.Left, label.BorderThickness.Top, label.BorderThickness.Right, new Measure(label.HeightInPx - label.BorderThickness.Top.InPixels, Unit.Pixel));
+                label.BorderThickness = new Thickness(label.BorderThickness.Left, label.BorderThickness.Top, label.BorderThickness.Right, new Measure(label.HeightInPx - label.BorderThickness.Top.InPixels, Unit.Pixels));
         }
 
         private Instance.Label Split(double currentAvailableHeight, double maximumAvailableHeight)
@@ -175,12 +175,12 @@ namespace Infragistics.Reports.Engine
                 };
                 topBorder = new Thickness(
                     topLabel_border.Left,
-                    new Measure(Info.AvailHeight, Unit.Pixel),
+                    new Measure(Info.AvailHeight, Unit.Pixels),
                     topLabel_border.Right,
-                    new Measure(0, Unit.Pixel));
+                    new Measure(0, Unit.Pixels));
                 botBorder = new Thickness(
                     topLabel_border.Left,
-                    new Measure(Info.BorderTop - Info.AvailHeight, Unit.Pixel),
+                    new Measure(Info.BorderTop - Info.AvailHeight, Unit.Pixels),
                     topLabel_border.Right,
                     topLabel_border.Bottom);
                 topPad = new Thickness("0px");
@@ -198,20 +198,20 @@ namespace Infragistics.Reports.Engine
                     topLabel_border.Left,
                     topLabel_border.Top,
                     topLabel_border.Right,
-                    new Measure(0, Unit.Pixel));
+                    new Measure(0, Unit.Pixels));
                 botBorder = new Thickness(
                     topLabel_border.Left,
-                    new Measure(0, Unit.Pixel),
+                    new Measure(0, Unit.Pixels),
                     topLabel_border.Right,
                     topLabel_border.Bottom);
                 topPad = new Thickness(
                     topLabel_pad.Left,
-                    new Measure(Info.AvailHeight - Info.BorderTop, Unit.Pixel),
+                    new Measure(Info.AvailHeight - Info.BorderTop, Unit.Pixels),
                     topLabel_pad.Right,
-                    new Measure(0, Unit.Pixel));
+                    new Measure(0, Unit.Pixels));
                 botPad = new Thickness(
                     topLabel_pad.Left,
-                    new Measure(Info.PaddingTop - (Info.AvailHeight - Info.BorderTop), Unit.Pixel),
+                    new Measure(Info.PaddingTop - (Info.AvailHeight - Info.BorderTop), Unit.Pixels),
                     topLabel_pad.Right,
                     topLabel_pad.Bottom);
             }
@@ -229,12 +229,12 @@ namespace Infragistics.Reports.Engine
                     topLabel_border.Left,
                     topLabel_border.Top,
                     topLabel_border.Right,
-                    new Measure(Info.BorderBottom - contentHeight, Unit.Pixel));
+                    new Measure(Info.BorderBottom - contentHeight, Unit.Pixels));
                 botBorder = new Thickness(
                     topLabel_border.Left,
-                    new Measure(0, Unit.Pixel),
+                    new Measure(0, Unit.Pixels),
                     topLabel_border.Right,
-                    new Measure(contentHeight, Unit.Pixel));
+                    new Measure(contentHeight, Unit.Pixels));
                 botPad = new Thickness("0px");
             }
             else if (Info.PaddingBottom >= contentHeight - Info.BorderBottom)
@@ -250,22 +250,22 @@ namespace Infragistics.Reports.Engine
                     topLabel_border.Left,
                     topLabel_border.Top,
                     topLabel_border.Right,
-                    new Measure(0, Unit.Pixel));
+                    new Measure(0, Unit.Pixels));
                 botBorder = new Thickness(
                     topLabel_border.Left,
-                    new Measure(0, Unit.Pixel),
+                    new Measure(0, Unit.Pixels),
                     topLabel_border.Right,
                     topLabel_border.Bottom);
                 topPad = new Thickness(
                     topLabel_pad.Left,
                     topLabel_pad.Top,
                     topLabel_pad.Right,
-                    new Measure(Info.PaddingBottom - (contentHeight - Info.BorderBottom), Unit.Pixel));
+                    new Measure(Info.PaddingBottom - (contentHeight - Info.BorderBottom), Unit.Pixels));
                 botPad = new Thickness(
                     topLabel_pad.Left,
-                    new Measure(0, Unit.Pixel),
+                    new Measure(0, Unit.Pixels),
                     topLabel_pad.Right,
-                    new Measure(contentHeight - Info.BorderBottom, Unit.Pixel));
+                    new Measure(contentHeight - Info.BorderBottom, Unit.Pixels));
             }
             else
             {
@@ -284,20 +284,20 @@ namespace Infragistics.Reports.Engine
                     topLabel_border.Left,
                     topLabel_border.Top,
                     topLabel_border.Right,
-                    new Measure(0, Unit.Pixel));
+                    new Measure(0, Unit.Pixels));
                 botBorder = new Thickness(
                     topLabel_border.Left,
-                    new Measure(0, Unit.Pixel),
+                    new Measure(0, Unit.Pixels),
                     topLabel_border.Right,
                     topLabel_border.Bottom);
                 topPad = new Thickness(
                     topLabel_pad.Left,
                     topLabel_pad.Top,
                     topLabel_pad.Right,
-                    new Measure(splitInfo.TopPartCorrection, Unit.Pixel));
+                    new Measure(splitInfo.TopPartCorrection, Unit.Pixels));
                 botPad = new Thickness(
                     topLabel_pad.Left,
-                    new Measure(splitInfo.BottomPartCorrection, Unit.Pixel),
+                    new Measure(splitInfo.BottomPartCorrection, Unit.Pixels),
                     topLabel_pad.Right,
                     topLabel_pad.Bottom);
                 // Middle-aligned text becomes bottom-aligned in the top part and top-aligned in

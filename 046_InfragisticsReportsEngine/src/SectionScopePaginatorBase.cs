@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Instance = Infragistics.Reports.Instance;
-using Model = Infragistics.Reports;
 
 namespace Infragistics.Reports.Engine
 {
+	using Model = Infragistics.Reports;
+
     /// <summary>
     /// Collects the parts of one section scope and keeps its headers and footers apart, so they are
     /// added to every page the scope spans.

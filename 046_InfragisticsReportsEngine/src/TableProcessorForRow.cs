@@ -149,8 +149,8 @@ namespace Infragistics.Reports.Engine
         private Rectangle GetFieldBoundaries(ReportItem cell)
         {
             // NaN size clears any explicit size, so the cell sizes to the grid-derived boundaries.
-            cell.Width = new Measure(double.NaN, Unit.Pixel);
-            cell.Height = new Measure(double.NaN, Unit.Pixel);
+            cell.Width = new Measure(double.NaN, Unit.Pixels);
+            cell.Height = new Measure(double.NaN, Unit.Pixels);
 
             int row = cell.GetRow();
             int column = cell.GetColumn();

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using Infragistics.Collections;
 using Infragistics.Reports.Instance;
 
 

@@ -8,6 +8,7 @@ namespace Infragistics.Reports
 	using System.CodeDom.Compiler;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
+	using DataObject = Infragistics.Models.Data.DataObject;
 	
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	internal class Binding: DataObject

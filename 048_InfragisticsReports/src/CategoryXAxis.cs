@@ -7,6 +7,7 @@ namespace Infragistics.Reports
 	using System.CodeDom.Compiler;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
+	using DataType = Infragistics.Models.Data.DataType;
 	
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	internal class CategoryXAxis: Axis

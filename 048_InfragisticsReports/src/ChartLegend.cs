@@ -8,6 +8,7 @@ namespace Infragistics.Reports
     using System.Windows;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
+    using DataObject = Infragistics.Models.Data.DataObject;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]

@@ -5,6 +5,7 @@ using System.CodeDom.Compiler;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Reports
 {

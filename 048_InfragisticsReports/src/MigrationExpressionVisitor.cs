@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Reports.Expressions;
-using Infragistics.Collections;
 using System.Reflection;
 
 namespace Infragistics.Reports

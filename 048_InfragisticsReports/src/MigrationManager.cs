@@ -4,6 +4,7 @@ namespace Infragistics.Reports
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Xml.Linq;
+	using Infragistics.Models.Data.Serialization.Migration;
 	using System.Xml.XPath;
 	using Infragistics.Reports.Expressions;
 

@@ -5,6 +5,7 @@ namespace Infragistics.Reports
     using System.IO;
     using System.Xml;
     using System.Xml.Linq;
+    using Infragistics.Models.Data.Serialization.Migration;
 
     /// <summary>
     /// A tool that you can use to migrate XamReport objects saved in a version of Infragistics

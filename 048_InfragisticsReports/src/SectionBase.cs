@@ -9,6 +9,7 @@ namespace Infragistics.Reports
 	using System.CodeDom.Compiler;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
+	using DataObject = Infragistics.Models.Data.DataObject;
 	
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	internal class SectionBase: SectionElement, IHierarchyResolver
@@ -253,7 +254,7 @@ namespace Infragistics.Reports
 			}
 			base.SetValue(prop, value);
 		}
-		[ModelPropertyValidator(typeof(Infragistics.Models.Data.ColorValidator))]
+		[ModelPropertyValidator(typeof(Infragistics.Reports.ColorValidator))]
 		public Color Background 
 		{ 
 			get 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Reports;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Reports {
   /// <summary>

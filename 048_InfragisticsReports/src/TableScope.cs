@@ -137,14 +137,14 @@ namespace Infragistics.Reports
         /// Exposes Children as hierarchy items through a cast view over the same collection, so
         /// additions show up without copying.
         /// </summary>
-        private void OnInitialized() { this.HierarchyChildren = new Infragistics.Models.Data.CastReadOnlyObservableCollection<TableElement, Infragistics.Models.Data.ModelItem>(this.Children); }
+        private void OnInitialized() { this.HierarchyChildren = new Infragistics.Reports.CastReadOnlyObservableCollection<TableElement, Infragistics.Reports.ModelItem>(this.Children); }
 
 		#endregion // Methods
 		
 		#region IHierarchy Members
         #region HierarchyChildren
 
-        public override Infragistics.Models.Data.IReadOnlyObservableCollection<Infragistics.Models.Data.ModelItem> HierarchyChildren { get; protected set; }
+        public override Infragistics.Reports.IReadOnlyObservableCollection<Infragistics.Reports.ModelItem> HierarchyChildren { get; protected set; }
 
         #endregion // HierarchyChildren
 		

@@ -8,12 +8,12 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Media;
-using Infragistics.Documents.Report.Text;
 using Infragistics.Reports.Expressions;
-using Color = System.Windows.Media.Color;
 
 namespace Infragistics.Reports
 {
+    using Color = System.Windows.Media.Color;
+
     internal static class Utilities
     {
         #region Const
@@ -117,7 +117,7 @@ namespace Infragistics.Reports
             return _nameByColor[color];
         }
 
-        internal static Infragistics.Documents.Report.Text.Color PerformAlphaBlending(Infragistics.Documents.Report.Text.Color source, Infragistics.Documents.Report.Text.Color matte)
+        internal static Infragistics.Reports.Color PerformAlphaBlending(Infragistics.Reports.Color source, Infragistics.Reports.Color matte)
         {
             Color sourceColor = ParseColor(source.Value);
             // Opaque sources are returned unchanged, so the matte is neither parsed nor used.
@@ -128,7 +128,7 @@ namespace Infragistics.Reports
             Color matteColor = Utilities.ParseColor(matte.Value);
             // The blended colour is sent back through Color.ToString, which gives the "#AARRGGBB"
             // form. That form is what ParseColor reads again when the result is parsed.
-            return new Infragistics.Documents.Report.Text.Color(Utilities.PerformAlphaBlending(sourceColor, matteColor).ToString());
+            return new Infragistics.Reports.Color(Utilities.PerformAlphaBlending(sourceColor, matteColor).ToString());
         }
 
         internal static Color PerformAlphaBlending(Color source, Color matte)

@@ -75,8 +75,8 @@ namespace DynamicMeasuresInPivotGrid
         {
             IList<string> measures = new List<string>()
             {
-                "Measure1",
-                "Measure2",
+                "measure1",
+                "measure2",
             };
             foreach (var measure in measures)
             {

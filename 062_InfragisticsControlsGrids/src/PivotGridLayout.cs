@@ -174,8 +174,8 @@ namespace Infragistics.Controls.Grids
 
         internal double OverrideVerticalMax { get; set; }
         internal double OverrideHorizontalMax { get; set; } 
-        protected internal PivotHeaderColumnCollection PrivateColumnsForRowPanel { get; private set;}
-        protected internal PivotHeaderRowCollection PrivateRowsForColumnPanel { get; private set; }
+        public PivotHeaderColumnCollection PrivateColumnsForRowPanel { get; private set;}
+        public PivotHeaderRowCollection PrivateRowsForColumnPanel { get; private set; }
 
         protected IPivotScrollInfo ScrollInfo
         {

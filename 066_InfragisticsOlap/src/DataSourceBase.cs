@@ -70,7 +70,7 @@ namespace Infragistics.Olap
         private EventHandler<AsyncCompletedEventArgs> _loadMeasureGroupsCompleted;
         private EventHandler<AsyncCompletedEventArgs> _loadDimensionsCompleted;
         private EventHandler<AsyncCompletedEventArgs> _loadMembersCompleted;
-        private EventHandler<AsyncCompletedEventArgs> _resultChanged;
+        private EventHandler<ResultChangedEventArgs> _resultChanged;
 
         #endregion
 
@@ -178,7 +178,7 @@ namespace Infragistics.Olap
         /// <summary>
         /// Occurs when the execution of an OLAP request completes.
         /// </summary>
-        public event EventHandler<AsyncCompletedEventArgs> ResultChanged
+        public event EventHandler<ResultChangedEventArgs> ResultChanged
         {
             add { _resultChanged += value; }
             remove { _resultChanged -= value; }
@@ -1149,7 +1149,7 @@ namespace Infragistics.Olap
         protected virtual void OnResultChanged(AsyncCompletedEventArgs args)
         {
             if (_resultChanged != null)
-                _resultChanged(this, args);
+                _resultChanged(this, args as ResultChangedEventArgs ?? new ResultChangedEventArgs(args.Error, args.Cancelled, args.UserState));
         }
 
         /// <summary>

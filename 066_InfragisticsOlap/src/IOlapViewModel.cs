@@ -33,7 +33,7 @@ namespace Infragistics.Olap
 		/// <summary>
 		/// Occurs when query is executed.
 		/// </summary>
-		event EventHandler<AsyncCompletedEventArgs> ResultChanged;
+		event EventHandler<ResultChangedEventArgs> ResultChanged;
 
 		/// <summary>
 		/// Gets collection of currently available cubes.

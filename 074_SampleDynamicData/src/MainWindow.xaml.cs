@@ -412,9 +412,9 @@ namespace SampleDynamicData
         /// <summary>
         /// Method to set color
         /// </summary>
-        private System.Drawing.Color GetColor(int a, int r, int g, int b)
+        private System.Windows.Media.Color GetColor(int a, int r, int g, int b)
         {
-            return System.Drawing.Color.FromArgb(a, r, g, b);
+            return System.Windows.Media.Color.FromArgb((byte)a, (byte)r, (byte)g, (byte)b);
         }
         /// <summary>
         /// Method to save into Excel file

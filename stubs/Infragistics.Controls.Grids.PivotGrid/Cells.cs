@@ -36,6 +36,22 @@ namespace Infragistics.Controls.Grids
     /// </summary>
     public class PivotRowHeaderCell : PivotHeaderCell
     {
+        /// <summary>
+        /// The number of data rows this header stands for.
+        /// </summary>
+        public int RealRowSpan
+        {
+            get
+            {
+                int span = 1;
+                if (Member != null)
+                {
+                    Grid.GridLayout.GetRealRowSelect(Member, MemberIndex, out span);
+                }
+                return span;
+            }
+        }
+
         protected override AxisProvider AxisProvider
         {
             get { return GridLayout.RowHeaderCellsProvider; }

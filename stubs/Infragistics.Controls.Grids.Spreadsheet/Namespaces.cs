@@ -8,6 +8,3 @@ namespace Infragistics.Documents.Excel.Drawing { }
 namespace Infragistics.Documents.Excel.Filtering { }
 namespace Infragistics.Documents.Excel.Serialization { }
 namespace Infragistics.Documents.Excel.Serialization.OOXML { }
-namespace Infragistics.Themes { }
-namespace Infragistics.Undo { }
-namespace Infragistics.Windows.Licensing { }

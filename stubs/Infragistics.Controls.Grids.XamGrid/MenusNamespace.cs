@@ -4,11 +4,3 @@ namespace Infragistics.Controls.Menus
 {
 }
 
-// AddRemoveColumn (052) imports the control library's collections namespace without naming a type of
-// it; until the core assembly holds that namespace, this marker makes it exist for the grid's users.
-namespace Infragistics.Collections
-{
-	internal static class NamespaceMarker_Infragistics_Collections
-	{
-	}
-}

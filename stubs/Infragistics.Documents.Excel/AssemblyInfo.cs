@@ -2,4 +2,3 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("DocumentsExcel.Tests")]
-[assembly: InternalsVisibleTo("Infragistics.Windows.DataPresenter.ExcelExporter")]

@@ -41,6 +41,7 @@ namespace Infragistics.Models.Data.Serialization.Migration
 
 	public enum MigrationError
 	{
+		Unknown,
 		NoAvailableMigrationPath,
 	}
 }

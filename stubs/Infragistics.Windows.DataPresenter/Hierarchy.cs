@@ -79,6 +79,12 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class MaskedTextField : TextFieldBase { }
 
 	public partial class FieldCollection : ObservableCollection<Field> { }
+	public partial class RecordCollection : RecordCollectionBase { }
+	public partial class FieldLayoutItem : FieldLayoutItemBase { }
+	public abstract partial class FieldLayoutItemBase : Infragistics.Controls.Layouts.Primitives.IGridBagConstraint, Infragistics.Controls.Layouts.Primitives.ILayoutItem { }
+	public partial class FilterCellCollection : CellCollection { }
+	public partial class HeaderedGridViewFieldLayoutTemplateGenerator : FieldLayoutTemplateGenerator { }
+	public partial class DataViewPropertyDescriptorProvider : PropertyDescriptorProvider { }
 	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout> { 		public void OnDataSourceChanged() { }
 		public void BumpSortVersions() { }
 	}

@@ -69,8 +69,6 @@ namespace Infragistics.Windows.DataPresenter
 		Width,
 		Height,
 		WidthAndHeight,
-			GetValueOrDefault,
-			HasValue,
 	}
 
 	public enum AutoSizeCalculationFlags
@@ -109,7 +107,7 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public bool AllowCardWidthResizing { get; set; }
 		public bool AllowCardHeightResizing { get; set; }
-		public Infragistics.Windows.DataPresenter.PanelNavigationDirection Padding { get; set; }
+		public System.Windows.Thickness Padding { get; set; }
 			public System.Windows.Controls.Orientation Orientation { get; set; }
 		public double CardWidth { get; set; }
 		public double CardHeight { get; set; }
@@ -246,11 +244,6 @@ namespace Infragistics.Windows.DataPresenter
 		public string CancelMessageTitle { get; set; }
 	}
 
-	public enum DataBoundFieldType
-	{
-		Property,
-	}
-
 	public enum DataDisplayMode
 	{
 		FlattenedHierarchical,
@@ -288,17 +281,23 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class DataPresenterGeneric
 	{
+		/// <summary>
+		/// Locates the DataPresenter's generic theme resources.
+		/// </summary>
+		public class Locator
+		{
+		}
 	}
 
 	public partial class DataPresenterReportControl
 	{
-		public ReportSection Section { get; set; }
+		public Infragistics.Windows.Reporting.ReportSection Section { get; set; }
 	}
 
 	public partial class DataRecord
 	{
 		public static DataRecord Create(RecordCollectionBase dataRecordsColl, object dataItem, bool p3, int p4, out bool summaryRecordCreated) { summaryRecordCreated = default; return default; }
-		public Infragistics.Windows.DataPresenter.FieldLayout.LayoutPropertyDescriptorProvider PropertyDescriptorProvider { get; set; }
+		internal Infragistics.Windows.DataPresenter.FieldLayout.LayoutPropertyDescriptorProvider PropertyDescriptorProvider { get; set; }
 		public bool IsDataChanged { get; set; }
 		public void CancelUpdate() { }
 		public Cell FirstDisplayedCell { get; set; }
@@ -433,7 +432,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FieldGridBagLayoutManager
 	{
 		public static object ConvertLayoutItems(object resizableItems) { return default; }
-		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> PerformAutoSize(object instance, System.Windows.Rect p2, System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> preferredSizes, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, out System.Collections.Generic.Dictionary<ILayoutItem, bool> growItems, out System.Collections.Generic.Dictionary<ILayoutItem, bool> shrinkItems, bool resizeInXAxis, bool p9) { return default; }
+		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> PerformAutoSize(object instance, System.Windows.Rect p2, System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> preferredSizes, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, out System.Collections.Generic.Dictionary<ILayoutItem, bool> growItems, out System.Collections.Generic.Dictionary<ILayoutItem, bool> shrinkItems, bool resizeInXAxis = false, bool p9 = false) { growItems = null; shrinkItems = null; return default; }
 		public bool ResizeItems(System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> desiredSizes, bool resizeInXAxis, object p3, bool p4, object preferred, System.Collections.Generic.Dictionary<ILayoutItem, bool> p6) { return default; }
 		public FieldLayoutItemBase GetLayoutItem(Infragistics.Windows.DataPresenter.Field field, bool isLabel) { return default; }
 		public object CellPanel { get; set; }
@@ -442,7 +441,7 @@ namespace Infragistics.Windows.DataPresenter
 		public void VerifyLayout() { }
 		public void GetResizeRange(object instance, object availableRect, FieldLayoutItemBase item, out double minWidthDelta, out double maxWidthDelta, out double minHeightDelta, out double maxHeightDelta, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p10) { minWidthDelta = default; maxWidthDelta = default; minHeightDelta = default; maxHeightDelta = default; }
 		public void LayoutContainer(object instance, object itemSize) { }
-		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> ResizeItem(object instance, object itemSize, FieldLayoutItemBase labelLayoutItem, double p4, double p5, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p8, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedFrozenItemSizeDeltas, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedNonFrozenItemSizeDeltas) { return default; }
+		public System.Collections.Generic.Dictionary<ILayoutItem, System.Windows.Size> ResizeItem(object instance, object itemSize, FieldLayoutItemBase labelLayoutItem, double p4, double p5, object isGridBagAutoFitWidth, object isGridBagAutoFitHeight, object p8, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedFrozenItemSizeDeltas, out System.Collections.Generic.Dictionary<ILayoutItem, bool> preAffectedNonFrozenItemSizeDeltas) { preAffectedFrozenItemSizeDeltas = null; preAffectedNonFrozenItemSizeDeltas = null; return default; }
 		public System.Windows.Size CalculatePreferredSize() { return default; }
 	}
 
@@ -683,6 +682,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class FilterRecord
 	{
+		public new FilterCellCollection Cells { get; set; }
 		public void ClearActiveFilters(bool p1) { }
 	}
 
@@ -773,7 +773,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class GroupByRecord
 	{
-		public GroupByRecord(object groupByField, RecordCollectionBase groupByRecordsColl, Infragistics.Windows.DataPresenter.GroupInfo groupInfo) { }
+		internal GroupByRecord(Field groupByField, RecordCollectionBase groupByRecordsColl, Infragistics.Windows.DataPresenter.GroupInfo groupInfo) { }
 		public static bool ShouldDisplaySummaries(GroupByRecord record) { return default; }
 		public string DescriptionWithSummaries { get; set; }
 		public Infragistics.Windows.DataPresenter.Field GroupByField { get; set; }
@@ -825,9 +825,9 @@ namespace Infragistics.Windows.DataPresenter
 		Infragistics.Windows.DataPresenter.PanelLayoutStyle LayoutStyle { get; }
 		Record GetNavigationTargetRecord(object activeRecord, PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, object acrossParentsNoWrap, System.Type p7);
 		Record GetFirstDisplayedRecord(System.Type targetRecordType);
-		object GetLastDisplayedRecord(System.Type targetRecordType);
-		object GetFirstOverallRecord(System.Type targetRecordType);
-		object GetLastOverallRecord(System.Type targetRecordType);
+		Record GetLastDisplayedRecord(System.Type targetRecordType);
+		Record GetFirstOverallRecord(System.Type targetRecordType);
+		Record GetLastOverallRecord(System.Type targetRecordType);
 		bool EnsureRecordIsVisible(Record targetRecord);
 		void Scroll(object pageAbove);
 		bool EnsureCellIsVisible(Cell currentCell);
@@ -878,13 +878,6 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public LinqQueryManager(System.Collections.IEnumerable source, System.Type t) { }
 		public static System.Type GetListElementType(object view, bool p2) { return default; }
-	}
-
-	public abstract partial class ListSynchronizer<TSource, TDest>
-	{
-		protected virtual void OnSource_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { }
-		protected virtual void Synchronize() { }
-		protected virtual void RaiseDestCollectionEvent(System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { }
 	}
 
 	public partial class MaskedTextField
@@ -993,14 +986,28 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class RecordCollection
 	{
-			private Infragistics.Windows.DataPresenter.DataRecordsSynchronizer _recordsSynchronizer;
-		private GroupsSynchronizer _groupsSynchronizer;
 	}
 
-	public partial class RecordCollectionBase
+	public partial class RecordCollectionBase : System.Collections.IEnumerable, System.Collections.Specialized.INotifyCollectionChanged
 	{
-		public System.Collections.IList SparseArray { get; set; }
-		public void RaiseChangeEvents(bool p1) { }
+		private readonly System.Collections.ArrayList _sparseArray = new System.Collections.ArrayList();
+		/// <summary>
+		/// The records of the collection, in order.
+		/// </summary>
+		public System.Collections.IList SparseArray { get { return _sparseArray; } }
+		public int Count { get { return _sparseArray.Count; } }
+		public Record this[int index] { get { return (Record)_sparseArray[index]; } }
+		public System.Collections.IEnumerator GetEnumerator() { return _sparseArray.GetEnumerator(); }
+		public event System.Collections.Specialized.NotifyCollectionChangedEventHandler CollectionChanged;
+		/// <summary>
+		/// Tells listeners that the records were rebuilt.
+		/// </summary>
+		public void RaiseChangeEvents(bool reset)
+		{
+			System.Collections.Specialized.NotifyCollectionChangedEventHandler handler = this.CollectionChanged;
+			if (handler != null)
+				handler(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+		}
 		internal GroupsSynchronizer _groupsSynchronizer;
 		public Infragistics.Windows.DataPresenter.Field GroupByField { get; set; }
 		public void InitializeGroupByField() { }
@@ -1048,7 +1055,7 @@ namespace Infragistics.Windows.DataPresenter
 		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.Controls.Panel panel) { return default; }
 		protected virtual void OnRecordChanged(Record oldRecord, Record newRecord) { }
 		protected virtual void OnRecordPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e) { }
-		internal virtual void PrepareContainerForItem(object item, bool isUsedForHeaderOnly) { }
+		internal virtual void PrepareContainerForItem(object item, bool isUsedForHeaderOnly = false) { }
 		public Infragistics.Windows.DataPresenter.FieldLayout FieldLayout { get; set; }
 		public object NestedContent { get; set; }
 		public System.Windows.FrameworkElement GetNestedContentSite() { return default; }
@@ -1177,7 +1184,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class SummaryStringFormatsParser
 	{
 		public static bool IsValid(string value, out string errorMessage) { errorMessage = default; return default; }
-		public static System.Collections.Generic.Dictionary<object, object> Parse(string stringFormats, out string error) { return default; }
+		public static System.Collections.Generic.Dictionary<string, string> Parse(string stringFormats, out string error) { error = null; return default; }
 	}
 
 	public enum SummaryUIType
@@ -1219,11 +1226,6 @@ namespace Infragistics.Windows.DataPresenter
 	public enum TreeViewFilterResultsDisplayMode
 	{
 		ShowWithAncestors,
-	}
-
-	public enum TreeViewTreeLineVisibility
-	{
-		Visible,
 	}
 
 	public enum UIOperation
@@ -1284,11 +1286,6 @@ namespace Infragistics.Windows.DataPresenter
 		public sbyte GetScrollableViewport(double paddedPanelExtent, bool p2) { return default; }
 	}
 
-	public enum VisibilityWhenGrouped
-	{
-		Show,
-	}
-
 	public partial class VisibleDataBlock
 	{
 		public static System.Collections.Generic.List<VisibleDataBlock> Create(System.Collections.Generic.List<RecordPresenter> p1) { return default; }
@@ -1302,60 +1299,6 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class XamDataPresenter
 	{
-	}
-
-	public static partial class GridUtilities
-	{
-		public static object NotifyCollectionChangedEventArgs_Reset { get; set; }
-		public static void ValidateNotNull(object fieldLayout) { }
-		public static RecordCollectionBase GetParentCollection(RecordCollectionBase records) { return default; }
-		public static bool AreKeysEqual(string p1, string propertyName) { return default; }
-		public static Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager CreateGridBagLayoutManager(Infragistics.Windows.DataPresenter.FieldLayout p1, object record) { return default; }
-		public static bool ShouldSerialize(Infragistics.Windows.DependencyObjectNotifier p1) { return default; }
-		public static double RoundToIntegralDevicePixel(double dpiFactor, double thickness) { return default; }
-		public static System.Windows.Point AdjustPoint(System.Windows.Point point1, double dpiFactor, System.Windows.Thickness thickness) { return default; }
-		public static void LogDebuggerError(string p1) { }
-		public static void NotifyCalcAdapter(object presenter, System.Windows.DependencyObject p2, string p3, object p4) { }
-		public static ItemLayoutInfo[] ToArray(object values) { return default; }
-		public static bool AreClose(double p1, double nearOffset) { return default; }
-		public static void Swap(System.Collections.Generic.IComparer<ItemLayoutInfo>[] sortComparers, int p2, int p3) { }
-		public static Infragistics.Windows.DataPresenter.Field GetFieldFromControl(object childCellElement) { return default; }
-		public static Infragistics.Windows.DataPresenter.ViewBase GetView(Infragistics.Windows.DataPresenter.Field p1) { return default; }
-		public static void SetValue(bool[] rows, object row, object rowSpan, bool p4) { }
-		public static void SwapValues(ref int outerIndex, ref int innerIndex) { }
-		public static RecordManager GetFieldRecordManager(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.DataPresenter.Field field, bool p3) { return default; }
-		public static int Compare(object fixedLocation, object fixedLocation2) { return default; }
-		public static bool IsNullOrEmpty(object value) { return default; }
-		public static bool IncludesFixedButton(object p1) { return default; }
-		public static void LogDebuggerWarning(string p1) { }
-		public static ExpansionIndicator GetExpansionIndicator(Infragistics.Windows.DataPresenter.RecordPresenter lastRecordPresenter) { return default; }
-		public static bool IsLabelAboveBelowCell(object cellContentAlignmentResolved) { return default; }
-		public static bool IsLabelLeftRightCell(object cellContentAlignmentResolved) { return default; }
-		public static void SetCurrentValueIfSourceDefault(Infragistics.Windows.DataPresenter.Field p1, object dataContextProperty, object p3) { }
-		public static bool IsVariableHeightRecordMode(object recordSizingMode) { return default; }
-	}
-
-	public partial class ItemLayoutInfo
-	{
-		public ItemLayoutInfo(int j, int i) { }
-		public ItemLayoutInfo(int column, int row, int columnSpan, int rowSpan) { }
-		public static bool HasSamePosition(ItemLayoutInfo oldItemLayoutInfo, ItemLayoutInfo newItemLayoutInfo) { return default; }
-		public static bool AreEqual(ItemLayoutInfo original, ItemLayoutInfo value) { return default; }
-		public static ItemLayoutInfo Create(Infragistics.Windows.DataPresenter.Field p1, FieldPosition position) { return default; }
-		public void SetPosition(FieldPosition position) { }
-		public void UpdateExplicitSetPositionTimeStamp() { }
-		public int Column { get; set; }
-		public int ColumnSpan { get; set; }
-		public int Row { get; set; }
-		public int RowSpan { get; set; }
-		public bool IsCollapsed { get; set; }
-		public ItemLayoutInfo Clone() { return default; }
-		internal FixedFieldLocation _fixedLocation;
-		internal Infragistics.Windows.DataPresenter.Field.EditorPropertyInfo _explicitSetPositionTimeStamp;
-		public bool Contains(int column, int row) { return default; }
-		public int RowBottom { get; set; }
-		public int ColumnRight { get; set; }
-		public System.Windows.Visibility Visibility { get; set; }
 	}
 
 	public enum ItemSizeType
@@ -1380,6 +1323,49 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public bool CancelExport(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { return default; }
 		public object InternalStatusControl { get; set; }
+	}
+
+	internal static partial class GridUtilities
+	{
+		public static Infragistics.Windows.DataPresenter.RecordCollectionBase GetParentCollection(Infragistics.Windows.DataPresenter.RecordCollectionBase records) { return default; }
+		public static void ValidateNotNull(object value, string paramName = null)
+		{
+			if (value == null)
+				throw new ArgumentNullException(paramName);
+		}
+		public static bool AreKeysEqual(string p1, string propertyName) { return default; }
+		public static Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager CreateGridBagLayoutManager(Infragistics.Windows.DataPresenter.FieldLayout p1, Infragistics.Windows.DataPresenter.LayoutManagerType record) { return default; }
+		public static bool ShouldSerialize(Infragistics.Windows.DependencyObjectNotifier p1) { return default; }
+		public static void LogDebuggerError(string p1) { }
+		public static System.Collections.Specialized.NotifyCollectionChangedEventArgs NotifyCollectionChangedEventArgs_Reset { get; set; }
+		public static void NotifyCalcAdapter(Infragistics.Windows.DataPresenter.DataPresenterBase presenter, System.Windows.DependencyObject p2, string p3, object p4) { }
+		public static double RoundToIntegralDevicePixel(double dpiFactor, double thickness) { return default; }
+		public static System.Windows.Point AdjustPoint(System.Windows.Point point1, double dpiFactor, System.Windows.Thickness thickness) { return default; }
+		public static Infragistics.Windows.DataPresenter.ViewBase GetView(Infragistics.Windows.DataPresenter.Field p1) { return default; }
+		public static bool AreClose(double p1, double nearOffset) { return default; }
+		public static Infragistics.Windows.DataPresenter.Field GetFieldFromControl(System.Windows.Controls.Control childCellElement) { return default; }
+		public static Infragistics.Windows.DataPresenter.RecordManager GetFieldRecordManager(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.DataPresenter.Field field, bool p3) { return default; }
+		public static void Swap<T>(T[] items, int index1, int index2)
+		{
+			T item = items[index1];
+			items[index1] = items[index2];
+			items[index2] = item;
+		}
+		public static T[] ToArray<T>(System.Collections.Generic.IEnumerable<T> items)
+		{
+			return new System.Collections.Generic.List<T>(items).ToArray();
+		}
+		public static void LogDebuggerWarning(string p1) { }
+		public static Infragistics.Windows.Controls.ExpansionIndicator GetExpansionIndicator(Infragistics.Windows.DataPresenter.RecordPresenter lastRecordPresenter) { return default; }
+		public static void SetValue(bool[] rows, int row, int rowSpan, bool p4) { }
+		public static void SwapValues(ref int outerIndex, ref int innerIndex) { }
+		public static int Compare(Infragistics.Windows.DataPresenter.FixedFieldLocation fixedLocation, Infragistics.Windows.DataPresenter.FixedFieldLocation fixedLocation2) { return default; }
+		public static bool IsNullOrEmpty(object value) { return default; }
+		public static bool IncludesFixedButton(object p1) { return default; }
+		public static bool IsLabelAboveBelowCell(object cellContentAlignmentResolved) { return default; }
+		public static bool IsVariableHeightRecordMode(object recordSizingMode) { return default; }
+		public static bool IsLabelLeftRightCell(object cellContentAlignmentResolved) { return default; }
+		public static void SetCurrentValueIfSourceDefault(Infragistics.Windows.DataPresenter.Field p1, System.Windows.DependencyProperty dataContextProperty, object p3) { }
 	}
 
 }

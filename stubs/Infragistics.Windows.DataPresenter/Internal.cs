@@ -37,6 +37,11 @@ namespace Infragistics.Windows.DataPresenter
 			return value ? TrueBox : FalseBox;
 		}
 
+		public static object FromValue(System.Windows.Controls.ScrollBarVisibility value)
+		{
+			return Infragistics.Windows.Helpers.KnownBoxes.FromValue(value);
+		}
+
 		public static object FromValue(Visibility value)
 		{
 			return Infragistics.Windows.Helpers.KnownBoxes.FromValue(value);

@@ -3,9 +3,44 @@
 // The members each one offers are those the DataPresenter's files call; see the generated member files next to this one.
 using System;
 using System.Collections.ObjectModel;
+using System.Windows;
 
 namespace Infragistics.Windows.DataPresenter
 {
+	public partial class AsyncPageCommand : AsyncCommand
+	{
+	}
+
+	public partial class CellCollection
+	{
+		public Cell this[Field field] { get { return null; } }
+	}
+
+	public partial class FilterCellCollection
+	{
+		public new FilterCell this[Field field] { get { return null; } }
+	}
+
+	/// <summary>
+	/// The default styles of the DataPresenter's elements as its theme resource set supplies them (none in this build).
+	/// </summary>
+	internal static class DataPresenterResourceSet<TLocator>
+	{
+		public static Style GroupByRecordPresenter { get { return null; } }
+		public static Style ExpandableFieldRecordPresenter { get { return null; } }
+	}
+
+	/// <summary>
+	/// Stands in for the automation helper of list-like controls: raises the UI Automation selection events for the items
+	/// whose selection changed (no automation clients in this build, so there is nothing to raise them to).
+	/// </summary>
+	internal static class ListAutomationPeerHelper
+	{
+		internal static void RaiseAutomationSelectionEvents(SelectedItemHolder previouslySelected, SelectedItemHolder selected)
+		{
+		}
+	}
+
 	public partial class ClipboardOperationInfo 
 	{
 		public bool PerformOperation(System.Windows.Input.RoutedCommand command) { return default; }
@@ -72,8 +107,19 @@ namespace Infragistics.Windows.DataPresenter
 
 namespace Infragistics.Windows.Reporting
 {
+	public partial class ReportSettings
+	{
+		public HorizontalPaginationMode HorizontalPaginationMode { get; set; }
+	}
+
+	public enum HorizontalPaginationMode
+	{
+		Mosaic,
+		Scale,
+	}
+
 	public partial class ReportBase 
 	{
-		public object ReportSettings { get; set; }
+		public ReportSettings ReportSettings { get; set; }
 	}
 }

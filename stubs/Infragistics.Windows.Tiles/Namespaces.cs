@@ -5,10 +5,6 @@ namespace Infragistics.Windows.Tiles.Events { }
 namespace Infragistics.Windows.Tiles.Legacy { }
 namespace Infragistics.Windows.Automation { }
 namespace Infragistics.Windows.Automation.Peers { }
-namespace Infragistics.Windows.Controls { }
-namespace Infragistics.Windows.Controls.Events { }
-namespace Infragistics.Windows.Helpers { }
 namespace Infragistics.Windows.Internal.Tiling { }
 namespace Infragistics.Windows.Internal.Scrolling { }
 namespace Infragistics.Windows.DataPresenter { }
-namespace Infragistics.Shared { }

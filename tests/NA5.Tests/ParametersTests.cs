@@ -47,10 +47,15 @@ namespace NA5.Tests
             XmlNode group = edited.SelectSingleNode("//PluginsPreferences/group[@name='Ping']/item");
             Assert.Equal(2, group.SelectNodes("preferenceValues/value").Count);
 
-            edited.SelectSingleNode("//ServerPreferences/preference/value").InnerText = "10";
+            // Edits map back by the ids the transform gave the values.
+            original.SelectSingleNode("//PluginsPreferences").RemoveAll();
+            var source = NessusPolicyTransformer.Transform((XmlDocument)original.Clone());
+            source.SelectSingleNode("//ServerPreferences/preference/value").InnerText = "10";
+            source.SelectSingleNode("parameter/name").InnerText = "Renamed";
             var target = NessusPolicyTransformer.Transform((XmlDocument)original.Clone());
-            NessusPolicyTransformer.ReflectChanges(edited, target);
+            NessusPolicyTransformer.ReflectChanges(source, target);
             Assert.Equal("10", target.SelectSingleNode("//ServerPreferences/preference/value").InnerText);
+            Assert.Equal("Renamed", target.SelectSingleNode("parameter/name").InnerText);
         }
     }
 }

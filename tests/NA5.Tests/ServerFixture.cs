@@ -17,6 +17,9 @@ namespace NA5.Tests
 
         public ServerFixture()
         {
+            // A poll thread stopped by Thread.Abort (as the client stops it) can leave its
+            // connection counted as busy; the default limit of two would then stall later calls.
+            System.Net.ServicePointManager.DefaultConnectionLimit = 100;
             Server = new NA5Server.Server();
             Server.Start();
             var login = new LoginVM();

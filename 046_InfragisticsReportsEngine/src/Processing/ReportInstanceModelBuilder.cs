@@ -6,6 +6,7 @@ namespace Infragistics.Reports.Engine.Processing {
 	using Infragistics.Reports.Engine;
 	using Infragistics.Reports.Instance;
 	using Infragistics.Reports.Logging;
+	using Section = Infragistics.Reports.Instance.Section;
 
 	/// <summary>
 	/// Registered as the engine's implementation of IReportInstanceModelBuilder; built through the

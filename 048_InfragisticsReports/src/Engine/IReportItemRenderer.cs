@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Infragistics.Reports.Engine
 {
 	using Instance;
+	using Output;
 
 	[SuppressMessage("Microsoft.Design", "CA1043:UseIntegralOrStringArgumentForIndexers")]
 	internal partial interface IReportItemRenderer

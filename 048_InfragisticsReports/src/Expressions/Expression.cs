@@ -4,7 +4,6 @@ namespace Infragistics.Reports.Expressions
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
-    using Infragistics.Collections;
 
     /// <summary>
     /// Represents a node in the AST (Abstract Syntax Tree)  build during the  parsing phase.

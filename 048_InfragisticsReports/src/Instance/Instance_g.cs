@@ -9,11 +9,11 @@ namespace Infragistics.Reports.Instance {
     using System.Windows.Controls;
     using System.Windows.Media;
     using Infragistics;
-    using Infragistics.Collections;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
+    using DataObject = Infragistics.Models.Data.DataObject;
     
     
     // ChartSeries.cs
@@ -179,12 +179,12 @@ namespace Infragistics.Reports.Instance {
     using System.Windows.Controls;
     using System.Windows.Media;
     using Infragistics;
-    using Infragistics.Collections;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Clone;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
+    using DataObject = Infragistics.Models.Data.DataObject;
     
     
     // CustomReportItem.cs
@@ -242,11 +242,11 @@ namespace Infragistics.Reports.Instance {
     using System.Windows.Controls;
     using System.Windows.Media;
     using Infragistics;
-    using Infragistics.Collections;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
+    using DataObject = Infragistics.Models.Data.DataObject;
     
     
     // CustomReportItemPropertyValue.cs
@@ -388,12 +388,12 @@ namespace Infragistics.Reports.Instance {
     using System.Windows.Controls;
     using System.Windows.Media;
     using Infragistics;
-    using Infragistics.Collections;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Clone;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
+    using DataObject = Infragistics.Models.Data.DataObject;
     
     
     // Fragment.cs
@@ -553,11 +553,11 @@ namespace Infragistics.Reports.Instance {
     using System.Windows.Controls;
     using System.Windows.Media;
     using Infragistics;
-    using Infragistics.Collections;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
+    using DataObject = Infragistics.Models.Data.DataObject;
     
     
     // HorizontalLine.cs

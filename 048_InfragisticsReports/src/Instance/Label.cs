@@ -15,19 +15,19 @@ namespace Infragistics.Reports.Instance
         
         private string _text;
         
-        private System.Nullable<Infragistics.Models.Data.Color> _background;
+        private System.Nullable<Infragistics.Reports.Color> _background;
         
-        private System.Nullable<Infragistics.Models.Data.Color> _borderColor;
+        private System.Nullable<Infragistics.Reports.Color> _borderColor;
         
-        private System.Nullable<Infragistics.Models.Data.Thickness> _borderThickness;
+        private System.Nullable<Infragistics.Reports.Thickness> _borderThickness;
         
-        private System.Nullable<Infragistics.Models.Data.Thickness> _padding;
+        private System.Nullable<Infragistics.Reports.Thickness> _padding;
         
-        private System.Nullable<Infragistics.Models.Data.Color> _foreground;
+        private System.Nullable<Infragistics.Reports.Color> _foreground;
         
         private string _fontFamily;
         
-        private System.Nullable<Infragistics.Models.Data.Measure> _fontSize;
+        private System.Nullable<Infragistics.Reports.Measure> _fontSize;
         
         private System.Nullable<FontStyle> _fontStyle;
         
@@ -96,27 +96,27 @@ namespace Infragistics.Reports.Instance
             }
         }
         
-        private Infragistics.Models.Data.Color GetDefaultBackground() {
+        private Infragistics.Reports.Color GetDefaultBackground() {
             return RelatedLabel.Background;
         }
         
-        private Infragistics.Models.Data.Color GetDefaultBorderColor() {
+        private Infragistics.Reports.Color GetDefaultBorderColor() {
             return RelatedLabel.BorderColor;
         }
         
-        private Infragistics.Models.Data.Thickness GetDefaultBorderThickness() {
+        private Infragistics.Reports.Thickness GetDefaultBorderThickness() {
             return RelatedLabel.BorderThickness;
         }
         
-        private Infragistics.Models.Data.Thickness GetDefaultPadding() {
+        private Infragistics.Reports.Thickness GetDefaultPadding() {
             return RelatedLabel.Padding;
         }
         
-        private Infragistics.Models.Data.Color GetDefaultForeground() {
+        private Infragistics.Reports.Color GetDefaultForeground() {
             return RelatedLabel.Foreground;
         }
         
-        private Infragistics.Models.Data.Measure GetDefaultFontSize() {
+        private Infragistics.Reports.Measure GetDefaultFontSize() {
             return RelatedLabel.FontSize;
         }
         
@@ -253,37 +253,37 @@ namespace Infragistics.Reports.Instance
             }
             if (prop == BackgroundProperty) {
                 if (value == null)
-                    DataObjectImpl.Reset<Infragistics.Models.Data.Color>(prop, this, ref _background);
+                    DataObjectImpl.Reset<Infragistics.Reports.Color>(prop, this, ref _background);
                 else
-                    Background = (Infragistics.Models.Data.Color)value;
+                    Background = (Infragistics.Reports.Color)value;
                 return;
             }
             if (prop == BorderColorProperty) {
                 if (value == null)
-                    DataObjectImpl.Reset<Infragistics.Models.Data.Color>(prop, this, ref _borderColor);
+                    DataObjectImpl.Reset<Infragistics.Reports.Color>(prop, this, ref _borderColor);
                 else
-                    BorderColor = (Infragistics.Models.Data.Color)value;
+                    BorderColor = (Infragistics.Reports.Color)value;
                 return;
             }
             if (prop == BorderThicknessProperty) {
                 if (value == null)
-                    DataObjectImpl.Reset<Infragistics.Models.Data.Thickness>(prop, this, ref _borderThickness);
+                    DataObjectImpl.Reset<Infragistics.Reports.Thickness>(prop, this, ref _borderThickness);
                 else
-                    BorderThickness = (Infragistics.Models.Data.Thickness)value;
+                    BorderThickness = (Infragistics.Reports.Thickness)value;
                 return;
             }
             if (prop == PaddingProperty) {
                 if (value == null)
-                    DataObjectImpl.Reset<Infragistics.Models.Data.Thickness>(prop, this, ref _padding);
+                    DataObjectImpl.Reset<Infragistics.Reports.Thickness>(prop, this, ref _padding);
                 else
-                    Padding = (Infragistics.Models.Data.Thickness)value;
+                    Padding = (Infragistics.Reports.Thickness)value;
                 return;
             }
             if (prop == ForegroundProperty) {
                 if (value == null)
-                    DataObjectImpl.Reset<Infragistics.Models.Data.Color>(prop, this, ref _foreground);
+                    DataObjectImpl.Reset<Infragistics.Reports.Color>(prop, this, ref _foreground);
                 else
-                    Foreground = (Infragistics.Models.Data.Color)value;
+                    Foreground = (Infragistics.Reports.Color)value;
                 return;
             }
             if (prop == FontFamilyProperty) {
@@ -292,9 +292,9 @@ namespace Infragistics.Reports.Instance
             }
             if (prop == FontSizeProperty) {
                 if (value == null)
-                    DataObjectImpl.Reset<Infragistics.Models.Data.Measure>(prop, this, ref _fontSize);
+                    DataObjectImpl.Reset<Infragistics.Reports.Measure>(prop, this, ref _fontSize);
                 else
-                    FontSize = (Infragistics.Models.Data.Measure)value;
+                    FontSize = (Infragistics.Reports.Measure)value;
                 return;
             }
             if (prop == FontStyleProperty) {
@@ -338,17 +338,17 @@ namespace Infragistics.Reports.Instance
         
         protected override void Reset(Infragistics.Models.Data.DataProperty prop) {
             if (prop == BackgroundProperty)
-                DataObjectImpl.Reset<Infragistics.Models.Data.Color>(prop, this, ref _background);
+                DataObjectImpl.Reset<Infragistics.Reports.Color>(prop, this, ref _background);
             else if (prop == BorderColorProperty)
-                DataObjectImpl.Reset<Infragistics.Models.Data.Color>(prop, this, ref _borderColor);
+                DataObjectImpl.Reset<Infragistics.Reports.Color>(prop, this, ref _borderColor);
             else if (prop == BorderThicknessProperty)
-                DataObjectImpl.Reset<Infragistics.Models.Data.Thickness>(prop, this, ref _borderThickness);
+                DataObjectImpl.Reset<Infragistics.Reports.Thickness>(prop, this, ref _borderThickness);
             else if (prop == PaddingProperty)
-                DataObjectImpl.Reset<Infragistics.Models.Data.Thickness>(prop, this, ref _padding);
+                DataObjectImpl.Reset<Infragistics.Reports.Thickness>(prop, this, ref _padding);
             else if (prop == ForegroundProperty)
-                DataObjectImpl.Reset<Infragistics.Models.Data.Color>(prop, this, ref _foreground);
+                DataObjectImpl.Reset<Infragistics.Reports.Color>(prop, this, ref _foreground);
             else if (prop == FontSizeProperty)
-                DataObjectImpl.Reset<Infragistics.Models.Data.Measure>(prop, this, ref _fontSize);
+                DataObjectImpl.Reset<Infragistics.Reports.Measure>(prop, this, ref _fontSize);
             else if (prop == FontStyleProperty)
                 DataObjectImpl.Reset<FontStyle>(prop, this, ref _fontStyle);
             else if (prop == FontWeightProperty)
@@ -474,7 +474,7 @@ namespace Infragistics.Reports.Instance
             }
         }
         
-        public Infragistics.Models.Data.Measure FontSize {
+        public Infragistics.Reports.Measure FontSize {
             get { 
                 if (!_fontSize.HasValue) return GetDefaultFontSize(); 
                 return _fontSize.Value;

@@ -24,6 +24,21 @@ namespace Infragistics.Olap.FlatData
         /// </summary>
         public string DisplayFormat { get; set; }
 
+        /// <summary>
+        /// Gets or sets whether the source member becomes a dimension or a measure of the cube.
+        /// </summary>
+        public DimensionType DimensionType { get; set; }
+
+        /// <summary>
+        /// Gets the hierarchies that organize the members of this dimension; their levels are read from the whole item.
+        /// </summary>
+        public System.Collections.Generic.List<HierarchyDescriptor> HierarchyDescriptors
+        {
+            get { return _hierarchyDescriptors ?? (_hierarchyDescriptors = new System.Collections.Generic.List<HierarchyDescriptor>()); }
+        }
+
+        private System.Collections.Generic.List<HierarchyDescriptor> _hierarchyDescriptors;
+
         #endregion // Public
         #endregion // Properties
     }

@@ -126,6 +126,16 @@ namespace Infragistics.Olap.FlatData
         }
 
         #endregion //Base Members
+        /// <summary>
+        /// Gets or sets which members of the items become dimensions and measures.
+        /// </summary>
+        public DimensionsGenerationMode DimensionsGenerationMode { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the members of a level keep the order of the items; otherwise they are sorted by caption.
+        /// </summary>
+        public bool PreserveMembersOrder { get; set; } = true;
+
         protected internal List<HierarchyDescriptor> HierarchyDescriptors
         {
             get
@@ -190,7 +200,8 @@ namespace Infragistics.Olap.FlatData
                 // measure starts with Sum, and LoadMeasuresAsync may be used only after
                 // InitializeCube has filled DimensionNames.
                 if ((type == typeof(decimal)) || (type == typeof(float)) || (type == typeof(double)) || (type == typeof(int)) || (type == typeof(long)) || (type == typeof(short)) ||//Native types
-                    (type == typeof(decimal?)) || (type == typeof(float?)) || (type == typeof(double?)) || (type == typeof(int?)) || (type == typeof(long?)) || (type == typeof(short?)) //Nullable types
+                    (type == typeof(decimal?)) || (type == typeof(float?)) || (type == typeof(double?)) || (type == typeof(int?)) || (type == typeof(long?)) || (type == typeof(short?)) || //Nullable types
+                    metadata.DimensionSettings.Any(d => d.SourcePropertyName == dataPropertyField.Name && d.DimensionType == DimensionType.Measure)
                     )
                 {
                     DisplayAttribute displayAttribute = (DisplayAttribute)this.GetFieldMetadata(typeof(DisplayAttribute), dataPropertyField, this._fieldsMetaAttributes);
@@ -252,7 +263,7 @@ namespace Infragistics.Olap.FlatData
             // first time any level is requested.
             if (!metadata.LoadedDimensions.Contains(hierarchy.UniqueName))
             {
-                PropertyInfo propertyInfo = this._dataManager.CachedType.GetProperty(hierarchy.Name);
+                PropertyInfo propertyInfo = this._dataManager.GetProperty(hierarchy.Name);
 
                 DisplayFormatAttribute displayFormatAttribute = (DisplayFormatAttribute)this.GetFieldMetadata(typeof(DisplayFormatAttribute), propertyInfo, this._fieldsMetaAttributes);
 
@@ -274,7 +285,7 @@ namespace Infragistics.Olap.FlatData
 
                     // A generic descriptor computes its levels from the whole record, so the
                     // record itself is stored instead of the property value.
-                    if (hierarchyDescriptor != null && hierarchyDescriptor.GetType().IsGenericType)
+                    if (hierarchyDescriptor != null && (hierarchyDescriptor.GetType().IsGenericType || this.IsDimensionHierarchy(hierarchyDescriptor)))
                     {
                         propertyValue = record;
                     }
@@ -317,6 +328,13 @@ namespace Infragistics.Olap.FlatData
                 // This marks the hierarchy as loaded so later requests for any of its levels reuse
                 // the cells and members already built.
                 metadata.LoadedDimensions.Add(hierarchy.UniqueName);
+                if (!this.PreserveMembersOrder)
+                {
+                    foreach (ILevel hierarchyLevel in hierarchy.Levels)
+                    {
+                        ((Level)hierarchyLevel).MembersCollection.Sort((a, b) => string.Compare(a.Caption, b.Caption, StringComparison.CurrentCulture));
+                    }
+                }
             }
 
             this.OnLoadMembersCompleted(new AsyncCompletedEventArgs(null, false, level));
@@ -328,6 +346,8 @@ namespace Infragistics.Olap.FlatData
             if (this._dataManager == null || this._dataManager.TotalRecordCount == 0)
                 return;
 
+            this._dataManager.MemberNames = this.DimensionsGenerationMode == DimensionsGenerationMode.Property ? null
+                : this.CubesSettings.Where(c => c.DataTypeFullName == this._dataManager.CachedType.FullName).SelectMany(c => c.DimensionSettings).Select(d => d.SourcePropertyName).ToList();
             this.InitializeCube();
             OlapSchema schema = new OlapSchema();
             this.OnLoadSchemaCompleted(new LoadSchemaCompletedEventArgs(schema, null, false, schema));
@@ -354,6 +374,9 @@ namespace Infragistics.Olap.FlatData
                 string columnName = field.Name;
 
                 if (!metadata.DimensionNames.Contains(columnName))
+                    continue;
+
+                if (metadata.DimensionSettings.Any(d => d.SourcePropertyName == columnName && d.DimensionType == DimensionType.Measure))
                     continue;
 
                 DisplayAttribute displayAttribute = (DisplayAttribute)this.GetFieldMetadata(typeof(DisplayAttribute), field, this._fieldsMetaAttributes);
@@ -698,7 +721,7 @@ namespace Infragistics.Olap.FlatData
                             // measure is aggregated. The loop skips cells already filled.
                             if (!metadata.LoadedMeasures.Contains(currentMeasure.Measure.UniqueName))
                             {
-                                PropertyInfo propertyInfo = this._dataManager.CachedType.GetProperty(currentMeasure.Measure.UniqueName);
+                                PropertyInfo propertyInfo = this._dataManager.GetProperty(currentMeasure.Measure.UniqueName);
 
                                 DisplayFormatAttribute displayFormatAttribute = (DisplayFormatAttribute)this.GetFieldMetadata(typeof(DisplayFormatAttribute), propertyInfo, this._fieldsMetaAttributes);
 
@@ -842,7 +865,7 @@ namespace Infragistics.Olap.FlatData
             {
                 PropertyInfo field = dataProperties[fieldIndex];
                 DisplayAttribute displayAttribute = (DisplayAttribute)this.GetFieldMetadata(typeof(DisplayAttribute), field, this._fieldsMetaAttributes);
-                bool addDimension = true;
+                bool addDimension = this.DimensionsGenerationMode != DimensionsGenerationMode.Metadata || metadata.DimensionSettings.Any(d => d.SourcePropertyName == field.Name);
                 if (displayAttribute != null)
                 {
                     bool? autoGenerateField = displayAttribute.GetAutoGenerateField();
@@ -1033,6 +1056,18 @@ namespace Infragistics.Olap.FlatData
 
         private HierarchyDescriptor GetHierarchyDescriptor(PropertyInfo propertyInfo)
         {
+            // A hierarchy given in the dimension's metadata comes first.
+            foreach (CubeMetadata cubeMetadata in this._cubesMetadata.Values)
+            {
+                foreach (DimensionMetadata dimensionMetadata in cubeMetadata.DimensionSettings)
+                {
+                    if (dimensionMetadata.SourcePropertyName == propertyInfo.Name && dimensionMetadata.HierarchyDescriptors.Count > 0)
+                    {
+                        return dimensionMetadata.HierarchyDescriptors[0];
+                    }
+                }
+            }
+
             // Generic descriptors must match both the declaring type and the property name.
             // Non-generic ones match by name or by property type, and the first match in list
             // order wins.
@@ -1063,6 +1098,11 @@ namespace Infragistics.Olap.FlatData
             }
 
             return GetHierarchyDescriptorInternal(propertyInfo);
+        }
+
+        private bool IsDimensionHierarchy(HierarchyDescriptor descriptor)
+        {
+            return this._cubesMetadata.Values.SelectMany(c => c.DimensionSettings).Any(d => d.HierarchyDescriptors.Contains(descriptor));
         }
 
         private HierarchyDescriptor GetHierarchyDescriptorInternal(PropertyInfo propertyInfo)

@@ -95,6 +95,16 @@ namespace Infragistics.Olap.FlatData
         /// <summary>
         /// Gets a collection of <see cref="CubeMetadata"/> used by this data source.
         /// </summary>
+        /// <summary>
+        /// Gets or sets which members of the items become dimensions and measures; it is handed to the provider when the schema loads.
+        /// </summary>
+        public DimensionsGenerationMode DimensionsGenerationMode { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether members keep the order of the items (otherwise they are sorted by caption); it is handed to the provider when the schema loads.
+        /// </summary>
+        public bool PreserveMembersOrder { get; set; } = true;
+
         public List<CubeMetadata> CubesSettings
         {
             get
@@ -128,6 +138,16 @@ namespace Infragistics.Olap.FlatData
         /// Adds a <see cref="HierarchyDescriptor"/> to this data source.
         /// </summary>
         /// <param name="hierarchyDescriptor"><see cref="HierarchyDescriptor"/> to add to this data source.</param>
+        public override void LoadSchemaAsync()
+        {
+            if (FlatDataProvider != null)
+            {
+                FlatDataProvider.DimensionsGenerationMode = DimensionsGenerationMode;
+                FlatDataProvider.PreserveMembersOrder = PreserveMembersOrder;
+            }
+            base.LoadSchemaAsync();
+        }
+
         public void AddHierarchyDescriptor(HierarchyDescriptor hierarchyDescriptor)
         {
             // Requires a FlatDataModelProvider. Otherwise FlatDataProvider is null and this throws

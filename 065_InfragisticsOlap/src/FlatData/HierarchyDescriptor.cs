@@ -56,6 +56,16 @@ namespace Infragistics.Olap.FlatData
         /// Gets a type of data supported by this <see cref="HierarchyDescriptor"/>
         /// </summary>       
         public System.Type AppliesToPropertiesOfType { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the hierarchy.
+        /// </summary>
+        public string HierarchyName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the caption of the hierarchy.
+        /// </summary>
+        public string HierarchyDisplayName { get; set; }
         #endregion
     }
 

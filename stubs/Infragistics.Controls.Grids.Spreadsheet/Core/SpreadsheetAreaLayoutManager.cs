@@ -55,6 +55,18 @@ namespace Infragistics.Controls.Grids.Core
 
 		internal SpreadsheetTabManager TabManager { get; set; }
 
+		/// <summary>
+		/// The size of the last measure.
+		/// </summary>
+		internal Size LastMeasureSize { get; private set; }
+
+		/// <summary>
+		/// Takes the spreadsheet's current sheet pane manager.
+		/// </summary>
+		internal void VerifySheetManager()
+		{
+		}
+
 		protected SpreadsheetPane GetInPlaceEditorPane()
 		{
 			return null;

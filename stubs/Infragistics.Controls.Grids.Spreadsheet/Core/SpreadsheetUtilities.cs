@@ -163,26 +163,22 @@ namespace Infragistics.Controls.Grids.Core
 		}
 
 		/// <summary>
-		/// The pointer the given number of characters into the document (its end when the text is shorter).
+		/// The first insertion position the given number of characters into the document, counted as
+		/// GetCharOffsetFromTextPointer counts them (its end when the text is shorter).
 		/// </summary>
 		internal static TextPointer GetTextPointerAtCharOffset(FlowDocument document, int offset)
 		{
 			TextPointer pointer = document.ContentStart;
-			int remaining = offset;
 
-			while (pointer != null && remaining > 0)
+			while (GetCharOffsetFromTextPointer(pointer) < offset)
 			{
-				if (pointer.GetPointerContext(LogicalDirection.Forward) == TextPointerContext.Text)
-				{
-					int run = pointer.GetTextRunLength(LogicalDirection.Forward);
-					if (run >= remaining)
-						return pointer.GetPositionAtOffset(remaining);
-					remaining -= run;
-				}
-				pointer = pointer.GetNextContextPosition(LogicalDirection.Forward);
+				TextPointer next = pointer.GetNextInsertionPosition(LogicalDirection.Forward);
+				if (next == null)
+					return document.ContentEnd;
+				pointer = next;
 			}
 
-			return pointer ?? document.ContentEnd;
+			return pointer;
 		}
 
 		/// <summary>
@@ -204,7 +200,7 @@ namespace Infragistics.Controls.Grids.Core
 		}
 
 		/// <summary>
-		/// Reads strike-through and underline from text decorations; null where the collection says nothing.
+		/// Reads strike-through and a single underline from text decorations.
 		/// </summary>
 		internal static void GetTextDecorationInfo(TextDecorationCollection decorations, out bool? strikeThrough, out FontUnderlineStyle? underlineStyle)
 		{

@@ -46,12 +46,48 @@ namespace Infragistics.Documents.Excel
 
 	public class Worksheet
 	{
+		public Worksheet()
+		{
+			this.Rows = new WorksheetRowCollection();
+		}
+
 		public string Name { get; set; }
+
+		public WorksheetRowCollection Rows { get; private set; }
+
+		/// <summary>
+		/// The hyperlink of a cell; null when it has none.
+		/// </summary>
+		public WorksheetHyperlink GetCellHyperlink(WorksheetRow row, int rowIndex, int columnIndex)
+		{
+			return null;
+		}
+	}
+
+	public class WorksheetRow
+	{
+		public int Index { get; internal set; }
+	}
+
+	public class WorksheetRowCollection
+	{
+		/// <summary>
+		/// The row if it was created; null otherwise (a row is created when something is stored in it).
+		/// </summary>
+		public WorksheetRow GetIfCreated(int index)
+		{
+			return null;
+		}
 	}
 
 	public class WorksheetHyperlink
 	{
 		public string TargetAddress { get; set; }
+
+		public bool GetIsVisitedResolved()
+		{
+			return false;
+		}
 	}
 
 	public class FormattedString

@@ -13,6 +13,33 @@ namespace Infragistics.Controls.Grids.Primitives
 {
 	public class SpreadsheetLayoutPanel : Panel
 	{
+		/// <summary>
+		/// The scroll info a scroll bar of the panel shows.
+		/// </summary>
+		internal static readonly DependencyProperty ScrollInfoProperty = DependencyProperty.RegisterAttached(
+			"ScrollInfo", typeof(SpreadsheetScrollInfo), typeof(SpreadsheetLayoutPanel), new PropertyMetadata(null));
+
+		public SpreadsheetLayoutPanel()
+		{
+			this.LayoutManager = new WpfSpreadsheetAreaLayoutManager(this);
+		}
+
+		internal WpfSpreadsheetAreaLayoutManager LayoutManager { get; private set; }
+
+		internal static void SetScrollInfo(DependencyObject element, SpreadsheetScrollInfo scrollInfo)
+		{
+			element.SetValue(ScrollInfoProperty, scrollInfo);
+		}
+
+		internal Panel GetPanel(SpreadsheetPane pane)
+		{
+			return this.LayoutManager.GetPanel(pane);
+		}
+
+		internal Panel GetPanel(SpreadsheetScrollRegion scrollRegion)
+		{
+			return this.LayoutManager.GetPanel(scrollRegion);
+		}
 	}
 
 	internal class SpreadsheetLayoutPanelAutomationPeer : FrameworkElementAutomationPeer
@@ -21,36 +48,51 @@ namespace Infragistics.Controls.Grids.Primitives
 			: base(owner)
 		{
 		}
+
+		internal ExcelSheetPaneManager SheetPaneManager { get; set; }
+
+		internal SpreadsheetTabManager TabManager { get; set; }
 	}
 
 	/// <summary>
 	/// The panel that shows a pane's layers.
 	/// </summary>
-	internal class SpreadsheetPanePanel : Panel
+	internal class SpreadsheetPanePanel : ElementLayerContainer<Core.SpreadsheetPane>
 	{
 		internal SpreadsheetPanePanel(Core.SpreadsheetPane pane)
+			: base(pane)
 		{
-			this.Pane = pane;
 		}
-
-		internal Core.SpreadsheetPane Pane { get; private set; }
 	}
 
 	/// <summary>
 	/// The panel that shows a scroll region's header layers.
 	/// </summary>
-	internal class SpreadsheetScrollRegionPanel : Panel
+	internal class SpreadsheetScrollRegionPanel : ElementLayerContainer<Core.SpreadsheetScrollRegion>
 	{
 		internal SpreadsheetScrollRegionPanel(Core.SpreadsheetScrollRegion scrollRegion)
+			: base(scrollRegion)
 		{
-			this.ScrollRegion = scrollRegion;
 		}
-
-		internal Core.SpreadsheetScrollRegion ScrollRegion { get; private set; }
 	}
 
 	public class FormulaBarControl : Control
 	{
+		public FormulaBarNameBox NameBox { get; internal set; }
+
+		/// <summary>
+		/// Attaches the bar to a spreadsheet, or detaches it (null).
+		/// </summary>
+		internal void Initialize(XamSpreadsheet spreadsheet)
+		{
+			this.Spreadsheet = spreadsheet;
+		}
+
+		internal XamSpreadsheet Spreadsheet { get; private set; }
+
+		internal void InitializeNameBoxWidth()
+		{
+		}
 	}
 
 	public class FormulaBarNameBox : Control
@@ -72,6 +114,11 @@ namespace Infragistics.Controls.Grids.Primitives
 
 		internal bool IsContextMenuShown { get; set; }
 
+		/// <summary>
+		/// Whether the arrow keys move the caret instead of the active cell.
+		/// </summary>
+		internal bool DisableArrowNavigation { get; set; }
+
 		internal XamSpreadsheet Spreadsheet { get; set; }
 	}
 
@@ -88,6 +135,15 @@ namespace Infragistics.Controls.Grids.Primitives
 
 	public class SpreadsheetPaneSplitter : Thumb
 	{
+		public Orientation Orientation { get; set; }
+
+		internal WpfSpreadsheetAreaLayoutManager LayoutManager { get; set; }
+
+		internal Rect IntersectionRect { get; set; }
+
+		public SpreadsheetScrollRegion PaneBefore { get; internal set; }
+
+		public SpreadsheetScrollRegion PaneAfter { get; internal set; }
 	}
 
 	public class SpreadsheetPaneSplitterIntersection : Thumb
@@ -96,6 +152,9 @@ namespace Infragistics.Controls.Grids.Primitives
 
 	public class SpreadsheetTabItemArea : Control
 	{
+		internal SpreadsheetTabManager TabManager { get; set; }
+
+		internal SpreadsheetResourceProvider ResourceProvider { get; set; }
 	}
 
 	public class SpreadsheetTabItem : Control
@@ -108,10 +167,14 @@ namespace Infragistics.Controls.Grids.Primitives
 
 	public class SpreadsheetSelectAllButton : Control
 	{
+		public bool AreAllRowsAndColumnsSelected { get; internal set; }
 	}
 
 	public class SpreadsheetInputMessageControl : Control
 	{
+		public string Title { get; set; }
+
+		public string Message { get; set; }
 	}
 
 	/// <summary>
@@ -196,8 +259,8 @@ namespace Infragistics.Controls.Grids
 			this.MenuDataContext = context;
 		}
 
-		public Menus.XamContextMenu Menu { get; private set; }
+		internal Menus.XamContextMenu Menu { get; private set; }
 
-		public SpreadsheetMenuDataContext MenuDataContext { get; private set; }
+		internal SpreadsheetMenuDataContext MenuDataContext { get; private set; }
 	}
 }

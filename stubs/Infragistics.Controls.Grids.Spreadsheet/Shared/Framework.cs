@@ -1,7 +1,6 @@
 // Stands in for pieces of the control library that the spreadsheet plugs into and that no assembly of
-// this build holds: the menus (XamContextMenu and its helper), command sources, themes, the undo
-// manager and pixel conversion. Plain: no menu opens, no command source is tracked, no theme is loaded.
-// The licence provider is kept in force: with no licence key it refuses every control it is asked for.
+// this build holds: the menus (XamContextMenu and its helper), command sources, the undo manager and
+// pixel conversion. Plain: no menu opens and no command source is tracked.
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -27,28 +26,21 @@ namespace Infragistics
 		public double LogicalToDevicePixelFactor { get; set; }
 	}
 
+	/// <summary>
+	/// The core's helpers under the name the spreadsheet calls them by. XamSpreadsheet imports both
+	/// Infragistics.Windows and Infragistics.Documents.Excel, whose Utilities classes would make the plain
+	/// name ambiguous; this class in the enclosing namespace is found first and hands on to the core's.
+	/// </summary>
 	internal static class Utilities
 	{
-		/// <summary>
-		/// Asks the licence provider of the control's type for a licence; throws a LicenseException when
-		/// there is none.
-		/// </summary>
 		public static void ValidateLicense(Type type, object instance)
 		{
-			LicenseManager.Validate(type, instance);
+			Infragistics.Windows.Utilities.ValidateLicense(type, instance);
 		}
 
-		/// <summary>
-		/// The matrix from logical to device pixels of the element's presentation source (identity when it
-		/// has none).
-		/// </summary>
 		public static Matrix GetDeviceMatrix(bool toDevice, Visual visual)
 		{
-			PresentationSource source = PresentationSource.FromVisual(visual);
-			if (source == null || source.CompositionTarget == null)
-				return Matrix.Identity;
-
-			return toDevice ? source.CompositionTarget.TransformToDevice : source.CompositionTarget.TransformFromDevice;
+			return Infragistics.Windows.Utilities.GetDeviceMatrix(toDevice, visual);
 		}
 	}
 
@@ -83,16 +75,6 @@ namespace Infragistics
 	}
 }
 
-namespace Infragistics.Themes
-{
-	internal static class ThemeManager
-	{
-		public static void RegisterControl(Type controlType)
-		{
-		}
-	}
-}
-
 namespace Infragistics.Undo
 {
 	/// <summary>
@@ -103,41 +85,9 @@ namespace Infragistics.Undo
 	}
 }
 
-namespace Infragistics.Windows.Licensing
-{
-	/// <summary>
-	/// Names the product a control's licence is for.
-	/// </summary>
-	[AttributeUsage(AttributeTargets.Class)]
-	internal sealed class UltraLicenseAttribute : Attribute
-	{
-		public UltraLicenseAttribute(string productName)
-		{
-			this.ProductName = productName;
-		}
-
-		public string ProductName { get; private set; }
-	}
-
-	/// <summary>
-	/// Stands in for the control library's licence provider. No licence key exists in this build, so it
-	/// grants no licence: LicenseManager.Validate throws for every control that asks.
-	/// </summary>
-	internal class UltraLicenseProvider : LicenseProvider
-	{
-		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
-		{
-			if (allowExceptions)
-				throw new LicenseException(type, instance);
-
-			return null;
-		}
-	}
-}
-
 namespace Infragistics.Controls.Menus
 {
-	public enum PlacementMode
+	internal enum PlacementMode
 	{
 		RelativePoint,
 		Bottom,
@@ -148,7 +98,7 @@ namespace Infragistics.Controls.Menus
 	/// <summary>
 	/// A context menu of the control library.
 	/// </summary>
-	public class XamContextMenu : ItemsControl
+	internal class XamContextMenu : ItemsControl
 	{
 		public UIElement PlacementTarget { get; set; }
 	}
@@ -173,6 +123,10 @@ namespace Infragistics.Controls.Menus
 		public bool ShowContextMenu(TArea menuArea, bool checkOnly, PlacementMode placement, FrameworkElement placementTarget, Rect placementRect)
 		{
 			return false;
+		}
+
+		public void CloseMenu()
+		{
 		}
 
 		protected abstract bool CanDisplayContextMenu(TArea menuArea, TContext context);

@@ -1,6 +1,7 @@
 // Helpers of the control library's core that the spreadsheet uses and the core assembly does not hold
-// (property-change notifier, cancellable event args, dependency-property registration, presentation and
-// weak-reference helpers, boxed values), written for real from their use in the spreadsheet.
+// (property-change notifier and listener, cancellable event args, dependency-property registration,
+// presentation helpers, boxed values, pixel snapping, ranges, sparse two-dimensional lists), written for
+// real from their use in the spreadsheet.
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -36,28 +37,6 @@ namespace Infragistics
 	{
 		public static readonly object TrueBox = true;
 		public static readonly object FalseBox = false;
-	}
-
-	internal static class CoreUtilities
-	{
-		/// <summary>
-		/// The target of a weak reference; null for a null or collected reference.
-		/// </summary>
-		public static object GetWeakReferenceTargetSafe(WeakReference weakReference)
-		{
-			return weakReference != null ? weakReference.Target : null;
-		}
-
-		public static void ValidateNotNull(object value)
-		{
-			ValidateNotNull(value, null);
-		}
-
-		public static void ValidateNotNull(object value, string paramName)
-		{
-			if (value == null)
-				throw new ArgumentNullException(paramName);
-		}
 	}
 
 	internal static class DependencyPropertyUtilities
@@ -120,14 +99,6 @@ namespace Infragistics
 
 namespace Infragistics
 {
-	/// <summary>
-	/// Hears the property changes of the objects it is added to.
-	/// </summary>
-	internal interface IPropertyChangeListener
-	{
-		void OnPropertyValueChanged(object sender, string property, object extraInfo);
-	}
-
 	/// <summary>
 	/// A listener that passes each change to a handler of its owner.
 	/// </summary>

@@ -25,12 +25,12 @@ using Infragistics.Shared;
 
 namespace Infragistics.Windows.Controls
 {
-	public partial class GridBagConstraint
+	public partial class GridBagConstraint : Infragistics.Controls.Layouts.Primitives.IGridBagConstraint
 	{
-		public object Column { get; set; }
-		public object ColumnSpan { get; set; }
-		public object Row { get; set; }
-		public object RowSpan { get; set; }
+		public int Column { get; set; }
+		public int ColumnSpan { get; set; }
+		public int Row { get; set; }
+		public int RowSpan { get; set; }
 	}
 
 	public enum SortStatus

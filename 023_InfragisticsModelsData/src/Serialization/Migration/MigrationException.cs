@@ -26,6 +26,16 @@ namespace Infragistics.Models.Data.Serialization.Migration
             _error = error;
         }
 
+        public MigrationException( string message )
+            : base( message )
+        {
+        }
+
+        public MigrationException( string message, Exception innerException )
+            : base( message, innerException )
+        {
+        }
+
         /// <summary>
         /// Gets the specific reason for the exception from the general set of errors.
         /// </summary>
