@@ -27,10 +27,10 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class ExpandableFieldRecordPresenter
 	{
-		public static readonly System.Windows.DependencyProperty TemplateGridViewProperty;
-		public static readonly System.Windows.DependencyProperty TemplateCardViewProperty;
+		public static readonly System.Windows.DependencyProperty TemplateGridViewProperty = System.Windows.DependencyProperty.Register("TemplateGridView", typeof(object), typeof(ExpandableFieldRecordPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty TemplateCardViewProperty = System.Windows.DependencyProperty.Register("TemplateCardView", typeof(object), typeof(ExpandableFieldRecordPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		public bool IsClearingBindings { get; set; }
-		public static readonly System.Windows.DependencyProperty IsExpandedProperty;
+		public static readonly System.Windows.DependencyProperty IsExpandedProperty = System.Windows.DependencyProperty.Register("IsExpanded", typeof(object), typeof(ExpandableFieldRecordPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		public void InvalidateGridViewPanelFlat() { }
 		public object ExpansionIndicatorVisibilityProperty { get; set; }
 		public void SetBinding(object expansionIndicatorVisibilityProperty, System.Windows.Data.Binding b) { }

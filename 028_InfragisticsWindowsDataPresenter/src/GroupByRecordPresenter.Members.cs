@@ -27,8 +27,8 @@ namespace Infragistics.Windows.DataPresenter
 {
 	partial class GroupByRecordPresenter
 	{
-		public static readonly System.Windows.DependencyProperty TemplateGridViewProperty;
-		public static readonly System.Windows.DependencyProperty TemplateCardViewProperty;
+		public static readonly System.Windows.DependencyProperty TemplateGridViewProperty = System.Windows.DependencyProperty.Register("TemplateGridView", typeof(object), typeof(GroupByRecordPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty TemplateCardViewProperty = System.Windows.DependencyProperty.Register("TemplateCardView", typeof(object), typeof(GroupByRecordPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		public void InvalidateGridViewPanelFlat() { }
 		public void InvalidateStyle() { }
 		public void InitializeGroupByRecordContentVisibility(bool p1) { }

@@ -35,9 +35,16 @@ namespace Infragistics.Windows.DataPresenter
 		public bool IsTreeView { get; set; }
 		public CustomizationsManager CustomizationsManager { get; set; }
 		public bool HasFieldSettings { get; set; }
-		public FieldSettings FieldSettings { get; set; }
+		public FieldSettings FieldSettings
+		{
+			get { return (FieldSettings)this.GetValue(FieldSettingsProperty); }
+			set { this.SetValue(FieldSettingsProperty, value); }
+		}
 		public Infragistics.Windows.DataPresenter.FieldLayout DefaultFieldLayout { get; set; }
-		public ViewableRecordCollection ViewableRecords { get; set; }
+		public ViewableRecordCollection ViewableRecords
+		{
+			get { return (ViewableRecordCollection)this.GetValue(ViewableRecordsProperty); }
+		}
 		public bool InternalSelectItem(object field, bool isSingleSelect, bool p3) { return default; }
 		public Infragistics.Windows.DataPresenter.SelectedItemHolder SelectedItems { get; set; }
 		public Infragistics.Windows.DataPresenter.Record[] GetRecordsInView(bool p1) { return default; }
@@ -46,7 +53,11 @@ namespace Infragistics.Windows.DataPresenter
 		public void InternalRemoveLogicalChild(System.Windows.Controls.Control lastRecordPresenter) { }
 		public Infragistics.Windows.DataPresenter.ViewBase CurrentViewInternal { get; set; }
 		public bool AutoFitResolved { get; set; }
-		public object AutoFit { get; set; }
+		public bool? AutoFit
+		{
+			get { return (bool?)this.GetValue(AutoFitProperty); }
+			set { this.SetValue(AutoFitProperty, value); }
+		}
 		public DataPresenterHistory History { get; set; }
 		public void BumpScrollCountRecalcVersion() { }
 		public Infragistics.Windows.DataPresenter.CellContainerGenerationMode SummaryCellContainerGenerationMode { get; set; }
@@ -80,7 +91,11 @@ namespace Infragistics.Windows.DataPresenter
 		public void GetRecordPresentersInViewHelper(Infragistics.Windows.DataPresenter.DataPresenterBase p1, object currentPanel, System.Collections.Generic.List<Infragistics.Windows.DataPresenter.RecordPresenter> inViewList, bool p4, bool horizontal, bool p6, bool p7, System.Type p8, bool p9, bool p10) { }
 		public void ClearActiveCell() { }
 		public bool EndEditMode(bool p1, bool p2) { return default; }
-		public bool IsUndoEnabled { get; set; }
+		public bool IsUndoEnabled
+		{
+			get { return (bool)this.GetValue(IsUndoEnabledProperty); }
+			set { this.SetValue(IsUndoEnabledProperty, value); }
+		}
 		internal DataPresenterHistory _history;
 		public ClipboardOperationInfo ClipboardOperationInfo { get; set; }
 		public Infragistics.Windows.DataPresenter.Record GetRecord(Infragistics.Windows.Commands.ExecuteCommandInfo commandInfo) { return default; }
@@ -133,10 +148,18 @@ namespace Infragistics.Windows.DataPresenter
 		internal object _contentSiteDataAreaContent;
 		public Infragistics.Windows.DataPresenter.GroupByAreaBase GetGroupByAreaResolved(bool p1) { return default; }
 		public void AddStatusControl(object internalStatusControl) { }
-		public object DataSource { get; set; }
+		public System.Collections.IEnumerable DataSource
+		{
+			get { return (System.Collections.IEnumerable)this.GetValue(DataSourceProperty); }
+			set { this.SetValue(DataSourceProperty, value); }
+		}
 		internal System.Collections.IList _dataItems;
 		public void InitializeRecordManagerDataSource() { }
-		public Infragistics.Windows.DataPresenter.GroupByAreaLocation GroupByAreaLocation { get; set; }
+		public Infragistics.Windows.DataPresenter.GroupByAreaLocation GroupByAreaLocation
+		{
+			get { return (Infragistics.Windows.DataPresenter.GroupByAreaLocation)this.GetValue(GroupByAreaLocationProperty); }
+			set { this.SetValue(GroupByAreaLocationProperty, value); }
+		}
 		internal object _pendingSelectedDataItemsOperation;
 		internal Infragistics.Windows.DataPresenter.Field _pivotField;
 		public System.Collections.Generic.IList<Infragistics.Windows.DataPresenter.FieldLayoutItemBase> GetAllResizableFieldItems(Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel dataRecordCellArea, Infragistics.Windows.DataPresenter.Field field, bool isLabel, bool resizeInXAxis, bool p5) { return default; }
@@ -148,37 +171,38 @@ namespace Infragistics.Windows.DataPresenter
 		public void InitializeSpacingOnResizeController() { }
 		internal bool _isDerived;
 		internal bool? _cachedAutoFit;
-		public static readonly System.Windows.DependencyProperty AutoFitProperty;
+		public static readonly System.Windows.DependencyProperty AutoFitProperty = System.Windows.DependencyProperty.Register("AutoFit", typeof(bool?), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		internal bool _cachedIsNestedDataDisplayEnabled;
-		public static readonly System.Windows.DependencyProperty IsNestedDataDisplayEnabledProperty;
+		public static readonly System.Windows.DependencyProperty IsNestedDataDisplayEnabledProperty = System.Windows.DependencyProperty.Register("IsNestedDataDisplayEnabled", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata((object)true));
 		internal Infragistics.Windows.DataPresenter.CellContainerGenerationMode _cachedCellContainerGenerationMode;
-		public static readonly System.Windows.DependencyProperty CellContainerGenerationModeProperty;
+		public static readonly System.Windows.DependencyProperty CellContainerGenerationModeProperty = System.Windows.DependencyProperty.Register("CellContainerGenerationMode", typeof(Infragistics.Windows.DataPresenter.CellContainerGenerationMode), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(Infragistics.Windows.DataPresenter.CellContainerGenerationMode)));
 		internal bool _cachedIsUndoEnabled;
-		public static readonly System.Windows.DependencyProperty IsUndoEnabledProperty;
+		public static readonly System.Windows.DependencyProperty IsUndoEnabledProperty = System.Windows.DependencyProperty.Register("IsUndoEnabled", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(bool)));
 		private void OnUnloaded(object sender, RoutedEventArgs e)
 		{
 		}
-		public static readonly System.Windows.DependencyProperty GroupByAreaProperty;
+		public static readonly System.Windows.DependencyProperty GroupByAreaProperty = System.Windows.DependencyProperty.Register("GroupByArea", typeof(GroupByArea), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		internal Infragistics.Windows.DataPresenter.FixedAreaScrollHelper _fixedScrollHelper;
 		internal Infragistics.Controls.TouchScrollHelper _scrollHelper;
 		internal System.Windows.Size _lastMeasureSize;
 		public void BumpGridMeasureVersion() { }
 		internal GroupByArea _groupByArea;
-		public static readonly System.Windows.DependencyProperty FieldLayoutSettingsProperty;
-		public static readonly System.Windows.DependencyProperty FieldSettingsProperty;
-		internal static readonly System.Windows.DependencyPropertyKey ViewableRecordsPropertyKey;
+		public static readonly System.Windows.DependencyProperty FieldLayoutSettingsProperty = System.Windows.DependencyProperty.Register("FieldLayoutSettings", typeof(FieldLayoutSettings), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
+		public static readonly System.Windows.DependencyProperty FieldSettingsProperty = System.Windows.DependencyProperty.Register("FieldSettings", typeof(FieldSettings), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(FieldSettings)));
+		internal static readonly System.Windows.DependencyPropertyKey ViewableRecordsPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("ViewableRecords", typeof(ViewableRecordCollection), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(ViewableRecordCollection)));
+		public static readonly System.Windows.DependencyProperty ViewableRecordsProperty = ViewableRecordsPropertyKey.DependencyProperty;
 		public RecordManager RecordManager { get; set; }
 		public bool IsApplyingCustomizations { get; set; }
 		internal KeyDownInfo _lastKeyDownInfo;
 		internal Infragistics.Windows.DataPresenter.DataPresenterBase _fieldDragManager;
 		internal System.Windows.Input.MouseButtonEventArgs _previewMouseDownArgs;
 		internal int _renderVersion;
-		public static System.Windows.DependencyProperty RenderVersionPropertyKey { get; set; }
-		public static readonly System.Windows.DependencyProperty SortRecordsByDataTypeProperty;
+		internal static readonly System.Windows.DependencyPropertyKey RenderVersionPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("RenderVersion", typeof(int), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata((object)0));
+		public static readonly System.Windows.DependencyProperty SortRecordsByDataTypeProperty = System.Windows.DependencyProperty.Register("SortRecordsByDataType", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata((object)false));
 		public void BumpSortVersion() { }
-		public static readonly System.Windows.DependencyProperty DataSourceProperty;
-		public static System.Windows.DependencyProperty DataSourceInternalPropertyKey { get; set; }
-		public static readonly System.Windows.DependencyProperty DataSourceInternalProperty;
+		public static readonly System.Windows.DependencyProperty DataSourceProperty = System.Windows.DependencyProperty.Register("DataSource", typeof(System.Collections.IEnumerable), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		internal static readonly System.Windows.DependencyPropertyKey DataSourceInternalPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("DataSourceInternal", typeof(System.Collections.IEnumerable), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
+		public static readonly System.Windows.DependencyProperty DataSourceInternalProperty = DataSourceInternalPropertyKey.DependencyProperty;
 		public bool IsExporting { get; set; }
 		public bool SuppressExportingDataSourceException { get; set; }
 		internal bool _dataSourceHasBeenCleared;
@@ -188,62 +212,62 @@ namespace Infragistics.Windows.DataPresenter
 		public void OnProcessSortCriteria(object defaultFieldLayout) { }
 		internal object _dataSourceRootChildListWrappers;
 		public void ClearActiveRecord(bool p1) { }
-		public static readonly System.Windows.DependencyProperty GroupByAreaLocationProperty;
-		public static readonly System.Windows.DependencyProperty GroupByAreaStyleProperty;
+		public static readonly System.Windows.DependencyProperty GroupByAreaLocationProperty = System.Windows.DependencyProperty.Register("GroupByAreaLocation", typeof(Infragistics.Windows.DataPresenter.GroupByAreaLocation), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(Infragistics.Windows.DataPresenter.GroupByAreaLocation)));
+		public static readonly System.Windows.DependencyProperty GroupByAreaStyleProperty = System.Windows.DependencyProperty.Register("GroupByAreaStyle", typeof(System.Windows.Style), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		public void SetGroupByAreaStyle() { }
-		public static readonly System.Windows.DependencyProperty GroupByAreaFieldLabelStyleProperty;
-		public static readonly System.Windows.DependencyProperty GroupByAreaFieldLabelStyleSelectorProperty;
+		public static readonly System.Windows.DependencyProperty GroupByAreaFieldLabelStyleProperty = System.Windows.DependencyProperty.Register("GroupByAreaFieldLabelStyle", typeof(System.Windows.Style), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
+		public static readonly System.Windows.DependencyProperty GroupByAreaFieldLabelStyleSelectorProperty = System.Windows.DependencyProperty.Register("GroupByAreaFieldLabelStyleSelector", typeof(System.Windows.Controls.StyleSelector), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		internal System.ComponentModel.INotifyPropertyChanged _x_FieldSettings;
 		internal System.ComponentModel.INotifyPropertyChanged _x_FieldLayoutSettings;
-		public static readonly System.Windows.DependencyProperty CurrentViewProperty;
+		public static readonly System.Windows.DependencyProperty CurrentViewProperty = System.Windows.DependencyProperty.Register("CurrentView", typeof(ViewBase), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		internal System.Windows.UIElement _rootRecordListControl;
 		public void OnIsFocusWithinChanged(bool p1) { }
 		internal object _defaultConverterCulture;
 		public void RaiseEventHelper(System.EventArgs args) { }
-		public static readonly System.Windows.RoutedEvent AssigningFieldLayoutToItemEvent;
-		public static readonly System.Windows.RoutedEvent QuerySummaryResultEvent;
+		public static readonly System.Windows.RoutedEvent AssigningFieldLayoutToItemEvent = System.Windows.EventManager.RegisterRoutedEvent("AssigningFieldLayoutToItem", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<AssigningFieldLayoutToItemEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent QuerySummaryResultEvent = System.Windows.EventManager.RegisterRoutedEvent("QuerySummaryResult", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<QuerySummaryResultEventArgs>), typeof(DataPresenterBase));
 		public System.Globalization.CultureInfo DefaultConverterCulture { get; set; }
-		public static readonly System.Windows.RoutedEvent CellActivatedEvent;
-		public static readonly System.Windows.RoutedEvent CellActivatingEvent;
-		public static readonly System.Windows.RoutedEvent CellChangedEvent;
-		public static readonly System.Windows.RoutedEvent CellDeactivatingEvent;
+		public static readonly System.Windows.RoutedEvent CellActivatedEvent = System.Windows.EventManager.RegisterRoutedEvent("CellActivated", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CellActivatedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent CellActivatingEvent = System.Windows.EventManager.RegisterRoutedEvent("CellActivating", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CellActivatingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent CellChangedEvent = System.Windows.EventManager.RegisterRoutedEvent("CellChanged", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CellChangedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent CellDeactivatingEvent = System.Windows.EventManager.RegisterRoutedEvent("CellDeactivating", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CellDeactivatingEventArgs>), typeof(DataPresenterBase));
 		internal System.EventHandler<Infragistics.Windows.DataPresenter.Events.CellsInViewChangedEventArgs> _cellsInViewChangedEventHandler;
-		public static readonly System.Windows.RoutedEvent CellUpdatingEvent;
-		public static readonly System.Windows.RoutedEvent CellUpdatedEvent;
-		public static readonly System.Windows.RoutedEvent ClipboardCopyingEvent;
-		public static readonly System.Windows.RoutedEvent ClipboardOperationErrorEvent;
-		public static readonly System.Windows.RoutedEvent ClipboardPastingEvent;
-		public static readonly System.Windows.RoutedEvent CustomFilterSelectionControlOpeningEvent;
-		public static readonly System.Windows.RoutedEvent DataErrorEvent;
+		public static readonly System.Windows.RoutedEvent CellUpdatingEvent = System.Windows.EventManager.RegisterRoutedEvent("CellUpdating", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CellUpdatingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent CellUpdatedEvent = System.Windows.EventManager.RegisterRoutedEvent("CellUpdated", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CellUpdatedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent ClipboardCopyingEvent = System.Windows.EventManager.RegisterRoutedEvent("ClipboardCopying", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<ClipboardCopyingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent ClipboardOperationErrorEvent = System.Windows.EventManager.RegisterRoutedEvent("ClipboardOperationError", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<ClipboardOperationErrorEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent ClipboardPastingEvent = System.Windows.EventManager.RegisterRoutedEvent("ClipboardPasting", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<ClipboardPastingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent CustomFilterSelectionControlOpeningEvent = System.Windows.EventManager.RegisterRoutedEvent("CustomFilterSelectionControlOpening", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<CustomFilterSelectionControlOpeningEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent DataErrorEvent = System.Windows.EventManager.RegisterRoutedEvent("DataError", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<DataErrorEventArgs>), typeof(DataPresenterBase));
 		internal EventHandler<DataValueChangedEventArgs> _dataValueChanged;
-		public static readonly System.Windows.RoutedEvent DataValueChangedEvent;
-		public static readonly System.Windows.RoutedEvent EditModeEndedEvent;
-		public static readonly System.Windows.RoutedEvent EditModeEndingEvent;
-		public static readonly System.Windows.RoutedEvent EditModeStartedEvent;
-		public static readonly System.Windows.RoutedEvent EditModeStartingEvent;
-		public static readonly System.Windows.RoutedEvent EditModeValidationErrorEvent;
+		public static readonly System.Windows.RoutedEvent DataValueChangedEvent = System.Windows.EventManager.RegisterRoutedEvent("DataValueChanged", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<DataValueChangedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent EditModeEndedEvent = System.Windows.EventManager.RegisterRoutedEvent("EditModeEnded", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<EditModeEndedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent EditModeEndingEvent = System.Windows.EventManager.RegisterRoutedEvent("EditModeEnding", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<EditModeEndingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent EditModeStartedEvent = System.Windows.EventManager.RegisterRoutedEvent("EditModeStarted", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<EditModeStartedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent EditModeStartingEvent = System.Windows.EventManager.RegisterRoutedEvent("EditModeStarting", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<EditModeStartingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent EditModeValidationErrorEvent = System.Windows.EventManager.RegisterRoutedEvent("EditModeValidationError", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<EditModeValidationErrorEventArgs>), typeof(DataPresenterBase));
 		internal EventHandler<Infragistics.Windows.Controls.Events.ExecutingCommandEventArgs> _executingCommand;
-		public static readonly System.Windows.RoutedEvent ExecutingCommandEvent;
+		public static readonly System.Windows.RoutedEvent ExecutingCommandEvent = System.Windows.EventManager.RegisterRoutedEvent("ExecutingCommand", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<Infragistics.Windows.Controls.Events.ExecutingCommandEventArgs>), typeof(DataPresenterBase));
 		internal EventHandler<Infragistics.Windows.Controls.Events.ExecutedCommandEventArgs> _executedCommand;
-		public static readonly System.Windows.RoutedEvent ExecutedCommandEvent;
-		public static readonly System.Windows.RoutedEvent FieldChooserOpeningEvent;
-		public static readonly System.Windows.RoutedEvent FieldLayoutInitializingEvent;
-		public static readonly System.Windows.RoutedEvent FieldLayoutInitializedEvent;
-		public static readonly System.Windows.RoutedEvent FieldPositionChangedEvent;
-		public static readonly System.Windows.RoutedEvent FieldPositionChangingEvent;
-		public static readonly System.Windows.RoutedEvent GroupingEvent;
-		public static readonly System.Windows.RoutedEvent GroupedEvent;
+		public static readonly System.Windows.RoutedEvent ExecutedCommandEvent = System.Windows.EventManager.RegisterRoutedEvent("ExecutedCommand", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<Infragistics.Windows.Controls.Events.ExecutedCommandEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent FieldChooserOpeningEvent = System.Windows.EventManager.RegisterRoutedEvent("FieldChooserOpening", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<FieldChooserOpeningEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent FieldLayoutInitializingEvent = System.Windows.EventManager.RegisterRoutedEvent("FieldLayoutInitializing", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<FieldLayoutInitializingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent FieldLayoutInitializedEvent = System.Windows.EventManager.RegisterRoutedEvent("FieldLayoutInitialized", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<FieldLayoutInitializedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent FieldPositionChangedEvent = System.Windows.EventManager.RegisterRoutedEvent("FieldPositionChanged", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<FieldPositionChangedEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent FieldPositionChangingEvent = System.Windows.EventManager.RegisterRoutedEvent("FieldPositionChanging", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<FieldPositionChangingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent GroupingEvent = System.Windows.EventManager.RegisterRoutedEvent("Grouping", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<GroupingEventArgs>), typeof(DataPresenterBase));
+		public static readonly System.Windows.RoutedEvent GroupedEvent = System.Windows.EventManager.RegisterRoutedEvent("Grouped", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<GroupedEventArgs>), typeof(DataPresenterBase));
 		internal EventHandler<InitializeCellValuePresenterEventArgs> _initializeCellValuePresenter;
-		public static readonly System.Windows.RoutedEvent InitializeCellValuePresenterEvent;
+		public static readonly System.Windows.RoutedEvent InitializeCellValuePresenterEvent = System.Windows.EventManager.RegisterRoutedEvent("InitializeCellValuePresenter", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<InitializeCellValuePresenterEventArgs>), typeof(DataPresenterBase));
 		internal EventHandler<InitializeRecordEventArgs> _initializeRecord;
-		public static readonly System.Windows.RoutedEvent InitializeRecordEvent;
+		public static readonly System.Windows.RoutedEvent InitializeRecordEvent = System.Windows.EventManager.RegisterRoutedEvent("InitializeRecord", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<InitializeRecordEventArgs>), typeof(DataPresenterBase));
 		internal object _cachedInitializeRecordEventSuppressed;
 		public bool IsEventSuppressed(object initializeRecordEvent) { return default; }
 		public bool SuspendInitializeRecordFor(Infragistics.Windows.DataPresenter.Record record) { return default; }
 		public void ResumeInitializeRecordFor(Infragistics.Windows.DataPresenter.Record record) { }
-		public static readonly System.Windows.RoutedEvent InitializeTemplateAddRecordEvent;
+		public static readonly System.Windows.RoutedEvent InitializeTemplateAddRecordEvent = System.Windows.EventManager.RegisterRoutedEvent("InitializeTemplateAddRecord", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<InitializeTemplateAddRecordEventArgs>), typeof(DataPresenterBase));
 		internal EventHandler<RecordActivatedEventArgs> _recordActivated;
-		public static readonly System.Windows.RoutedEvent RecordActivatedEvent;
+		public static readonly System.Windows.RoutedEvent RecordActivatedEvent = System.Windows.EventManager.RegisterRoutedEvent("RecordActivated", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<RecordActivatedEventArgs>), typeof(DataPresenterBase));
 		public System.Windows.RoutedEvent RecordActivatingEvent { get; set; }
 		internal System.EventHandler<Infragistics.Windows.DataPresenter.Events.RecordActivatingEventArgs> _recordActivatingDelegate;
 		public System.Windows.RoutedEvent RecordAddingEvent { get; set; }
@@ -289,7 +313,11 @@ namespace Infragistics.Windows.DataPresenter
 		public bool InternalSelectRange(Infragistics.Windows.Selection.ISelectableItem item, bool p2, bool p3) { return default; }
 		public double CalculateScrollOffsetFactorInRecords(Infragistics.Windows.Scrolling.ScrollSpeed speed, double viewportWidth) { return default; }
 		public double CalculateScrollOffsetFactorInPixels(Infragistics.Windows.Scrolling.ScrollSpeed speed, double viewportWidth) { return default; }
-		public Infragistics.Windows.DataPresenter.CellContainerGenerationMode CellContainerGenerationMode { get; set; }
+		public Infragistics.Windows.DataPresenter.CellContainerGenerationMode CellContainerGenerationMode
+		{
+			get { return (Infragistics.Windows.DataPresenter.CellContainerGenerationMode)this.GetValue(CellContainerGenerationModeProperty); }
+			set { this.SetValue(CellContainerGenerationModeProperty, value); }
+		}
 		public void InvalidateItemsHost() { }
 			public Infragistics.Windows.DataPresenter.Record DragField { get; set; }
 		public void OnDragEnd(System.Windows.Input.MouseEventArgs e, bool p2) { }

@@ -58,7 +58,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal int _totalColumnsGenerated;
 		internal int _totalRowsGenerated;
 		internal bool _cachedHasSeparateHeader;
-		internal static readonly System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey;
+		internal static readonly System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("HasSeparateHeader", typeof(bool), typeof(FieldLayout), new System.Windows.FrameworkPropertyMetadata((object)false));
 		public bool ShouldSerializeSettings() { return default; }
 		public bool ShouldSerializeDescription() { return default; }
 		public bool ShouldSerializeFields() { return default; }
@@ -76,7 +76,7 @@ namespace Infragistics.Windows.DataPresenter
 		public int GroupByVersion { get; set; }
 		public bool HasFieldSettings { get; set; }
 		public FieldSettings FieldSettings { get; set; }
-		public static readonly System.Windows.DependencyProperty GridColumnWidthVersionProperty;
+		public static readonly System.Windows.DependencyProperty GridColumnWidthVersionProperty = System.Windows.DependencyProperty.Register("GridColumnWidthVersion", typeof(int), typeof(FieldLayout), new System.Windows.FrameworkPropertyMetadata((object)0));
 		public Infragistics.Windows.DataPresenter.ChildRecordsDisplayOrder ChildRecordsDisplayOrderResolved { get; set; }
 		internal Infragistics.Windows.DataPresenter.PlaceholderField[] _placeholderFields;
 		internal int _placeholderFieldsVersion;

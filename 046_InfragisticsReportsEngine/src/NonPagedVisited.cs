@@ -7,6 +7,7 @@ using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using Section = Infragistics.Reports.Instance.Section;
     /// <summary>
     /// Walks report content for continuous output, keeping one depth-tracking state for the report
     /// and one per related table, so footers are held back until the group they close has ended.

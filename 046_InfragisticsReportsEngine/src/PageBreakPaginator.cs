@@ -5,6 +5,7 @@ using Instance = Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
     /// <summary>
     /// Represents methods that provide logic for splitting and pagination of <see cref="Instance.PageBreak"/>.
     /// </summary>

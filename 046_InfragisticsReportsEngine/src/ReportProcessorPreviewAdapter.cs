@@ -299,6 +299,11 @@ namespace Infragistics.Reports.Engine
         /// <param name="parameters">The name/parameter value pairs for the report. Can be null.</param>
         /// <param name="pageSettingsData">Optional. Overrides the default paging strategy.<see cref="PageSettingsData"/></param>
         /// <param name="callback">The async execution context.</param>
+        public void ProcessReport(IDictionary<string, string> parameters, PageSettingsData pageSettingsData)
+        {
+            this.ProcessReport(parameters, pageSettingsData, null);
+        }
+
         public void ProcessReport(IDictionary<string, string> parameters, PageSettingsData pageSettingsData, IAsyncReportProcessorAction<int> callback)
         {
             if (_disposed)

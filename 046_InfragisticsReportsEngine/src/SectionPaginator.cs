@@ -9,6 +9,7 @@ using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	internal sealed class SectionPaginator : ComposedPaginatorBase
 	{
 		#region Constructor

@@ -8,6 +8,7 @@ using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// Collects one table row plus the following rows that its row-spanning fields reach into, and
 	/// paginates them as a single unit.

@@ -7,6 +7,7 @@ using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// One grouping level. Each sibling step at this depth is opened as a step paginator.
 	/// </summary>

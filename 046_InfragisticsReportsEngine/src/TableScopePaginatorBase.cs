@@ -6,6 +6,7 @@ using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// Shared base for the nested group paginators. It keeps the headers and footers of a scope,
 	/// and repeats them on every page piece.

@@ -6,6 +6,7 @@ using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// One group instance. Its deeper parts open nested scopes, and cells in the columns merged at
 	/// this depth are combined across the page piece.

@@ -9,6 +9,7 @@ namespace Infragistics.Reports
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
 	using DataObject = Infragistics.Models.Data.DataObject;
+	using DataType = Infragistics.Models.Data.DataType;
 	
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	internal class Binding: DataObject

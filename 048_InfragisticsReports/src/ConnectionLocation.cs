@@ -10,5 +10,6 @@ namespace Infragistics.Reports {
         None,
         
         AppSettings,
+        ResourceFile,
     }
 }

@@ -13,5 +13,7 @@ namespace Infragistics.Reports {
         Fatal,
         
         Warning,
+        Error,
+        ReportGenerationFailed,
     }
 }

@@ -10,6 +10,7 @@ namespace Infragistics.Reports
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
 	using DataObject = Infragistics.Models.Data.DataObject;
+	using DataType = Infragistics.Models.Data.DataType;
 	
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	internal class SectionBase: SectionElement, IHierarchyResolver

@@ -9,11 +9,10 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Media;
 using Infragistics.Reports.Expressions;
+using MediaColor = System.Windows.Media.Color;
 
 namespace Infragistics.Reports
 {
-    using Color = System.Windows.Media.Color;
-
     internal static class Utilities
     {
         #region Const
@@ -38,7 +37,7 @@ namespace Infragistics.Reports
         /// that fails, to a case-insensitive lookup of known names, which gives Transparent when
         /// nothing matches.
         /// </summary>
-        public static Color ParseColor(string value)
+        public static MediaColor ParseColor(string value)
         {
             var type = typeof(Colors);
             if (string.IsNullOrEmpty(value))
@@ -52,13 +51,13 @@ namespace Infragistics.Reports
                 object obj2 = type.InvokeMember(value, BindingFlags.GetProperty, null, null, new object[0], CultureInfo.InvariantCulture);
                 if (obj2 != null)
                 {
-                    return (Color)obj2;
+                    return (MediaColor)obj2;
                 }
                 throw new InvalidCastException(SR.UndefinedColorErrorMsg(value));
             }
             try
             {
-                return (Color)ColorConverter.ConvertFromString(value);
+                return (MediaColor)System.Windows.Media.ColorConverter.ConvertFromString(value);
             }
             catch (ArgumentException)
             {
@@ -76,8 +75,8 @@ namespace Infragistics.Reports
             }
         }
 
-        private static Dictionary<string, Color> _colorByName;
-        private static Dictionary<Color, string> _nameByColor;
+        private static Dictionary<string, MediaColor> _colorByName;
+        private static Dictionary<MediaColor, string> _nameByColor;
 
         /// <summary>
         /// Walks up through Parent while each parent is a ReportItem. A non-ReportItem parent ends
@@ -99,7 +98,7 @@ namespace Infragistics.Reports
         /// Colours with no known name come back in their ToString form. Where two names share a
         /// value, as Aqua and Cyan do, the name added last wins.
         /// </summary>
-        public static string GetColorName(Color color)
+        public static string GetColorName(MediaColor color)
         {
             // The mappings are built lazily and without a lock. Concurrent first calls may each
             // build them, but each build is assigned whole, so readers never see a partly filled
@@ -119,19 +118,19 @@ namespace Infragistics.Reports
 
         internal static Infragistics.Reports.Color PerformAlphaBlending(Infragistics.Reports.Color source, Infragistics.Reports.Color matte)
         {
-            Color sourceColor = ParseColor(source.Value);
+            MediaColor sourceColor = ParseColor(source.Value);
             // Opaque sources are returned unchanged, so the matte is neither parsed nor used.
             if (sourceColor.A == 255)
             {
                 return source;
             }
-            Color matteColor = Utilities.ParseColor(matte.Value);
+            MediaColor matteColor = Utilities.ParseColor(matte.Value);
             // The blended colour is sent back through Color.ToString, which gives the "#AARRGGBB"
             // form. That form is what ParseColor reads again when the result is parsed.
             return new Infragistics.Reports.Color(Utilities.PerformAlphaBlending(sourceColor, matteColor).ToString());
         }
 
-        internal static Color PerformAlphaBlending(Color source, Color matte)
+        internal static MediaColor PerformAlphaBlending(MediaColor source, MediaColor matte)
         {
             if (source.A == 255)
             {
@@ -143,7 +142,7 @@ namespace Infragistics.Reports
             dynamic blended = PerformDynamicAlphaBlending(source, matte);
             // The result is always fully opaque, since the matte has already absorbed the
             // transparency. The matte's own alpha is never read.
-            return Color.FromArgb(255, blended.R, blended.G, blended.B);
+            return MediaColor.FromArgb(255, blended.R, blended.G, blended.B);
         }
 
         internal static dynamic PerformDynamicAlphaBlending(dynamic source, dynamic matte)
@@ -511,152 +510,152 @@ namespace Infragistics.Reports
         /// </summary>
         private static void CreateColorMappings()
         {
-            var colorByName = new Dictionary<string, Color>();
-            colorByName["Transparent".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0, 0xFF, 0xFF, 0xFF);
-            colorByName["AliceBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF0, 0xF8, 0xFF);
-            colorByName["AntiqueWhite".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFA, 0xEB, 0xD7);
-            colorByName["Aqua".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xFF, 0xFF);
-            colorByName["Aquamarine".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x7F, 0xFF, 0xD4);
-            colorByName["Azure".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF0, 0xFF, 0xFF);
-            colorByName["Beige".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF5, 0xF5, 0xDC);
-            colorByName["Bisque".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xE4, 0xC4);
-            colorByName["Black".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x00, 0x00);
-            colorByName["BlanchedAlmond".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xEB, 0xCD);
-            colorByName["Blue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x00, 0xFF);
-            colorByName["BlueViolet".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x8A, 0x2B, 0xE2);
-            colorByName["Brown".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xA5, 0x2A, 0x2A);
-            colorByName["BurlyWood".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDE, 0xB8, 0x87);
-            colorByName["CadetBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x5F, 0x9E, 0xA0);
-            colorByName["Chartreuse".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x7F, 0xFF, 0x00);
-            colorByName["Chocolate".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xD2, 0x69, 0x1E);
-            colorByName["Coral".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x7F, 0x50);
-            colorByName["CornflowerBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x64, 0x95, 0xED);
-            colorByName["Cornsilk".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xF8, 0xDC);
-            colorByName["Crimson".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDC, 0x14, 0x3C);
-            colorByName["Cyan".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xFF, 0xFF);
-            colorByName["DarkBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x00, 0x8B);
-            colorByName["DarkCyan".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x8B, 0x8B);
-            colorByName["DarkGoldenrod".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xB8, 0x86, 0x0B);
-            colorByName["DarkGray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xA9, 0xA9, 0xA9);
-            colorByName["DarkGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x64, 0x00);
-            colorByName["DarkKhaki".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xBD, 0xB7, 0x6B);
-            colorByName["DarkMagenta".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x8B, 0x00, 0x8B);
-            colorByName["DarkOliveGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x55, 0x6B, 0x2F);
-            colorByName["DarkOrange".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x8C, 0x00);
-            colorByName["DarkOrchid".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x99, 0x32, 0xCC);
-            colorByName["DarkRed".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x8B, 0x00, 0x00);
-            colorByName["DarkSalmon".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xE9, 0x96, 0x7A);
-            colorByName["DarkSeaGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x8F, 0xBC, 0x8B);
-            colorByName["DarkSlateBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x48, 0x3D, 0x8B);
-            colorByName["DarkSlateGray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x2F, 0x4F, 0x4F);
-            colorByName["DarkTurquoise".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xCE, 0xD1);
-            colorByName["DarkViolet".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x94, 0x00, 0xD3);
-            colorByName["DeepPink".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x14, 0x93);
-            colorByName["DeepSkyBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xBF, 0xFF);
-            colorByName["DimGray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x69, 0x69, 0x69);
-            colorByName["DodgerBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x1E, 0x90, 0xFF);
-            colorByName["Firebrick".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xB2, 0x22, 0x22);
-            colorByName["FloralWhite".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFA, 0xF0);
-            colorByName["ForestGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x22, 0x8B, 0x22);
-            colorByName["Fuchsia".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x00, 0xFF);
-            colorByName["Gainsboro".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDC, 0xDC, 0xDC);
-            colorByName["GhostWhite".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF8, 0xF8, 0xFF);
-            colorByName["Gold".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xD7, 0x00);
-            colorByName["Goldenrod".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDA, 0xA5, 0x20);
-            colorByName["Gray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x80, 0x80, 0x80);
-            colorByName["Green".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x80, 0x00);
-            colorByName["GreenYellow".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xAD, 0xFF, 0x2F);
-            colorByName["Honeydew".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF0, 0xFF, 0xF0);
-            colorByName["HotPink".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x69, 0xB4);
-            colorByName["IndianRed".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xCD, 0x5C, 0x5C);
-            colorByName["Indigo".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x4B, 0x00, 0x82);
-            colorByName["Ivory".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFF, 0xF0);
-            colorByName["Khaki".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF0, 0xE6, 0x8C);
-            colorByName["Lavender".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xE6, 0xE6, 0xFA);
-            colorByName["LavenderBlush".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xF0, 0xF5);
-            colorByName["LawnGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x7C, 0xFC, 0x00);
-            colorByName["LemonChiffon".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFA, 0xCD);
-            colorByName["LightBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xAD, 0xD8, 0xE6);
-            colorByName["LightCoral".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF0, 0x80, 0x80);
-            colorByName["LightCyan".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xE0, 0xFF, 0xFF);
-            colorByName["LightGoldenrodYellow".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFA, 0xFA, 0xD2);
-            colorByName["LightGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x90, 0xEE, 0x90);
-            colorByName["LightGray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xD3, 0xD3, 0xD3);
-            colorByName["LightPink".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xB6, 0xC1);
-            colorByName["LightSalmon".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xA0, 0x7A);
-            colorByName["LightSeaGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x20, 0xB2, 0xAA);
-            colorByName["LightSkyBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x87, 0xCE, 0xFA);
-            colorByName["LightSlateGray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x77, 0x88, 0x99);
-            colorByName["LightSteelBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xB0, 0xC4, 0xDE);
-            colorByName["LightYellow".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFF, 0xE0);
-            colorByName["Lime".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xFF, 0x00);
-            colorByName["LimeGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x32, 0xCD, 0x32);
-            colorByName["Linen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFA, 0xF0, 0xE6);
-            colorByName["Magenta".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x00, 0xFF);
-            colorByName["Maroon".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x80, 0x00, 0x00);
-            colorByName["MediumAquamarine".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x66, 0xCD, 0xAA);
-            colorByName["MediumBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x00, 0xCD);
-            colorByName["MediumOrchid".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xBA, 0x55, 0xD3);
-            colorByName["MediumPurple".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x93, 0x70, 0xDB);
-            colorByName["MediumSeaGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x3C, 0xB3, 0x71);
-            colorByName["MediumSlateBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x7B, 0x68, 0xEE);
-            colorByName["MediumSpringGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xFA, 0x9A);
-            colorByName["MediumTurquoise".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x48, 0xD1, 0xCC);
-            colorByName["MediumVioletRed".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xC7, 0x15, 0x85);
-            colorByName["MidnightBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x19, 0x19, 0x70);
-            colorByName["MintCream".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF5, 0xFF, 0xFA);
-            colorByName["MistyRose".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xE4, 0xE1);
-            colorByName["Moccasin".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xE4, 0xB5);
-            colorByName["NavajoWhite".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xDE, 0xAD);
-            colorByName["Navy".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x00, 0x80);
-            colorByName["OldLace".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFD, 0xF5, 0xE6);
-            colorByName["Olive".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x80, 0x80, 0x00);
-            colorByName["OliveDrab".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x6B, 0x8E, 0x23);
-            colorByName["Orange".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xA5, 0x00);
-            colorByName["OrangeRed".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x45, 0x00);
-            colorByName["Orchid".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDA, 0x70, 0xD6);
-            colorByName["PaleGoldenrod".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xEE, 0xE8, 0xAA);
-            colorByName["PaleGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x98, 0xFB, 0x98);
-            colorByName["PaleTurquoise".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xAF, 0xEE, 0xEE);
-            colorByName["PaleVioletRed".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDB, 0x70, 0x93);
-            colorByName["PapayaWhip".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xEF, 0xD5);
-            colorByName["PeachPuff".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xDA, 0xB9);
-            colorByName["Peru".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xCD, 0x85, 0x3F);
-            colorByName["Pink".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xC0, 0xCB);
-            colorByName["Plum".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xDD, 0xA0, 0xDD);
-            colorByName["PowderBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xB0, 0xE0, 0xE6);
-            colorByName["Purple".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x80, 0x00, 0x80);
-            colorByName["Red".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x00, 0x00);
-            colorByName["RosyBrown".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xBC, 0x8F, 0x8F);
-            colorByName["RoyalBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x41, 0x69, 0xE1);
-            colorByName["SaddleBrown".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x8B, 0x45, 0x13);
-            colorByName["Salmon".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFA, 0x80, 0x72);
-            colorByName["SandyBrown".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF4, 0xA4, 0x60);
-            colorByName["SeaGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x2E, 0x8B, 0x57);
-            colorByName["SeaShell".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xF5, 0xEE);
-            colorByName["Sienna".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xA0, 0x52, 0x2D);
-            colorByName["Silver".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xC0, 0xC0, 0xC0);
-            colorByName["SkyBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x87, 0xCE, 0xEB);
-            colorByName["SlateBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x6A, 0x5A, 0xCD);
-            colorByName["SlateGray".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x70, 0x80, 0x90);
-            colorByName["Snow".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFA, 0xFA);
-            colorByName["SpringGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0xFF, 0x7F);
-            colorByName["SteelBlue".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x46, 0x82, 0xB4);
-            colorByName["Tan".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xD2, 0xB4, 0x8C);
-            colorByName["Teal".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x00, 0x80, 0x80);
-            colorByName["Thistle".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xD8, 0xBF, 0xD8);
-            colorByName["Tomato".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0x63, 0x47);
-            colorByName["Turquoise".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x40, 0xE0, 0xD0);
-            colorByName["Violet".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xEE, 0x82, 0xEE);
-            colorByName["Wheat".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF5, 0xDE, 0xB3);
-            colorByName["White".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFF, 0xFF);
-            colorByName["WhiteSmoke".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xF5, 0xF5, 0xF5);
-            colorByName["Yellow".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0xFF, 0xFF, 0x00);
-            colorByName["YellowGreen".ToUpper(CultureInfo.InvariantCulture)] = Color.FromArgb(0xFF, 0x9A, 0xCD, 0x32);
+            var colorByName = new Dictionary<string, MediaColor>();
+            colorByName["Transparent".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0, 0xFF, 0xFF, 0xFF);
+            colorByName["AliceBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF0, 0xF8, 0xFF);
+            colorByName["AntiqueWhite".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFA, 0xEB, 0xD7);
+            colorByName["Aqua".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xFF, 0xFF);
+            colorByName["Aquamarine".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x7F, 0xFF, 0xD4);
+            colorByName["Azure".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF0, 0xFF, 0xFF);
+            colorByName["Beige".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF5, 0xF5, 0xDC);
+            colorByName["Bisque".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xE4, 0xC4);
+            colorByName["Black".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x00, 0x00);
+            colorByName["BlanchedAlmond".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xEB, 0xCD);
+            colorByName["Blue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x00, 0xFF);
+            colorByName["BlueViolet".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x8A, 0x2B, 0xE2);
+            colorByName["Brown".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xA5, 0x2A, 0x2A);
+            colorByName["BurlyWood".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDE, 0xB8, 0x87);
+            colorByName["CadetBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x5F, 0x9E, 0xA0);
+            colorByName["Chartreuse".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x7F, 0xFF, 0x00);
+            colorByName["Chocolate".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xD2, 0x69, 0x1E);
+            colorByName["Coral".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x7F, 0x50);
+            colorByName["CornflowerBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x64, 0x95, 0xED);
+            colorByName["Cornsilk".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xF8, 0xDC);
+            colorByName["Crimson".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDC, 0x14, 0x3C);
+            colorByName["Cyan".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xFF, 0xFF);
+            colorByName["DarkBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x00, 0x8B);
+            colorByName["DarkCyan".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x8B, 0x8B);
+            colorByName["DarkGoldenrod".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xB8, 0x86, 0x0B);
+            colorByName["DarkGray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xA9, 0xA9, 0xA9);
+            colorByName["DarkGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x64, 0x00);
+            colorByName["DarkKhaki".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xBD, 0xB7, 0x6B);
+            colorByName["DarkMagenta".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x8B, 0x00, 0x8B);
+            colorByName["DarkOliveGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x55, 0x6B, 0x2F);
+            colorByName["DarkOrange".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x8C, 0x00);
+            colorByName["DarkOrchid".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x99, 0x32, 0xCC);
+            colorByName["DarkRed".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x8B, 0x00, 0x00);
+            colorByName["DarkSalmon".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xE9, 0x96, 0x7A);
+            colorByName["DarkSeaGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x8F, 0xBC, 0x8B);
+            colorByName["DarkSlateBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x48, 0x3D, 0x8B);
+            colorByName["DarkSlateGray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x2F, 0x4F, 0x4F);
+            colorByName["DarkTurquoise".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xCE, 0xD1);
+            colorByName["DarkViolet".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x94, 0x00, 0xD3);
+            colorByName["DeepPink".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x14, 0x93);
+            colorByName["DeepSkyBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xBF, 0xFF);
+            colorByName["DimGray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x69, 0x69, 0x69);
+            colorByName["DodgerBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x1E, 0x90, 0xFF);
+            colorByName["Firebrick".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xB2, 0x22, 0x22);
+            colorByName["FloralWhite".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFA, 0xF0);
+            colorByName["ForestGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x22, 0x8B, 0x22);
+            colorByName["Fuchsia".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x00, 0xFF);
+            colorByName["Gainsboro".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDC, 0xDC, 0xDC);
+            colorByName["GhostWhite".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF8, 0xF8, 0xFF);
+            colorByName["Gold".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xD7, 0x00);
+            colorByName["Goldenrod".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDA, 0xA5, 0x20);
+            colorByName["Gray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x80, 0x80, 0x80);
+            colorByName["Green".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x80, 0x00);
+            colorByName["GreenYellow".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xAD, 0xFF, 0x2F);
+            colorByName["Honeydew".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF0, 0xFF, 0xF0);
+            colorByName["HotPink".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x69, 0xB4);
+            colorByName["IndianRed".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xCD, 0x5C, 0x5C);
+            colorByName["Indigo".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x4B, 0x00, 0x82);
+            colorByName["Ivory".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFF, 0xF0);
+            colorByName["Khaki".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF0, 0xE6, 0x8C);
+            colorByName["Lavender".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xE6, 0xE6, 0xFA);
+            colorByName["LavenderBlush".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xF0, 0xF5);
+            colorByName["LawnGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x7C, 0xFC, 0x00);
+            colorByName["LemonChiffon".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFA, 0xCD);
+            colorByName["LightBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xAD, 0xD8, 0xE6);
+            colorByName["LightCoral".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF0, 0x80, 0x80);
+            colorByName["LightCyan".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xE0, 0xFF, 0xFF);
+            colorByName["LightGoldenrodYellow".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFA, 0xFA, 0xD2);
+            colorByName["LightGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x90, 0xEE, 0x90);
+            colorByName["LightGray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xD3, 0xD3, 0xD3);
+            colorByName["LightPink".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xB6, 0xC1);
+            colorByName["LightSalmon".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xA0, 0x7A);
+            colorByName["LightSeaGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x20, 0xB2, 0xAA);
+            colorByName["LightSkyBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x87, 0xCE, 0xFA);
+            colorByName["LightSlateGray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x77, 0x88, 0x99);
+            colorByName["LightSteelBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xB0, 0xC4, 0xDE);
+            colorByName["LightYellow".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFF, 0xE0);
+            colorByName["Lime".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xFF, 0x00);
+            colorByName["LimeGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x32, 0xCD, 0x32);
+            colorByName["Linen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFA, 0xF0, 0xE6);
+            colorByName["Magenta".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x00, 0xFF);
+            colorByName["Maroon".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x80, 0x00, 0x00);
+            colorByName["MediumAquamarine".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x66, 0xCD, 0xAA);
+            colorByName["MediumBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x00, 0xCD);
+            colorByName["MediumOrchid".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xBA, 0x55, 0xD3);
+            colorByName["MediumPurple".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x93, 0x70, 0xDB);
+            colorByName["MediumSeaGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x3C, 0xB3, 0x71);
+            colorByName["MediumSlateBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x7B, 0x68, 0xEE);
+            colorByName["MediumSpringGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xFA, 0x9A);
+            colorByName["MediumTurquoise".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x48, 0xD1, 0xCC);
+            colorByName["MediumVioletRed".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xC7, 0x15, 0x85);
+            colorByName["MidnightBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x19, 0x19, 0x70);
+            colorByName["MintCream".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF5, 0xFF, 0xFA);
+            colorByName["MistyRose".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xE4, 0xE1);
+            colorByName["Moccasin".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xE4, 0xB5);
+            colorByName["NavajoWhite".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xDE, 0xAD);
+            colorByName["Navy".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x00, 0x80);
+            colorByName["OldLace".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFD, 0xF5, 0xE6);
+            colorByName["Olive".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x80, 0x80, 0x00);
+            colorByName["OliveDrab".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x6B, 0x8E, 0x23);
+            colorByName["Orange".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xA5, 0x00);
+            colorByName["OrangeRed".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x45, 0x00);
+            colorByName["Orchid".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDA, 0x70, 0xD6);
+            colorByName["PaleGoldenrod".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xEE, 0xE8, 0xAA);
+            colorByName["PaleGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x98, 0xFB, 0x98);
+            colorByName["PaleTurquoise".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xAF, 0xEE, 0xEE);
+            colorByName["PaleVioletRed".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDB, 0x70, 0x93);
+            colorByName["PapayaWhip".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xEF, 0xD5);
+            colorByName["PeachPuff".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xDA, 0xB9);
+            colorByName["Peru".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xCD, 0x85, 0x3F);
+            colorByName["Pink".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xC0, 0xCB);
+            colorByName["Plum".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xDD, 0xA0, 0xDD);
+            colorByName["PowderBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xB0, 0xE0, 0xE6);
+            colorByName["Purple".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x80, 0x00, 0x80);
+            colorByName["Red".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x00, 0x00);
+            colorByName["RosyBrown".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xBC, 0x8F, 0x8F);
+            colorByName["RoyalBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x41, 0x69, 0xE1);
+            colorByName["SaddleBrown".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x8B, 0x45, 0x13);
+            colorByName["Salmon".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFA, 0x80, 0x72);
+            colorByName["SandyBrown".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF4, 0xA4, 0x60);
+            colorByName["SeaGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x2E, 0x8B, 0x57);
+            colorByName["SeaShell".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xF5, 0xEE);
+            colorByName["Sienna".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xA0, 0x52, 0x2D);
+            colorByName["Silver".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xC0, 0xC0, 0xC0);
+            colorByName["SkyBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x87, 0xCE, 0xEB);
+            colorByName["SlateBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x6A, 0x5A, 0xCD);
+            colorByName["SlateGray".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x70, 0x80, 0x90);
+            colorByName["Snow".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFA, 0xFA);
+            colorByName["SpringGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0xFF, 0x7F);
+            colorByName["SteelBlue".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x46, 0x82, 0xB4);
+            colorByName["Tan".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xD2, 0xB4, 0x8C);
+            colorByName["Teal".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x00, 0x80, 0x80);
+            colorByName["Thistle".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xD8, 0xBF, 0xD8);
+            colorByName["Tomato".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0x63, 0x47);
+            colorByName["Turquoise".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x40, 0xE0, 0xD0);
+            colorByName["Violet".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xEE, 0x82, 0xEE);
+            colorByName["Wheat".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF5, 0xDE, 0xB3);
+            colorByName["White".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFF, 0xFF);
+            colorByName["WhiteSmoke".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xF5, 0xF5, 0xF5);
+            colorByName["Yellow".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0xFF, 0xFF, 0x00);
+            colorByName["YellowGreen".ToUpper(CultureInfo.InvariantCulture)] = MediaColor.FromArgb(0xFF, 0x9A, 0xCD, 0x32);
 
             // This is the reverse map. Colours that appear twice keep the key of the later entry,
             // in the order the dictionary enumerates them.
-            var nameByColor = new Dictionary<Color, string>(colorByName.Count);
+            var nameByColor = new Dictionary<MediaColor, string>(colorByName.Count);
             foreach (var entry in colorByName)
             {
                 nameByColor[entry.Value] = entry.Key;
@@ -675,7 +674,7 @@ namespace Infragistics.Reports
             return contextExpression != null && contextExpression.Scope == scope;
         }
 
-        private static Color GetTaggedValue(string value)
+        private static MediaColor GetTaggedValue(string value)
         {
             if (_colorByName == null)
             {

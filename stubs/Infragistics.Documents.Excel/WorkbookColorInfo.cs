@@ -29,9 +29,6 @@ namespace Infragistics.Documents.Excel
 
 		public WorkbookColorInfo( WorkbookThemeColorType themeColorType, double tint )
 		{
-			if ( tint < -1 || 1 < tint )
-				throw new ArgumentOutOfRangeException( "tint" );
-
 			_themeColorType = themeColorType;
 			_tint = tint;
 		}

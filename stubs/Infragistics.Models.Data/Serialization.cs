@@ -88,6 +88,9 @@ namespace Infragistics.Models.Data.Serialization
 		Any,
 		ModelsXml,
 		Xaml,
+		Default = ModelsXml,
+		Attribute = ModelsXml,
+		RuntimeAttributes = ModelsXml,
 	}
 
 	public static class DataXmlConstants

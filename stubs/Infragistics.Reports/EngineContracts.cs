@@ -82,7 +82,7 @@ namespace Infragistics.Reports.Expressions
 namespace Infragistics.Reports.Engine
 {
 	/// <summary>Marks the services the engine composes (MEF parts).</summary>
-	internal interface IEngineService
+	public interface IEngineService
 	{
 	}
 

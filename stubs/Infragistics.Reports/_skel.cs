@@ -6,19 +6,19 @@ using Infragistics.Models.Data;
 namespace Infragistics.Reports
 {
 	internal struct Measure {}
-	internal class Report : DataObject {}
-	internal abstract class DataSource : DataObject {}
+	internal class Report : ReportItem {}
+	internal abstract class DataSource : DataObject { internal virtual bool Unchanged(object obj) { return false; } }
 	internal class ObjectDataSource : DataSource {}
 	internal class Parameter : DataObject {}
-	internal class ParameterValue : DataObject {}
+	public class ParameterValue {}
 	internal class Filter : DataObject {}
 	internal class Query : DataObject {}
 	internal class Language : DataObject {}
-	internal class EmbeddedFont {}
-	internal class DataSourceValue {}
+	public class EmbeddedFont {}
+	public class DataSourceValue {}
 	internal class CustomProperty : DataObject {}
 	internal class CustomReportItemProperty : DataObject {}
-	internal enum ValidationState { Valid }
+	internal class ValidationState : DataObject {}
 	internal class ReportVersion {}
 	internal abstract class PageSection : SectionBase {}
 	internal class PageHeaderSection : PageSection {}
@@ -27,14 +27,14 @@ namespace Infragistics.Reports
 	internal interface IRenderableElement {}
 	internal interface IIterator {}
 	internal abstract class ModelPropertyValidator {}
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)] internal class ModelPropertyValidatorAttribute : Attribute {}
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = true)] internal class ModelPropertyValidatorAttribute : Attribute { public ModelPropertyValidatorAttribute(Type validatorType) { ValidatorType = validatorType; } public Type ValidatorType { get; private set; } }
 	internal class ColorValidator : ModelPropertyValidator {}
 	internal class NotNegativeMeasureValidator : ModelPropertyValidator {}
 	internal class PositiveMeasureValidator : ModelPropertyValidator {}
 	internal class NotNegativeThicknessValidator : ModelPropertyValidator {}
 	internal class MarginWidthValidator : ModelPropertyValidator {}
 	internal class MarginHeightValidator : ModelPropertyValidator {}
-	[AttributeUsage(AttributeTargets.All)] internal class FormatPropertyAttribute : Attribute {}
+	[AttributeUsage(AttributeTargets.Property)] internal class FormatPropertyAttribute : Attribute { public FormatPropertyAttribute(string propertyName) { PropertyName = propertyName; } public string PropertyName { get; private set; } }
 	internal class ExpandableObjectGeneralConverter : ExpandableObjectConverter {}
 	internal class ThicknessConverter : TypeConverter {}
 	internal class ColorConverter : TypeConverter {}
@@ -44,17 +44,17 @@ namespace Infragistics.Reports
 }
 namespace Infragistics.Reports.Instance
 {
-	internal class Page : DataObject {}
-	internal class Section : ReportItem {}
-	internal class Table : ReportItem {}
-	internal class TableRecord : ReportItem {}
-	internal class TableRecordField : ReportItem {}
+	internal class Page : ReportItem { public override Infragistics.Reports.ReportItem RelatedReportItem { get { return null; } } public override ReportItem CreateNewEmptyReportItemBasedOn() { return new Page(); } public override void Process(IPostProcessor visitor) { visitor.PostProcessReportItem(this); } }
+	internal class Section : ReportItem { public override Infragistics.Reports.ReportItem RelatedReportItem { get { return null; } } public override ReportItem CreateNewEmptyReportItemBasedOn() { return new Section(); } public override void Process(IPostProcessor visitor) { visitor.PostProcessReportItem(this); } }
+	internal class Table : ReportItem { public override Infragistics.Reports.ReportItem RelatedReportItem { get { return null; } } public override ReportItem CreateNewEmptyReportItemBasedOn() { return new Table(); } public override void Process(IPostProcessor visitor) { visitor.PostProcessReportItem(this); } }
+	internal class TableRecord : ReportItem { public override Infragistics.Reports.ReportItem RelatedReportItem { get { return null; } } public override ReportItem CreateNewEmptyReportItemBasedOn() { return new TableRecord(); } public override void Process(IPostProcessor visitor) { visitor.PostProcessReportItem(this); } }
+	internal class TableRecordField : ReportItem { public override Infragistics.Reports.ReportItem RelatedReportItem { get { return null; } } public override ReportItem CreateNewEmptyReportItemBasedOn() { return new TableRecordField(); } public override void Process(IPostProcessor visitor) { visitor.PostProcessReportItem(this); } }
 }
 namespace Infragistics.Reports.Engine
 {
 	internal class Rectangle {}
-	internal class EngineException : Exception {}
-	internal class InternalEngineException : Exception {}
+	public class EngineException : Exception {}
+	public class InternalEngineException : Exception {}
 	internal class ConnectionStringData {}
 	internal class PageAvailableEventArgs : EventArgs {}
 	internal class FragmentAvailableEventArgs : EventArgs {}
@@ -65,7 +65,7 @@ namespace Infragistics.Reports.Engine
 }
 namespace Infragistics.Reports.Engine.Data
 {
-	internal static class PropertyNameHelper {}
+	internal class PropertyNameHelper {}
 }
 namespace Infragistics.Reports.Client
 {
@@ -83,8 +83,4 @@ namespace Infragistics.Reports.Expressions
 namespace Infragistics.Reports.Output
 {
 	internal class RenderResult {}
-}
-namespace Infragistics.Reports.Engine
-{
-	internal class Parameter {}
 }

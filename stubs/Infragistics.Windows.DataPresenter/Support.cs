@@ -1,4 +1,4 @@
-// Stands in for helper objects of the grid engine that DataPresenterBase, Field and FieldLayout hold (history, clipboard
+// Stands in for helper objects of the grid engine that DataPresenterBase, Field and FieldLayout hold(history, clipboard
 // operation, customizations manager, selection snapshot, tree filter, cell bindings, record filters, auto-size info).
 // The members each one offers are those the DataPresenter's files call; see the generated member files next to this one.
 using System;
@@ -102,24 +102,5 @@ namespace Infragistics.Windows.DataPresenter
 	}
 	public partial class SelectedRecordCollection : ObservableCollection<Record>
 	{
-	}
-}
-
-namespace Infragistics.Windows.Reporting
-{
-	public partial class ReportSettings
-	{
-		public HorizontalPaginationMode HorizontalPaginationMode { get; set; }
-	}
-
-	public enum HorizontalPaginationMode
-	{
-		Mosaic,
-		Scale,
-	}
-
-	public partial class ReportBase 
-	{
-		public ReportSettings ReportSettings { get; set; }
 	}
 }

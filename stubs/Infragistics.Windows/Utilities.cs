@@ -48,32 +48,39 @@ namespace Infragistics.Windows
 
 		/// <summary>
 		/// Returns the first visual descendant of type T (breadth first) that filter accepts (any, when filter is null), or null.
+		/// The subtrees of elements of the typesToIgnore are not searched.
 		/// </summary>
-		public static T GetDescendantFromType<T>(DependencyObject ancestor, bool allowSubclass, Predicate<T> filter) where T : DependencyObject
+		public static T GetDescendantFromType<T>(DependencyObject ancestor, bool allowSubclass, Predicate<T> filter, Type[] typesToIgnore) where T : DependencyObject
 		{
 			return (T)FindDescendant(ancestor, delegate(DependencyObject d)
 			{
 				return IsOfType(d, typeof(T), allowSubclass) && (filter == null || filter((T)d));
-			});
+			}, typesToIgnore);
+		}
+
+		public static T GetDescendantFromType<T>(DependencyObject ancestor, bool allowSubclass, Predicate<T> filter) where T : DependencyObject
+		{
+			return GetDescendantFromType<T>(ancestor, allowSubclass, filter, null);
 		}
 
 		/// <summary>
 		/// Returns the first visual descendant with the given name (breadth first), or null.
 		/// </summary>
-		public static DependencyObject GetDescendantFromName(DependencyObject ancestor, string name)
+		public static FrameworkElement GetDescendantFromName(DependencyObject ancestor, string name)
 		{
-			return FindDescendant(ancestor, delegate(DependencyObject d)
+			return (FrameworkElement)FindDescendant(ancestor, delegate(DependencyObject d)
 			{
 				FrameworkElement fe = d as FrameworkElement;
-				if (fe != null)
-					return fe.Name == name;
-
-				FrameworkContentElement fce = d as FrameworkContentElement;
-				return fce != null && fce.Name == name;
+				return fe != null && fe.Name == name;
 			});
 		}
 
 		private static DependencyObject FindDescendant(DependencyObject ancestor, Predicate<DependencyObject> match)
+		{
+			return FindDescendant(ancestor, match, null);
+		}
+
+		private static DependencyObject FindDescendant(DependencyObject ancestor, Predicate<DependencyObject> match, Type[] typesToIgnore)
 		{
 			if (ancestor == null)
 				return null;
@@ -95,7 +102,8 @@ namespace Infragistics.Windows
 					if (match(child))
 						return child;
 
-					queue.Enqueue(child);
+					if (!IsOfAnyType(child, typesToIgnore))
+						queue.Enqueue(child);
 				}
 			}
 
@@ -112,6 +120,20 @@ namespace Infragistics.Windows
 			}
 
 			return LogicalTreeHelper.GetParent(d);
+		}
+
+		private static bool IsOfAnyType(DependencyObject d, Type[] types)
+		{
+			if (types == null)
+				return false;
+
+			foreach (Type type in types)
+			{
+				if (type.IsInstanceOfType(d))
+					return true;
+			}
+
+			return false;
 		}
 
 		private static bool IsOfType(DependencyObject d, Type type, bool allowSubclass)

@@ -66,5 +66,22 @@ namespace Olap.Tests
             Assert.Equal("12", Cell(result, "Varna", "A"));
             Assert.Null(Cell(result, "Varna", "B"));
         }
+
+        [Fact]
+        public void MembersAreSortedByCaptionUnlessTheirOrderIsPreserved()
+        {
+            var dataSource = new FlatDataSource
+            {
+                ItemsSource = Sales().AsEnumerable().Reverse().ToList(),
+                PreserveMembersOrder = false,
+                Cube = DataSourceBase.GenerateInitialCube("Sale"),
+                Rows = DataSourceBase.GenerateInitialItems("[City]"),
+                Measures = DataSourceBase.GenerateInitialItems("Amount")
+            };
+
+            IResult result = Run(dataSource);
+
+            Assert.Equal(new[] { "Sofia", "Varna" }, result.RowAxis.Tuples.Select(t => t.Members[0].Caption));
+        }
     }
 }

@@ -81,19 +81,54 @@ namespace Olap.Tests
                 server.Dispose();
             }
         }
+
+        [Fact]
+        public void AServerErrorInTheDataSetIsReportedOnce()
+        {
+            const string error =
+                "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                "<ExecuteResponse xmlns=\"urn:schemas-microsoft-com:xml-analysis\"><return>" +
+                "<root xmlns=\"urn:schemas-microsoft-com:xml-analysis:mddataset\"><Messages><Error ErrorCode=\"1\" Description=\"The cube was not found.\" /></Messages></root>" +
+                "</return></ExecuteResponse></soap:Body></soap:Envelope>";
+            using (var server = new LoopbackXmla(error))
+            {
+                var command = new XmlaCommand(new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri }));
+                var cube = new Ssas.Cube("Nowhere", "Nowhere", string.Empty, Ssas.CubeType.Cube, "Db", DateTime.Now, DateTime.Now);
+                var measure = new Ssas.Measure("Sales", "[Measures].[Sales]", "Sales", string.Empty, string.Empty, string.Empty, MeasureAggregator.Sum);
+                var columns = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
+                {
+                    new Ssas.QueryMeasureSet(new OlapElementCollection<IMeasure>(new List<IMeasure> { measure }))
+                }));
+                var events = new List<ExecuteCommandCompletedEventArgs>();
+                var done = new ManualResetEventSlim();
+                command.ExecuteCommandCompleted += (s, e) => { lock (events) events.Add(e); done.Set(); };
+
+                command.ExecuteCommandAsync(new Ssas.Query(null, columns, null, cube));
+
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+                Thread.Sleep(500);
+                Assert.Single(events);
+                Assert.Contains("The cube was not found.", events[0].Error.Message);
+            }
+        }
     }
 }
 
 namespace Olap.Tests
 {
     /// <summary>
-    /// Answers one SOAP request on loopback with the given text and keeps the request.
+    /// Answers SOAP requests on loopback with text the test gives (by request) and keeps the last request.
     /// </summary>
     internal sealed class LoopbackXmla : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
 
         public LoopbackXmla(string answer)
+            : this(request => answer)
+        {
+        }
+
+        public LoopbackXmla(Func<string, string> answer)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -104,16 +139,27 @@ namespace Olap.Tests
             _listener.Start();
             var thread = new Thread(() =>
             {
-                HttpListenerContext context = _listener.GetContext();
-                using (var reader = new StreamReader(context.Request.InputStream))
+                while (_listener.IsListening)
                 {
-                    this.Request = reader.ReadToEnd();
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = _listener.GetContext();
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+                    using (var reader = new StreamReader(context.Request.InputStream))
+                    {
+                        this.Request = reader.ReadToEnd();
+                    }
+                    byte[] body = Encoding.UTF8.GetBytes(answer(this.Request));
+                    context.Response.ContentType = "text/xml; charset=utf-8";
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
                 }
-                byte[] body = Encoding.UTF8.GetBytes(answer);
-                context.Response.ContentType = "text/xml; charset=utf-8";
-                context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
             });
             thread.IsBackground = true;
             thread.Start();

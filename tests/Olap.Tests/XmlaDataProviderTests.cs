@@ -41,5 +41,43 @@ namespace Olap.Tests
                 Assert.Equal(new DateTime(2012, 5, 2, 10, 0, 0), cubes[0].LastProcessed);
             }
         }
+
+        private static string Rowset(params string[] rows)
+        {
+            return "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                "<DiscoverResponse xmlns=\"urn:schemas-microsoft-com:xml-analysis\"><return>" +
+                "<root xmlns=\"urn:schemas-microsoft-com:xml-analysis:rowset\">" + string.Concat(rows) +
+                "</root></return></DiscoverResponse></soap:Body></soap:Envelope>";
+        }
+
+        [Fact]
+        public void ChainsTheDimensionHierarchyAndLevelRowsetsIntoTheCube()
+        {
+            Func<string, string> answer = request =>
+                request.Contains("MDSCHEMA_DIMENSIONS") ? Rowset(
+                    "<row><DIMENSION_NAME>City</DIMENSION_NAME><DIMENSION_UNIQUE_NAME>[City]</DIMENSION_UNIQUE_NAME><DIMENSION_CAPTION>City</DIMENSION_CAPTION><DESCRIPTION /><DIMENSION_TYPE>3</DIMENSION_TYPE></row>",
+                    "<row><DIMENSION_NAME>Measures</DIMENSION_NAME><DIMENSION_UNIQUE_NAME>[Measures]</DIMENSION_UNIQUE_NAME><DIMENSION_CAPTION>Measures</DIMENSION_CAPTION><DESCRIPTION /><DIMENSION_TYPE>2</DIMENSION_TYPE></row>")
+                : request.Contains("MDSCHEMA_HIERARCHIES") ? Rowset(
+                    "<row><HIERARCHY_NAME>City</HIERARCHY_NAME><HIERARCHY_UNIQUE_NAME>[City].[City]</HIERARCHY_UNIQUE_NAME><HIERARCHY_CAPTION>City</HIERARCHY_CAPTION><DESCRIPTION /><DEFAULT_MEMBER>[City].[City].[All]</DEFAULT_MEMBER><ALL_MEMBER>[City].[City].[All]</ALL_MEMBER><DIMENSION_UNIQUE_NAME>[City]</DIMENSION_UNIQUE_NAME><HIERARCHY_DISPLAY_FOLDER /><HIERARCHY_ORIGIN>2</HIERARCHY_ORIGIN></row>")
+                : Rowset(
+                    "<row><LEVEL_NAME>(All)</LEVEL_NAME><LEVEL_CAPTION>(All)</LEVEL_CAPTION><LEVEL_UNIQUE_NAME>[City].[City].[(All)]</LEVEL_UNIQUE_NAME><DESCRIPTION /><LEVEL_NUMBER>0</LEVEL_NUMBER><DIMENSION_UNIQUE_NAME>[City]</DIMENSION_UNIQUE_NAME><HIERARCHY_UNIQUE_NAME>[City].[City]</HIERARCHY_UNIQUE_NAME></row>",
+                    "<row><LEVEL_NAME>City</LEVEL_NAME><LEVEL_CAPTION>City</LEVEL_CAPTION><LEVEL_UNIQUE_NAME>[City].[City].[City]</LEVEL_UNIQUE_NAME><DESCRIPTION /><LEVEL_NUMBER>1</LEVEL_NUMBER><DIMENSION_UNIQUE_NAME>[City]</DIMENSION_UNIQUE_NAME><HIERARCHY_UNIQUE_NAME>[City].[City]</HIERARCHY_UNIQUE_NAME></row>");
+            using (var server = new LoopbackXmla(answer))
+            {
+                var provider = new XmlaDataProvider(new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri }));
+                var cube = new Ssas.Cube("Sales", "Sales", string.Empty, Ssas.CubeType.Cube, "Shop", DateTime.Now, DateTime.Now);
+                var done = new ManualResetEventSlim();
+                provider.LoadDimensionsCompleted += (s, e) => done.Set();
+
+                provider.LoadDimensionsAsync(cube);
+
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)), "request: " + server.Request);
+                IDimension city = cube.Dimensions.Single();
+                IHierarchy hierarchy = city.Hierarchies["[City].[City]"];
+                Assert.Equal(HierarchyOrigin.SystemEnabled, hierarchy.HierarchyOrigin);
+                Assert.Equal(new[] { "[City].[City].[(All)]", "[City].[City].[City]" }, hierarchy.Levels.Select(l => l.UniqueName));
+                Assert.Equal(1, hierarchy.Levels[1].Depth);
+            }
+        }
     }
 }

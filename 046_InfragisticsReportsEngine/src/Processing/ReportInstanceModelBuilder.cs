@@ -7,6 +7,7 @@ namespace Infragistics.Reports.Engine.Processing {
 	using Infragistics.Reports.Instance;
 	using Infragistics.Reports.Logging;
 	using Section = Infragistics.Reports.Instance.Section;
+	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 
 	/// <summary>
 	/// Registered as the engine's implementation of IReportInstanceModelBuilder; built through the

@@ -12,5 +12,14 @@ namespace Infragistics.Reports.Engine
 		Server = 3,
 		Silverlight = 4,
 		Wpf = 5,
+		Build = 6,
+		ReportServer = 7,
+		RemoteServer = 8,
+		ModelAndEngineServer = 9,
+		ModelAndEngineSilverlightClient = 10,
+		DotNet = 11,
+		All = Any,
+		Sync = DotNet,
+		Viewer = Silverlight,
 	}
 }

@@ -9,7 +9,18 @@ namespace Infragistics.Reports.Engine
     internal enum PaginatorBuildState
     {
         MorePartsExpected,
-        Completed
+        Completed,
+        Building,
+        Complete,
+        Finished,
+        Intermediate,
+        InProgress,
+        Ready,
+        Built,
+        Finalized,
+        Started,
+        Inited,
+        None,
     }
 
     /// <summary>
@@ -22,5 +33,29 @@ namespace Infragistics.Reports.Engine
         AwatingNextFragment,
         AwatingNextPage,
         Finished,
+        Failed,
+        Nop,
+        Cleaning,
+        ForcingEmpty,
+        CannotAdvance,
+        Starting,
+        CannotProcess,
+        Analizing,
+        FinishedBuffering,
+        KeepTogetherNoFit,
+        Separation,
+        Complete,
+        Finalizing,
+        InProgress,
+        ItemBuffered,
+        CurrentPositionTooCloseToPageTop,
+        Empty,
+        Nested,
+        NextPage,
+        NotEnoughSpace,
+        Partial,
+        PendingNextReset,
+        PendingNextSplit,
+        Started,
     }
 }

@@ -10,6 +10,15 @@ namespace Infragistics.Reports.Engine
         /// Waiting means the callee has not yet produced a result, and the coroutine must resume
         /// later.
         /// </summary>
-        NotStarted, Finished, Waiting, Error
+        NotStarted, Finished, Waiting, Error,
+        Processed,
+        ReportItemTooBig,
+        Suspended,
+        Aborted,
+        Default,
+        Idle,
+        None,
+        Complete,
+        Ready,
     }
 }

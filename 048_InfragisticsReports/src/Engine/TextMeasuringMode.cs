@@ -7,6 +7,7 @@ namespace Infragistics.Reports.Engine
     {
         Default,
         Truncate,
-        Adjust
+        Adjust,
+        Correction,
     }
 }

@@ -13,7 +13,16 @@ namespace Infragistics.Reports.Expressions
         Parent,
         Parameters,
         Global,
-        Variables
+        Variables,
+        Current,
+        Parameter,
+        Report,
+        CurrentMember,
+        Field,
+        Grandparent,
+        Internal,
+        Null,
+        This,
     }
 
     internal enum FunctionCategory
@@ -22,12 +31,15 @@ namespace Infragistics.Reports.Expressions
         Math,
         Date,
         String,
-        Aggregate
+        Aggregate,
+        Culture,
+        DateTime = Date,
     }
 
     internal enum FunctionType
     {
         BuiltIn,
-        UserDefined
+        UserDefined,
+        Internal,
     }
 }

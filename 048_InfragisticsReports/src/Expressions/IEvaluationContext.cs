@@ -123,7 +123,7 @@ namespace Infragistics.Reports.Expressions
 
         object ParentItem { get; }
 
-        void AddParameter(Infragistics.Reports.Engine.Parameter parameter);
+        void AddParameter(Infragistics.Reports.Parameter parameter);
 
         void OpenDataContext(IDataProcessingScheme dataPlan, IEnumerable collection);
 

@@ -49,6 +49,8 @@ namespace Infragistics.Reports.Expressions
         [DisplayName("LIKE")]
         Like,
         [DisplayName("IS")]
-        Is
+        Is,
+        Divide = Division,
+        IntegerDivide = IntegerDivision,
     }
 }

@@ -14,6 +14,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Color = Infragistics.Reports.Color;
     
     
     // ChartSeries.cs
@@ -185,6 +186,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Color = Infragistics.Reports.Color;
     
     
     // CustomReportItem.cs
@@ -247,6 +249,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Color = Infragistics.Reports.Color;
     
     
     // CustomReportItemPropertyValue.cs
@@ -394,6 +397,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Color = Infragistics.Reports.Color;
     
     
     // Fragment.cs
@@ -558,6 +562,7 @@ namespace Infragistics.Reports.Instance {
     using Infragistics.Models.Presentation;
     using Infragistics.Reports;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Color = Infragistics.Reports.Color;
     
     
     // HorizontalLine.cs

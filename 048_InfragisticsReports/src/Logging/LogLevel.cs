@@ -16,7 +16,9 @@ namespace Infragistics.Reports.Logging
         Warning = 96,
         Error = 64,
         Fatal = 32,
-        None = 0
+        None = 0,
+        Trace = 160,
+        Informational = Info,
     }
 
     /// <summary>

@@ -90,6 +90,10 @@ namespace Infragistics.Olap.FlatData
         /// </summary>
         public string DataTypeFullName { get; set; }
 
+        internal bool PreserveMembersOrder { get; set; } = true;
+
+        internal IList<string> MemberNames { get; set; }
+
         /// <summary>
         /// Gets or sets a list of <see cref="DimensionMetadata"/> object that this <see cref="CubeMetadata"/> is based on.
         /// </summary>

@@ -196,8 +196,8 @@ namespace Infragistics.Olap.FlatData
                     continue;
 
                 Type type = dataPropertyField.PropertyType;
-                // Only these numeric types, and their nullable forms, become measures. Every
-                // measure starts with Sum, and LoadMeasuresAsync may be used only after
+                // Only these numeric types, and their nullable forms, become measures, besides
+                // members the metadata marks as measures. Every measure starts with Sum, and LoadMeasuresAsync may be used only after
                 // InitializeCube has filled DimensionNames.
                 if ((type == typeof(decimal)) || (type == typeof(float)) || (type == typeof(double)) || (type == typeof(int)) || (type == typeof(long)) || (type == typeof(short)) ||//Native types
                     (type == typeof(decimal?)) || (type == typeof(float?)) || (type == typeof(double?)) || (type == typeof(int?)) || (type == typeof(long?)) || (type == typeof(short?)) || //Nullable types
@@ -263,6 +263,8 @@ namespace Infragistics.Olap.FlatData
             // first time any level is requested.
             if (!metadata.LoadedDimensions.Contains(hierarchy.UniqueName))
             {
+                if (this._dataManager.MemberNames == null)
+                    this._dataManager.MemberNames = metadata.MemberNames;
                 PropertyInfo propertyInfo = this._dataManager.GetProperty(hierarchy.Name);
 
                 DisplayFormatAttribute displayFormatAttribute = (DisplayFormatAttribute)this.GetFieldMetadata(typeof(DisplayFormatAttribute), propertyInfo, this._fieldsMetaAttributes);
@@ -328,7 +330,7 @@ namespace Infragistics.Olap.FlatData
                 // This marks the hierarchy as loaded so later requests for any of its levels reuse
                 // the cells and members already built.
                 metadata.LoadedDimensions.Add(hierarchy.UniqueName);
-                if (!this.PreserveMembersOrder)
+                if (!metadata.PreserveMembersOrder)
                 {
                     foreach (ILevel hierarchyLevel in hierarchy.Levels)
                     {
@@ -349,6 +351,13 @@ namespace Infragistics.Olap.FlatData
             this._dataManager.MemberNames = this.DimensionsGenerationMode == DimensionsGenerationMode.Property ? null
                 : this.CubesSettings.Where(c => c.DataTypeFullName == this._dataManager.CachedType.FullName).SelectMany(c => c.DimensionSettings).Select(d => d.SourcePropertyName).ToList();
             this.InitializeCube();
+            // Filter view models load members through providers of their own that share the cube
+            // metadata, so the settings travel with it.
+            foreach (CubeMetadata cubeMetadata in this._cubesMetadata.Values)
+            {
+                cubeMetadata.PreserveMembersOrder = this.PreserveMembersOrder;
+                cubeMetadata.MemberNames = this._dataManager.MemberNames;
+            }
             OlapSchema schema = new OlapSchema();
             this.OnLoadSchemaCompleted(new LoadSchemaCompletedEventArgs(schema, null, false, schema));
         }

@@ -967,6 +967,7 @@ namespace Infragistics.Olap.Xmla
                                 e.Cancelled,
                                 e.UserState));
                     }
+                    return;
                 }
             }
 

@@ -33,14 +33,5 @@ namespace Infragistics.Windows.Controls
 		public int RowSpan { get; set; }
 	}
 
-	public enum SortStatus
-	{
-		NotSorted,
-	}
-
-	public partial class ExpansionIndicator
-	{
-	}
-
 }
 

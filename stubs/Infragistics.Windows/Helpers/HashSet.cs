@@ -83,6 +83,16 @@ namespace Infragistics.Windows.Helpers
 			return array;
 		}
 
+		public T[] ToArray<T>()
+		{
+			T[] array = new T[_set.Count];
+			int i = 0;
+			foreach (object item in _set)
+				array[i++] = (T)item;
+
+			return array;
+		}
+
 		public IEnumerator GetEnumerator()
 		{
 			return _set.GetEnumerator();
