@@ -5,6 +5,7 @@ using Infragistics.Reports.Engine;
 
 namespace Infragistics.Reports.Expressions
 {
+	using Parameter = Infragistics.Reports.Engine.Parameter;
     /// <summary>
     /// Holds the variables, functions and data sources that identifiers in expressions are resolved
     /// against.
@@ -123,7 +124,7 @@ namespace Infragistics.Reports.Expressions
 
         object ParentItem { get; }
 
-        void AddParameter(Infragistics.Reports.Parameter parameter);
+        void AddParameter(Infragistics.Reports.Engine.Parameter parameter);
 
         void OpenDataContext(IDataProcessingScheme dataPlan, IEnumerable collection);
 

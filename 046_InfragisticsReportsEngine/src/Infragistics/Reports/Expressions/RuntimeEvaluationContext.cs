@@ -11,6 +11,7 @@ using Infragistics.Reports.Engine;
 
 namespace Infragistics.Reports.Expressions
 {
+	using Parameter = Infragistics.Reports.Engine.Parameter;
     /// <summary>
     /// Extension helpers for reading row data by reflection, with members resolved by name at run
     /// time.
