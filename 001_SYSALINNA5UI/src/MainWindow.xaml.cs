@@ -10,6 +10,8 @@ namespace SYSALIN.NA5.UI
         public MainWindow()
         {
             InitializeComponent();
+            // The program opens on the Sessions tab (see NAVM.SelectedTab).
+            rootRibbon.SelectedTab = SessionsTab;
             // Every tab binds to the one shared NAVM instance.
             DataContext = NAVM.Instance;
         }

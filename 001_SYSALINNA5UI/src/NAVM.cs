@@ -39,6 +39,11 @@ namespace SYSALIN.NA5.UI
         {
             if (newTab == RootTabs.ResultTab)
                 OnSelectedResultTab();
+            // Leaving the Targets tab saves the session's targets; entering Administration loads
+            // the users.
+            if (oldTab == RootTabs.TargetTab && TargetVM != null)
+                TargetVM.IsSelected = false;
+            AdministrationVM.IsSelected = newTab == RootTabs.AdministrationTab;
         }
 
         private void OnSelectedResultTab()

@@ -251,7 +251,7 @@ namespace SYSALIN.NA5.UI
                 if (this._selectedPluginTreeNode != value)
                 {
                     this._selectedPluginTreeNode = value;
-                    this.OnPropetyChanged("SelectedPluginItem");
+                    this.OnPropetyChanged("SelectedPluginTreeNode");
                     this.OnPropetyChanged("SelectedPluginDetail");
                     CheckCommand.OnCanExecuteChanged();
                     UnCheckCommand.OnCanExecuteChanged();

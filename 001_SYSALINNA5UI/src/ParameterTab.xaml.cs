@@ -42,6 +42,10 @@ namespace SYSALIN.NA5.UI
 
         private void treeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
+            // The plugin commands and the detail pane work on the selected family or plugin.
+            var parametersVM = DataContext as ParametersVM;
+            if (parametersVM != null && parametersVM.NessusPolicyVM != null)
+                parametersVM.NessusPolicyVM.SelectedPluginTreeNode = e.NewValue as System.Xml.XmlNode;
 
         }
     }

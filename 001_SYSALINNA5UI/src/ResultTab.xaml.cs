@@ -20,5 +20,18 @@ namespace SYSALIN.NA5.UI
         }
 
         #endregion
+
+        /// <summary>The result list and the tree commands work on the selected tree node.</summary>
+        private void treeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            var resultVM = DataContext as ResultVM;
+            if (resultVM != null)
+                resultVM.SelectedTreeItem = e.NewValue as ResultTreeItemVM;
+        }
+
+        private void EditFilter_Click(object sender, RoutedEventArgs e)
+        {
+            new FilterEditDialog(NAVM.Instance.FiltersVM.SelectedFilter).ShowDialog();
+        }
     }
 }

@@ -17,6 +17,22 @@ namespace SYSALIN.NA5.UI
         public SessionsTab()
         {
             InitializeComponent();
+            // The host list follows the selected scan; the view model raises SelectedScanNode
+            // also when the active-host filter changes.
+            DataContextChanged += (sender, e) =>
+            {
+                var vm = e.NewValue as System.ComponentModel.INotifyPropertyChanged;
+                if (vm != null) vm.PropertyChanged += (s, args) => { if (args.PropertyName == "SelectedScanNode") ShowHosts(); };
+                ShowHosts();
+            };
+        }
+
+        private void ShowHosts()
+        {
+            var source = (CollectionViewSource)scanDetailsTabs.Resources["hostsViewSource"];
+            XmlNode scanNode = NAVM.Instance.SessionsVM.SelectedScanNode;
+            source.Source = scanNode == null ? null : scanNode.SelectNodes("hosts/host");
+            if (source.View != null) source.View.Refresh();
         }
 
         #endregion

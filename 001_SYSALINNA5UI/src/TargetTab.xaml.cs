@@ -16,6 +16,15 @@ namespace SYSALIN.NA5.UI
         public TargetTab()
         {
             InitializeComponent();
+            for (int i = 0; i <= 32; i++) cidrCIDR.Items.Add((int?)i);
+            // The input panel slides to the entry of the edited range's type.
+            DataContextChanged += (sender, e) =>
+            {
+                var targetVM = e.NewValue as TargetVM;
+                if (targetVM == null) return;
+                targetVM.PropertyChanged += (s, args) => { if (args.PropertyName == "Edited") ShowEntry(targetVM); };
+                ShowEntry(targetVM);
+            };
 
             // ActualWidth is zero before the first layout pass, so the grid's SizeChanged handler
             // supplies the real sizes.
@@ -76,6 +85,12 @@ namespace SYSALIN.NA5.UI
             Canvas.SetLeft(URL, _Left);
             urlframe.Value = -_Left;
             #endregion
+        }
+
+        private void ShowEntry(TargetVM targetVM)
+        {
+            if (targetVM.Edited != null)
+                VisualStateManager.GoToElementState(LayoutRoot, targetVM.Edited.Type.ToString().ToLower(), true);
         }
 
         public string IncludeCaption

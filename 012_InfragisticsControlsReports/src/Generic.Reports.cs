@@ -8,18 +8,12 @@ using System.Windows.Markup;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using Infragistics;
-using Infragistics.Shared;
-using Infragistics.ComponentModel;
-using Infragistics.Controls.Interactions;
-using Infragistics.Documents.Report.Text;
-using Infragistics.Documents.Report;
 using Infragistics.Controls.Reports;
 
 #if !DEVICE_WINDOWS_PHONE_INTEL
 namespace Infragistics.Controls.Reports
 {
 	using System.Windows.Controls;
-	using Infragistics.Controls.Printing;
 
 	internal class PrintServicePreparingStartedEventArgs : EventArgs
 	{

@@ -6,6 +6,7 @@ using Infragistics.Reports.Client;
 using Infragistics.Reports.Engine;
 using Infragistics.Reports.Instance;
 using System.Reflection;
+using Parameter = Infragistics.Reports.Engine.Parameter;
 
 namespace Infragistics.Controls.Reports
 {

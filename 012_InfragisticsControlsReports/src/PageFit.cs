@@ -8,15 +8,15 @@ namespace Infragistics.Controls.Reports
         /// <summary>
         /// The zoom is specified manually.
         /// </summary>
-        ZoomScale = 0,
+        None = 0,
         /// <summary>
         /// The scale factor for page width fits to the actual width of the control.
         /// </summary>
-        Width = 1,
+        PageWidth = 1,
         /// <summary>
         /// The scale factor for page height and width fits to the actual width and height of the control.
         /// </summary>
-        Page = 2
+        FullPage = 2
 
     }
 

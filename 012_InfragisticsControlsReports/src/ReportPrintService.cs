@@ -16,6 +16,7 @@ using Infragistics.Reports.Engine;
 using Infragistics.Reports.Instance;
 using Infragistics.Reports.Logging;
 using PageRange = Infragistics.Controls.Reports.PageRange;
+using Page = Infragistics.Reports.Instance.Page;
 
 namespace Infragistics.Controls.Reports
 {
@@ -169,10 +170,10 @@ namespace Infragistics.Controls.Reports
                 }
 
                 Measure printablePageWidth, printablePageHeight, selectedPapperWidth, selectedPapperHeight;
-                printablePageWidth = new Measure(this._printDialog.PrintableAreaWidth, Unit.Unspecified);
-                printablePageHeight = new Measure(this._printDialog.PrintableAreaHeight, Unit.Unspecified);
-                selectedPapperWidth = new Measure(pageSettingsData.OrientedWidth, Unit.Unspecified);
-                selectedPapperHeight = new Measure(pageSettingsData.OrientedHeight, Unit.Unspecified);
+                printablePageWidth = new Measure(this._printDialog.PrintableAreaWidth, Unit.Pixels);
+                printablePageHeight = new Measure(this._printDialog.PrintableAreaHeight, Unit.Pixels);
+                selectedPapperWidth = new Measure(pageSettingsData.OrientedWidth, Unit.Pixels);
+                selectedPapperHeight = new Measure(pageSettingsData.OrientedHeight, Unit.Pixels);
 
                 // The comparison uses the dialog's printable area, which excludes hardware
                 // margins, against the report's oriented paper size. A printer with nonzero
@@ -332,8 +333,8 @@ namespace Infragistics.Controls.Reports
             {
                 if (capability.Width != null && capability.Height != null)
                 {
-                    var capabilityWidth = new Measure(capability.Width.Value, Unit.Unspecified);
-                    var capabilityHeight = new Measure(capability.Height.Value, Unit.Unspecified);
+                    var capabilityWidth = new Measure(capability.Width.Value, Unit.Pixels);
+                    var capabilityHeight = new Measure(capability.Height.Value, Unit.Pixels);
 
                     if (Utilities.MeasurePaperEqualsTolerance(capabilityWidth, capabilityHeight, paperSettings.PaperSize.Width, paperSettings.PaperSize.Height))
                     {
@@ -530,10 +531,10 @@ namespace Infragistics.Controls.Reports
             {
                 if (capability.Width != null && capability.Height != null)
                 {
-                    var capabilityWidth = new Measure(capability.Width.Value, Unit.Unspecified);
-                    var capabilityHeight = new Measure(capability.Height.Value, Unit.Unspecified);
-                    var reportWidth = new Measure(currentPageSettingsData.Width, Unit.Unspecified);
-                    var reportHeight = new Measure(currentPageSettingsData.Height, Unit.Unspecified);
+                    var capabilityWidth = new Measure(capability.Width.Value, Unit.Pixels);
+                    var capabilityHeight = new Measure(capability.Height.Value, Unit.Pixels);
+                    var reportWidth = new Measure(currentPageSettingsData.Width, Unit.Pixels);
+                    var reportHeight = new Measure(currentPageSettingsData.Height, Unit.Pixels);
 
                     // The capability is compared with the report's unoriented Width and Height,
                     // not the oriented values. Orientation is applied separately afterwards, so a

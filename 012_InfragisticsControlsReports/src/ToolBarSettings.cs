@@ -2,6 +2,7 @@
 using System.ComponentModel;
 using System.Windows;
 using Infragistics.Reports;
+using Visibility = System.Windows.Visibility;
 #endregion
 
 namespace Infragistics.Controls.Reports

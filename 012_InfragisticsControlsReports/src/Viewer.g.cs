@@ -18,6 +18,9 @@ namespace Infragistics.Controls.Reports
     using Page = global::Infragistics.Reports.Instance.Page;
     using Image = global::Infragistics.Reports.Instance.Image;
     using DataObject = global::Infragistics.Models.Data.DataObject;
+    using Section = global::Infragistics.Reports.Instance.Section;
+    using Table = global::Infragistics.Reports.Instance.Table;
+    using Chart = global::Infragistics.Reports.Instance.Chart;
     
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     internal static class ViewerBindings

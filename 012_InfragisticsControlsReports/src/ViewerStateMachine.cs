@@ -202,7 +202,7 @@ namespace Infragistics.Controls.Reports
             {
                 this._reportDefinition = value;
                 this._currentPageSettingsData = null;
-                this.ProcessingMode = ReportProcessingMode.LocalExact;
+                this.ProcessingMode = ReportProcessingMode.Local;
             }
         }
         
@@ -407,7 +407,7 @@ namespace Infragistics.Controls.Reports
 
                 // This cancels any existing session before the new one is made, which resets the
                 // completion, export and download flags.
-                RecreateProcessingSession(ProcessingMode == ReportProcessingMode.LocalExact);
+                RecreateProcessingSession(ProcessingMode == ReportProcessingMode.Local);
                 this._viewer.DisableToolbar();
                 this._isOnErrorState = false;
                 this.SetViewerLoadingState();
@@ -1083,7 +1083,7 @@ namespace Infragistics.Controls.Reports
                 DefinitionStreamSet = this._definitionBuffer != null,
                 ServerUri = this.ServerUri,
                 ReportDefinition = this._reportDefinition,
-                ProcessingMode = areLocalSettingsSpecified ? ReportProcessingMode.LocalExact : ReportProcessingMode.LocalFast
+                ProcessingMode = areLocalSettingsSpecified ? ReportProcessingMode.Local : ReportProcessingMode.Server
             };
             this.ProcessingSession.PageAvailable += this.ReportProcessorPageAvailable;
             this.ProcessingSession.ProcessingCompleted += this.ProcessingCompleted;

@@ -333,7 +333,7 @@ namespace Infragistics.Models.Data
         /// <param name="instanceType">CLR type of property values.</param>
         /// <param name="defaultValue">Default value, or special value instance <see cref="UnknownDefaultValue"/>.</param>
         /// <param name="flags">Property behavior flags.</param>
-        public static DataProperty Create(DataType ownerDataType, string name, Type instanceType, object defaultValue, DataPropertyFlags flags) 
+        public static DataProperty Create(DataType ownerDataType, string name, Type instanceType, object defaultValue = null, DataPropertyFlags flags = DataPropertyFlags.None) 
         {
             return new DataProperty(ownerDataType, name, instanceType, null, defaultValue, flags);
         }
@@ -345,7 +345,7 @@ namespace Infragistics.Models.Data
         /// <param name="dataType">Data type of property values.</param>
         /// <param name="defaultValue">Default value, or special value instance <see cref="UnknownDefaultValue"/>.</param>
         /// <param name="flags">Property behavior flags.</param>
-        public static DataProperty Create(DataType ownerDataType, string name, DataType dataType, object defaultValue, DataPropertyFlags flags) 
+        public static DataProperty Create(DataType ownerDataType, string name, DataType dataType, object defaultValue = null, DataPropertyFlags flags = DataPropertyFlags.None) 
         {
             return new DataProperty(ownerDataType, name, dataType.InstanceType, dataType, defaultValue, flags);
         }

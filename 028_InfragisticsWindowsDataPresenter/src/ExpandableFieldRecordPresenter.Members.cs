@@ -32,7 +32,5 @@ namespace Infragistics.Windows.DataPresenter
 		public bool IsClearingBindings { get; set; }
 		public static readonly System.Windows.DependencyProperty IsExpandedProperty = System.Windows.DependencyProperty.Register("IsExpanded", typeof(object), typeof(ExpandableFieldRecordPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		public void InvalidateGridViewPanelFlat() { }
-		public object ExpansionIndicatorVisibilityProperty { get; set; }
-		public void SetBinding(object expansionIndicatorVisibilityProperty, System.Windows.Data.Binding b) { }
 	}
 }

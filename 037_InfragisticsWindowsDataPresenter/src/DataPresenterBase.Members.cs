@@ -40,13 +40,11 @@ namespace Infragistics.Windows.DataPresenter
 			get { return (FieldSettings)this.GetValue(FieldSettingsProperty); }
 			set { this.SetValue(FieldSettingsProperty, value); }
 		}
-		public Infragistics.Windows.DataPresenter.FieldLayout DefaultFieldLayout { get; set; }
 		public ViewableRecordCollection ViewableRecords
 		{
 			get { return (ViewableRecordCollection)this.GetValue(ViewableRecordsProperty); }
 		}
 		public bool InternalSelectItem(object field, bool isSingleSelect, bool p3) { return default; }
-		public Infragistics.Windows.DataPresenter.SelectedItemHolder SelectedItems { get; set; }
 		public Infragistics.Windows.DataPresenter.Record[] GetRecordsInView(bool p1) { return default; }
 		public object ActiveRecordInternal { get; set; }
 		public bool IsReportControl { get; set; }
@@ -67,7 +65,6 @@ namespace Infragistics.Windows.DataPresenter
 		public void InvalidateGeneratedStylesAsync(bool p1 = false) { }
 		public FrameworkElement CurrentPanel { get; set; }
 		internal int _commandsBeingExecuted;
-		public FieldLayoutCollection FieldLayouts { get; set; }
 		public bool ClearAllSelected() { return default; }
 		public bool DeleteSelectedRecords(bool p1) { return default; }
 		public Infragistics.Windows.DataPresenter.Record ActiveRecord { get; set; }
@@ -154,7 +151,6 @@ namespace Infragistics.Windows.DataPresenter
 			set { this.SetValue(DataSourceProperty, value); }
 		}
 		internal System.Collections.IList _dataItems;
-		public void InitializeRecordManagerDataSource() { }
 		public Infragistics.Windows.DataPresenter.GroupByAreaLocation GroupByAreaLocation
 		{
 			get { return (Infragistics.Windows.DataPresenter.GroupByAreaLocation)this.GetValue(GroupByAreaLocationProperty); }
@@ -164,9 +160,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal Infragistics.Windows.DataPresenter.Field _pivotField;
 		public System.Collections.Generic.IList<Infragistics.Windows.DataPresenter.FieldLayoutItemBase> GetAllResizableFieldItems(Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel dataRecordCellArea, Infragistics.Windows.DataPresenter.Field field, bool isLabel, bool resizeInXAxis, bool p5) { return default; }
 		public bool VerifyOperationIsAllowed(object fieldAutoSizing) { return default; }
-		public object Records { get; set; }
 		internal bool _initialResizeIsPending;
-		public void AddVisualChild(System.Windows.FrameworkElement resizerBar) { }
 		internal ResizeController _resizeController;
 		public void InitializeSpacingOnResizeController() { }
 		internal bool _isDerived;
@@ -191,7 +185,6 @@ namespace Infragistics.Windows.DataPresenter
 		public static readonly System.Windows.DependencyProperty FieldSettingsProperty = System.Windows.DependencyProperty.Register("FieldSettings", typeof(FieldSettings), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(FieldSettings)));
 		internal static readonly System.Windows.DependencyPropertyKey ViewableRecordsPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("ViewableRecords", typeof(ViewableRecordCollection), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(ViewableRecordCollection)));
 		public static readonly System.Windows.DependencyProperty ViewableRecordsProperty = ViewableRecordsPropertyKey.DependencyProperty;
-		public RecordManager RecordManager { get; set; }
 		public bool IsApplyingCustomizations { get; set; }
 		internal KeyDownInfo _lastKeyDownInfo;
 		internal Infragistics.Windows.DataPresenter.DataPresenterBase _fieldDragManager;
@@ -292,7 +285,7 @@ namespace Infragistics.Windows.DataPresenter
 		public System.Windows.RoutedEvent RecordUpdatingEvent { get; set; }
 		public System.Windows.RoutedEvent RecordUpdatedEvent { get; set; }
 		public System.Windows.RoutedEvent SelectedItemsChangedEvent { get; set; }
-		internal object _selectedItemsChangePending;
+		internal Type _selectedItemsChangePending;
 		public System.Windows.RoutedEvent SelectedItemsChangingEvent { get; set; }
 		public System.Windows.RoutedEvent SortingEvent { get; set; }
 		public System.Windows.RoutedEvent SortedEvent { get; set; }
@@ -305,7 +298,6 @@ namespace Infragistics.Windows.DataPresenter
 		public Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel GetCellPanelForResize(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.DataPresenter.Record record) { return default; }
 		public Infragistics.Windows.DataPresenter.Field GetFieldForRecordResize(Infragistics.Windows.DataPresenter.FieldGridBagLayoutManager manager) { return default; }
 		public void ConstrainFixedFieldMaxExtent(System.Windows.FrameworkElement resizableItem, Infragistics.Windows.Resizing.ResizeConstraints constraints, Infragistics.Windows.DataPresenter.Field field, Infragistics.Windows.DataPresenter.VirtualizingDataRecordCellPanel cellPanelForResize) { }
-		public void RemoveVisualChild(System.Windows.FrameworkElement resizerBar) { }
 		internal bool _bypassScrollIntoView;
 		internal Infragistics.Windows.Selection.ISelectableItem _itemPendingScrollItemIntoView;
 		public void BringFieldIntoView(Infragistics.Windows.DataPresenter.Field field) { }
@@ -388,5 +380,184 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		private SelectionStrategyBase _selectionStrategy;
+
+		private FieldLayoutCollection _fieldLayouts;
+		private FieldLayout _defaultFieldLayout;
+		private RecordManager _rootRecordManager;
+		private string _loadedCustomizations;
+
+		/// <summary>
+		/// The field layouts of the presenter, those added in XAML or code and those generated from the data.
+		/// </summary>
+		public FieldLayoutCollection FieldLayouts
+		{
+			get
+			{
+				if (_fieldLayouts == null)
+					_fieldLayouts = new FieldLayoutCollection();
+
+				return _fieldLayouts;
+			}
+		}
+
+		/// <summary>
+		/// The layout used for the root records: the one set, else the one flagged as default, else the first.
+		/// </summary>
+		public FieldLayout DefaultFieldLayout
+		{
+			get
+			{
+				if (_defaultFieldLayout != null)
+					return _defaultFieldLayout;
+
+				foreach (FieldLayout fl in this.FieldLayouts)
+				{
+					if (fl.IsDefault)
+						return fl;
+				}
+
+				return this.FieldLayouts.Count > 0 ? this.FieldLayouts[0] : null;
+			}
+			set
+			{
+				_defaultFieldLayout = value;
+			}
+		}
+
+		public SelectedItemHolder SelectedItems
+		{
+			get
+			{
+				if (_selectedItems == null)
+					_selectedItems = new SelectedItemHolder(this);
+
+				return _selectedItems;
+			}
+		}
+
+		/// <summary>
+		/// The record manager of the root records.
+		/// </summary>
+		public RecordManager RecordManager
+		{
+			get
+			{
+				if (_rootRecordManager == null)
+					_rootRecordManager = new RecordManager(this);
+
+				return _rootRecordManager;
+			}
+		}
+
+		/// <summary>
+		/// The root records: one per item of the data source, or one group record per group of a grouped collection view.
+		/// </summary>
+		public RecordCollection Records
+		{
+			get { return this.RecordManager.Records; }
+		}
+
+		/// <summary>
+		/// The data item of the active record, if the active record is a data record.
+		/// </summary>
+		public object ActiveDataItem
+		{
+			get
+			{
+				DataRecord record = this.ActiveRecord as DataRecord;
+				return record != null ? record.DataItem : null;
+			}
+		}
+
+		/// <summary>
+		/// Hands the current data source to the root record manager, which rebuilds the root records from it.
+		/// </summary>
+		internal void InitializeRecordManagerDataSource()
+		{
+			this.RecordManager.SetDataSource((System.Collections.IEnumerable)this.GetValue(DataSourceInternalProperty), this.DefaultFieldLayout);
+		}
+
+		/// <summary>
+		/// Returns the customizations (the fields of each field layout with their positions, widths and visibility) as XML.
+		/// </summary>
+		public string SaveCustomizations()
+		{
+			System.Xml.Linq.XElement fieldLayouts = new System.Xml.Linq.XElement("fieldLayouts");
+
+			foreach (FieldLayout fl in this.FieldLayouts)
+			{
+				System.Xml.Linq.XElement fields = new System.Xml.Linq.XElement("fields");
+
+				foreach (Field field in fl.Fields)
+				{
+					FieldPosition position = field.ActualPosition;
+					fields.Add(new System.Xml.Linq.XElement("field",
+						new System.Xml.Linq.XAttribute("name", field.Name ?? string.Empty),
+						new System.Xml.Linq.XAttribute("column", position.Column),
+						new System.Xml.Linq.XAttribute("row", position.Row),
+						new System.Xml.Linq.XAttribute("columnSpan", position.ColumnSpan),
+						new System.Xml.Linq.XAttribute("rowSpan", position.RowSpan),
+						new System.Xml.Linq.XAttribute("visibility", field.Visibility)));
+				}
+
+				fieldLayouts.Add(new System.Xml.Linq.XElement("fieldLayout", fields));
+			}
+
+			return new System.Xml.Linq.XElement("xamDataPresenter", fieldLayouts).ToString();
+		}
+
+		/// <summary>
+		/// Applies customizations saved by <see cref="SaveCustomizations"/>: each saved field of a layout gets back its position
+		/// and visibility; fields the XML does not name keep theirs.
+		/// </summary>
+		public void LoadCustomizations(string customizations)
+		{
+			GridUtilities.ValidateNotNull(customizations, "customizations");
+
+			System.Xml.Linq.XElement root = System.Xml.Linq.XElement.Parse(customizations);
+			System.Xml.Linq.XElement layoutsElement = root.Element("fieldLayouts");
+			int layoutIndex = 0;
+
+			if (layoutsElement != null)
+			{
+				foreach (System.Xml.Linq.XElement layoutElement in layoutsElement.Elements("fieldLayout"))
+				{
+					if (layoutIndex >= this.FieldLayouts.Count)
+						break;
+
+					FieldLayout fl = this.FieldLayouts[layoutIndex++];
+					System.Xml.Linq.XElement fieldsElement = layoutElement.Element("fields");
+
+					if (fieldsElement == null)
+						continue;
+
+					foreach (System.Xml.Linq.XElement fieldElement in fieldsElement.Elements("field"))
+					{
+						Field field = fl.Fields[(string)fieldElement.Attribute("name")];
+
+						if (field == null)
+							continue;
+
+						field.ActualPosition = new FieldPosition(
+							(int?)fieldElement.Attribute("column") ?? 0, (int?)fieldElement.Attribute("row") ?? 0,
+							(int?)fieldElement.Attribute("columnSpan") ?? 1, (int?)fieldElement.Attribute("rowSpan") ?? 1);
+
+						string visibility = (string)fieldElement.Attribute("visibility");
+						if (visibility != null)
+							field.Visibility = (Visibility)Enum.Parse(typeof(Visibility), visibility);
+					}
+				}
+			}
+
+			_loadedCustomizations = customizations;
+		}
+
+		/// <summary>
+		/// Forgets the customizations loaded last.
+		/// </summary>
+		public void ClearCustomizations(CustomizationType customizationType)
+		{
+			_loadedCustomizations = null;
+		}
 	}
 }

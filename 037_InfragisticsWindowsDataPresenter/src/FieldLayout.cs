@@ -1103,9 +1103,9 @@ namespace Infragistics.Windows.DataPresenter
 			ViewBase viewInternal = dp.CurrentViewInternal;
 			AutoFitMode afMode = fl.AutoFitModeResolved;
 
-			// With Inherit, DataPresenter.AutoFit decides the mode. True fits both directions.
+			// With Default, DataPresenter.AutoFit decides the mode. True fits both directions.
 			// Unset behaves as OnlyWithVisibleStarFields. False behaves as Never.
-			if (afMode == AutoFitMode.Inherit)
+			if (afMode == AutoFitMode.Default)
 			{
 				// check the AutoFit property 1st
 				if (dp.AutoFitResolved)

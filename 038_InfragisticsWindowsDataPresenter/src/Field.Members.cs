@@ -73,7 +73,6 @@ namespace Infragistics.Windows.DataPresenter
 		internal CellBindingCollection _cellBindings;
 		internal System.Collections.Generic.Stack<CellValuePresenter> _cachedCellValuePresenters;
 		internal bool _nameExplicitySet;
-		public Infragistics.Windows.DataPresenter.FieldPosition ActualPosition { get; set; }
 		internal bool _hasCellValuePresenterStyleSelector;
 		internal bool _hasEditorStyleSelector;
 		public double CellMaxWidthResolved { get; set; }
@@ -213,6 +212,32 @@ namespace Infragistics.Windows.DataPresenter
 		internal void Initialize()
 		{
 			this.Initialize(this._owner);
+		}
+
+		/// <summary>
+		/// The cell the field occupies in its layout (from the layout info once the field has an owner).
+		/// </summary>
+		public FieldPosition ActualPosition
+		{
+			get
+			{
+				FieldLayout fl = this.Owner;
+
+				if (fl != null)
+				{
+					LayoutInfo layoutInfo = fl.GetFieldLayoutInfo(false, false);
+					ItemLayoutInfo info;
+
+					if (layoutInfo != null && layoutInfo.TryGetValue(this, out info))
+						return new FieldPosition(info.Column, info.Row, info.ColumnSpan, info.RowSpan);
+				}
+
+				return new FieldPosition(this.Column, this.Row, Math.Max(1, this.ColumnSpan), Math.Max(1, this.RowSpan));
+			}
+			set
+			{
+				this.SetActualPosition(value, true);
+			}
 		}
 	}
 }

@@ -237,7 +237,7 @@ namespace Infragistics.Reports.Engine
                 {
                     if (functionCallExpression == null)
                     {
-                        errors.Add(new ParseExpressionEngineError(expression, SR.InvalidDataContexErrorMsg(expression), item, ErrorSeverity.Error));    
+                        errors.Add(new ParseExpressionEngineError(expression, Infragistics.Reports.SR.InvalidDataContexErrorMsg(expression), item, ErrorSeverity.Error));    
                     }
                 }
                 else if (contextExpression == null || contextExpression.Scope == ContextScope.Global || contextExpression.Scope == ContextScope.Parameter ||
@@ -246,11 +246,11 @@ namespace Infragistics.Reports.Engine
                          contextExpression.Scope == ContextScope.Parent && this.ReportModel.GetEffectiveDataContext(item.Parent as IHierarchy) == null ||
                          contextExpression.Scope == ContextScope.Grandparent && this.ReportModel.GetEffectiveDataContext(item.Parent.Parent as IHierarchy) == null)
                 {
-                    errors.Add(new ParseExpressionEngineError(expression, SR.InvalidDataContexErrorMsg(expression), item, ErrorSeverity.Error));
+                    errors.Add(new ParseExpressionEngineError(expression, Infragistics.Reports.SR.InvalidDataContexErrorMsg(expression), item, ErrorSeverity.Error));
                 }
                 else if (contextExpression.Scope == ContextScope.Null && ReportModel.GetDataSourceByName(member.Value) == null)
                 {
-                    errors.Add(new ParseExpressionEngineError(expression, SR.InvalidDataSourceReferenceErrorMsg(member.Value, item), item, ErrorSeverity.Error));
+                    errors.Add(new ParseExpressionEngineError(expression, Infragistics.Reports.SR.InvalidDataSourceReferenceErrorMsg(member.Value, item), item, ErrorSeverity.Error));
                 }
             }
 

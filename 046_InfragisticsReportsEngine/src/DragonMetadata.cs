@@ -19,9 +19,9 @@ namespace Infragistics.Reports.Engine
         private DataProperty[] properties = new DataProperty[0];
         /// <summary>
         /// Type names given to the string constructor are resolved only against the assembly that
-        /// defines Instance.Report.
+        /// defines the instance model.
         /// </summary>
-        private static readonly Assembly Model = typeof(Instance.Report).Assembly;
+        private static readonly Assembly Model = typeof(Instance.ReportItem).Assembly;
 
         public DragonMetadata(DataType dataType)
         {

@@ -84,7 +84,7 @@ namespace Infragistics.Reports.Engine
             catch (InternalEngineException) { throw; }
             catch (Exception ex)
             {
-                throw new InternalProcessorException(SR.ReportItemProcessorErrorMsg(ReportItemDefinition), ex);
+                throw new InternalProcessorException(Infragistics.Reports.SR.ReportItemProcessorErrorMsg(ReportItemDefinition), ex);
             }
         }
 

@@ -5,16 +5,16 @@ using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Reflection;
 using Infragistics.Reports.Engine;
-using Infragistics.Reports.Instance;
 
 using Infragistics.Reports.Licensing;
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
     /// <summary>
     /// Loads the appropriate renderer at runtime
     /// </summary>
-    internal sealed class MefReportItemRendererFactory : IReportItemRendererFactory
+    internal sealed class MefReportItemRendererFactory : IReportItemRendererFactory, IDisposable
     {
 #region Constants
         /// <summary>

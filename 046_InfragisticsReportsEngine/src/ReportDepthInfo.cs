@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
     /// <summary>
     /// Report-level state that also buffers page headers so they are emitted once ahead of the
     /// body.

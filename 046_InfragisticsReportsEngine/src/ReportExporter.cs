@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.ComponentModel.Composition;
 using Infragistics.Reports.Controls;
-using Infragistics.Reports.Instance;
 using Infragistics.Reports.Logging;
 using System.Globalization;
 using System.Threading;
@@ -14,6 +13,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
     /// <summary>
     /// Runs a report export either on the calling thread or, when a callback is given, on a new
     /// thread. Cancellation is delegated to a wrapped provider, and progress and warnings are

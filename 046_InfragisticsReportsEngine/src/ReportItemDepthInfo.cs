@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
     /// <summary>
     /// Stack of held footers per nesting level, with the depth each level was opened at.
     /// </summary>

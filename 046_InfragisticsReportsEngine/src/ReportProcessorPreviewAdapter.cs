@@ -662,7 +662,7 @@ namespace Infragistics.Reports.Engine
 
             // The exporter is given this adapter as its processor, so pages for export are fetched
             // through the same remote calls used by preview.
-            var reportExporter = new ReportExporter(this, assemblies: assemblies);
+            var reportExporter = new ReportExporter(this, availableRenderers: assemblies);
 
             return reportExporter.Export(bitmapRenderingService, targetStream, renderingFormat, callback, embeddedFonts, totalPages);
         }

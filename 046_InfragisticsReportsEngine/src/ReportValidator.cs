@@ -41,8 +41,8 @@ namespace Infragistics.Reports.Engine
 
             // Only parameters whose valid values point to a named data source are checked; the
             // others have nothing to validate here.
-            IEnumerable<Parameter> validParameters = this.Report.Parameters.Where((Parameter parameter) => parameter.ValidValues != null && parameter.ValidValues.DataSourceReference != null && !string.IsNullOrEmpty(parameter.ValidValues.DataSourceReference.DataSourceName));
-            foreach (Parameter parameter in validParameters)
+            IEnumerable<Infragistics.Reports.Parameter> validParameters = this.Report.Parameters.Where((Infragistics.Reports.Parameter parameter) => parameter.ValidValues != null && parameter.ValidValues.DataSourceReference != null && !string.IsNullOrEmpty(parameter.ValidValues.DataSourceReference.DataSourceName));
+            foreach (Infragistics.Reports.Parameter parameter in validParameters)
             {
                 ParameterDataSourceReference valueReference = parameter.ValidValues.DataSourceReference;
 

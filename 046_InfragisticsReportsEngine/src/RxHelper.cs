@@ -3,10 +3,10 @@ using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Threading;
-using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
     using System.Runtime.CompilerServices;
     /// <summary>
     /// Turns fragment and page events from the managers into Rx pipelines: fragments are measured,

@@ -5,10 +5,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 
 using Infragistics.Reports;
-using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
 	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	internal sealed class SectionPaginator : ComposedPaginatorBase
 	{

@@ -88,7 +88,7 @@ namespace Infragistics.Reports.Engine
 
 		private Boolean Apply<T>(Lazy<T, IEngineServiceMetadataView> s)
 		{
-			switch (s.Metadata.EngineMode)
+			switch ((EngineMode)s.Metadata.EngineMode)
 			{
 				case EngineMode.All: 
 					return true;

@@ -95,7 +95,7 @@ namespace Infragistics.Reports
             ColumnSpanExtensionProperty.SetValue(obj, value);
         }
         
-        public static readonly System.Windows.Thickness DefaultBorderThickness = new System.Windows.Thickness(Table.DefaultCellBorderThickness);
+        public static readonly System.Windows.Thickness DefaultBorderThickness = new System.Windows.Thickness(Table.DefaultCellBorderThickness.InPixels);
         
         public static readonly DataProperty BorderThicknessExtensionProperty = DataProperty.Create(
             DataTypeInstance,

@@ -11,7 +11,7 @@ namespace Infragistics.Reports
     [DataContract]
     public class InvalidGroupWithoutGroupExpressions : LocalizableEngineError
     {
-        internal InvalidGroupWithoutGroupExpressions(string groupName, ReportItem reportItem, ErrorSeverity errorSeverity)
+        internal InvalidGroupWithoutGroupExpressions(string groupName, ReportItem reportItem, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(groupName, "groupName");

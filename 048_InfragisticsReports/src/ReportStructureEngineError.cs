@@ -30,7 +30,7 @@ namespace Infragistics.Reports
         /// <param name="structuralErrorMessage">The structural error message.</param>
         /// <param name="exception">The inner exception wrapped by this engine error.</param>
         /// <param name="errorSeverity">The error severity.</param>
-        public ReportStructureEngineError(string structuralErrorMessage, Exception exception, ErrorSeverity errorSeverity)
+        public ReportStructureEngineError(string structuralErrorMessage, Exception exception, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(exception, errorSeverity)
         {
             DataContract.NotNull(structuralErrorMessage, "structuralErrorMessage");

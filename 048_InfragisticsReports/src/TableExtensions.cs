@@ -11,7 +11,7 @@ namespace Infragistics.Reports {
   /// <summary>
   /// Extensions method for the Table element that contains table's methods that will be used when a table is added or removed to a report.
   /// </summary>
-  internal static class TableExtensions {
+  internal static partial class TableExtensions {
     /// <summary>
     /// The default height of the table
     /// </summary>

@@ -116,7 +116,7 @@ namespace Infragistics.Reports
             return _nameByColor[color];
         }
 
-        internal static Infragistics.Reports.Color PerformAlphaBlending(Infragistics.Reports.Color source, Infragistics.Reports.Color matte)
+        internal static Infragistics.Reports.Color PerformAlphaBlending(this Infragistics.Reports.Color source, Infragistics.Reports.Color matte)
         {
             MediaColor sourceColor = ParseColor(source.Value);
             // Opaque sources are returned unchanged, so the matte is neither parsed nor used.

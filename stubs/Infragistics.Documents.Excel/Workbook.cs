@@ -1,6 +1,8 @@
 // Stand-in for the workbook engine of the Documents.Excel library (worksheets, cells,
-// serialization): only what the first commit's files and the exporter stand-in call.
+// serialization): only what the first commit's files, the exporter stand-in and 074's export call.
+// The worksheets are kept in memory (WorkbookModel.cs); saving writes no content.
 using System;
+using System.IO;
 using System.Windows.Media;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
 
@@ -19,7 +21,8 @@ namespace Infragistics.Documents.Excel
 			Color.FromRgb( 0x05, 0x63, 0xC1 ), Color.FromRgb( 0x95, 0x4F, 0x72 ),
 		};
 
-		private readonly WorkbookFormat _currentFormat;
+		private WorkbookFormat _currentFormat;
+		private readonly WorksheetCollection _worksheets = new WorksheetCollection();
 
 		public Workbook()
 			: this( WorkbookFormat.Excel97To2003 )
@@ -36,12 +39,30 @@ namespace Infragistics.Documents.Excel
 			get { return _currentFormat; }
 		}
 
+		public WorksheetCollection Worksheets
+		{
+			get { return _worksheets; }
+		}
+
+		public void SetCurrentFormat( WorkbookFormat format )
+		{
+			_currentFormat = format;
+		}
+
 		public void Save( string fileName )
 		{
 			if ( fileName == null )
 				throw new ArgumentNullException( "fileName" );
 
 			WorkbookSerializer.Save( this, fileName );
+		}
+
+		public void Save( Stream stream )
+		{
+			if ( stream == null )
+				throw new ArgumentNullException( "stream" );
+
+			WorkbookSerializer.Save( this, stream );
 		}
 
 		internal Color GetThemeColor( WorkbookThemeColorType type )

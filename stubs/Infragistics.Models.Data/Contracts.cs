@@ -188,6 +188,17 @@ namespace Infragistics.Models.Data
 				this.RemoveAt(index);
 		}
 
+		public void MoveTo(IDataCollection target, bool clearTarget)
+		{
+			if (clearTarget)
+				target.Clear();
+			var items = new object[_target.Count];
+			_target.CopyTo(items, 0);
+			this.Clear();
+			foreach (object item in items)
+				target.Add(item);
+		}
+
 		public void Clear()
 		{
 			if (_target.Count == 0)

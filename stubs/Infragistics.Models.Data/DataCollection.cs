@@ -34,6 +34,7 @@ namespace Infragistics.Models.Data
 		DataObject Owner { get; }
 		void RemoveRange(int index, int count);
 		void InsertRange(int index, object[] items);
+		void MoveTo(IDataCollection target, bool clearTarget);
 		event EventHandler<DataCollectionChangedEventArgs> CollectionChanged;
 	}
 
@@ -162,6 +163,15 @@ namespace Infragistics.Models.Data
 			return true;
 		}
 
+		public void InsertRange(int index, IEnumerable<T> items)
+		{
+			var array = new List<T>(items);
+			var objects = new object[array.Count];
+			for (int i = 0; i < objects.Length; i++)
+				objects[i] = array[i];
+			this.InsertRange(index, objects);
+		}
+
 		public void InsertRange(int index, object[] items)
 		{
 			if (items.Length == 0)
@@ -193,6 +203,39 @@ namespace Infragistics.Models.Data
 			for (int i = 0; i < count; i++)
 				this.SetParent((T)removed[i], default(T));
 			this.OnChanged(DataCollectionChangedAction.Remove, removed, index, true, null, -1, false);
+		}
+
+		/// <summary>Removes the given items.</summary>
+		public void RemoveRange(IEnumerable<T> items)
+		{
+			foreach (T item in new List<T>(items))
+				this.Remove(item);
+		}
+
+		/// <summary>Removes the items the predicate selects; returns how many.</summary>
+		public int RemoveWhere(Predicate<T> match)
+		{
+			int removed = 0;
+			for (int i = _items.Count - 1; i >= 0; i--)
+			{
+				if (match(_items[i]))
+				{
+					this.RemoveAt(i);
+					removed++;
+				}
+			}
+			return removed;
+		}
+
+		/// <summary>Moves all items to the end of the target, which is emptied first when clearTarget is set.</summary>
+		public void MoveTo(IDataCollection target, bool clearTarget)
+		{
+			if (clearTarget)
+				target.Clear();
+			var items = _items.ToArray();
+			this.Clear();
+			foreach (T item in items)
+				target.Add(item);
 		}
 
 		public void Move(int oldIndex, int newIndex)

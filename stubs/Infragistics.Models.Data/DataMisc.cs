@@ -256,3 +256,15 @@ namespace Infragistics.Models.Data
 		public DataObject Object { get; private set; }
 	}
 }
+
+namespace Infragistics.Models.Data
+{
+	public static class DataDocumentExtensions
+	{
+		/// <summary>A deep copy of an object of the document (with a UUID of its own).</summary>
+		public static T Clone<T>(this DataDocument document, T obj) where T : DataObject
+		{
+			return Infragistics.Models.Data.Clone.CloneExtensions.Clone(obj);
+		}
+	}
+}

@@ -227,6 +227,32 @@ namespace Infragistics.Models.Data
 			return null;
 		}
 
+		/// <summary>The properties of this type and its base types.</summary>
+		public IEnumerable<DataProperty> GetProperties(bool inherited = true)
+		{
+			for (DataType type = this; type != null; type = inherited ? type.BaseType : null)
+			{
+				foreach (DataMember member in type.Members)
+				{
+					var property = member as DataProperty;
+					if (property != null)
+						yield return property;
+				}
+				if (type == DataObject.DataTypeInstance)
+					yield break;
+			}
+		}
+
+		/// <summary>The extension properties of this type and its base types.</summary>
+		public IEnumerable<DataProperty> GetExtensionProperties(bool inherited = true)
+		{
+			foreach (DataProperty property in this.GetProperties(inherited))
+			{
+				if (property.IsExtension)
+					yield return property;
+			}
+		}
+
 		public T GetMetadata<T>() where T : DataObject
 		{
 			if (_metadata != null)

@@ -8,7 +8,6 @@ using Infragistics.Models.Data;
 using Infragistics.Reports.Client;
 using Infragistics.Reports.Controls;
 using Infragistics.Reports.Engine.Data;
-using Infragistics.Reports.Instance;
 using IRI = Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Expressions
@@ -81,6 +80,8 @@ namespace Infragistics.Reports.Expressions
 
 namespace Infragistics.Reports.Engine
 {
+	using Infragistics.Reports.Instance;
+
 	/// <summary>Marks the services the engine composes (MEF parts).</summary>
 	public interface IEngineService
 	{
@@ -149,5 +150,13 @@ namespace Infragistics.Reports.Engine.Data
 	{
 		void Serialize(Stream targetStream, IReportDataSource reportDataSource, ICollection<string> requiredFields);
 		IEnumerable Deserialize(Stream serializedData);
+	}
+}
+
+namespace Infragistics.Reports.Engine
+{
+	/// <summary>The control model manager is itself an engine service.</summary>
+	internal partial interface IControlModelManager : IEngineService
+	{
 	}
 }

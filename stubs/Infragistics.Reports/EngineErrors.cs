@@ -34,6 +34,17 @@ namespace Infragistics.Reports.Engine
 			this.ExceptionMessage = this.Message;
 		}
 
+		public EngineError(ErrorSeverity severity)
+		{
+			this.Severity = severity;
+		}
+
+		public EngineError(Exception exception, ErrorSeverity severity)
+			: this(exception)
+		{
+			this.Severity = severity;
+		}
+
 		public EngineError(string message, ErrorSeverity severity)
 		{
 			this.Message = message;
@@ -75,7 +86,7 @@ namespace Infragistics.Reports.Engine
 	public class LocalizableEngineError : EngineError
 	{
 		internal LocalizableEngineError(ReportItem reportItem, ErrorSeverity errorSeverity)
-			: base(null, errorSeverity)
+			: base((string)null, errorSeverity)
 		{
 			this.ItemTypeString = reportItem != null ? reportItem.GetType().Name : string.Empty;
 			this.ReportItemName = reportItem != null ? reportItem.Name : string.Empty;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Infragistics.Windows;
@@ -85,7 +84,9 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FilterCellCollection : CellCollection { }
 	public partial class HeaderedGridViewFieldLayoutTemplateGenerator : FieldLayoutTemplateGenerator { }
 	public partial class DataViewPropertyDescriptorProvider : PropertyDescriptorProvider { }
-	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout> { 		public void OnDataSourceChanged() { }
+	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout>
+	{
+		public void OnDataSourceChanged() { }
 		public void BumpSortVersions() { }
 	}
 	public partial class SummaryDefinitionCollection : ObservableCollection<SummaryDefinition> { }
@@ -110,13 +111,5 @@ namespace Infragistics.Windows.DataPresenter
 			if (handler != null)
 				handler(this, new PropertyChangedEventArgs(propertyName));
 		}
-	}
-}
-
-namespace Infragistics.Windows.Automation.Peers.DataPresenter
-{
-	public partial class DataPresenterBaseAutomationPeer : FrameworkElementAutomationPeer
-	{
-		public DataPresenterBaseAutomationPeer(Infragistics.Windows.DataPresenter.DataPresenterBase owner) : base(owner) { }
 	}
 }

@@ -1,4 +1,4 @@
-// GENHEADER
+// Stands in for the DataPresenter's calculation-adapter interface (formula support), named by the calculation adapter contract.
 using System;
 using System.Collections;
 using System.Collections.Generic;

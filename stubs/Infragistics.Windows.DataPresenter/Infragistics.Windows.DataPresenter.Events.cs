@@ -1,4 +1,4 @@
-// GENHEADER
+// Stands in for the DataPresenter's event-argument classes: routed event args carrying the data their Raise methods pass.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,10 +49,8 @@ namespace Infragistics.Windows.DataPresenter.Events
 	{
 	}
 
-	public partial class CellUpdatedEventArgs : EventArgs
+	public partial class CellUpdatedEventArgs : RoutedEventArgs
 	{
-		public object RoutedEvent { get; set; }
-		public Infragistics.Windows.DataPresenter.DataPresenterBase Source { get; set; }
 	}
 
 	public partial class CellUpdatingEventArgs : RoutedEventArgs
@@ -73,12 +71,25 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class CustomFilterSelectionControlOpeningEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
-		public CustomFilterSelectionControlOpeningEventArgs(RecordFilter recordFilter, CustomFilterSelectionControl customDialog) { }
+		public CustomFilterSelectionControlOpeningEventArgs(RecordFilter recordFilter, CustomFilterSelectionControl customDialog)
+		{
+			this.RecordFilter = recordFilter;
+			this.CustomDialog = customDialog;
+		}
+
+		public RecordFilter RecordFilter { get; private set; }
+
+		public CustomFilterSelectionControl CustomDialog { get; private set; }
 	}
 
 	public partial class DataErrorEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
-		public DataErrorEventArgs(DataErrorInfo info) { }
+		public DataErrorEventArgs(DataErrorInfo info)
+		{
+			this.DataErrorInfo = info;
+		}
+
+		public DataErrorInfo DataErrorInfo { get; private set; }
 		public string Message { get; set; }
 	}
 
@@ -112,22 +123,51 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class FieldLayoutInitializedEventArgs : RoutedEventArgs
 	{
-		public FieldLayoutInitializedEventArgs(Infragistics.Windows.DataPresenter.FieldLayout layout) { }
+		public FieldLayoutInitializedEventArgs(Infragistics.Windows.DataPresenter.FieldLayout layout)
+		{
+			this.FieldLayout = layout;
+		}
+
+		public Infragistics.Windows.DataPresenter.FieldLayout FieldLayout { get; private set; }
 	}
 
 	public partial class FieldLayoutInitializingEventArgs : RoutedEventArgs
 	{
-		public FieldLayoutInitializingEventArgs(Infragistics.Windows.DataPresenter.FieldLayout layout) { }
+		public FieldLayoutInitializingEventArgs(Infragistics.Windows.DataPresenter.FieldLayout layout)
+		{
+			this.FieldLayout = layout;
+		}
+
+		public Infragistics.Windows.DataPresenter.FieldLayout FieldLayout { get; private set; }
 	}
 
 	public partial class FieldPositionChangedEventArgs : RoutedEventArgs
 	{
-		public FieldPositionChangedEventArgs(Infragistics.Windows.DataPresenter.Field field, FieldPositionChangeReason changeReason) { }
+		public FieldPositionChangedEventArgs(Infragistics.Windows.DataPresenter.Field field, FieldPositionChangeReason changeReason)
+		{
+			this.Field = field;
+			this.ChangeReason = changeReason;
+		}
+
+		/// <summary>
+		/// The field whose position changed.
+		/// </summary>
+		public Infragistics.Windows.DataPresenter.Field Field { get; private set; }
+
+		public FieldPositionChangeReason ChangeReason { get; private set; }
 	}
 
 	public partial class FieldPositionChangingEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
-		public FieldPositionChangingEventArgs(Infragistics.Windows.DataPresenter.Field field, FieldPositionChangeReason changeReason) { }
+		public FieldPositionChangingEventArgs(Infragistics.Windows.DataPresenter.Field field, FieldPositionChangeReason changeReason)
+		{
+			this.Field = field;
+			this.ChangeReason = changeReason;
+		}
+
+		public Infragistics.Windows.DataPresenter.Field Field { get; private set; }
+
+		public FieldPositionChangeReason ChangeReason { get; private set; }
 	}
 
 	public partial class GroupedEventArgs : RoutedEventArgs
@@ -144,12 +184,28 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class InitializeRecordEventArgs : RoutedEventArgs
 	{
-		public InitializeRecordEventArgs(Record record, bool reInitialize, bool sortvalueChanged) { }
+		public InitializeRecordEventArgs(Record record, bool reInitialize, bool sortvalueChanged)
+		{
+			this.Record = record;
+			this.ReInitialize = reInitialize;
+			this.SortValueChanged = sortvalueChanged;
+		}
+
+		public Record Record { get; private set; }
+
+		public bool ReInitialize { get; private set; }
+
+		public bool SortValueChanged { get; private set; }
 	}
 
 	public partial class InitializeTemplateAddRecordEventArgs : RoutedEventArgs
 	{
-		public InitializeTemplateAddRecordEventArgs(DataRecord record) { }
+		public InitializeTemplateAddRecordEventArgs(DataRecord record)
+		{
+			this.Record = record;
+		}
+
+		public DataRecord Record { get; private set; }
 	}
 
 	public partial class QuerySummaryResultEventArgs : RoutedEventArgs
@@ -214,12 +270,25 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class RecordFixedLocationChangedEventArgs : RoutedEventArgs
 	{
-		public RecordFixedLocationChangedEventArgs(Record record) { }
+		public RecordFixedLocationChangedEventArgs(Record record)
+		{
+			this.Record = record;
+		}
+
+		public Record Record { get; private set; }
 	}
 
 	public partial class RecordFixedLocationChangingEventArgs : Infragistics.Windows.Controls.Events.CancelableRoutedEventArgs
 	{
-		public RecordFixedLocationChangingEventArgs(Record record, FixedRecordLocation location) { }
+		public RecordFixedLocationChangingEventArgs(Record record, FixedRecordLocation location)
+		{
+			this.Record = record;
+			this.FixedLocation = location;
+		}
+
+		public Record Record { get; private set; }
+
+		public FixedRecordLocation FixedLocation { get; private set; }
 	}
 
 	public partial class RecordsDeletedEventArgs : RoutedEventArgs
@@ -252,7 +321,12 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class SelectedItemsChangedEventArgs : RoutedEventArgs
 	{
-		public SelectedItemsChangedEventArgs(object selectedItemsChangePending) { }
+		public SelectedItemsChangedEventArgs(System.Type selectedItemsChangePending)
+		{
+			this.Type = selectedItemsChangePending;
+		}
+
+		public System.Type Type { get; private set; }
 	}
 
 	public partial class SelectedItemsChangingEventArgs : RoutedEventArgs
@@ -281,7 +355,12 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class ViewStateChangedEventArgs : EventArgs
 	{
-		public ViewStateChangedEventArgs(object invalidateMeasure) { }
+		public ViewStateChangedEventArgs(Infragistics.Windows.DataPresenter.ViewStateChangedAction invalidateMeasure)
+		{
+			this.Action = invalidateMeasure;
+		}
+
+		public Infragistics.Windows.DataPresenter.ViewStateChangedAction Action { get; private set; }
 	}
 
 }

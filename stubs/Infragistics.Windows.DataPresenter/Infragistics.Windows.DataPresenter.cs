@@ -1,4 +1,6 @@
-// GENHEADER
+// Stands in for the DataPresenter's grid engine types that no folder holds (records, record collections and managers,
+// presenters, views and panels, field and layout settings, field types, layout managers, enums): plain stand-ins with the
+// members the DataPresenter's files call, written from those calls; enums carry the values the files name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,12 +57,11 @@ namespace Infragistics.Windows.DataPresenter
 
 	public enum AutoFitMode
 	{
-		Inherit,
-		OnlyWithVisibleStarFields,
-		Never,
-		Always,
-		ExtendLastField,
 		Default,
+		Always,
+		Never,
+		OnlyWithVisibleStarFields,
+		ExtendLastField,
 	}
 
 	public enum AutoFitState
@@ -155,13 +156,16 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class CellPlaceholder
 	{
 		public CellPlaceholder(bool isCardView) { }
-		public static readonly System.Windows.DependencyProperty IsLabelProperty;
-		public static readonly System.Windows.DependencyProperty FieldProperty;
+		public static readonly System.Windows.DependencyProperty IsLabelProperty = System.Windows.DependencyProperty.Register("IsLabel", typeof(object), typeof(CellPlaceholder), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty FieldProperty = System.Windows.DependencyProperty.Register("Field", typeof(Infragistics.Windows.DataPresenter.Field), typeof(CellPlaceholder), new System.Windows.FrameworkPropertyMetadata(default(Infragistics.Windows.DataPresenter.Field)));
 		public static bool IsInMeasure { get; set; }
-		public Infragistics.Windows.DataPresenter.Field Field { get; set; }
+		public Infragistics.Windows.DataPresenter.Field Field
+		{
+			get { return (Infragistics.Windows.DataPresenter.Field)this.GetValue(FieldProperty); }
+			set { this.SetValue(FieldProperty, value); }
+		}
 		public System.Windows.Controls.Control ChildCellElement { get; set; }
 		public void EnsureHasOwnControl() { }
-		public void SetValue(object isLabelProperty, bool isLabel) { }
 	}
 
 	public enum CellPresentation
@@ -179,7 +183,6 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class CellPresenterLayoutElementBase
 	{
-		public System.Windows.Point TranslatePoint(System.Windows.Point p1, CellPresenter cellPresenter) { return default; }
 	}
 
 	public partial class CellTextConverterInfo
@@ -191,7 +194,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class CellValuePresenter
 	{
 		public bool StartEditMode() { return default; }
-		public System.Windows.Point TranslatePoint(System.Windows.Point p1, Infragistics.Windows.DataPresenter.DataPresenterBase p2) { return default; }
 		public Cell Cell { get; set; }
 		public Record Record { get; set; }
 		public ValueEditor Editor { get; set; }
@@ -199,7 +201,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class CheckBoxField
 	{
-		public static readonly System.Windows.DependencyProperty IsThreeStateProperty;
+		public static readonly System.Windows.DependencyProperty IsThreeStateProperty = System.Windows.DependencyProperty.Register("IsThreeState", typeof(object), typeof(CheckBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
 	}
 
 	public enum ChildRecordsDisplayOrder
@@ -209,21 +211,21 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class ComboBoxField
 	{
-		public static readonly System.Windows.DependencyProperty ComboBoxStyleProperty;
-		public static readonly System.Windows.DependencyProperty DisplayMemberPathProperty;
-		public static readonly System.Windows.DependencyProperty DisplayValueSourceProperty;
-		public static readonly System.Windows.DependencyProperty DropDownButtonDisplayModeProperty;
-		public static readonly System.Windows.DependencyProperty DropDownButtonStyleProperty;
-		public static readonly System.Windows.DependencyProperty DropDownResizeModeProperty;
-		public static readonly System.Windows.DependencyProperty IsEditableProperty;
-		public static readonly System.Windows.DependencyProperty ItemsSourceProperty;
-		public static readonly System.Windows.DependencyProperty LimitToListProperty;
-		public static readonly System.Windows.DependencyProperty MaxDropDownHeightProperty;
-		public static readonly System.Windows.DependencyProperty MaxDropDownWidthProperty;
-		public static readonly System.Windows.DependencyProperty MinDropDownWidthProperty;
-		public static readonly System.Windows.DependencyProperty PreDropDownAreaTemplateProperty;
-		public static readonly System.Windows.DependencyProperty PostDropDownAreaTemplateProperty;
-		public static readonly System.Windows.DependencyProperty ValuePathProperty;
+		public static readonly System.Windows.DependencyProperty ComboBoxStyleProperty = System.Windows.DependencyProperty.Register("ComboBoxStyle", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DisplayMemberPathProperty = System.Windows.DependencyProperty.Register("DisplayMemberPath", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DisplayValueSourceProperty = System.Windows.DependencyProperty.Register("DisplayValueSource", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DropDownButtonDisplayModeProperty = System.Windows.DependencyProperty.Register("DropDownButtonDisplayMode", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DropDownButtonStyleProperty = System.Windows.DependencyProperty.Register("DropDownButtonStyle", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DropDownResizeModeProperty = System.Windows.DependencyProperty.Register("DropDownResizeMode", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty IsEditableProperty = System.Windows.DependencyProperty.Register("IsEditable", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty ItemsSourceProperty = System.Windows.DependencyProperty.Register("ItemsSource", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty LimitToListProperty = System.Windows.DependencyProperty.Register("LimitToList", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty MaxDropDownHeightProperty = System.Windows.DependencyProperty.Register("MaxDropDownHeight", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty MaxDropDownWidthProperty = System.Windows.DependencyProperty.Register("MaxDropDownWidth", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty MinDropDownWidthProperty = System.Windows.DependencyProperty.Register("MinDropDownWidth", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty PreDropDownAreaTemplateProperty = System.Windows.DependencyProperty.Register("PreDropDownAreaTemplate", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty PostDropDownAreaTemplateProperty = System.Windows.DependencyProperty.Register("PostDropDownAreaTemplate", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty ValuePathProperty = System.Windows.DependencyProperty.Register("ValuePath", typeof(object), typeof(ComboBoxField), new System.Windows.FrameworkPropertyMetadata(default(object)));
 	}
 
 	public partial class CPGridBagLayoutManager
@@ -238,7 +240,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class CustomFilterSelectionControl
 	{
 		public CustomFilterSelectionControl(RecordFilter recordFilter, object recordManager) { }
-		public static readonly System.Windows.DependencyProperty TitleDescriptionProperty;
+		public static readonly System.Windows.DependencyProperty TitleDescriptionProperty = System.Windows.DependencyProperty.Register("TitleDescription", typeof(object), typeof(CustomFilterSelectionControl), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		public bool IsDirty { get; set; }
 		public string CancelMessageText { get; set; }
 		public string CancelMessageTitle { get; set; }
@@ -260,7 +262,6 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class DataItemPresenter
 	{
-		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.FrameworkElement resizableItem) { return default; }
 	}
 
 	public enum DataItemUpdateTrigger
@@ -296,13 +297,30 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class DataRecord
 	{
-		public static DataRecord Create(RecordCollectionBase dataRecordsColl, object dataItem, bool p3, int p4, out bool summaryRecordCreated) { summaryRecordCreated = default; return default; }
+		/// <summary>
+		/// Creates the record of a data item in a record collection.
+		/// </summary>
+		public static DataRecord Create(RecordCollectionBase dataRecordsColl, object dataItem, bool isAddRecord, int index, out bool summaryRecordCreated)
+		{
+			summaryRecordCreated = false;
+			DataRecord record = new DataRecord();
+			record.DataItem = dataItem;
+			record.ParentCollection = dataRecordsColl;
+			record.IsAddRecord = isAddRecord;
+			if (dataRecordsColl != null && dataRecordsColl.ParentRecordManager != null)
+			{
+				record.RecordManager = dataRecordsColl.ParentRecordManager;
+				record.DataPresenter = dataRecordsColl.ParentRecordManager.DataPresenter;
+				record.FieldLayout = dataRecordsColl.ParentRecordManager.FieldLayout;
+			}
+			return record;
+		}
 		internal Infragistics.Windows.DataPresenter.FieldLayout.LayoutPropertyDescriptorProvider PropertyDescriptorProvider { get; set; }
 		public bool IsDataChanged { get; set; }
 		public void CancelUpdate() { }
 		public Cell FirstDisplayedCell { get; set; }
 		public Infragistics.Windows.DataPresenter.Cell LastDisplayedCell { get; set; }
-		public object[] DataItem { get; set; }
+		public object DataItem { get; set; }
 		public bool HasSelectedCells { get; set; }
 		public bool IsDeleted { get; set; }
 		public void RefreshCellValues(System.Collections.Generic.List<Infragistics.Windows.DataPresenter.Field> fieldsToRefresh, bool p2) { }
@@ -349,7 +367,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class DateTimeField
 	{
-		public static readonly System.Windows.DependencyProperty AllowDropDownProperty;
+		public static readonly System.Windows.DependencyProperty AllowDropDownProperty = System.Windows.DependencyProperty.Register("AllowDropDown", typeof(object), typeof(DateTimeField), new System.Windows.FrameworkPropertyMetadata(default(object)));
 	}
 
 	public enum EditModeBehaviorOnDataUpdate
@@ -469,7 +487,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FieldLayoutSettings
 	{
 		public bool HasFieldBinding { get; set; }
-		public void SetCurrentValue(object dataContextProperty, object dataContext) { }
 	}
 
 	public partial class FieldLayoutTemplateGenerator
@@ -494,6 +511,14 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial struct FieldPosition
 	{
+		public FieldPosition(int column, int row, int columnSpan, int rowSpan)
+		{
+			this.Column = column;
+			this.Row = row;
+			this.ColumnSpan = columnSpan;
+			this.RowSpan = rowSpan;
+		}
+
 		public int Row { get; set; }
 		public int Column { get; set; }
 		public int RowSpan { get; set; }
@@ -520,40 +545,43 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class FieldSettings
 	{
-		public static readonly System.Windows.DependencyProperty CellValuePresenterStyleSelectorProperty;
-		public static readonly System.Windows.DependencyProperty EditorStyleSelectorProperty;
-		public static readonly System.Windows.DependencyProperty CollapseWhenEmptyProperty;
-		public static readonly System.Windows.DependencyProperty DataValueChangedHistoryLimitProperty;
-		public static readonly System.Windows.DependencyProperty DataValueChangedNotificationsActiveProperty;
-		public static readonly System.Windows.DependencyProperty DataValueChangedScopeProperty;
-		public static readonly System.Windows.DependencyProperty EditModeBehaviorOnDataUpdateProperty;
-		public static readonly System.Windows.DependencyProperty ExcelStyleFilterSearchOperatorProperty;
-		public static readonly System.Windows.DependencyProperty FilterConditionOptimizationThresholdProperty;
-		public static readonly System.Windows.DependencyProperty FilterComparerProperty;
-		public static readonly System.Windows.DependencyProperty FilterEvaluatorProperty;
-		public static readonly System.Windows.DependencyProperty SupportDataErrorInfoProperty;
-		public static readonly System.Windows.DependencyProperty WidthProperty;
-		public static readonly System.Windows.DependencyProperty HeightProperty;
-		public static readonly System.Windows.DependencyProperty ForceCellVirtualizationProperty;
-		public static readonly System.Windows.DependencyProperty AutoSizeOptionsProperty;
-		public static readonly System.Windows.DependencyProperty AutoSizeScopeProperty;
-		public static readonly System.Windows.DependencyProperty FilterLabelIconDropDownTypeProperty;
-		public static readonly System.Windows.DependencyProperty AllowEditProperty;
-		public static readonly System.Windows.DependencyProperty AllowFixingProperty;
-		public static readonly System.Windows.DependencyProperty AllowGroupByProperty;
-		public static readonly System.Windows.DependencyProperty AllowHidingProperty;
-		public static readonly System.Windows.DependencyProperty AllowRecordFilteringProperty;
-		public static readonly System.Windows.DependencyProperty AllowResizeProperty;
-		public static readonly System.Windows.DependencyProperty CellValuePresenterStyleProperty;
-		public static readonly System.Windows.DependencyProperty EditorStyleProperty;
-		public static readonly System.Windows.DependencyProperty EditorTypeProperty;
-		public static readonly System.Windows.DependencyProperty EditAsTypeProperty;
-		public static readonly System.Windows.DependencyProperty GroupByModeProperty;
+		public static readonly System.Windows.DependencyProperty CellValuePresenterStyleSelectorProperty = System.Windows.DependencyProperty.Register("CellValuePresenterStyleSelector", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty EditorStyleSelectorProperty = System.Windows.DependencyProperty.Register("EditorStyleSelector", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty CollapseWhenEmptyProperty = System.Windows.DependencyProperty.Register("CollapseWhenEmpty", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DataValueChangedHistoryLimitProperty = System.Windows.DependencyProperty.Register("DataValueChangedHistoryLimit", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DataValueChangedNotificationsActiveProperty = System.Windows.DependencyProperty.Register("DataValueChangedNotificationsActive", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DataValueChangedScopeProperty = System.Windows.DependencyProperty.Register("DataValueChangedScope", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty EditModeBehaviorOnDataUpdateProperty = System.Windows.DependencyProperty.Register("EditModeBehaviorOnDataUpdate", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty ExcelStyleFilterSearchOperatorProperty = System.Windows.DependencyProperty.Register("ExcelStyleFilterSearchOperator", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty FilterConditionOptimizationThresholdProperty = System.Windows.DependencyProperty.Register("FilterConditionOptimizationThreshold", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty FilterComparerProperty = System.Windows.DependencyProperty.Register("FilterComparer", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty FilterEvaluatorProperty = System.Windows.DependencyProperty.Register("FilterEvaluator", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty SupportDataErrorInfoProperty = System.Windows.DependencyProperty.Register("SupportDataErrorInfo", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty WidthProperty = System.Windows.DependencyProperty.Register("Width", typeof(FieldLength?), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(FieldLength?)));
+		public static readonly System.Windows.DependencyProperty HeightProperty = System.Windows.DependencyProperty.Register("Height", typeof(FieldLength?), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(FieldLength?)));
+		public static readonly System.Windows.DependencyProperty ForceCellVirtualizationProperty = System.Windows.DependencyProperty.Register("ForceCellVirtualization", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty AutoSizeOptionsProperty = System.Windows.DependencyProperty.Register("AutoSizeOptions", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty AutoSizeScopeProperty = System.Windows.DependencyProperty.Register("AutoSizeScope", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty FilterLabelIconDropDownTypeProperty = System.Windows.DependencyProperty.Register("FilterLabelIconDropDownType", typeof(object), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty AllowEditProperty = System.Windows.DependencyProperty.Register("AllowEdit", typeof(bool), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(bool)));
+		public static readonly System.Windows.DependencyProperty AllowFixingProperty = System.Windows.DependencyProperty.Register("AllowFixing", typeof(bool), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(bool)));
+		public static readonly System.Windows.DependencyProperty AllowGroupByProperty = System.Windows.DependencyProperty.Register("AllowGroupBy", typeof(bool?), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(bool?)));
+		public static readonly System.Windows.DependencyProperty AllowHidingProperty = System.Windows.DependencyProperty.Register("AllowHiding", typeof(bool), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(bool)));
+		public static readonly System.Windows.DependencyProperty AllowRecordFilteringProperty = System.Windows.DependencyProperty.Register("AllowRecordFiltering", typeof(bool), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(bool)));
+		public static readonly System.Windows.DependencyProperty AllowResizeProperty = System.Windows.DependencyProperty.Register("AllowResize", typeof(bool), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(bool)));
+		public static readonly System.Windows.DependencyProperty CellValuePresenterStyleProperty = System.Windows.DependencyProperty.Register("CellValuePresenterStyle", typeof(System.Windows.Style), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(System.Windows.Style)));
+		public static readonly System.Windows.DependencyProperty EditorStyleProperty = System.Windows.DependencyProperty.Register("EditorStyle", typeof(System.Windows.Style), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(System.Windows.Style)));
+		public static readonly System.Windows.DependencyProperty EditorTypeProperty = System.Windows.DependencyProperty.Register("EditorType", typeof(System.Type), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(System.Type)));
+		public static readonly System.Windows.DependencyProperty EditAsTypeProperty = System.Windows.DependencyProperty.Register("EditAsType", typeof(System.Type), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(System.Type)));
+		public static readonly System.Windows.DependencyProperty GroupByModeProperty = System.Windows.DependencyProperty.Register("GroupByMode", typeof(FieldGroupByMode), typeof(FieldSettings), new System.Windows.FrameworkPropertyMetadata(default(FieldGroupByMode)));
 		public bool HasFieldBinding { get; set; }
-		public void SetCurrentValue(object dataContextProperty, object dataContext) { }
 		public System.Collections.IComparer GroupByComparer { get; set; }
 		public IGroupByEvaluator GroupByEvaluator { get; set; }
-		public FieldGroupByMode GroupByMode { get; set; }
+		public FieldGroupByMode GroupByMode
+		{
+			get { return (FieldGroupByMode)this.GetValue(GroupByModeProperty); }
+			set { this.SetValue(GroupByModeProperty, value); }
+		}
 		public System.Windows.Style GroupByRecordPresenterStyle { get; set; }
 		public InvalidValueBehavior InvalidValueBehavior { get; set; }
 		public LabelClickAction LabelClickAction { get; set; }
@@ -564,8 +592,16 @@ namespace Infragistics.Windows.DataPresenter
 		public double LabelMinHeight { get; set; }
 		public double CellWidth { get; set; }
 		public DataItemUpdateTrigger DataItemUpdateTrigger { get; set; }
-		public System.Type EditorType { get; set; }
-		public System.Type EditAsType { get; set; }
+		public System.Type EditorType
+		{
+			get { return (System.Type)this.GetValue(EditorTypeProperty); }
+			set { this.SetValue(EditorTypeProperty, value); }
+		}
+		public System.Type EditAsType
+		{
+			get { return (System.Type)this.GetValue(EditAsTypeProperty); }
+			set { this.SetValue(EditAsTypeProperty, value); }
+		}
 		public System.Windows.Visibility? CellVisibilityWhenGrouped { get; set; }
 		public ExpandableFieldRecordExpansionMode ExpandableFieldRecordExpansionMode { get; set; }
 		public ExpandableFieldRecordHeaderDisplayMode ExpandableFieldRecordHeaderDisplayMode { get; set; }
@@ -587,10 +623,22 @@ namespace Infragistics.Windows.DataPresenter
 		public bool ShouldSerialize() { return default; }
 		public FieldSortComparisonType SortComparisonType { get; set; }
 		public SummaryUIType SummaryUIType { get; set; }
-		public bool? AllowGroupBy { get; set; }
+		public bool? AllowGroupBy
+		{
+			get { return (bool?)this.GetValue(AllowGroupByProperty); }
+			set { this.SetValue(AllowGroupByProperty, value); }
+		}
 		public System.Windows.Style CellPresenterStyle { get; set; }
-		public System.Windows.Style CellValuePresenterStyle { get; set; }
-		public System.Windows.Style EditorStyle { get; set; }
+		public System.Windows.Style CellValuePresenterStyle
+		{
+			get { return (System.Windows.Style)this.GetValue(CellValuePresenterStyleProperty); }
+			set { this.SetValue(CellValuePresenterStyleProperty, value); }
+		}
+		public System.Windows.Style EditorStyle
+		{
+			get { return (System.Windows.Style)this.GetValue(EditorStyleProperty); }
+			set { this.SetValue(EditorStyleProperty, value); }
+		}
 	}
 
 	public partial struct FieldSize
@@ -736,7 +784,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class GridViewPanelFlat
 	{
 		internal virtual void OnViewSettingsPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) { }
-		public void SetValue(System.Windows.DependencyProperty connectorLinePenProperty, System.Windows.Media.Pen value) { }
 		internal virtual GridViewSettingsBase CreateDefaultViewSettings() { return default; }
 		internal virtual bool DoesRecordHaveHeaderAndChildrenBeforeIt(Record record, HeaderPlacement headerPlacement, int? visibleIndex) { return default; }
 		internal virtual double GetRecordIndent(Record record) { return default; }
@@ -801,10 +848,9 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class HeaderPresenter
 	{
-		public static readonly System.Windows.DependencyProperty ContentTemplateProperty;
-		public static readonly System.Windows.DependencyProperty InternalVersionProperty;
+		public static readonly System.Windows.DependencyProperty ContentTemplateProperty = System.Windows.DependencyProperty.Register("ContentTemplate", typeof(object), typeof(HeaderPresenter), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty InternalVersionProperty = System.Windows.DependencyProperty.Register("InternalVersion", typeof(int), typeof(HeaderPresenter), new System.Windows.FrameworkPropertyMetadata(default(int)));
 		public Infragistics.Windows.DataPresenter.FieldLayout Content { get; set; }
-		public void SetBinding(object contentTemplateProperty, object p2) { }
 	}
 
 	public partial class HeaderRecord
@@ -882,21 +928,21 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class MaskedTextField
 	{
-		public static readonly System.Windows.DependencyProperty AllowShiftingAcrossSectionsProperty;
-		public static readonly System.Windows.DependencyProperty AutoFillDateProperty;
-		public static readonly System.Windows.DependencyProperty ClipModeProperty;
-		public static readonly System.Windows.DependencyProperty DataModeProperty;
-		public static readonly System.Windows.DependencyProperty DisplayModeProperty;
-		public static readonly System.Windows.DependencyProperty MaskProperty;
-		public static readonly System.Windows.DependencyProperty PadCharProperty;
-		public static readonly System.Windows.DependencyProperty PromptCharProperty;
-		public static readonly System.Windows.DependencyProperty SelectAllBehaviorProperty;
-		public static readonly System.Windows.DependencyProperty SpinButtonDisplayModeProperty;
-		public static readonly System.Windows.DependencyProperty SpinButtonStyleProperty;
-		public static readonly System.Windows.DependencyProperty SpinIncrementProperty;
-		public static readonly System.Windows.DependencyProperty SpinWrapProperty;
-		public static readonly System.Windows.DependencyProperty TabNavigationProperty;
-		public static readonly System.Windows.DependencyProperty TrimFractionalZerosProperty;
+		public static readonly System.Windows.DependencyProperty AllowShiftingAcrossSectionsProperty = System.Windows.DependencyProperty.Register("AllowShiftingAcrossSections", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty AutoFillDateProperty = System.Windows.DependencyProperty.Register("AutoFillDate", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty ClipModeProperty = System.Windows.DependencyProperty.Register("ClipMode", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DataModeProperty = System.Windows.DependencyProperty.Register("DataMode", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DisplayModeProperty = System.Windows.DependencyProperty.Register("DisplayMode", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty MaskProperty = System.Windows.DependencyProperty.Register("Mask", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty PadCharProperty = System.Windows.DependencyProperty.Register("PadChar", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty PromptCharProperty = System.Windows.DependencyProperty.Register("PromptChar", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty SelectAllBehaviorProperty = System.Windows.DependencyProperty.Register("SelectAllBehavior", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty SpinButtonDisplayModeProperty = System.Windows.DependencyProperty.Register("SpinButtonDisplayMode", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty SpinButtonStyleProperty = System.Windows.DependencyProperty.Register("SpinButtonStyle", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty SpinIncrementProperty = System.Windows.DependencyProperty.Register("SpinIncrement", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty SpinWrapProperty = System.Windows.DependencyProperty.Register("SpinWrap", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty TabNavigationProperty = System.Windows.DependencyProperty.Register("TabNavigation", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty TrimFractionalZerosProperty = System.Windows.DependencyProperty.Register("TrimFractionalZeros", typeof(object), typeof(MaskedTextField), new System.Windows.FrameworkPropertyMetadata(default(object)));
 	}
 
 	public partial class NegateConverter
@@ -1018,6 +1064,15 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class RecordFilter
 	{
+		public RecordFilter()
+		{
+		}
+
+		public RecordFilter(Field field)
+		{
+			this.Field = field;
+		}
+
 		public Field Field { get; set; }
 	}
 
@@ -1032,11 +1087,8 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class RecordManager
 	{
-		public System.Collections.IEnumerable DataSource { get; set; }
 		public void OnGroupyByRecordDisposed(GroupByRecord groupByRecord) { }
-		public System.Collections.Generic.IList<DataRecord> Unsorted { get; set; }
 		public GroupByRecord GetExternalGroupingTemplateRecords(object field, object item, object value, out DataRecord templateRecord) { templateRecord = default; return default; }
-			public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
 		public Infragistics.Windows.DataPresenter.RecordCollectionBase GroupsInternal { get; set; }
 			public void UpdateRecordsWithPendingChanges(bool p1, bool p2) { }
 		public ViewableRecordCollection ViewableRecords { get; set; }
@@ -1046,13 +1098,13 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class RecordPresenter
 	{
+		public static readonly System.Windows.DependencyProperty ExpansionIndicatorVisibilityProperty = System.Windows.DependencyProperty.Register("ExpansionIndicatorVisibility", typeof(System.Windows.Visibility), typeof(RecordPresenter), new System.Windows.FrameworkPropertyMetadata(System.Windows.Visibility.Collapsed));
 		public static object TemplateRecordPresenterId { get; set; }
 		public Record Record { get; set; }
 		public bool IsHeaderRecord { get; set; }
 		public System.Windows.FrameworkElement TreeExpander { get; set; }
 		public bool HasHeaderContent { get; set; }
 		public System.Windows.FrameworkElement GetRecordContentSite() { return default; }
-		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.Controls.Panel panel) { return default; }
 		protected virtual void OnRecordChanged(Record oldRecord, Record newRecord) { }
 		protected virtual void OnRecordPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e) { }
 		internal virtual void PrepareContainerForItem(object item, bool isUsedForHeaderOnly = false) { }
@@ -1103,7 +1155,13 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class SelectedItemHolder
 	{
-		public SelectedItemHolder(Infragistics.Windows.DataPresenter.DataPresenterBase p1) { }
+		public SelectedItemHolder(Infragistics.Windows.DataPresenter.DataPresenterBase presenter)
+		{
+			this.Cells = new SelectedCellCollection();
+			this.Records = new SelectedRecordCollection();
+			this.Fields = new SelectedFieldCollection();
+		}
+
 		public SelectedCellCollection Cells { get; set; }
 		public SelectedRecordCollection Records { get; set; }
 		public SelectedFieldCollection Fields { get; set; }
@@ -1206,21 +1264,20 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class TemplateField
 	{
-		public static readonly System.Windows.DependencyProperty DisplayTemplateProperty;
-		public static readonly System.Windows.DependencyProperty DisplayTemplateSelectorProperty;
-		public static readonly System.Windows.DependencyProperty EditTemplateProperty;
-		public static readonly System.Windows.DependencyProperty EditTemplateSelectorProperty;
+		public static readonly System.Windows.DependencyProperty DisplayTemplateProperty = System.Windows.DependencyProperty.Register("DisplayTemplate", typeof(object), typeof(TemplateField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty DisplayTemplateSelectorProperty = System.Windows.DependencyProperty.Register("DisplayTemplateSelector", typeof(object), typeof(TemplateField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty EditTemplateProperty = System.Windows.DependencyProperty.Register("EditTemplate", typeof(object), typeof(TemplateField), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty EditTemplateSelectorProperty = System.Windows.DependencyProperty.Register("EditTemplateSelector", typeof(object), typeof(TemplateField), new System.Windows.FrameworkPropertyMetadata(default(object)));
 	}
 
 	public partial class TextFieldBase
 	{
-		public static readonly System.Windows.DependencyProperty NullTextProperty;
-		public static readonly System.Windows.DependencyProperty ValueToDisplayTextConverterProperty;
+		public static readonly System.Windows.DependencyProperty NullTextProperty = System.Windows.DependencyProperty.Register("NullText", typeof(object), typeof(TextFieldBase), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public static readonly System.Windows.DependencyProperty ValueToDisplayTextConverterProperty = System.Windows.DependencyProperty.Register("ValueToDisplayTextConverter", typeof(object), typeof(TextFieldBase), new System.Windows.FrameworkPropertyMetadata(default(object)));
 	}
 
 	public partial class TreeCellValuePresenter
 	{
-		public System.Windows.Point TranslatePoint(System.Windows.Point p1, System.Windows.Controls.Panel panel) { return default; }
 	}
 
 	public enum TreeViewFilterResultsDisplayMode
@@ -1241,11 +1298,19 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class UnboundField
 	{
-		public static readonly System.Windows.DependencyProperty BindingPathProperty;
-		public static readonly System.Windows.DependencyProperty BindingModeProperty;
-		public System.Windows.PropertyPath BindingPath { get; set; }
+		public static readonly System.Windows.DependencyProperty BindingPathProperty = System.Windows.DependencyProperty.Register("BindingPath", typeof(System.Windows.PropertyPath), typeof(UnboundCell), new System.Windows.FrameworkPropertyMetadata(default(System.Windows.PropertyPath)));
+		public static readonly System.Windows.DependencyProperty BindingModeProperty = System.Windows.DependencyProperty.Register("BindingMode", typeof(object), typeof(UnboundCell), new System.Windows.FrameworkPropertyMetadata(default(object)));
+		public System.Windows.PropertyPath BindingPath
+		{
+			get { return (System.Windows.PropertyPath)this.GetValue(BindingPathProperty); }
+			set { this.SetValue(BindingPathProperty, value); }
+		}
 		public object Binding { get; set; }
-		public object BindingMode { get; set; }
+		public object BindingMode
+		{
+			get { return (object)this.GetValue(BindingModeProperty); }
+			set { this.SetValue(BindingModeProperty, value); }
+		}
 	}
 
 	public partial class ViewableRecordCollection
@@ -1351,13 +1416,21 @@ namespace Infragistics.Windows.DataPresenter
 			items[index1] = items[index2];
 			items[index2] = item;
 		}
+		/// <summary>
+		/// Sets the <paramref name="count"/> entries from <paramref name="start"/> on to the value.
+		/// </summary>
+		public static void SetValue(bool[] values, int start, int count, bool value)
+		{
+			for (int i = start; i < start + count && i < values.Length; i++)
+				values[i] = value;
+		}
+
 		public static T[] ToArray<T>(System.Collections.Generic.IEnumerable<T> items)
 		{
 			return new System.Collections.Generic.List<T>(items).ToArray();
 		}
 		public static void LogDebuggerWarning(string p1) { }
 		public static Infragistics.Windows.Controls.ExpansionIndicator GetExpansionIndicator(Infragistics.Windows.DataPresenter.RecordPresenter lastRecordPresenter) { return default; }
-		public static void SetValue(bool[] rows, int row, int rowSpan, bool p4) { }
 		public static void SwapValues(ref int outerIndex, ref int innerIndex) { }
 		public static int Compare(Infragistics.Windows.DataPresenter.FixedFieldLocation fixedLocation, Infragistics.Windows.DataPresenter.FixedFieldLocation fixedLocation2) { return default; }
 		public static bool IsNullOrEmpty(object value) { return default; }

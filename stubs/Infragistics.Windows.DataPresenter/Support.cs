@@ -1,6 +1,6 @@
-// Stands in for helper objects of the grid engine that DataPresenterBase, Field and FieldLayout hold(history, clipboard
+// Stands in for helper objects of the grid engine that DataPresenterBase, Field and FieldLayout hold (history, clipboard
 // operation, customizations manager, selection snapshot, tree filter, cell bindings, record filters, auto-size info).
-// The members each one offers are those the DataPresenter's files call; see the generated member files next to this one.
+// The members each one offers are those the DataPresenter's files call; the grid has no theme resources in this build.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -41,36 +41,37 @@ namespace Infragistics.Windows.DataPresenter
 		}
 	}
 
-	public partial class ClipboardOperationInfo 
+	public partial class ClipboardOperationInfo
 	{
 		public bool PerformOperation(System.Windows.Input.RoutedCommand command) { return default; }
 	}
-	public partial class CustomizationsManager 
+
+	public partial class CustomizationsManager
 	{
 		public void ApplyCustomizations() { }
 	}
-	public partial class DataPresenterHistory 
+
+	public partial class DataPresenterHistory
 	{
 		public void AddUndoActionInternal(object action) { }
 		public bool PerformUndoRedo(bool p1) { return default; }
 		public bool PerformAction(Infragistics.Windows.DataPresenter.SortingAction sorting, object p2) { return default; }
 	}
-	public partial class SelectionSnapshot 
+
+	public partial class SelectionSnapshot
 	{
 		public void SetCells(object p1) { }
 		public void SetFields(object p1) { }
 		public void SetRecords(object p1) { }
 	}
-	public partial class AsyncCommand 
+
+	public partial class AsyncCommand
 	{
 		public System.Windows.Input.RoutedCommand Command { get; set; }
 		public void Detach() { }
 	}
-	public partial class TreeFilterManager 
-	{
-		public void Start() { }
-	}
-	public partial class CellBindingCollection 
+
+	public partial class CellBindingCollection
 	{
 		public void InitializeFrom(Infragistics.Windows.DataPresenter.CellBindingCollection cellBindings) { }
 		public void ClearAddedAndRemovedLists() { }
@@ -78,28 +79,34 @@ namespace Infragistics.Windows.DataPresenter
 		public int CvpBindingCount { get; set; }
 		public int EditorBindingCount { get; set; }
 	}
-	public partial class AutoSizeFieldLayoutInfo 
+
+	public partial class AutoSizeFieldLayoutInfo
 	{
 		public void OnLabelChanged(Infragistics.Windows.DataPresenter.Field field) { }
 		public void OnAutoSizeSettingsChanged() { }
 	}
-	public partial class RecordFilterCollection : ObservableCollection<RecordFilter> 
+
+	public partial class RecordFilterCollection : ObservableCollection<RecordFilter>
 	{
 		public void SynchronizeTreeFilters() { }
 	}
-	public partial class FilterValueEntry 
+
+	public partial class FilterValueEntry
 	{
 		public System.Globalization.CultureInfo GetCulture(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 		public string GetFormat(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 	}
-	public partial class SelectedFieldCollection : ObservableCollection<Field> 
+
+	public partial class SelectedFieldCollection : ObservableCollection<Field>
 	{
 		public void InternalAddRange(Infragistics.Windows.DataPresenter.SelectedFieldCollection fields) { }
 		public void InternalSetList(Infragistics.Windows.DataPresenter.SelectedFieldCollection fields) { }
 	}
+
 	public partial class SelectedCellCollection : ObservableCollection<Cell>
 	{
 	}
+
 	public partial class SelectedRecordCollection : ObservableCollection<Record>
 	{
 	}

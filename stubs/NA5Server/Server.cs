@@ -42,7 +42,6 @@ namespace NA5Server
         {
             Port = port;
             _listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
-            _listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
             Seed();
         }
 
@@ -75,7 +74,7 @@ namespace NA5Server
             {
                 HttpListenerContext context;
                 try { context = _listener.GetContext(); }
-                catch (Exception) { return; }
+                catch (Exception) { if (!_listener.IsListening) return; continue; }
                 new Thread(() => Serve(context)) { IsBackground = true }.Start();
             }
         }
@@ -90,10 +89,10 @@ namespace NA5Server
                 string body;
                 using (var reader = new StreamReader(context.Request.InputStream, Encoding.ASCII))
                     body = reader.ReadToEnd();
-                var identity = context.User == null ? null : context.User.Identity as HttpListenerBasicIdentity;
+                string[] credentials = Credentials(context.Request.Headers["Authorization"]);
                 lock (_lock)
                 {
-                    if (identity == null || !_users.ContainsKey(identity.Name) || (string)_users[identity.Name].Element("password_hash") != identity.Password)
+                    if (credentials == null || !_users.ContainsKey(credentials[0]) || (string)_users[credentials[0]].Element("password_hash") != credentials[1])
                     {
                         code = 401;
                         reply = "<message>Wrong user name or password</message>";
@@ -127,6 +126,15 @@ namespace NA5Server
                 context.Response.Close();
             }
             catch (Exception) { }
+        }
+
+        /// <summary>User name and password of a Basic Authorization header, or null.</summary>
+        private static string[] Credentials(string authorization)
+        {
+            if (authorization == null || !authorization.StartsWith("Basic ")) return null;
+            string text = Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6).Trim()));
+            int colon = text.IndexOf(':');
+            return colon < 0 ? null : new[] { text.Substring(0, colon), text.Substring(colon + 1) };
         }
 
         private string Answer(string method, string body)

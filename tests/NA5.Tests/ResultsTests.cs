@@ -23,8 +23,14 @@ namespace NA5.Tests
         internal static XmlNode SelectSampleScan(out XmlNode session)
         {
             var sessions = new SessionsVM();
-            sessions.Init();
-            sessions.StopRefresher();
+            try
+            {
+                sessions.Init();
+            }
+            finally
+            {
+                sessions.StopRefresher();
+            }
             session = sessions.SessionsNode.SelectSingleNode("session[basic/_id='s1']");
             sessions.SelectedSessionNode = session;
             sessions.SelectedScanNode = session.SelectSingleNode("scans/scan[_id='sc1']");

@@ -20,6 +20,7 @@ namespace NA5.Tests
             // A poll thread stopped by Thread.Abort (as the client stops it) can leave its
             // connection counted as busy; the default limit of two would then stall later calls.
             System.Net.ServicePointManager.DefaultConnectionLimit = 100;
+            System.Threading.ThreadPool.SetMinThreads(32, 32);
             Server = new NA5Server.Server();
             Server.Start();
             var login = new LoginVM();

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Windows;
 using Infragistics.Reports;
 using Infragistics.Reports.Engine;
+using Visibility = System.Windows.Visibility;
 
 namespace Infragistics.Controls.Reports.Primitives
 {

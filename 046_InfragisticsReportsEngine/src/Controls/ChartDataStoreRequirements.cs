@@ -21,11 +21,11 @@ namespace Infragistics.Reports.Engine.Controls
 
         public DataStoreRequirement[] GetDataRequirements()
         {
-            List<IR.Data.DataStoreRequirement> dataRequirements = new List<IR.Data.DataStoreRequirement>();
+            List<DataStoreRequirement> dataRequirements = new List<DataStoreRequirement>();
             int cnt = 0;
             foreach (IRI.ChartSeries chartSeries in _chart.ChartSeries)
             {
-                IR.Data.DataStoreRequirement reqs = new IR.Data.DataStoreRequirement()
+                DataStoreRequirement reqs = new DataStoreRequirement()
                 {
                     ReportDataSourceId = chartSeries.ReportDataSourceId,
                     Expression = cnt.ToString(CultureInfo.InvariantCulture),

@@ -172,7 +172,7 @@ namespace Infragistics.Reports.Engine.Data
                 Logger.Error("Contract not fulfilled", ex);
                 // MEF raises this when a provider export does not satisfy
                 // IReportDataSourceProvider; it is reported as a contract mismatch.
-                throw new EngineDataException(SR.RuntimeDataSourceContractMissmatchErrorMsg(typeof(IReportDataSourceProvider).FullName), ex);
+                throw new EngineDataException(Infragistics.Reports.SR.RuntimeDataSourceContractMissmatchErrorMsg(typeof(IReportDataSourceProvider).FullName), ex);
             }
             catch (Exception ex)
             {

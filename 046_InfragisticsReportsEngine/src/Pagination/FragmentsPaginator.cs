@@ -1,8 +1,8 @@
 #region Using directives
 
 using System;
-using Infragistics.Reports.Instance;
 using Infragistics.Reports;
+using Infragistics.Models.Data;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace Infragistics.Reports.Engine.Pagination
 {
+	using Infragistics.Reports.Instance;
     using Section = Infragistics.Reports.Instance.Section;
 
 	/// <summary>

@@ -66,7 +66,7 @@ namespace Infragistics.Reports.Engine.Processing {
 		/// <summary>
 		/// True for every section element except page sections.
 		/// </summary>
-		private static bool BodySection(ReportItem item) {
+		private static bool BodySection(Infragistics.Reports.ReportItem item) {
 			return item is SectionElement && (item is PageSection == false);
 		}
 

@@ -9,6 +9,7 @@ using System.Windows.Media;
 
 namespace Infragistics.Reports.Controls
 {
+	using Thickness = System.Windows.Thickness;
     /// <summary>
     /// Represents a custom table.
     /// </summary>

@@ -8,6 +8,7 @@ using System.Windows.Shapes;
 
 namespace Infragistics.Reports.Controls
 {
+	using Color = System.Windows.Media.Color;
     /// <summary>
     /// Represents a page canvas.
     /// </summary>

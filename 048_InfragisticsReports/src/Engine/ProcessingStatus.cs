@@ -20,5 +20,6 @@ namespace Infragistics.Reports.Engine
         None,
         Complete,
         Ready,
+        Started,
     }
 }

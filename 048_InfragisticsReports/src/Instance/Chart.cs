@@ -230,8 +230,8 @@ namespace Infragistics.Reports.Instance {
 			}
 		}
 
-		public static readonly DataProperty BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", ColorDataType.Instance, default(Color), 512 );
-        public static readonly DataProperty RelatedChartProperty = DataProperty.Create(DataTypeInstance, "RelatedChart", typeof(Infragistics.Reports.Chart), null, 130);
+		public static readonly DataProperty BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", ColorDataType.Instance, default(Color), (DataPropertyFlags)512 );
+        public static readonly DataProperty RelatedChartProperty = DataProperty.Create(DataTypeInstance, "RelatedChart", typeof(Infragistics.Reports.Chart), null, (DataPropertyFlags)130);
 		public static readonly DataProperty ChartSeriesProperty = DataProperty.Create(DataTypeInstance, "ChartSeries", typeof(DataCollection<ChartSeries>), null);
 	}
 }

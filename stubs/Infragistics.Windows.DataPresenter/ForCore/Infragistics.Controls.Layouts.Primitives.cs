@@ -1,4 +1,5 @@
-// GENHEADER
+// Stands in for the grid-bag layout primitives the DataPresenter's field layouts use (layout item, constraint, size kind,
+// measuring container); core leaves them to the DataPresenter assembly.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ namespace Infragistics.Controls.Layouts.Primitives
 {
 	public partial class CalcSizeLayoutContainer
 	{
-		public static object Instance { get; set; }
+		public static readonly CalcSizeLayoutContainer Instance = new CalcSizeLayoutContainer();
 	}
 
 	public partial interface IGridBagConstraint
@@ -38,10 +39,10 @@ namespace Infragistics.Controls.Layouts.Primitives
 	{
 	}
 
-	public partial class LayoutItemSize
+	public enum LayoutItemSize
 	{
-		public static LayoutItemSize Width { get; set; }
-		public static LayoutItemSize Height { get; set; }
+		Width,
+		Height,
 	}
 
 }

@@ -1,4 +1,4 @@
-// GENHEADER
+// Stands in for the grid-bag constraint (column, row and spans of a laid-out item) that the DataPresenter's fields use.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ namespace Infragistics.Win.GarnoZoReportViewer
 		/// Created once, so every read of ViewerParameter returns the same object and removal from
 		/// the viewer's collection finds it.
 		/// </summary>
-		private readonly Infragistics.Controls.Reports.Parameter _viewerParameter = new Infragistics.Controls.Reports.Parameter();
+		private readonly Infragistics.Controls.Reports.ReportParameter _viewerParameter = new Infragistics.Controls.Reports.ReportParameter();
 
 		/// <summary>
 		/// Gets or sets the name of the report parameter.
@@ -32,7 +32,7 @@ namespace Infragistics.Win.GarnoZoReportViewer
 		/// <summary>
 		/// Gets the viewer's parameter object behind this parameter.
 		/// </summary>
-		internal Infragistics.Controls.Reports.Parameter ViewerParameter
+		internal Infragistics.Controls.Reports.ReportParameter ViewerParameter
 		{
 			get { return this._viewerParameter; }
 		}
