@@ -115,9 +115,10 @@ namespace SYSALIN.NA5.UI
                 if (_colorMapper == null)
                 {
                     _colorMapper = new TrinityMap<Brush>();
-                    _colorMapper.Add("RiskFactor", "High", Brushes.Red);
-                    _colorMapper.Add("RiskFactor", "Medium", Brushes.Orange);
-                    _colorMapper.Add("RiskFactor", "None", Brushes.Green);
+                    _colorMapper.Add("risk_factor", "Critical", Brushes.Red);
+                    _colorMapper.Add("risk_factor", "High", Brushes.Red);
+                    _colorMapper.Add("risk_factor", "Medium", Brushes.Orange);
+                    _colorMapper.Add("risk_factor", "None", Brushes.Green);
                 }
                 return _colorMapper;
             }

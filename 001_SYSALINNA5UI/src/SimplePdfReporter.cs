@@ -229,7 +229,7 @@ namespace SYSALIN.NA5.UI
                     ipDescriptTable.AddCell(createCell(useValue, false, 1, color, smallFontSize));
                     ipDescriptTable.AddCell(createCell("Type", false, 2, color, smallFontSize));
                     ipDescriptTable.AddCell(createCell(IPRangeFormatter.GetFrom(value), false, 2, color, smallFontSize));
-                    ipDescriptTable.AddCell(createCell(IPRangeFormatter.GetTo(value).ToString(), false, 2, color, smallFontSize));
+                    ipDescriptTable.AddCell(createCell(IPRangeFormatter.GetTo(value), false, 2, color, smallFontSize));
                     ipDescriptTable.AddCell(createCell(IPRangeFormatter.GetMask(value), false, 2, color, smallFontSize));
                     ipDescriptTable.AddCell(createCell(IPRangeFormatter.GetCIDR(value), false, 1, color, smallFontSize));
                     ipDescriptTable.AddCell(createCell(IPRangeFormatter.IsURLFormat(value)?value:string.Empty, false, 1, color, smallFontSize));

@@ -90,7 +90,17 @@ namespace NA5.Tests
             new UsersVM().Load();
             Assert.True(statistic.RecBytes > received);
             Assert.Equal("up", statistic.ToServer);
-            Assert.NotEmpty(new AboutVM().AssembliesInformation);
+            // About lists the program's files from its folder.
+            string previous = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                Assert.Contains(new AboutVM().AssembliesInformation, p => p.Name == "SYSALIN.NA5.UI.Core.dll");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
+            }
         }
     }
 }
