@@ -17,6 +17,14 @@ namespace SYSALIN.NA5.UI
             InitializeComponent();
         }
 
+        // The active grid row is the user the commands work on.
+        private void UsersDataGrid_RecordActivated(object sender, Infragistics.Windows.DataPresenter.Events.RecordActivatedEventArgs e)
+        {
+            var administrationVM = DataContext as AdministrationVM;
+            if (administrationVM != null)
+                administrationVM.UsersVM.SelectedUserNode = UsersDataGrid.ActiveDataItem as System.Xml.XmlNode;
+        }
+
         private void UsersDataGrid_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             _isMouseClicked = true;

@@ -467,9 +467,9 @@ namespace SYSALIN.NA5.UI
 
 		private void Ok_Button_Click(object sender, RoutedEventArgs e)
 		{
-			// A first level of Name or Bugtraq asks for confirmation, and No keeps the dialog
+			// A first level of name or Bugtraq asks for confirmation, and No keeps the dialog
 			// open.
-			if (SelectedItems[0] == "Name" || SelectedItems[0] == "Bugtraq")
+			if (SelectedItems[0] == "name" || SelectedItems[0] == "Bugtraq")
 			{
 				if (MessageBox.Show("Letting \"Name\" or \"Bugtraq\" as first \nitem of the group will make the\n Re-grouping process take a long time ,\nAre you sure you want to do it?", "Taking long time", MessageBoxButton.YesNo, MessageBoxImage.Exclamation) == MessageBoxResult.No)
 				{

@@ -40,6 +40,14 @@ namespace SYSALIN.NA5.UI
             }
         }
 
+        // The active grid row is the parameter the commands work on.
+        private void parametersDataGrid_RecordActivated(object sender, Infragistics.Windows.DataPresenter.Events.RecordActivatedEventArgs e)
+        {
+            var parametersVM = DataContext as ParametersVM;
+            if (parametersVM != null)
+                parametersVM.SelectedParameterNode = parametersDataGrid.ActiveDataItem as System.Xml.XmlNode;
+        }
+
         private void treeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
             // The plugin commands and the detail pane work on the selected family or plugin.

@@ -27,6 +27,17 @@ namespace SYSALIN.NA5.UI
             };
         }
 
+        // The active grid row is the selection the commands work on.
+        private void SessionDataGrid_RecordActivated(object sender, Infragistics.Windows.DataPresenter.Events.RecordActivatedEventArgs e)
+        {
+            NAVM.Instance.SessionsVM.SelectedSessionNode = SessionDataGrid.ActiveDataItem as XmlNode;
+        }
+
+        private void ScansDataGrid_RecordActivated(object sender, Infragistics.Windows.DataPresenter.Events.RecordActivatedEventArgs e)
+        {
+            NAVM.Instance.SessionsVM.SelectedScanNode = ScansDataGrid.ActiveDataItem as XmlNode;
+        }
+
         private void ShowHosts()
         {
             var source = (CollectionViewSource)scanDetailsTabs.Resources["hostsViewSource"];

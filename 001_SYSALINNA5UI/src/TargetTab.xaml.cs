@@ -87,6 +87,19 @@ namespace SYSALIN.NA5.UI
             #endregion
         }
 
+        // The active grid row is the range the commands work on.
+        private void dgInc_RecordActivated(object sender, Infragistics.Windows.DataPresenter.Events.RecordActivatedEventArgs e)
+        {
+            var targetVM = DataContext as TargetVM;
+            if (targetVM != null) targetVM.IncludeSelected = dgInc.ActiveDataItem as IPRangeVM;
+        }
+
+        private void dgExc_RecordActivated(object sender, Infragistics.Windows.DataPresenter.Events.RecordActivatedEventArgs e)
+        {
+            var targetVM = DataContext as TargetVM;
+            if (targetVM != null) targetVM.ExcludeSelected = dgExc.ActiveDataItem as IPRangeVM;
+        }
+
         private void ShowEntry(TargetVM targetVM)
         {
             if (targetVM.Edited != null)

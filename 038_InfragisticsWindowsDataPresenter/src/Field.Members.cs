@@ -28,7 +28,11 @@ namespace Infragistics.Windows.DataPresenter
 	partial class Field
 	{
 		public static readonly System.Windows.DependencyProperty BindingTypeProperty;
-		public Infragistics.Windows.DataPresenter.BindingType BindingType { get; set; }
+		public BindingType BindingType
+		{
+			get { return (BindingType)this.GetValue(BindingTypeProperty); }
+			set { this.SetValue(BindingTypeProperty, value); }
+		}
 		public object AlternateBinding { get; set; }
 		internal static readonly System.Type DEFAULT_DATA_TYPE;
 		internal Infragistics.Windows.DataPresenter.Field _mappedTreeField;
@@ -54,15 +58,47 @@ namespace Infragistics.Windows.DataPresenter
 		public static readonly System.Windows.DependencyProperty DataContextProperty;
 		internal long _editorPropsSetBits;
 		private static EditorPropertyInfo[] _EditorPropInfos;
-		public bool AllowEdit { get; set; }
-		public bool AllowFixing { get; set; }
-		public bool AllowGroupBy { get; set; }
-		public bool AllowHiding { get; set; }
-		public bool AllowRecordFiltering { get; set; }
-		public bool AllowResize { get; set; }
-		public object AlternateBindingRetentionMode { get; set; }
+		public bool? AllowEdit
+		{
+			get { return (bool?)this.GetValue(AllowEditProperty); }
+			set { this.SetValue(AllowEditProperty, value); }
+		}
+		public AllowFieldFixing? AllowFixing
+		{
+			get { return (AllowFieldFixing?)this.GetValue(AllowFixingProperty); }
+			set { this.SetValue(AllowFixingProperty, value); }
+		}
+		public bool? AllowGroupBy
+		{
+			get { return (bool?)this.GetValue(AllowGroupByProperty); }
+			set { this.SetValue(AllowGroupByProperty, value); }
+		}
+		public bool? AllowHiding
+		{
+			get { return (bool?)this.GetValue(AllowHidingProperty); }
+			set { this.SetValue(AllowHidingProperty, value); }
+		}
+		public bool? AllowRecordFiltering
+		{
+			get { return (bool?)this.GetValue(AllowRecordFilteringProperty); }
+			set { this.SetValue(AllowRecordFilteringProperty, value); }
+		}
+		public bool? AllowResize
+		{
+			get { return (bool?)this.GetValue(AllowResizeProperty); }
+			set { this.SetValue(AllowResizeProperty, value); }
+		}
+		public BindingRetentionMode AlternateBindingRetentionMode
+		{
+			get { return (BindingRetentionMode)this.GetValue(AlternateBindingRetentionModeProperty); }
+			set { this.SetValue(AlternateBindingRetentionModeProperty, value); }
+		}
 		public CellBindingCollection CellBindings { get; set; }
-		public System.Windows.Style CellValuePresenterStyle { get; set; }
+		public System.Windows.Style CellValuePresenterStyle
+		{
+			get { return (System.Windows.Style)this.GetValue(CellValuePresenterStyleProperty); }
+			set { this.SetValue(CellValuePresenterStyleProperty, value); }
+		}
 		internal bool _dataTypeExplicitySet;
 		internal System.Type _cachedEditAsTypeResolved;
 		internal System.Type _cachedEditAsTypeResolvedUnderlying;

@@ -127,8 +127,8 @@ namespace Infragistics.Controls.Reports
         }
 
         /// <summary>
-        /// Gets or sets the shown page. A change the user makes goes to the state machine, which
-        /// fetches the page.
+        /// Gets or sets the shown page. A change goes to the state machine, which fetches the page;
+        /// changes the state machine makes while it fetches are only stored.
         /// </summary>
         public int CurrentPage
         {
@@ -146,7 +146,8 @@ namespace Infragistics.Controls.Reports
 
                 int actualPage = this._currentPage;
                 this._currentPage = value;
-                if (!this._changingPage && this._stateMachine != null && this._stateMachine.CanNavigate())
+                // Page 0 means no page is shown; only a real page is fetched.
+                if (!this._changingPage && value >= 1)
                 {
                     this._changingPage = true;
                     try

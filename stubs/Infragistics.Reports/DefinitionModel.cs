@@ -37,12 +37,16 @@ namespace Infragistics.Reports
 	/// <summary>Settings of the design surface the report was laid out on.</summary>
 	internal class DesignTimeSettings : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "DesignTimeSettings", Infragistics.Models.Data.DataTypeKind.Class, typeof(DesignTimeSettings), typeof(DataObject), null, t => new DesignTimeSettings());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public Measure DesignSurfaceWidth { get; set; }
 	}
 
 	/// <summary>Where a report's data comes from.</summary>
 	internal abstract class DataSource : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "DataSource", Infragistics.Models.Data.DataTypeKind.Class, typeof(DataSource), typeof(DataObject), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported);
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		protected DataSource()
 		{
 			this.Name = string.Empty;
@@ -65,6 +69,8 @@ namespace Infragistics.Reports
 	/// <summary>A data source that calls a method of a CLR type.</summary>
 	internal class ObjectDataSource : DataSource
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "ObjectDataSource", Infragistics.Models.Data.DataTypeKind.Class, typeof(ObjectDataSource), typeof(DataSource), null, t => new ObjectDataSource());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string InvocationType { get; set; }
 		public string InvocationMethod { get; set; }
 	}
@@ -72,6 +78,8 @@ namespace Infragistics.Reports
 	/// <summary>A named, typed value passed to a data source.</summary>
 	internal class DataSourceParameter : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "DataSourceParameter", Infragistics.Models.Data.DataTypeKind.Class, typeof(DataSourceParameter), typeof(DataObject), null, t => new DataSourceParameter());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string Name { get; set; }
 		public string Type { get; set; }
 		public string Value { get; set; }
@@ -85,6 +93,8 @@ namespace Infragistics.Reports
 	/// <summary>A field a data source provides.</summary>
 	internal class Field : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Field", Infragistics.Models.Data.DataTypeKind.Class, typeof(Field), typeof(DataObject), null, t => new Field());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string Name { get; set; }
 		public string Type { get; set; }
 
@@ -109,6 +119,8 @@ namespace Infragistics.Reports
 	/// <summary>The command of an SQL data source.</summary>
 	internal class Query : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Query", Infragistics.Models.Data.DataTypeKind.Class, typeof(Query), typeof(DataObject), null, t => new Query());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public Query()
 		{
 			this.CommandText = string.Empty;
@@ -131,12 +143,16 @@ namespace Infragistics.Reports
 	/// <summary>A filter expression of a data region.</summary>
 	internal class Filter : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Filter", Infragistics.Models.Data.DataTypeKind.Class, typeof(Filter), typeof(DataObject), null, t => new Filter());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string FilterExpression { get; set; }
 	}
 
 	/// <summary>A report parameter as the definition declares it.</summary>
 	internal partial class Parameter : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Parameter", Infragistics.Models.Data.DataTypeKind.Class, typeof(Parameter), typeof(DataObject), null, t => new Parameter());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public Parameter()
 		{
 			this.Name = string.Empty;
@@ -156,6 +172,8 @@ namespace Infragistics.Reports
 	/// <summary>The values a parameter may take: a list or a data source.</summary>
 	internal class ValidValues : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "ValidValues", Infragistics.Models.Data.DataTypeKind.Class, typeof(ValidValues), typeof(DataObject), null, t => new ValidValues());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public ValidValues()
 		{
 			this.ParameterValues = new DataCollection<ParameterValidValue>(this, null);
@@ -168,6 +186,8 @@ namespace Infragistics.Reports
 	/// <summary>A value a parameter may take and the label shown for it; a value starting with '=' is an expression.</summary>
 	internal class ParameterValidValue : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "ParameterValidValue", Infragistics.Models.Data.DataTypeKind.Class, typeof(ParameterValidValue), typeof(DataObject), null, t => new ParameterValidValue());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string Value { get; set; }
 		public string Label { get; set; }
 	}
@@ -175,6 +195,8 @@ namespace Infragistics.Reports
 	/// <summary>The data source that supplies a parameter's values and labels.</summary>
 	internal class ParameterDataSourceReference : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "ParameterDataSourceReference", Infragistics.Models.Data.DataTypeKind.Class, typeof(ParameterDataSourceReference), typeof(DataObject), null, t => new ParameterDataSourceReference());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string DataSourceName { get; set; }
 		public string ValueMember { get; set; }
 		public string LabelMember { get; set; }
@@ -277,6 +299,8 @@ namespace Infragistics.Reports
 	/// <summary>A name/value property an item carries for custom use.</summary>
 	internal class CustomProperty : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "CustomProperty", Infragistics.Models.Data.DataTypeKind.Class, typeof(CustomProperty), typeof(DataObject), null, t => new CustomProperty());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string Name { get; set; }
 		public string Value { get; set; }
 	}
@@ -284,16 +308,22 @@ namespace Infragistics.Reports
 	/// <summary>The validation state kept on a report item.</summary>
 	internal class ValidationState : DataObject
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "ValidationState", Infragistics.Models.Data.DataTypeKind.Class, typeof(ValidationState), typeof(DataObject), null, t => new ValidationState());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public bool IsValid { get; set; }
 	}
 
 	internal class ColumnSeries : Series
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "ColumnSeries", Infragistics.Models.Data.DataTypeKind.Class, typeof(ColumnSeries), typeof(Series), null, t => new ColumnSeries());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string ValueMemberPath { get; set; }
 	}
 
 	internal class FinancialPriceSeries : Series
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "FinancialPriceSeries", Infragistics.Models.Data.DataTypeKind.Class, typeof(FinancialPriceSeries), typeof(Series), null, t => new FinancialPriceSeries());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public string OpenMemberPath { get; set; }
 		public string HighMemberPath { get; set; }
 		public string LowMemberPath { get; set; }

@@ -8,6 +8,8 @@ namespace Infragistics.Reports.Instance
 	/// <summary>A page of the processed report: its sections and its place in the page grid.</summary>
 	internal class Page : ReportItem
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports.Instance", "Page", Infragistics.Models.Data.DataTypeKind.Class, typeof(Page), typeof(ReportItem), null, t => new Page());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public Page()
 		{
 			this.Sections = new List<Section>();
@@ -56,6 +58,8 @@ namespace Infragistics.Reports.Instance
 	/// <summary>A processed section: the items laid out for one section definition.</summary>
 	internal class Section : ReportItem
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports.Instance", "Section", Infragistics.Models.Data.DataTypeKind.Class, typeof(Section), typeof(ReportItem), null, t => new Section());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public Section()
 		{
 			this.Items = new List<ReportItem>();
@@ -85,6 +89,8 @@ namespace Infragistics.Reports.Instance
 	/// <summary>A processed table: its records and the measured column widths and row heights.</summary>
 	internal class Table : ReportItem
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports.Instance", "Table", Infragistics.Models.Data.DataTypeKind.Class, typeof(Table), typeof(ReportItem), null, t => new Table());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public Table()
 		{
 			this.Records = new Infragistics.Models.Data.DataCollection<TableRecord>(this, null);
@@ -117,6 +123,8 @@ namespace Infragistics.Reports.Instance
 	/// <summary>A processed table row: its fields.</summary>
 	internal class TableRecord : ReportItem
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports.Instance", "TableRecord", Infragistics.Models.Data.DataTypeKind.Class, typeof(TableRecord), typeof(ReportItem), null, t => new TableRecord());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		internal double maxHeight;
 
 		public TableRecord()
@@ -144,6 +152,8 @@ namespace Infragistics.Reports.Instance
 	/// <summary>A cell of a processed row: the item it holds and its place and span.</summary>
 	internal class TableRecordField : ReportItem
 	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports.Instance", "TableRecordField", Infragistics.Models.Data.DataTypeKind.Class, typeof(TableRecordField), typeof(ReportItem), null, t => new TableRecordField());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
 		public TableRecordField()
 		{
 			this.RowSpan = 1;

@@ -5,7 +5,11 @@ using Infragistics.Models.Data;
 
 namespace Infragistics.Reports
 {
-	internal class CustomReportItemProperty : DataObject {}
+	internal class CustomReportItemProperty : DataObject
+	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "CustomReportItemProperty", Infragistics.Models.Data.DataTypeKind.Class, typeof(CustomReportItemProperty), typeof(DataObject), null, t => new CustomReportItemProperty());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
+	}
 	internal interface IReadOnlyObservableCollection<T> : IEnumerable<T> {}
 	internal interface IRenderableElement {}
 	internal interface IIterator {}
@@ -20,7 +24,11 @@ namespace Infragistics.Reports
 	[AttributeUsage(AttributeTargets.Property)] internal class FormatPropertyAttribute : Attribute { public FormatPropertyAttribute(string formatPropertyName) { FormatPropertyName = formatPropertyName; } public string FormatPropertyName { get; private set; } }
 	internal class ExpandableObjectGeneralConverter : ExpandableObjectConverter {}
 	internal static class Namespace { public const string Name = "Infragistics.Reports"; }
-	internal class CustomReportItem : ReportItem {}
+	internal class CustomReportItem : ReportItem
+	{
+		public static new readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "CustomReportItem", Infragistics.Models.Data.DataTypeKind.Class, typeof(CustomReportItem), typeof(ReportItem), null, t => new CustomReportItem());
+		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
+	}
 	[AttributeUsage(AttributeTargets.Field)] internal sealed class DisplayNameAttribute : Attribute { public DisplayNameAttribute(string displayName) { DisplayName = displayName; } public string DisplayName { get; private set; } }
 }
 namespace Infragistics.Reports.Engine

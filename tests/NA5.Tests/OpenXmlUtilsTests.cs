@@ -7,6 +7,8 @@ using Xunit;
 
 namespace NA5.Tests
 {
+    /// <summary>Runs alone: it changes the current directory, which the About test reads.</summary>
+    [Collection("current directory")]
     public class OpenXmlUtilsTests
     {
         [Fact]
@@ -34,5 +36,10 @@ namespace NA5.Tests
                 Environment.CurrentDirectory = previous;
             }
         }
+    }
+
+    [CollectionDefinition("current directory", DisableParallelization = true)]
+    public class CurrentDirectoryCollection
+    {
     }
 }

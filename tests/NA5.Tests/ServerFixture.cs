@@ -21,6 +21,8 @@ namespace NA5.Tests
             // connection counted as busy; the default limit of two would then stall later calls.
             System.Net.ServicePointManager.DefaultConnectionLimit = 100;
             System.Threading.ThreadPool.SetMinThreads(32, 32);
+            // Started scans stay running long enough for a test to stop them.
+            NA5Server.Server.ScanSeconds = 60;
             Server = new NA5Server.Server();
             Server.Start();
             var login = new LoginVM();
@@ -32,6 +34,10 @@ namespace NA5.Tests
 
         public void Dispose()
         {
+            // The Sessions poller is a foreground thread; one left running would keep the test
+            // process alive.
+            var sessions = (SessionsVM)typeof(NAVM).GetField("_sessionsVM", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NAVM.Instance);
+            if (sessions != null) sessions.StopRefresher();
             Server.Dispose();
         }
 

@@ -68,16 +68,26 @@ namespace SYSALIN.Updater
                 Offer(updater);
         }
 
+        /// <summary>
+        /// At start-up no main window exists yet and a new window would become it, so closing the
+        /// dialog would end the program; the dialog is detached first, as the login dialog is.
+        /// </summary>
+        private static bool? ShowDialog(Window dialog)
+        {
+            if (Application.Current != null && Application.Current.MainWindow == dialog)
+                Application.Current.MainWindow = null;
+            return dialog.ShowDialog();
+        }
+
         /// <summary>Lists the new files; Update downloads them and installs them.</summary>
         private static void Offer(ISPUpdater updater)
         {
             string details = string.Join(Environment.NewLine, updater.UpdateEntries.Select(p =>
                 p.FileName + " " + p.NewVersion + (string.IsNullOrEmpty(p.Description) ? "" : " : " + p.Description)));
-            if (new CheckUpdateDialog(details).ShowDialog() != true)
+            if (ShowDialog(new CheckUpdateDialog(details)) != true)
                 return;
 
-            var download = new DownloadUpdateDialog(updater);
-            if (download.ShowDialog() != true)
+            if (ShowDialog(new DownloadUpdateDialog(updater)) != true)
                 return;
 
             updater.PerformUpdates();

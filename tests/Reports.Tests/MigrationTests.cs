@@ -1,0 +1,36 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
+using Infragistics.Models.Data.Serialization.Migration;
+using Infragistics.Reports;
+using Xunit;
+
+namespace Reports.Tests
+{
+	public class MigrationTests
+	{
+		private static XDocument Migrate(string xml)
+		{
+			var output = new MemoryStream();
+			ReportMigrator.Migrate(new MemoryStream(Encoding.UTF8.GetBytes(xml)), output);
+			return XDocument.Parse(Encoding.UTF8.GetString(output.ToArray()).TrimStart('\uFEFF'));
+		}
+
+		[Fact]
+		public void ReportIsMigratedToTheCurrentVersion()
+		{
+			var doc = Migrate("<Report xmlns='urn:report' Version='1.5'><Report.Sections><Section><Label /><Query Timeout='30' /></Section></Report.Sections></Report>");
+
+			Assert.Equal("1.6", (string)doc.Root.Attribute("Version"));
+			Assert.Equal("False", (string)doc.Root.Descendants().Single(e => e.Name.LocalName == "Label").Attribute("CanGrow"));
+			Assert.Null(doc.Root.Descendants().Single(e => e.Name.LocalName == "Query").Attribute("Timeout"));
+		}
+
+		[Fact]
+		public void NewerReportIsRefused()
+		{
+			Assert.Throws<MigrationException>(() => Migrate("<Report xmlns='urn:report' Version='9.0' />"));
+		}
+	}
+}
