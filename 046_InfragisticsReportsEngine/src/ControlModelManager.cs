@@ -240,7 +240,7 @@ namespace Infragistics.Reports.Engine
                         errors.Add(new ParseExpressionEngineError(expression, Infragistics.Reports.SR.InvalidDataContexErrorMsg(expression), item, ErrorSeverity.Error));    
                     }
                 }
-                else if (contextExpression == null || contextExpression.Scope == ContextScope.Global || contextExpression.Scope == ContextScope.Parameter ||
+                else if (contextExpression == null || contextExpression.Scope == ContextScope.Global || contextExpression.Scope == ContextScope.Parameters ||
                          member == null ||
                          contextExpression.Scope == ContextScope.This && (!"CurrentDataContext".Equals(member.Value, StringComparison.OrdinalIgnoreCase) || this.ReportModel.GetEffectiveDataContext(item as IHierarchy ?? item.Parent as IHierarchy) == null) ||
                          contextExpression.Scope == ContextScope.Parent && this.ReportModel.GetEffectiveDataContext(item.Parent as IHierarchy) == null ||

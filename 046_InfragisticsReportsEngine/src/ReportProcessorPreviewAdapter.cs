@@ -80,9 +80,9 @@ namespace Infragistics.Reports.Engine
             }
 
             // This check skips building the joined string when informational logging is off.
-            if (Logger.ShouldLogLevel(LogLevel.Informational))
+            if (Logger.ShouldLogLevel(LogLevel.Info))
             {
-                Logger.LogEvent(LogLevel.Informational, LogSR.ReportProcessorPreviewAdapter_ConnectionStrings, string.Join(Environment.NewLine, config.ConnectionStrings.ConnectionStrings));
+                Logger.LogEvent(LogLevel.Info, LogSR.ReportProcessorPreviewAdapter_ConnectionStrings, string.Join(Environment.NewLine, config.ConnectionStrings.ConnectionStrings));
             }
 
             // The new domain reads its configuration file only when it is created. The connection
@@ -113,7 +113,7 @@ namespace Infragistics.Reports.Engine
             // a connection there.
             reportProcessorDomain.SetData("DataDirectory", basePath);
 
-            Logger.LogEvent(LogLevel.Informational, LogSR.ReportProcessorPreviewAdapter_AppDomainCreated, reportProcessorDomain.Id);
+            Logger.LogEvent(LogLevel.Info, LogSR.ReportProcessorPreviewAdapter_AppDomainCreated, reportProcessorDomain.Id);
 
             // this will avoid to remove the report processor when
             // it has inactivity during a period time
@@ -689,7 +689,7 @@ namespace Infragistics.Reports.Engine
         /// <param name="reportDefinition">A <see cref="Report"/> object to be used in the new instance.<see cref="Report"/></param>
         public void InitializeReportProcessor(AppDomain reportProcessorDomain, Report reportDefinition)
         {
-            Logger.LogEvent(LogLevel.Informational, LogSR.ReportProcessorPreviewAdapter_InitializeReportProcessorStart);
+            Logger.LogEvent(LogLevel.Info, LogSR.ReportProcessorPreviewAdapter_InitializeReportProcessorStart);
 
             // This is stored before the remote processor is created, because ReaderSettings and
             // the date normalization both read it.
@@ -704,9 +704,9 @@ namespace Infragistics.Reports.Engine
             // never null.
             var remoteReportProcessorTypeName = remoteReportProcessorType.FullName ?? string.Empty;
 
-            if (Logger.ShouldLogLevel(LogLevel.Informational))
+            if (Logger.ShouldLogLevel(LogLevel.Info))
             {
-                Logger.LogEvent(LogLevel.Informational, LogSR.ReportProcessorPreviewAdapter_CreateReportProcessor, remoteAssemblyName, remoteReportProcessorTypeName);
+                Logger.LogEvent(LogLevel.Info, LogSR.ReportProcessorPreviewAdapter_CreateReportProcessor, remoteAssemblyName, remoteReportProcessorTypeName);
             }
 
             // The cast only works because the type is looked up by the full name of the assembly
@@ -714,7 +714,7 @@ namespace Infragistics.Reports.Engine
             // would fail here.
             _remoteProcessor = (RemoteReportProcessor)reportProcessorDomain.CreateInstanceAndUnwrap(remoteAssemblyName, remoteReportProcessorTypeName);
 
-            Logger.LogEvent(LogLevel.Informational, LogSR.ReportProcessorPreviewAdapter_ReportProcessorCreated);
+            Logger.LogEvent(LogLevel.Info, LogSR.ReportProcessorPreviewAdapter_ReportProcessorCreated);
 
             // The definition crosses the domain boundary as XML text instead of a live object
             // graph. Passing this adapter as the callbacks target works because it derives from
@@ -723,7 +723,7 @@ namespace Infragistics.Reports.Engine
 
             _remoteProcessor.Initialize(_assemblyPaths, serializedReportDefinition, _connectionStrings, this);
 
-            Logger.LogEvent(LogLevel.Informational, LogSR.ReportProcessorPreviewAdapter_InitializeReportProcessorEnd);
+            Logger.LogEvent(LogLevel.Info, LogSR.ReportProcessorPreviewAdapter_InitializeReportProcessorEnd);
         }
 
         #region Internal Implementation

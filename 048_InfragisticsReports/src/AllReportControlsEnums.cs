@@ -204,7 +204,6 @@ namespace Infragistics.Reports
 	{
 		Expression = (int)0,
 		Linq = (int)1,
-		SimpleExpression = Expression,
 	}
 
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]

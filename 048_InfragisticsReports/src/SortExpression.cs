@@ -51,7 +51,7 @@ namespace Infragistics.Reports
             DataTypeInstance,
             "SortExpressionType",
             Infragistics.Reports.ReportExpressionTypeDataType.Instance,
-            Infragistics.Reports.ReportExpressionType.SimpleExpression,
+            Infragistics.Reports.ReportExpressionType.Expression,
             (Infragistics.Models.Data.DataPropertyFlags)0);
         public Infragistics.Reports.ReportExpressionType SortExpressionType
         {

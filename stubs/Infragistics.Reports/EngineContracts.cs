@@ -12,69 +12,39 @@ using IRI = Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Expressions
 {
-	/// <summary>Visitor of the expression tree: an enter and a leave call per node type.</summary>
-	internal interface IExpressionVisitor
+	/// <summary>Visitor of the expression tree: the nodes call VisitEnter and VisitLeave through IVisitor of their own type.</summary>
+	internal interface IExpressionVisitor :
+		IVisitor<IntegerLiteral>,
+		IVisitor<DoubleLiteral>,
+		IVisitor<BooleanLiteral>,
+		IVisitor<IdentifierLiteral>,
+		IVisitor<ContextExpression>,
+		IVisitor<CharacterLiteral>,
+		IVisitor<StringLiteral>,
+		IVisitor<FunctionCallExpression>,
+		IVisitor<ArgumentList>,
+		IVisitor<NegationExpression>,
+		IVisitor<MemberAccessExpression>,
+		IVisitor<EqualExpression>,
+		IVisitor<DifferentExpression>,
+		IVisitor<EqualOrGreaterThanExpression>,
+		IVisitor<EqualOrLessThanExpression>,
+		IVisitor<GreaterThanExpression>,
+		IVisitor<LessThanExpression>,
+		IVisitor<AddExpression>,
+		IVisitor<SubstractExpression>,
+		IVisitor<MultiplyExpression>,
+		IVisitor<DivideExpression>,
+		IVisitor<ModulusExpression>,
+		IVisitor<AndExpression>,
+		IVisitor<OrExpression>,
+		IVisitor<XorExpression>,
+		IVisitor<LeftShiftExpression>,
+		IVisitor<RightShiftExpression>,
+		IVisitor<LikeExpression>,
+		IVisitor<IsExpression>,
+		IVisitor<NotExpression>
 	{
-		void VisitEnter(IntegerLiteral expression);
-		void VisitLeave(IntegerLiteral expression);
-		void VisitEnter(DoubleLiteral expression);
-		void VisitLeave(DoubleLiteral expression);
-		void VisitEnter(BooleanLiteral expression);
-		void VisitLeave(BooleanLiteral expression);
-		void VisitEnter(IdentifierLiteral expression);
-		void VisitLeave(IdentifierLiteral expression);
-		void VisitEnter(ContextExpression expression);
-		void VisitLeave(ContextExpression expression);
-		void VisitEnter(CharacterLiteral expression);
-		void VisitLeave(CharacterLiteral expression);
-		void VisitEnter(StringLiteral expression);
-		void VisitLeave(StringLiteral expression);
-		void VisitEnter(FunctionCallExpression expression);
-		void VisitLeave(FunctionCallExpression expression);
-		void VisitEnter(ArgumentList expression);
-		void VisitLeave(ArgumentList expression);
-		void VisitEnter(NegationExpression expression);
-		void VisitLeave(NegationExpression expression);
-		void VisitEnter(MemberAccessExpression expression);
-		void VisitLeave(MemberAccessExpression expression);
-		void VisitEnter(EqualExpression expression);
-		void VisitLeave(EqualExpression expression);
-		void VisitEnter(DifferentExpression expression);
-		void VisitLeave(DifferentExpression expression);
-		void VisitEnter(EqualOrGreaterThanExpression expression);
-		void VisitLeave(EqualOrGreaterThanExpression expression);
-		void VisitEnter(EqualOrLessThanExpression expression);
-		void VisitLeave(EqualOrLessThanExpression expression);
-		void VisitEnter(GreaterThanExpression expression);
-		void VisitLeave(GreaterThanExpression expression);
-		void VisitEnter(LessThanExpression expression);
-		void VisitLeave(LessThanExpression expression);
-		void VisitEnter(AddExpression expression);
-		void VisitLeave(AddExpression expression);
-		void VisitEnter(SubstractExpression expression);
-		void VisitLeave(SubstractExpression expression);
-		void VisitEnter(MultiplyExpression expression);
-		void VisitLeave(MultiplyExpression expression);
-		void VisitEnter(DivideExpression expression);
-		void VisitLeave(DivideExpression expression);
-		void VisitEnter(ModulusExpression expression);
-		void VisitLeave(ModulusExpression expression);
-		void VisitEnter(AndExpression expression);
-		void VisitLeave(AndExpression expression);
-		void VisitEnter(OrExpression expression);
-		void VisitLeave(OrExpression expression);
-		void VisitEnter(XorExpression expression);
-		void VisitLeave(XorExpression expression);
-		void VisitEnter(LeftShiftExpression expression);
-		void VisitLeave(LeftShiftExpression expression);
-		void VisitEnter(RightShiftExpression expression);
-		void VisitLeave(RightShiftExpression expression);
-		void VisitEnter(LikeExpression expression);
-		void VisitLeave(LikeExpression expression);
-		void VisitEnter(IsExpression expression);
-		void VisitLeave(IsExpression expression);
-		void VisitEnter(NotExpression expression);
-		void VisitLeave(NotExpression expression);
 	}
 }
 

@@ -2,7 +2,8 @@
 // holds (the scanner and parser that drive AstBuilder). It reads the language that ExpressionTokens
 // and Operators define: "=" then an expression of VB-like operators, literals (numbers, "strings",
 // @"verbatim strings", 'c' characters, True/False), identifiers, member access, context scopes
-// (Fields, Parameters, Global...) and function and method calls.
+// (Fields, Parameters, Global...) and function and method calls; the tree built is checked by the
+// ValidatorVisitor.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,6 +55,10 @@ namespace Infragistics.Reports.Expressions
 				this.Error("unexpected '" + _token.val + "'");
 			if (_errorManager.Errors.Count == 0)
 				this.Result = _builder.Pop();
+			// The built tree is checked against the context's functions, which also marks the
+			// aggregate calls.
+			if (this.Result != null)
+				this.Result.Accept(new ValidatorVisitor(_context, _errorManager));
 		}
 
 		// Binary operators by precedence, lowest first.
@@ -85,7 +90,9 @@ namespace Infragistics.Reports.Expressions
 				if (this.Accept(ExpressionTokens.Not))
 				{
 					this.ParseBinary(level);
-					_builder.BuildNotExpression(_builder.Pop() ?? NullPush());
+					var inner = _builder.Pop();
+					_builder.Push(inner);
+					_builder.BuildNotExpression(inner);
 					return;
 				}
 				this.ParseBinary(level + 1);
@@ -98,11 +105,6 @@ namespace Infragistics.Reports.Expressions
 				this.ParseBinary(level + 1);
 				_builder.BuildBinaryExpression(op);
 			}
-		}
-
-		private Expression NullPush()
-		{
-			return null;
 		}
 
 		private void ParseUnary()

@@ -26,7 +26,7 @@ namespace Infragistics.Reports.Engine
             // Set locally first, so this instance reports the cancel even when no shared storage
             // is written.
             canceled = true;
-            if (configuration.IsServerProcessing)
+            if (IsServerProcessing)
                 storage.TurnOn("CANCELED");
         }
 
@@ -34,7 +34,10 @@ namespace Infragistics.Reports.Engine
         {
             // The local flag short-circuits the storage lookup; on a server, a flag turned on by
             // another process also counts.
-            get { return canceled || (configuration.IsServerProcessing && storage.IsTurnedOn("CANCELED")); }
+            get { return canceled || (IsServerProcessing && storage.IsTurnedOn("CANCELED")); }
         }
+
+        // Built on a storage alone, the status shares its flag through that storage.
+        private bool IsServerProcessing { get { return configuration == null || configuration.IsServerProcessing; } }
     }
 }

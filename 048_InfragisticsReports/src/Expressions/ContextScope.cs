@@ -15,10 +15,8 @@ namespace Infragistics.Reports.Expressions
         Global,
         Variables,
         Current,
-        Parameter,
         Report,
         CurrentMember,
-        Field,
         Grandparent,
         Internal,
         Null,
@@ -33,7 +31,6 @@ namespace Infragistics.Reports.Expressions
         String,
         Aggregate,
         Culture,
-        DateTime = Date,
     }
 
     internal enum FunctionType

@@ -271,7 +271,7 @@ namespace Infragistics.Reports.Expressions
         public DivideExpression(bool isIntegerDivision)
             : base()
         {
-            this.Operator = isIntegerDivision ? Operators.IntegerDivide : Operators.Divide;
+            this.Operator = isIntegerDivision ? Operators.IntegerDivision : Operators.Division;
         }
 
         internal override void Accept(IExpressionVisitor visitor)

@@ -50,7 +50,5 @@ namespace Infragistics.Reports.Expressions
         Like,
         [DisplayName("IS")]
         Is,
-        Divide = Division,
-        IntegerDivide = IntegerDivision,
     }
 }

@@ -18,7 +18,6 @@ namespace Infragistics.Reports.Logging
         Fatal = 32,
         None = 0,
         Trace = 160,
-        Informational = Info,
     }
 
     /// <summary>

@@ -129,7 +129,7 @@ namespace Infragistics.Reports.Expressions
             }
             if (!scopes.Any())
             {
-                scopes.Add(ContextScope.Field);
+                scopes.Add(ContextScope.Fields);
             }
             return scopes;
         }
@@ -234,7 +234,7 @@ namespace Infragistics.Reports.Expressions
         /// </summary>
         public void AddParameter(Parameter parameter)
         {
-            this.AddVariable(ContextScope.Parameter, new Variable { Name = parameter.Name, Value = () => parameter.SelectedValues != null ? parameter.SelectedValues.FirstOrDefault() : null });
+            this.AddVariable(ContextScope.Parameters, new Variable { Name = parameter.Name, Value = () => parameter.SelectedValues != null ? parameter.SelectedValues.FirstOrDefault() : null });
         }
 
         /// <summary>
@@ -538,7 +538,7 @@ namespace Infragistics.Reports.Expressions
             // "Remainder".
             this.AddFunctions(GetStaticMethodsExcept(typeof(Math), FunctionCategory.Math, "BigMul", "DivRem", "Truncate", "IEEERemainder"));
             this.AddFunctions(Rename(GetStaticMethods(typeof(Math), FunctionCategory.Math, "IEEERemainder"), "Remainder"));
-            this.AddFunctions(GetStaticMethodsExcept(typeof(DateTime), FunctionCategory.DateTime, "ParseExact", "SpecifyKind", "TryParse"));
+            this.AddFunctions(GetStaticMethodsExcept(typeof(DateTime), FunctionCategory.Date, "ParseExact", "SpecifyKind", "TryParse"));
             this.AddFunctions(GetStaticMethods(typeof(string), FunctionCategory.String, "Format", "Compare", "IsNullOrEmpty"));
             // Only the first GetLanguage overload found is registered.
             this.AddFunctions(GetStaticMethods(typeof(CultureResolver), FunctionCategory.Culture, "GetLanguage").Take(1).ToArray());
