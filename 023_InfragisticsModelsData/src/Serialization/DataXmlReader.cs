@@ -1317,7 +1317,7 @@ namespace Infragistics.Models.Data.Serialization
 
 							if (string.IsNullOrEmpty(_reader.Prefix))
 							{
-								var prop = GetProperty(property.Type, null, _reader.LocalName, false, dotIndex, string.Empty/*prefix*/, _reader.NamespaceURI, property.Type);
+								var prop = GetProperty(property.Type, null, _reader.LocalName, false, _reader.LocalName.IndexOf('.'), string.Empty/*prefix*/, _reader.NamespaceURI, property.Type);
 								if (prop != null)
 								{
 									var newObject = ReadObjectData(valueToUpdate, property.Type, null, currentDepth, objType, property.Type);
