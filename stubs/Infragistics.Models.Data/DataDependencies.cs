@@ -46,6 +46,7 @@ namespace Infragistics.Models.Data.Bindings
 	public interface IConvertContext
 	{
 		void Bind(object source, object target, DataBindingDefinition[] bindingDefinitions);
+		T RegisterDependency<T>(T obj, string propertyName);
 	}
 
 	public interface IDataConverter

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Infragistics.Models.Data;
 
 [assembly: InternalsVisibleTo("Infragistics.Controls.Reports")]
+[assembly: InternalsVisibleTo("Infragistics.Win.GarnoZoReportViewer")]
 [assembly: InternalsVisibleTo("Reports.Tests")]
 [assembly: DataXmlnsDefinition("urn:reports", "Infragistics.Reports")]
 [assembly: DataXmlnsDefinition("urn:reports:instance", "Infragistics.Reports.Instance")]

@@ -161,6 +161,11 @@ namespace Infragistics.Reports
 			}
 		}
 
+		public IEnumerable<EmbeddedImage> EmbeddedImages { get; set; }
+
+		/// <summary>The processed pages the viewer shows for this report (bound by the viewer's ReportContent).</summary>
+		public List<Infragistics.Reports.Instance.Page> Pages { get; set; }
+
 		public static new readonly DataType DataTypeInstance = new DataType("Infragistics.Reports", "Report", DataTypeKind.Class, typeof(Report), typeof(ReportItem), null, t => new Report(), LoadTypeMembers, null);
 		public static readonly DataProperty VersionProperty = DataProperty.Create(DataTypeInstance, "Version", typeof(string), null, DataPropertyFlags.None);
 		public static readonly DataProperty PageSettingsProperty = DataProperty.Create(DataTypeInstance, "PageSettings", typeof(PageSettings), null, DataPropertyFlags.None);
@@ -962,6 +967,13 @@ namespace Infragistics.Reports
 		public object Value { get; set; }
 	}
 
+	/// <summary>An image embedded into a report definition.</summary>
+	public class EmbeddedImage
+	{
+		public string Name { get; set; }
+		public byte[] Data { get; set; }
+	}
+
 	/// <summary>A font embedded into exported documents.</summary>
 	public class EmbeddedFont
 	{
@@ -1229,9 +1241,12 @@ namespace Infragistics.Reports
 namespace Infragistics.Reports.Engine
 {
 	/// <summary>A parameter of a report being processed: the definition's settings with the chosen and available values.</summary>
-	internal class Parameter
+	public class Parameter
 	{
 		private readonly List<Parameter> _childParameters = new List<Parameter>();
+
+		public List<Parameter> ChildParameters { get { return _childParameters; } }
+		public bool Visited { get; set; }
 
 		public string Name { get; set; }
 		public string DisplayName { get; set; }
@@ -1255,12 +1270,17 @@ namespace Infragistics.Reports.Engine
 
 		public void AddChildParameter(Parameter parameter) { _childParameters.Add(parameter); }
 
+		public static bool ParameterIsChild(Parameter parameter, IEnumerable<Parameter> parameters)
+		{
+			return parameters.Any(p => p.ContainsChildParameter(parameter));
+		}
+
 		public static IEnumerable<object> GetParameterSelectedValuesList(Type dataType, string values)
 		{
 			return Infragistics.Reports.Parameter.GetParameterSelectedValuesList(dataType, values);
 		}
 
-		public static void NormalizeDateParameters(IEnumerable<Infragistics.Reports.Parameter> definitions, IDictionary<string, string> values)
+		internal static void NormalizeDateParameters(IEnumerable<Infragistics.Reports.Parameter> definitions, IDictionary<string, string> values)
 		{
 			Infragistics.Reports.Parameter.NormalizeDateParameters(definitions, values);
 		}

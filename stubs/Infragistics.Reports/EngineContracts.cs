@@ -102,7 +102,6 @@ namespace Infragistics.Reports.Engine
 
 	internal interface IReportExporterEventsNotifier
 	{
-		bool Canceled { get; }
 		void NotifyExportProgress(int elementsProcessed, int totalElements, bool isSaving);
 		void NotifyExportWarning(Exception warning);
 	}

@@ -57,6 +57,8 @@ namespace Infragistics.Reports.Engine
 	/// <summary>A page finished by the processor.</summary>
 	internal class PageAvailableEventArgs : EventArgs
 	{
+		public PageAvailableEventArgs(int pageNumber, bool lastPage, Exception error) : this(null, pageNumber, lastPage, error) { }
+
 		public PageAvailableEventArgs(Page page, int pageNumber, bool lastPage, Exception error)
 		{
 			this.Page = page;
@@ -128,6 +130,7 @@ namespace Infragistics.Reports.Engine
 		public EngineException(string message, Exception innerException) : base(message, innerException) { }
 
 		public IEnumerable<EngineError> Errors { get { return _errors; } }
+		public string Detail { get; set; }
 
 		public void AddError(EngineError error) { _errors.Add(error); }
 		public void AddError(string message) { _errors.Add(new EngineError(message)); }
@@ -220,6 +223,11 @@ namespace Infragistics.Reports.Client
 		public double Width { get; set; }
 		public double Height { get; set; }
 		public bool IsLandscape { get; set; }
+		public double LeftMargin { get; set; }
+		public double TopMargin { get; set; }
+		public double RightMargin { get; set; }
+		public double BottomMargin { get; set; }
+		public bool IsMirrored { get; set; }
 
 		public double OrientedWidth { get { return this.IsLandscape ? this.Height : this.Width; } }
 		public double OrientedHeight { get { return this.IsLandscape ? this.Width : this.Height; } }
@@ -240,5 +248,9 @@ namespace Infragistics.Reports.Client
 	{
 		public string Definition { get; set; }
 		public Uri Uri { get; set; }
+
+		[NonSerialized]
+		private Report _report;
+		internal Report Report { get { return _report; } set { _report = value; } }
 	}
 }

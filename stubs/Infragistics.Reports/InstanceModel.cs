@@ -1,7 +1,9 @@
 // Stands in for the processed (instance) model types that no file of the first commit holds (Page,
 // Section, Table, TableRecord, TableRecordField); written from their callers in the processors,
-// measurers and paginators. They follow the existing instance items (Label, Image) on ReportItem.
+// measurers, paginators and the viewer's bindings. They follow the existing instance items (Label,
+// Image) on ReportItem.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Infragistics.Reports.Instance
 {
@@ -111,11 +113,29 @@ namespace Infragistics.Reports.Instance
 		public int ColumnsCount { get; set; }
 		public Thickness BorderThickness { get; set; }
 		public Measure GridLinesThickness { get; set; }
+		public Color BorderColor { get; set; }
+		public Color GridLinesColor { get; set; }
+
+		/// <summary>The fields of all records, in the order of CellRects.</summary>
+		public IEnumerable<TableRecordField> Fields { get { return this.Records.SelectMany(r => r.Fields); } }
+
+		/// <summary>The place of each field inside the table borders, in pixels, from the column widths and row heights.</summary>
+		public IEnumerable<System.Windows.Rect> CellRects
+		{
+			get
+			{
+				double left = double.IsNaN(this.BorderThickness.Left.Value) ? 0 : this.BorderThickness.Left.InPixels;
+				double top = double.IsNaN(this.BorderThickness.Top.Value) ? 0 : this.BorderThickness.Top.InPixels;
+				return this.Fields.Select(f => new System.Windows.Rect(
+					left + this.ColumnWidths.Take(f.Column).Sum(), top + this.RowHeights.Take(f.Row).Sum(),
+					this.ColumnWidths.Skip(f.Column).Take(f.ColumnSpan).Sum(), this.RowHeights.Skip(f.Row).Take(f.RowSpan).Sum())).ToList();
+			}
+		}
 
 		public override Infragistics.Reports.ReportItem RelatedReportItem { get { return this.RelatedTable; } }
 		public override ReportItem CreateNewEmptyReportItemBasedOn()
 		{
-			return new Table(this.RelatedTable) { ColumnsCount = this.ColumnsCount, BorderThickness = this.BorderThickness, GridLinesThickness = this.GridLinesThickness };
+			return new Table(this.RelatedTable) { ColumnsCount = this.ColumnsCount, BorderThickness = this.BorderThickness, GridLinesThickness = this.GridLinesThickness, BorderColor = this.BorderColor, GridLinesColor = this.GridLinesColor };
 		}
 		public override void Process(IPostProcessor visitor) { visitor.PostProcessReportItem(this); }
 	}

@@ -1,6 +1,6 @@
 // Stands in for the value helpers of the report parameter definition that no file of the first
-// commit holds: converting the text of selected values to the parameter type, normalizing dates and
-// validating the values a caller selected.
+// commit holds: converting the text of selected values (or of a default) to the parameter type,
+// normalizing dates and validating the values a caller selected.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -22,6 +22,15 @@ namespace Infragistics.Reports
 				return null;
 			var converter = TypeDescriptor.GetConverter(dataType ?? typeof(string));
 			return values.Split(ValuesSeparator).Select(v => dataType == null || dataType == typeof(string) ? v : converter.ConvertFromInvariantString(v.Trim())).ToList();
+		}
+
+		/// <summary>A single value converted (invariant culture) to the System type of the short name; the text itself when empty or of another type.</summary>
+		public static object DeserializeValue(string value, string typeName)
+		{
+			Type type = Type.GetType("System." + typeName, false);
+			if (string.IsNullOrEmpty(value) || type == null)
+				return value ?? string.Empty;
+			return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(value);
 		}
 
 		/// <summary>Rewrites the values of date parameters in the invariant round-trip form.</summary>
