@@ -209,11 +209,6 @@ namespace Infragistics.Controls.Reports
 
         internal Func<Page, RenderedObject> RenderForPrinting { get; private set; }
 
-        internal ReportParametersViewModel ParametersViewModel
-        {
-            get { return this._parametersViewModel; }
-        }
-
         internal string CurrentState { get; private set; }
 
         internal string PreviousState { get; private set; }

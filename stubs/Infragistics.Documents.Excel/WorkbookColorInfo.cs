@@ -38,11 +38,6 @@ namespace Infragistics.Documents.Excel
 			get { return _color; }
 		}
 
-		public bool IsAutomatic
-		{
-			get { return _color == null && _themeColorType == null; }
-		}
-
 		public WorkbookThemeColorType? ThemeColorType
 		{
 			get { return _themeColorType; }

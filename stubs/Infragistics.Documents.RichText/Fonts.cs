@@ -57,12 +57,6 @@ namespace Infragistics.Documents.RichText
 			get { return _name; }
 		}
 
-		/// <summary>The theme font, or null for a named font.</summary>
-		public ThemeFontType? ThemeFont
-		{
-			get { return _themeFont; }
-		}
-
 		/// <summary>
 		/// The name of the font to use: the font's own name, or the name of the theme font.
 		/// </summary>

@@ -45,7 +45,6 @@ namespace Infragistics.Models.Data
 		public static string MissingReferenceRefAttribute { get { return "Missing reference ref attribute."; } }
 		public static string NoAvailableMigrationPathFromTo(object arg0, object arg1, object arg2) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "No available migration path from to: {0} {1} {2}", arg0, arg1, arg2); }
 		public static string NoObjectToRead { get { return "No object to read."; } }
-		public static string NoTransactionInProgress { get { return "No transaction in progress."; } }
 		public static string NonDataObjectsCannotBeDefinedInXmlElement(object arg0, object arg1) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "Non data objects cannot be defined in xml element: {0} {1}", arg0, arg1); }
 		public static string NotOwnedByThisTransactionManager { get { return "Not owned by this transaction manager."; } }
 		public static string ObjectAlreadyHasAParent(object arg0) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "Object already has aparent: {0}", arg0); }

@@ -15,9 +15,7 @@ namespace Infragistics.Windows.DockManager
         DockedLeft,
         DockedTop,
         DockedRight,
-        DockedBottom,
-        DockableFloating,
-        FloatingOnly
+        DockedBottom
     }
 
     [ContentProperty("Content")]

@@ -108,16 +108,6 @@ namespace Infragistics.Collections
 				_strongKeyTable = new Dictionary<TKey, object>();
 		}
 
-		public bool HasWeakKeys
-		{
-			get { return _weakKeys; }
-		}
-
-		public bool HasWeakValues
-		{
-			get { return _weakValues; }
-		}
-
 		public TValue this[TKey key]
 		{
 			get

@@ -57,9 +57,6 @@ namespace Infragistics.Windows.Resizing
 		}
 
 		public IResizeHost Host { get; private set; }
-
-		/// <summary>Distance in pixels from an item's edge within which a resize can start.</summary>
-		public double ResizeAreaSpacing { get; set; }
 	}
 
 	/// <summary>

@@ -39,15 +39,6 @@ namespace Infragistics.Shared
 			this.OnResourceCustomizationsChanged();
 		}
 
-		/// <summary>
-		/// Removes every replacement text.
-		/// </summary>
-		public void ResetAllCustomizedStrings()
-		{
-			_customizedStrings.Clear();
-			this.OnResourceCustomizationsChanged();
-		}
-
 		private void OnResourceCustomizationsChanged()
 		{
 			EventHandler handler = this.ResourceCustomizationsChanged;

@@ -79,14 +79,5 @@ namespace Infragistics.Themes
 			lock (_registeredControls)
 				_registeredControls.Add(controlType);
 		}
-
-		/// <summary>
-		/// True when the control type was registered.
-		/// </summary>
-		public static bool IsControlRegistered(Type controlType)
-		{
-			lock (_registeredControls)
-				return _registeredControls.Contains(controlType);
-		}
 	}
 }
