@@ -38,6 +38,38 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void SqlDataProviderBindsTheReportParametersToTheQuery()
+		{
+			// Mono registers its SQLite provider in machine.config, so the provider is found by name.
+			var file = System.IO.Path.GetTempFileName();
+			var connectionString = "Data Source=" + file;
+			var factory = System.Data.Common.DbProviderFactories.GetFactory("Mono.Data.Sqlite");
+			using (var connection = factory.CreateConnection())
+			{
+				connection.ConnectionString = connectionString;
+				connection.Open();
+				var command = connection.CreateCommand();
+				command.CommandText = "CREATE TABLE Orders (Id INTEGER, Customer TEXT); INSERT INTO Orders VALUES (1, 'a'), (2, 'b'), (3, 'c');";
+				command.ExecuteNonQuery();
+			}
+			var source = new SqlDataSource
+			{
+				Name = "Orders",
+				DataProvider = "Mono.Data.Sqlite",
+				ConnectionString = connectionString,
+				Query = new Query { CommandText = "SELECT Id, Customer FROM Orders WHERE Id >= @first AND Customer <> 'x@y' ORDER BY Id" },
+			};
+			source.Parameters.Add(new DataSourceParameter { Name = "first", Type = typeof(int).FullName, Value = "=Parameters.First" });
+
+			var rows = ReportDataProviderFactory.CreateReportDataProvider(source, new Dictionary<string, object> { { "First", 2 } }, null).Execute().Cast<object>().ToList();
+
+			Assert.Equal(new object[] { "b", "c" }, rows.Select(r => r.GetType().GetProperty("Customer").GetValue(r)));
+			var missing = Assert.Throws<Infragistics.Reports.Engine.InternalEngineException>(() => ReportDataProviderFactory.CreateReportDataProvider(source, new Dictionary<string, object>(), null).Execute());
+			Assert.Contains("first", missing.Message);
+			System.IO.File.Delete(file);
+		}
+
+		[Fact]
 		public void LogLevelFiltersLessSevereEvents()
 		{
 			var saved = LogManager.LogLevel;
