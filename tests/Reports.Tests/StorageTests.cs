@@ -7,6 +7,10 @@ using Infragistics.Reports;
 using Infragistics.Reports.Engine;
 using Xunit;
 
+// Building the catalog makes Mono fail type loads, which has crashed the test host when another
+// test loaded the same assembly's types at the same time; the tests of this assembly run one by one.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Reports.Tests
 {
 	public class StorageTests
