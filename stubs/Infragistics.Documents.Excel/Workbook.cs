@@ -21,7 +21,6 @@ namespace Infragistics.Documents.Excel
 			Color.FromRgb( 0x05, 0x63, 0xC1 ), Color.FromRgb( 0x95, 0x4F, 0x72 ),
 		};
 
-		private WorkbookFormat _currentFormat;
 		private readonly WorksheetCollection _worksheets = new WorksheetCollection();
 
 		public Workbook()
@@ -29,14 +28,9 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
+		/// <summary>Saving writes no content, so the format is not kept.</summary>
 		public Workbook( WorkbookFormat format )
 		{
-			_currentFormat = format;
-		}
-
-		public WorkbookFormat CurrentFormat
-		{
-			get { return _currentFormat; }
 		}
 
 		public WorksheetCollection Worksheets
@@ -46,7 +40,6 @@ namespace Infragistics.Documents.Excel
 
 		public void SetCurrentFormat( WorkbookFormat format )
 		{
-			_currentFormat = format;
 		}
 
 		public void Save( string fileName )

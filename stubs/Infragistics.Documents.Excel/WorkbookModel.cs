@@ -310,8 +310,6 @@ namespace Infragistics.Documents.Excel
 
 	public class WorksheetHyperlink
 	{
-		public string TargetAddress { get; set; }
-
 		public bool GetIsVisitedResolved()
 		{
 			return false;

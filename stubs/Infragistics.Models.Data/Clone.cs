@@ -45,7 +45,7 @@ namespace Infragistics.Models.Data.Clone
 			var target = (DataObject)type.CreateInstance();
 			_clones[source] = target;
 
-			var values = new ValueCollector();
+			var values = new DataPropertyValueCollector();
 			source.Write(values);
 			var rules = type.GetMetadata<CloneRuleMetadata>();
 			foreach (var pair in values.Values)
@@ -53,7 +53,9 @@ namespace Infragistics.Models.Data.Clone
 				DataProperty property = pair.Key;
 				if (this.IgnoreProperty(property, rules))
 					continue;
-				this.CopyValue(target, property, pair.Value);
+				// A byte array is copied, so the clone does not share the buffer.
+				var buffer = pair.Value as byte[];
+				this.CopyValue(target, property, buffer == null ? pair.Value : buffer.Clone());
 			}
 
 			var sourceItems = source as IDataCollection;
@@ -100,36 +102,6 @@ namespace Infragistics.Models.Data.Clone
 				var item = source[i] as DataObject;
 				target.Add(item == null ? source[i] : this.CloneObject(item));
 			}
-		}
-
-		private class ValueCollector : IDataPropertyWriter
-		{
-			public readonly List<KeyValuePair<DataProperty, object>> Values = new List<KeyValuePair<DataProperty, object>>();
-
-			private void Add(DataProperty property, object value) { this.Values.Add(new KeyValuePair<DataProperty, object>(property, value)); }
-
-			public void WriteBool(DataProperty property, bool value) { this.Add(property, value); }
-			public void WriteByte(DataProperty property, byte value) { this.Add(property, value); }
-			public void WriteByteArray(DataProperty property, byte[] buffer) { this.Add(property, buffer == null ? null : (byte[])buffer.Clone()); }
-			public void WriteByteArray(DataProperty property, byte[] buffer, int offset, int count)
-			{
-				var part = new byte[count];
-				Array.Copy(buffer, offset, part, 0, count);
-				this.Add(property, part);
-			}
-			public void WriteChar(DataProperty property, char value) { this.Add(property, value); }
-			public void WriteDataObject(DataProperty property, DataObject obj) { this.Add(property, obj); }
-			public void WriteDateTime(DataProperty property, DateTime value) { this.Add(property, value); }
-			public void WriteDecimal(DataProperty property, decimal value) { this.Add(property, value); }
-			public void WriteDouble(DataProperty property, double value) { this.Add(property, value); }
-			public void WriteEnum(DataProperty property, int value, bool flags) { this.Add(property, property.Type.InstanceType.IsEnum ? Enum.ToObject(property.Type.InstanceType, value) : (object)value); }
-			public void WriteFloat(DataProperty property, float value) { this.Add(property, value); }
-			public void WriteGuid(DataProperty property, Guid value) { this.Add(property, value); }
-			public void WriteInt(DataProperty property, int value) { this.Add(property, value); }
-			public void WriteLong(DataProperty property, long value) { this.Add(property, value); }
-			public void WriteObject(DataProperty property, object obj) { this.Add(property, obj); }
-			public void WriteShort(DataProperty property, short value) { this.Add(property, value); }
-			public void WriteString(DataProperty property, string value) { this.Add(property, value); }
 		}
 	}
 }

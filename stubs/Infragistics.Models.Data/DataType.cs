@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Infragistics.Models.Data.Serialization;
 
@@ -255,16 +256,7 @@ namespace Infragistics.Models.Data
 
 		public T GetMetadata<T>() where T : DataObject
 		{
-			if (_metadata != null)
-			{
-				for (int i = 0; i < _metadata.Count; i++)
-				{
-					var item = _metadata[i] as T;
-					if (item != null)
-						return item;
-				}
-			}
-			return null;
+			return _metadata == null ? null : _metadata.OfType<T>().FirstOrDefault();
 		}
 
 		/// <summary>True when this type is the given type or one of its base types.</summary>
@@ -359,16 +351,7 @@ namespace Infragistics.Models.Data
 
 		public T GetMetadata<T>() where T : DataObject
 		{
-			if (_metadata != null)
-			{
-				for (int i = 0; i < _metadata.Count; i++)
-				{
-					var item = _metadata[i] as T;
-					if (item != null)
-						return item;
-				}
-			}
-			return null;
+			return _metadata == null ? null : _metadata.OfType<T>().FirstOrDefault();
 		}
 
 		public override DataType GetDataType()

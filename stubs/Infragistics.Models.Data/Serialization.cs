@@ -34,6 +34,38 @@ namespace Infragistics.Models.Data.Serialization
 		void WriteString(DataProperty property, string value);
 	}
 
+	/// <summary>Collects the values a data object writes, in the order it writes them.</summary>
+	internal class DataPropertyValueCollector : IDataPropertyWriter
+	{
+		public readonly List<KeyValuePair<DataProperty, object>> Values = new List<KeyValuePair<DataProperty, object>>();
+
+		/// <summary>Keeps every value; a collector that keeps only some overrides it.</summary>
+		protected virtual void Add(DataProperty property, object value) { this.Values.Add(new KeyValuePair<DataProperty, object>(property, value)); }
+
+		public void WriteBool(DataProperty property, bool value) { this.Add(property, value); }
+		public void WriteByte(DataProperty property, byte value) { this.Add(property, value); }
+		public void WriteByteArray(DataProperty property, byte[] buffer) { this.Add(property, buffer); }
+		public void WriteByteArray(DataProperty property, byte[] buffer, int offset, int count)
+		{
+			var part = new byte[count];
+			Array.Copy(buffer, offset, part, 0, count);
+			this.Add(property, part);
+		}
+		public void WriteChar(DataProperty property, char value) { this.Add(property, value); }
+		public void WriteDataObject(DataProperty property, DataObject obj) { this.Add(property, obj); }
+		public void WriteDateTime(DataProperty property, DateTime value) { this.Add(property, value); }
+		public void WriteDecimal(DataProperty property, decimal value) { this.Add(property, value); }
+		public void WriteDouble(DataProperty property, double value) { this.Add(property, value); }
+		public void WriteEnum(DataProperty property, int value, bool flags) { this.Add(property, property.Type.InstanceType.IsEnum ? Enum.ToObject(property.Type.InstanceType, value) : (object)value); }
+		public void WriteFloat(DataProperty property, float value) { this.Add(property, value); }
+		public void WriteGuid(DataProperty property, Guid value) { this.Add(property, value); }
+		public void WriteInt(DataProperty property, int value) { this.Add(property, value); }
+		public void WriteLong(DataProperty property, long value) { this.Add(property, value); }
+		public void WriteObject(DataProperty property, object obj) { this.Add(property, obj); }
+		public void WriteShort(DataProperty property, short value) { this.Add(property, value); }
+		public void WriteString(DataProperty property, string value) { this.Add(property, value); }
+	}
+
 	/// <summary>Turns values of a data type into text and back.</summary>
 	public abstract class DataSerializer
 	{
@@ -187,12 +219,11 @@ namespace Infragistics.Models.Data.Serialization
 			new ObjectWriter(xmlWriter, settings).WriteElement(obj);
 		}
 
-		private class ObjectWriter : IDataPropertyWriter
+		private class ObjectWriter
 		{
 			private readonly XmlWriter _writer;
 			private readonly DataXmlWriterSettings _settings;
 			private readonly string _formatNamespace;
-			private List<KeyValuePair<DataProperty, object>> _values;
 
 			public ObjectWriter(XmlWriter writer, DataXmlWriterSettings settings)
 			{
@@ -217,11 +248,9 @@ namespace Infragistics.Models.Data.Serialization
 
 				// Values are collected first: simple values become attributes, which have to be
 				// written before any child element.
-				var saved = _values;
-				_values = new List<KeyValuePair<DataProperty, object>>();
-				obj.Write(this);
-				var values = _values;
-				_values = saved;
+				var persisted = new PersistedValues();
+				obj.Write(persisted);
+				var values = persisted.Values;
 
 				var elements = new List<KeyValuePair<DataProperty, object>>();
 				foreach (var pair in values)
@@ -321,47 +350,24 @@ namespace Infragistics.Models.Data.Serialization
 				return sb.ToString();
 			}
 
-			#region IDataPropertyWriter
-
-			private void Add(DataProperty property, object value)
+			/// <summary>The values that are written: persisted, visible, not default and not empty.</summary>
+			private class PersistedValues : DataPropertyValueCollector
 			{
-				if (property == null || !property.IsPersistent || property.IsHidden || property == DataId.UuidExtensionProperty)
-					return;
-				if (value == null || Equals(value, property.DefaultValue))
-					return;
-				var collection = value as IDataCollection;
-				if (collection != null && collection.Count == 0)
-					return;
-				var array = value as Array;
-				if (array != null && !(value is byte[]) && array.Length == 0)
-					return;
-				_values.Add(new KeyValuePair<DataProperty, object>(property, value));
+				protected override void Add(DataProperty property, object value)
+				{
+					if (property == null || !property.IsPersistent || property.IsHidden || property == DataId.UuidExtensionProperty)
+						return;
+					if (value == null || Equals(value, property.DefaultValue))
+						return;
+					var collection = value as IDataCollection;
+					if (collection != null && collection.Count == 0)
+						return;
+					var array = value as Array;
+					if (array != null && !(value is byte[]) && array.Length == 0)
+						return;
+					base.Add(property, value);
+				}
 			}
-
-			public void WriteBool(DataProperty property, bool value) { this.Add(property, value); }
-			public void WriteByte(DataProperty property, byte value) { this.Add(property, value); }
-			public void WriteByteArray(DataProperty property, byte[] buffer) { this.Add(property, buffer); }
-			public void WriteByteArray(DataProperty property, byte[] buffer, int offset, int count)
-			{
-				var part = new byte[count];
-				Array.Copy(buffer, offset, part, 0, count);
-				this.Add(property, part);
-			}
-			public void WriteChar(DataProperty property, char value) { this.Add(property, value); }
-			public void WriteDataObject(DataProperty property, DataObject obj) { this.Add(property, obj); }
-			public void WriteDateTime(DataProperty property, DateTime value) { this.Add(property, value); }
-			public void WriteDecimal(DataProperty property, decimal value) { this.Add(property, value); }
-			public void WriteDouble(DataProperty property, double value) { this.Add(property, value); }
-			public void WriteEnum(DataProperty property, int value, bool flags) { this.Add(property, property.Type.InstanceType.IsEnum ? Enum.ToObject(property.Type.InstanceType, value) : (object)value); }
-			public void WriteFloat(DataProperty property, float value) { this.Add(property, value); }
-			public void WriteGuid(DataProperty property, Guid value) { this.Add(property, value); }
-			public void WriteInt(DataProperty property, int value) { this.Add(property, value); }
-			public void WriteLong(DataProperty property, long value) { this.Add(property, value); }
-			public void WriteObject(DataProperty property, object obj) { this.Add(property, obj); }
-			public void WriteShort(DataProperty property, short value) { this.Add(property, value); }
-			public void WriteString(DataProperty property, string value) { this.Add(property, value); }
-
-			#endregion // IDataPropertyWriter
 		}
 	}
 }

@@ -275,51 +275,34 @@ namespace Infragistics.Models.Data.Transactions
 			var seen = new HashSet<DataObject>();
 			var pending = new Stack<DataObject>();
 			pending.Push(root);
-			var collector = new ChildCollector();
 			while (pending.Count > 0)
 			{
 				var obj = pending.Pop();
 				if (!seen.Add(obj))
 					continue;
 				result.Add(obj);
-				collector.Children.Clear();
-				obj.Write(collector);
+				// Children are the objects its own (not parent, not calculated) properties hold.
+				var values = new DataPropertyValueCollector();
+				obj.Write(values);
+				var children = new List<DataObject>();
+				foreach (var pair in values.Values)
+				{
+					if (pair.Value is DataObject && !pair.Key.IsParent && !pair.Key.IsCalculated)
+						children.Add((DataObject)pair.Value);
+				}
 				var collection = obj as IList;
 				if (collection != null && obj is IDataCollection)
 				{
 					foreach (var item in collection)
 					{
 						if (item is DataObject)
-							collector.Children.Add((DataObject)item);
+							children.Add((DataObject)item);
 					}
 				}
-				foreach (var child in collector.Children)
+				foreach (var child in children)
 					pending.Push(child);
 			}
 			return result;
-		}
-
-		private class ChildCollector : IDataPropertyWriter
-		{
-			public readonly List<DataObject> Children = new List<DataObject>();
-
-			public void WriteBool(DataProperty property, bool value) { }
-			public void WriteByte(DataProperty property, byte value) { }
-			public void WriteByteArray(DataProperty property, byte[] buffer) { }
-			public void WriteByteArray(DataProperty property, byte[] buffer, int offset, int count) { }
-			public void WriteChar(DataProperty property, char value) { }
-			public void WriteDataObject(DataProperty property, DataObject obj) { if (obj != null && !property.IsParent && !property.IsCalculated) this.Children.Add(obj); }
-			public void WriteDateTime(DataProperty property, DateTime value) { }
-			public void WriteDecimal(DataProperty property, decimal value) { }
-			public void WriteDouble(DataProperty property, double value) { }
-			public void WriteEnum(DataProperty property, int value, bool flags) { }
-			public void WriteFloat(DataProperty property, float value) { }
-			public void WriteGuid(DataProperty property, Guid value) { }
-			public void WriteInt(DataProperty property, int value) { }
-			public void WriteLong(DataProperty property, long value) { }
-			public void WriteObject(DataProperty property, object obj) { this.WriteDataObject(property, obj as DataObject); }
-			public void WriteShort(DataProperty property, short value) { }
-			public void WriteString(DataProperty property, string value) { }
 		}
 	}
 

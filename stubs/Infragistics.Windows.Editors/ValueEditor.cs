@@ -401,20 +401,9 @@ namespace Infragistics.Windows.Editors
 			if (type == typeof(decimal))
 				return typeof(XamCurrencyEditor);
 
-			switch (Type.GetTypeCode(type))
-			{
-				case TypeCode.Byte:
-				case TypeCode.SByte:
-				case TypeCode.Int16:
-				case TypeCode.UInt16:
-				case TypeCode.Int32:
-				case TypeCode.UInt32:
-				case TypeCode.Int64:
-				case TypeCode.UInt64:
-				case TypeCode.Single:
-				case TypeCode.Double:
-					return typeof(XamNumericEditor);
-			}
+			// Decimal is taken above; an enum is not numeric here, so it gets the combo editor.
+			if (Infragistics.Windows.Utilities.IsNumericType(type))
+				return typeof(XamNumericEditor);
 
 			if (type.IsEnum || (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string)))
 				return typeof(XamComboEditor);
