@@ -1362,22 +1362,34 @@ namespace Infragistics.Controls.Grids
 
         private bool PageUpActivateCellInRowRange(int indexOfFirst, int indexOfLast)
         {
+            return ActivateCellInRowRange(indexOfFirst, indexOfLast, false);
+        }
+
+        private bool PageDownActivateCellInRowRange(int indexOfFirst, int indexOfLast)
+        {
+            return ActivateCellInRowRange(indexOfFirst, indexOfLast, true);
+        }
+
+        // Page up searches the range from its first row and aligns the target cell to the top;
+        // page down searches from its last row and aligns it to the bottom.
+        private bool ActivateCellInRowRange(int indexOfFirst, int indexOfLast, bool fromLast)
+        {
             Row rowToActivie = null;
             bool fSameColumn = false;
 			bool currentActiveCellIsInBellowCurrentViewport = false;
 
             // finds the row to activate
-            int i = indexOfFirst;
+            int i = fromLast ? indexOfLast : indexOfFirst;
             CellBase activeCell = this.ActiveCell;
 			RowBase row = null;
 
             if (activeCell != null) 
                 row = activeCell.Row;
             
-            // With an active cell, the first row in range with the same column layout and row type
-            // is taken. With no active cell, the first row is taken even if it is not a Row, so it
+            // With an active cell, the first row met with the same column layout and row type
+            // is taken. With no active cell, the first row met is taken even if it is not a Row, so it
             // can be null and the search continues.
-            while (rowToActivie == null && i <= indexOfLast)
+            while (rowToActivie == null && i >= indexOfFirst && i <= indexOfLast)
             {
                 Row currRow = this.InternalRows[i] as Row;
 
@@ -1396,15 +1408,15 @@ namespace Infragistics.Controls.Grids
                     rowToActivie = currRow;
                 }
 
-                i++;
+                i += fromLast ? -1 : 1;
             }
 
-            // An active row in the same layout as the top visible row means the move stays within
-            // this layout, so no alignment is forced; otherwise the target cell is aligned to the
-            // top.
+            // An active row in the same layout as the row the search starts from means the move stays
+            // within this layout, so no alignment is forced; otherwise the target cell is aligned to
+            // that edge (top for page up, bottom for page down).
             if (row != null)
             {
-                RowBase firstRow = this.InternalRows[indexOfFirst];
+                RowBase firstRow = this.InternalRows[fromLast ? indexOfLast : indexOfFirst];
 
                 if (firstRow != null && row.ColumnLayout == firstRow.ColumnLayout)
                     currentActiveCellIsInBellowCurrentViewport = true;
@@ -1427,7 +1439,7 @@ namespace Infragistics.Controls.Grids
 
                     if (cellToActivate != activeCell) 
                     {
-                        SetActiveCell(cellToActivate, currentActiveCellIsInBellowCurrentViewport ? CellAlignment.NotSet : CellAlignment.Top, InvokeAction.Keyboard);
+                        SetActiveCell(cellToActivate, currentActiveCellIsInBellowCurrentViewport ? CellAlignment.NotSet : (fromLast ? CellAlignment.Bottom : CellAlignment.Top), InvokeAction.Keyboard);
                         return true;
                     }
                 }
@@ -1438,7 +1450,7 @@ namespace Infragistics.Controls.Grids
 
                     if (cellToActivate != activeCell)
                     {
-                        SetActiveCell(cellToActivate, CellAlignment.Top, InvokeAction.Keyboard);
+                        SetActiveCell(cellToActivate, fromLast ? CellAlignment.Bottom : CellAlignment.Top, InvokeAction.Keyboard);
                         return true;
                     }
                 }
@@ -1454,85 +1466,6 @@ namespace Infragistics.Controls.Grids
             int firstChildRowIndex = this.InternalRows.IndexOf(this.Panel.VisibleRows[0]);
 
             PageDownActivateCellInRowRange(firstChildRowIndex, lastChildRowIndex);
-        }
-
-        private bool PageDownActivateCellInRowRange(int indexOfFirst, int indexOfLast)
-        {
-            Row rowToActivie = null;
-            bool fSameColumn = false;
-			bool currentActiveCellIsAboveCurrentViewport = false;
-
-            // finds the row to activate, searching up from the bottom of the range
-            int i = indexOfLast;
-            CellBase activeCell = this.ActiveCell;
-			RowBase row = null;
-
-            if (activeCell != null) 
-                row = activeCell.Row;
-            
-            while (rowToActivie == null && i >= indexOfFirst)
-            {
-                Row currRow = this.InternalRows[i] as Row;
-
-                // try to get a row of the same type as the active cell's row
-                if ( activeCell != null )
-                {
-					if (currRow != null && row != null && currRow.ColumnLayout != null && currRow.ColumnLayout == row.ColumnLayout && currRow.RowType == row.RowType)
-                    {
-                        rowToActivie = currRow;
-                        fSameColumn = true;
-                        break;
-                    }
-                }
-                else
-                {
-                    rowToActivie = currRow;
-                }
-
-                i--;
-            }
-
-            if (row != null)
-            {
-                RowBase lastRow = this.InternalRows[indexOfLast];
-
-                if (lastRow != null && row.ColumnLayout == lastRow.ColumnLayout)
-                    currentActiveCellIsAboveCurrentViewport = true;
-            }
-
-            if ( rowToActivie != null )
-            {
-                System.Collections.ObjectModel.Collection<CellBase> rowToActivateCells = 
-                    rowToActivie.VisibleCells;
-
-                CellBase cellToActivate = null;
-
-                // try to find a corresponding cell in the same column as the cell
-                // that had previously been activated
-                if (fSameColumn )
-                {
-                    cellToActivate = rowToActivie.Cells[activeCell.Column];
-
-                    if (cellToActivate != activeCell) 
-                    {
-                        SetActiveCell(cellToActivate, currentActiveCellIsAboveCurrentViewport ? CellAlignment.NotSet : CellAlignment.Bottom, InvokeAction.Keyboard);
-                        return true;
-                    }
-                }
-                // otherwise activate the first cell in that row
-                else if (rowToActivateCells.Count > 0)
-                {
-                    cellToActivate = rowToActivateCells[0];
-
-                    if (cellToActivate != activeCell)
-                    {
-                        SetActiveCell(cellToActivate, CellAlignment.Bottom, InvokeAction.Keyboard);
-                        return true;
-                    }
-                }
-            }
-
-            return false;
         }
         #endregion //PageUpCallback
     }
