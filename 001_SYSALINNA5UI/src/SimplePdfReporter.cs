@@ -445,7 +445,7 @@ namespace SYSALIN.NA5.UI
                 int MediumCount = (from p in ris where p.GetText("risk_factor") == "Medium" select p).Count();
                 int LowCount = (from p in ris where p.GetText("risk_factor") == "Low" select p).Count();
                 int NoneCount = (from p in ris where p.GetText("risk_factor") == "None" select p).Count();
-                BaseColor badColor = ((criticalCount > 0) || (HighCount)>0) ? new BaseColor(255, 0, 0) : new BaseColor(0, 255, 0);
+                BaseColor badColor = ((criticalCount > 0) || (HighCount)>0) ? new BaseColor(0, 255, 0) : new BaseColor(255, 0, 0);
 
                 userTable.AddCell(createCell(ris.Key, false, 1, null));
                 if (ris.Count() > 0)

@@ -49,7 +49,9 @@ namespace SYSALIN.Toolkit.ProcessUpdate
                     // Waits until the running application exits so its files are no longer locked.
                     // If it has already exited, GetProcessById throws, the failure is logged, and
                     // the copy goes ahead anyway.
-                    Process.GetProcessById(id).WaitForExit();
+                    // WaitForExit returns at once under Mono for a process that Mono did not start.
+                    Process process = Process.GetProcessById(id);
+                    while (!process.HasExited) System.Threading.Thread.Sleep(100);
                 }
                 catch (Exception ex)
                 {

@@ -16,7 +16,7 @@ namespace NA5Server
     /// are repeated &lt;_xml_wrapper_for_array_&gt; elements; 400 carries an XML error, 401 a
     /// refused login. Logins use Basic authentication with the password's hash as the client
     /// writes it (SHA-256, lower-case hex bytes without zero padding). Scans do not run: a started
-    /// scan turns "finished" with the sample report after ScanSeconds.
+    /// scan turns "finished" after ScanSeconds with a report on its target addresses.
     /// </summary>
     public sealed class Server : IDisposable
     {
@@ -239,8 +239,9 @@ namespace NA5Server
             string id = NewId("sc");
             var scan = new XElement("scan", new XElement("_id", id), new XElement("session", (string)session.Element("_id")), new XElement("state", "running"),
                 new XElement("started", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), new XElement("finished"),
-                new XElement("hosts", session.Elements("ip_ranges").Elements("ip_range").Where(p => (string)p.Element("use") != "exclude")
-                    .Select(p => new XElement("host", new XElement("ip", (string)p.Element("value")), new XElement("state", "up")))),
+                new XElement("hosts", session.Elements("ip_ranges").Elements("ip_range").Where(p => (string)p.Element("use") != "exclude").SelectMany(Addresses)
+                    .Except(session.Elements("ip_ranges").Elements("ip_range").Where(p => (string)p.Element("use") == "exclude").SelectMany(Addresses))
+                    .Select(p => new XElement("host", new XElement("ip", p), new XElement("state", "up")))),
                 new XElement("errors"));
             _scans.Add(scan);
             Changed(id);
@@ -266,7 +267,7 @@ namespace NA5Server
                 if (scan.Element("reports") == null)
                 {
                     string reportId = NewId("r");
-                    _reports[reportId] = SampleReport(reportId);
+                    _reports[reportId] = Report(reportId, (string)Find(_sessions, (string)scan.Element("session")).Element("name"), scan.Elements("hosts").Elements("host").Select(p => (string)p.Element("ip")));
                     scan.Add(new XElement("reports", new XElement("report", new XElement("_id", reportId), new XElement("type", "nessus"))));
                 }
                 Changed((string)scan.Element("_id"));
@@ -360,7 +361,7 @@ namespace NA5Server
                 new XElement("ip_ranges",
                     new XElement("ip_range", new XElement("value", "10.0.0.1-10.0.0.3"), new XElement("use", "include"), new XElement("from", "10.0.0.1"), new XElement("to", "10.0.0.3")),
                     new XElement("ip_range", new XElement("value", "10.0.0.2"), new XElement("use", "exclude"), new XElement("from", "10.0.0.2"), new XElement("to", "10.0.0.2")))));
-            _reports["r1"] = SampleReport("r1");
+            _reports["r1"] = Report("r1", "Lab network", new[] { "10.0.0.1", "10.0.0.3" });
             _scans.Add(new XElement("scan", new XElement("_id", "sc1"), new XElement("session", "s1"), new XElement("state", "finished"),
                 new XElement("started", "2016-05-02 10:00:00"), new XElement("finished", "2016-05-02 10:20:00"),
                 new XElement("hosts", new XElement("host", new XElement("ip", "10.0.0.1"), new XElement("state", "up")), new XElement("host", new XElement("ip", "10.0.0.3"), new XElement("state", "up"))),
@@ -393,7 +394,20 @@ namespace NA5Server
                 new XElement("policies", new XElement("policy", new XElement("type", "nessus"), new XElement("data", new XElement("NessusClientData_v2", Policy())))));
         }
 
-        private static XElement SampleReport(string id)
+        /// <summary>The addresses of a target range: from to to where the client gave them, else its value (a name).</summary>
+        private static IEnumerable<string> Addresses(XElement range)
+        {
+            IPAddress from, to;
+            if (!IPAddress.TryParse((string)range.Element("from") ?? "", out from) || !IPAddress.TryParse((string)range.Element("to") ?? "", out to))
+                return new[] { (string)range.Element("value") };
+            Func<IPAddress, uint> number = p => p.GetAddressBytes().Aggregate(0u, (n, b) => n << 8 | b);
+            uint first = number(from), last = number(to);
+            return Enumerable.Range(0, (int)(last - first + 1)).Select(i => first + (uint)i)
+                .Select(n => string.Join(".", new[] { n >> 24, n >> 16 & 255, n >> 8 & 255, n & 255 }));
+        }
+
+        /// <summary>A report with one host per scanned address; the hosts take the two sets of findings in turn.</summary>
+        private static XElement Report(string id, string name, IEnumerable<string> addresses)
         {
             Func<string, string, string, string, string, XElement> item = (port, protocol, pluginId, severity, output) =>
             {
@@ -406,9 +420,10 @@ namespace NA5Server
             };
             Func<string, XElement[], XElement> host = (ip, items) => new XElement("ReportHost", new XAttribute("name", ip),
                 new XElement("HostProperties", new XElement("tag", new XAttribute("name", "host-ip"), ip)), items);
-            return new XElement("report", new XElement("_id", id), new XElement("type", "nessus"), Policy(), new XElement("Report", new XAttribute("name", "Lab network"),
-                host("10.0.0.1", new[] { item("0", "tcp", "10180", "0", "The host is up."), item("22", "tcp", "10267", "0", "SSH-2.0-OpenSSH_7.2"), item("443", "tcp", "42873", "3", "RC4") }),
-                host("10.0.0.3", new[] { item("80", "tcp", "57608", "4", "Server: Apache/2.2.3"), item("80", "tcp", "26928", "2", "MD5") })));
+            return new XElement("report", new XElement("_id", id), new XElement("type", "nessus"), Policy(), new XElement("Report", new XAttribute("name", name),
+                addresses.Select((ip, i) => host(ip, i % 2 == 0
+                    ? new[] { item("0", "tcp", "10180", "0", "The host is up."), item("22", "tcp", "10267", "0", "SSH-2.0-OpenSSH_7.2"), item("443", "tcp", "42873", "3", "RC4") }
+                    : new[] { item("80", "tcp", "57608", "4", "Server: Apache/2.2.3"), item("80", "tcp", "26928", "2", "MD5") }))));
         }
     }
 }

@@ -49,6 +49,34 @@ namespace NA5.Tests
         }
 
         [Fact]
+        public void AFinishedScanReportsOnTheSessionsOwnTargets()
+        {
+            var sessions = new SessionsVM();
+            sessions.Init();
+            try
+            {
+                ServerFixture.Run(sessions.NewSessionCommand);
+                sessions.SelectedSessionNode.SetText("basic/parameter_id", "p1");
+                // The ranges as the Targets tab writes them (its include command shows WPF message boxes).
+                sessions.SelectedSessionNode.SelectSingleNode("basic/ip_ranges").InnerXml =
+                    "<ip_range><value>10.0.0.20-10.0.0.22</value><use>include</use><from>10.0.0.20</from><to>10.0.0.22</to></ip_range>" +
+                    "<ip_range><value>10.0.0.21</value><use>exclude</use><from>10.0.0.21</from><to>10.0.0.21</to></ip_range>";
+
+                NA5Server.Server.ScanSeconds = 0;
+                ServerFixture.Run(sessions.StartScanCommand);
+
+                Assert.Equal(new[] { "10.0.0.20", "10.0.0.22" },
+                    sessions.SelectedScanNode.SelectNodes("reports/report/Report/ReportHost/@name").Cast<XmlNode>().Select(p => p.Value));
+                ServerFixture.Run(sessions.DeleteSessionCommand);
+            }
+            finally
+            {
+                NA5Server.Server.ScanSeconds = 60;
+                sessions.StopRefresher();
+            }
+        }
+
+        [Fact]
         public void ANewSessionIsCreatedOnTheServerAndDeleted()
         {
             var sessions = new SessionsVM();

@@ -56,6 +56,25 @@ namespace ProcessUpdate.Tests
         }
 
         [Fact]
+        public void CopiesOnlyAfterTheGivenProcessEnds()
+        {
+            string source = Path.Combine(_root, "src");
+            string target = Path.Combine(_root, "dst");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "a");
+            // The shell starts the waited-for process, so the runtime did not start it; the shell reaps it.
+            var shell = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/bin/sh", "-c \"sleep 2 & echo $!; wait\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            string pid = shell.StandardOutput.ReadLine();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+
+            RunMain(source, target, "", pid);
+
+            Assert.True(watch.Elapsed.TotalSeconds > 1.5, watch.Elapsed.ToString());
+            Assert.True(shell.WaitForExit(1000));
+            Assert.Equal("a", File.ReadAllText(Path.Combine(target, "a.txt")));
+        }
+
+        [Fact]
         public void WrongArgumentCountLogsAndCopiesNothing()
         {
             string source = Path.Combine(_root, "src");
