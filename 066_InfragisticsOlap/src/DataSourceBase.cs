@@ -1686,13 +1686,13 @@ namespace Infragistics.Olap
             if (initialValue != null)
             {
                 // The markup holds comma-separated measures. Each is matched by UniqueName first
-                // and then by Name, and unknown names are skipped.
+                // and then by Name, bracketed ("[Name]") or not, and unknown names are skipped.
                 string[] measureNames = initialValue.Split(',');
                 foreach (string measureUniqueName in measureNames)
                 {
                     IMeasure measure = Cube.Measures.Where(m => m.UniqueName == measureUniqueName.Trim()).FirstOrDefault();
                     if (measure == null)
-                        measure = Cube.Measures.Where(m => m.Name == measureUniqueName.Trim()).FirstOrDefault();
+                        measure = Cube.Measures.Where(m => m.Name == measureUniqueName.Trim().TrimStart('[').TrimEnd(']')).FirstOrDefault();
                     if (measure != null)
                     {
                         HasInitializationData = true;

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Windows;
 using DynamicMeasuresInPivotGrid;
-using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.FlatData;
 using Xunit;
@@ -9,17 +10,15 @@ using Xunit;
 namespace Olap.Tests
 {
     /// <summary>
-    /// The dynamic measures of program 054: a measure declared in the cube metadata and read from
-    /// the members of the program's DynamicObject rows. (The program's own MyDataSource sets its
-    /// items through a dependency property whose change callback Mono's WindowsBase never calls,
-    /// so the source is put together here in the order that works on Mono.)
+    /// The dynamic measures of program 054, through its own MyDataSource: a measure declared in the
+    /// cube metadata and read from the members of the program's DynamicObject rows.
     /// </summary>
     public class DynamicMeasuresTests
     {
         [Fact]
         public void AMeasureDeclaredInMetadataIsReadFromTheDynamicMembers()
         {
-            var dataSource = new FlatDataSource
+            var dataSource = new MyDataSource
             {
                 ItemsSource = new[]
                 {
@@ -33,16 +32,17 @@ namespace Olap.Tests
                         UsualMeasure = 9876,
                         SomeDate = DateTime.Today
                     }
-                },
-                DimensionsGenerationMode = DimensionsGenerationMode.Mixed
+                }
             };
-            var cube = new CubeMetadata { DisplayName = "My model", DataTypeFullName = "DynamicMeasuresInPivotGrid.MyViewModel" };
-            cube.DimensionSettings.Add(new DimensionMetadata { DimensionType = DimensionType.Measure, SourcePropertyName = "measure2" });
-            dataSource.CubesSettings.Add(cube);
-            dataSource.Cube = DataSourceBase.GenerateInitialCube("MyViewModel");
-            dataSource.Measures = DataSourceBase.GenerateInitialItems("measure2");
+            // Mono's WindowsBase stores a dependency property's value without calling its change
+            // callback; this makes the call WPF makes.
+            var settings = (FlatDataConnectionSettings)dataSource.ConnectionSettings;
+            typeof(DependencyObject).GetMethod("OnPropertyChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(settings,
+                new object[] { new DependencyPropertyChangedEventArgs(FlatDataConnectionSettings.ItemsSourceProperty, null, settings.ItemsSource) });
 
-            IResult result = FlatDataPivotTests.Run(dataSource);
+            Assert.Equal(9876m, FlatDataPivotTests.Run(dataSource).Cells[0, 0].Value);
+            IResult result = FlatDataPivotTests.Run(dataSource,
+                () => dataSource.Measures[0] = dataSource.CreateMeasureViewModel(dataSource.Cube.Measures["measure2"]));
 
             Assert.Equal(2345m, result.Cells[0, 0].Value);
         }

@@ -9,32 +9,20 @@ namespace Olap.Tests
 {
     public class FilterableMeasureViewModelTests
     {
-        /// <summary>
-        /// A flat-data source that keeps filter expressions, as a filtering view model needs.
-        /// </summary>
-        private class FilterableDataSource : FlatDataSource, ISupportFilters
-        {
-            public IEnumerable<ValueFilterCondition> SupportedValueConditions
-            {
-                get { return new[] { ValueFilterCondition.GreaterThan, ValueFilterCondition.LessThan }; }
-            }
-
-            public IEnumerable<TopValueFilterCondition> SupportedTopValueConditions
-            {
-                get { return new[] { TopValueFilterCondition.Top }; }
-            }
-
-            public IEnumerable<IFilterExpression> FilterExpressions { get; set; }
-        }
-
         [Fact]
-        public void AppliedConditionsComeBackWhenTheFiltersAreRead()
+        public void AppliedConditionsFilterTheRowsAndComeBackWhenTheFiltersAreRead()
         {
-            var dataSource = new FilterableDataSource
+            var dataSource = new FlatDataSource
             {
-                ItemsSource = new List<Sale> { new Sale { City = "Sofia", Product = "A", Amount = 1 } },
+                ItemsSource = new List<Sale>
+                {
+                    new Sale { City = "Sofia", Product = "A", Amount = 3 },
+                    new Sale { City = "Sofia", Product = "B", Amount = 3 },
+                    new Sale { City = "Varna", Product = "A", Amount = 2 },
+                },
                 Cube = DataSourceBase.GenerateInitialCube("Sale"),
                 Rows = DataSourceBase.GenerateInitialItems("[City]"),
+                Columns = DataSourceBase.GenerateInitialItems("[Product]"),
                 Measures = DataSourceBase.GenerateInitialItems("Amount")
             };
             FlatDataPivotTests.Run(dataSource);
@@ -47,12 +35,14 @@ namespace Olap.Tests
             IValueConditionViewModel condition = editor.ValueConditionViewModels.Single();
             condition.SelectedLevel = city;
             condition.SelectedValueFilterCondition.Condition = ValueFilterCondition.GreaterThan;
-            condition.Value = 3;
+            condition.Value = 4;
             editor.FilterByAll = false;
-            editor.ApplyConditions();
+            IResult result = FlatDataPivotTests.Run(dataSource, editor.ApplyConditions);
 
+            // A city's own value decides: Sofia's 6 is above 4 (each of its cells is not), Varna's 2 is not.
+            Assert.Equal(new[] { "Sofia" }, FlatDataPivotTests.RowCaptions(result));
+            Assert.Equal("3", FlatDataPivotTests.Cell(result, "Sofia", "B"));
             var expression = (ValueConditionExpression)dataSource.FilterExpressions.Single();
-            Assert.Equal(ValueFilterCondition.GreaterThan, expression.Condition);
             Assert.Same(city, expression.Level);
             Assert.Equal(LogicalFilterExpressionGroupOperator.Or, ((LogicalFilterExpressionGroup)expression.Group).Operator);
 

@@ -30,13 +30,23 @@ namespace Olap.Tests
             };
         }
 
-        internal static IResult Run(FlatDataSource dataSource)
+        /// <summary>
+        /// Loads the schema (or makes the given change) and waits for the result it builds.
+        /// </summary>
+        internal static IResult Run(FlatDataSource dataSource, Action change = null)
         {
             var done = new ManualResetEventSlim();
-            dataSource.ResultChanged += (s, e) => { if (dataSource.Result != null) done.Set(); };
-            dataSource.LoadSchemaAsync();
+            EventHandler<ResultChangedEventArgs> built = (s, e) => { if (dataSource.Result != null) done.Set(); };
+            dataSource.ResultChanged += built;
+            (change ?? dataSource.LoadSchemaAsync)();
             Assert.True(done.Wait(TimeSpan.FromSeconds(20)), "no result: " + dataSource.Error);
+            dataSource.ResultChanged -= built;
             return dataSource.Result;
+        }
+
+        internal static string[] RowCaptions(IResult result)
+        {
+            return result.RowAxis.Tuples.Select(t => t.Members[0].Caption).ToArray();
         }
 
         internal static string Cell(IResult result, string row, string column)
@@ -50,13 +60,14 @@ namespace Olap.Tests
         [Fact]
         public void PivotsAListBySumOfItsNumericProperty()
         {
+            // Rows, columns and measure named as 071 names them: "[Row]", "[Column]", "[Row]".
             var dataSource = new FlatDataSource
             {
                 ItemsSource = Sales(),
                 Cube = DataSourceBase.GenerateInitialCube("Sale"),
                 Rows = DataSourceBase.GenerateInitialItems("[City]"),
                 Columns = DataSourceBase.GenerateInitialItems("[Product]"),
-                Measures = DataSourceBase.GenerateInitialItems("Amount")
+                Measures = DataSourceBase.GenerateInitialItems("[Amount]")
             };
 
             IResult result = Run(dataSource);
@@ -81,7 +92,73 @@ namespace Olap.Tests
 
             IResult result = Run(dataSource);
 
-            Assert.Equal(new[] { "Sofia", "Varna" }, result.RowAxis.Tuples.Select(t => t.Members[0].Caption));
+            Assert.Equal(new[] { "Sofia", "Varna" }, RowCaptions(result));
+        }
+
+        [Fact]
+        public void AveragesAndCountsDistinctValuesWhenAMeasureIsSetToDoSo()
+        {
+            var dataSource = new FlatDataSource
+            {
+                ItemsSource = Sales().Concat(new[] { new Sale { City = "Varna", Product = "B", Amount = 5 } }).ToList(),
+                Cube = DataSourceBase.GenerateInitialCube("Sale"),
+                Rows = DataSourceBase.GenerateInitialItems("[City]"),
+                Measures = DataSourceBase.GenerateInitialItems("Amount")
+            };
+            Run(dataSource);
+            var amount = (IMeasureViewModel)dataSource.Measures[0];
+
+            IResult average = Run(dataSource, () => { dataSource.SetMeasureAggregator(amount, MeasureAggregator.Average); dataSource.RefreshGrid(); });
+            Assert.Equal(new object[] { 1.5, 17 / 3.0 }, new[] { average.Cells[0, 0].Value, average.Cells[1, 0].Value });
+
+            IResult distinct = Run(dataSource, () => { dataSource.SetMeasureAggregator(amount, MeasureAggregator.DistinctCount); dataSource.RefreshGrid(); });
+            Assert.Equal(new object[] { 2, 2 }, new[] { distinct.Cells[0, 0].Value, distinct.Cells[1, 0].Value });
+        }
+
+        public class Ride
+        {
+            public string RowData { get; set; }
+            public string VehicleType { get; set; }
+            public string VehicleName { get; set; }
+            public int UnitPrice { get; set; }
+        }
+
+        /// <summary>
+        /// 074's data-source lines on records of its kind: the cube settings are given before the
+        /// items, and the initial rows and columns are named "[Dimension].[Hierarchy]".
+        /// </summary>
+        [Fact]
+        public void CubeSettingsGivenBeforeTheItemsShapeTheCubeAndItsInitialLayout()
+        {
+            var list = new List<Ride>
+            {
+                new Ride { RowData = "Los Angeles", VehicleType = "Honda", VehicleName = "CBR 1000R", UnitPrice = 11670 },
+                new Ride { RowData = "Los Angeles", VehicleType = "Honda", VehicleName = "CBR 650F", UnitPrice = 12499 },
+                new Ride { RowData = "Oakland", VehicleType = "Yamaha", VehicleName = "R1", UnitPrice = 15000 },
+            };
+            FlatDataSource flatDataSource = new FlatDataSource { DimensionsGenerationMode = DimensionsGenerationMode.All };
+            CubeMetadata cube = new CubeMetadata();
+            cube.DisplayName = "My Data";
+            cube.DataTypeFullName = typeof(Ride).FullName;
+            DimensionMetadata columnDimension = new DimensionMetadata { SourcePropertyName = "VehicleType", DisplayName = "Vehicle Type" };
+            HierarchyDescriptor columnHierarchy = new HierarchyDescriptor { SourcePropertyName = "VehicleType", HierarchyName = "VehicleType", HierarchyDisplayName = "Vehicle Type" };
+            columnHierarchy.LevelDescriptors.Add(new HierarchyLevelDescriptor { LevelName = "Vehicle Type", LevelExpressionPath = "VehicleType" });
+            columnHierarchy.LevelDescriptors.Add(new HierarchyLevelDescriptor { LevelName = "Vehicle Name", LevelExpressionPath = "VehicleName" });
+            columnDimension.HierarchyDescriptors.Add(columnHierarchy);
+            cube.DimensionSettings.Add(columnDimension);
+            flatDataSource.CubesSettings.Add(cube);
+            flatDataSource.ItemsSource = list;
+            flatDataSource.Cube = DataSourceBase.GenerateInitialCube("Ride");
+            flatDataSource.Columns = DataSourceBase.GenerateInitialItems("[VehicleType].[VehicleType]");
+            flatDataSource.Rows = DataSourceBase.GenerateInitialItems("[RowData].[RowData]");
+            flatDataSource.Measures = DataSourceBase.GenerateInitialItems("UnitPrice");
+
+            IResult result = Run(flatDataSource);
+
+            Assert.Equal("My Data", flatDataSource.Cube.Caption);
+            Assert.Equal(2, ((IFilterViewModel)flatDataSource.Columns.Single()).Hierarchy.Levels.Count);
+            Assert.Equal(new[] { "Los Angeles", "Oakland" }, RowCaptions(result));
+            Assert.Equal("24169", Cell(result, "Los Angeles", "Honda"));
         }
     }
 }

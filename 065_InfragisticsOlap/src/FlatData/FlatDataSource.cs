@@ -1,6 +1,8 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Infragistics.Olap.Data;
@@ -12,7 +14,7 @@ namespace Infragistics.Olap.FlatData
     /// <summary>
     /// Provides a default implementation of the <see cref="IDataSource"/> interface and an easy-to-work-with object model based on <see cref="FlatDataConnectionSettings"/>.
     /// </summary>
-    public class FlatDataSource : DataSourceBase
+    public class FlatDataSource : DataSourceBase, ISupportFilters
     {
         #region Constants
         /// <summary>
@@ -34,6 +36,13 @@ namespace Infragistics.Olap.FlatData
         /// to GenerateResult on every build.
         /// </summary>
         private readonly Dictionary<IMeasureViewModel, MeasureAggregator> _measureOperations = new Dictionary<IMeasureViewModel, MeasureAggregator>();
+
+        /// <summary>
+        /// Cube settings given before there is a provider; they go to the provider, ahead of its own, once it exists.
+        /// </summary>
+        private readonly List<CubeMetadata> _pendingCubesSettings = new List<CubeMetadata>();
+
+        private IEnumerable<IFilterExpression> _filterExpressions;
         #endregion // Fields
 
         #region Ctors
@@ -110,8 +119,38 @@ namespace Infragistics.Olap.FlatData
             get
             {
                 if (FlatDataProvider == null)
-                    return null;
+                    return _pendingCubesSettings;
+                HandOverPendingCubesSettings();
                 return FlatDataProvider.CubesSettings;
+            }
+        }
+
+        /// <summary>
+        /// Gets the value conditions this data source applies: all of them.
+        /// </summary>
+        public IEnumerable<ValueFilterCondition> SupportedValueConditions
+        {
+            get { return (ValueFilterCondition[])Enum.GetValues(typeof(ValueFilterCondition)); }
+        }
+
+        /// <summary>
+        /// Gets the top-value conditions this data source applies: none.
+        /// </summary>
+        public IEnumerable<TopValueFilterCondition> SupportedTopValueConditions
+        {
+            get { return new TopValueFilterCondition[0]; }
+        }
+
+        /// <summary>
+        /// Gets or sets the value conditions on the members of the rows and columns; setting them rebuilds the result.
+        /// </summary>
+        public IEnumerable<IFilterExpression> FilterExpressions
+        {
+            get { return _filterExpressions; }
+            set
+            {
+                _filterExpressions = value;
+                RefreshGrid();
             }
         }
         #endregion // Public
@@ -144,6 +183,7 @@ namespace Infragistics.Olap.FlatData
             {
                 FlatDataProvider.DimensionsGenerationMode = DimensionsGenerationMode;
                 FlatDataProvider.PreserveMembersOrder = PreserveMembersOrder;
+                HandOverPendingCubesSettings();
             }
             base.LoadSchemaAsync();
         }
@@ -225,8 +265,8 @@ namespace Infragistics.Olap.FlatData
         {
             // This runs on the BackgroundWorker thread. The result reaches the caller only through
             // e.Result.
-            e.Result = ((FlatDataModelProvider)DataProvider).GenerateResult(
-                            Measures, Rows, Columns, Filters, Cube, _measureOperations, ParentInFront);
+            e.Result = ApplyValueConditions(((FlatDataModelProvider)DataProvider).GenerateResult(
+                            Measures, Rows, Columns, Filters, Cube, _measureOperations, ParentInFront));
         }
 
         /// <summary>
@@ -249,13 +289,13 @@ namespace Infragistics.Olap.FlatData
                 string fullName = memberPart.Value;
                 Match memberMatch = Regex.Match(fullName, PreLoadedMembersPattern);
 
-                // The comparison with UniqueName is exact and case-sensitive. Paths that match no
-                // hierarchy are skipped without error.
+                // The path names the hierarchy as "[Hierarchy]" or "[Dimension].[Hierarchy]",
+                // exactly and case-sensitively. Paths that match no hierarchy are skipped without error.
                 IHierarchy hierarchy =
                     (from item in Cube.Dimensions
                         from h in item.Hierarchies
                         select new { d = item, h }).
-                        Where(c => c.h.UniqueName == memberMatch.Value)
+                        Where(c => c.h.UniqueName == memberMatch.Value || c.d.UniqueName + "." + c.h.UniqueName == memberMatch.Value)
                         .Select(c => c.h)
                         .FirstOrDefault();
 
@@ -280,6 +320,97 @@ namespace Infragistics.Olap.FlatData
         protected override void OnSchemaLoaded(LoadSchemaCompletedEventArgs e)
         {
             LoadCubesAsync(string.Empty);
+        }
+
+        /// <summary>
+        /// Drops from both axes the tuples whose member at the level of a value condition (or below
+        /// such a member) fails it. The conditions of one group are joined by its operator, the
+        /// groups by And; a tuple with no member at or below a condition's level is not held to it.
+        /// </summary>
+        private Result ApplyValueConditions(Result result)
+        {
+            Dictionary<ValueConditionExpression, Dictionary<string, bool>> verdicts = (FilterExpressions ?? Enumerable.Empty<IFilterExpression>())
+                .OfType<ValueConditionExpression>()
+                .Where(c => c.Measure != null && c.Level != null && c.Value != null)
+                .ToDictionary(c => c, MemberVerdicts);
+            if (verdicts.Count == 0)
+                return result;
+
+            Func<ITuple, bool> keep = tuple => verdicts.GroupBy(v => v.Key.Group).All(group =>
+            {
+                List<bool> held = group.SelectMany(v => v.Value
+                    .Where(m => tuple.Members.Any(member => IsAtOrBelow(member, v.Key.Level, m.Key)))
+                    .Select(m => m.Value)).ToList();
+                LogicalFilterExpressionGroup logical = group.Key as LogicalFilterExpressionGroup;
+                return held.Count == 0 || (logical != null && logical.Operator == LogicalFilterExpressionGroupOperator.Or ? held.Contains(true) : !held.Contains(false));
+            });
+            Func<IResultAxis, List<int>> kept = axis => Enumerable.Range(0, axis.Tuples.Count).Where(i => keep(axis.Tuples[i])).ToList();
+            List<int> rows = kept(result.RowAxis), columns = kept(result.ColumnAxis);
+
+            ICell[,] cells = new ICell[rows.Count, columns.Count];
+            for (int row = 0; row < rows.Count; row++)
+                for (int column = 0; column < columns.Count; column++)
+                    cells[row, column] = result.Cells[rows[row], columns[column]];
+            return new Result(
+                new ResultAxis(rows.Select(i => result.RowAxis.Tuples[i]).ToList().AsReadOnly(), result.RowAxis.MaxDepthAxis),
+                new ResultAxis(columns.Select(i => result.ColumnAxis.Tuples[i]).ToList().AsReadOnly(), result.ColumnAxis.MaxDepthAxis),
+                cells);
+        }
+
+        /// <summary>
+        /// Whether each member of the condition's level, as the rows or columns show it, meets the
+        /// condition: its value is the condition's measure over the records of the filters area.
+        /// </summary>
+        private Dictionary<string, bool> MemberVerdicts(ValueConditionExpression condition)
+        {
+            Dictionary<string, bool> verdicts = new Dictionary<string, bool>();
+            IFilterViewModel axisItem = Rows.Concat(Columns).OfType<IFilterViewModel>()
+                .FirstOrDefault(f => f.Hierarchy != null && f.Hierarchy.UniqueName == condition.Level.ParentHierarchy.UniqueName);
+            if (axisItem == null)
+                return verdicts;
+
+            IMeasureViewModel measure = Measures.OfType<IMeasureViewModel>().FirstOrDefault(m => m.Measure.UniqueName == condition.Measure.UniqueName)
+                ?? CreateMeasureViewModel(condition.Measure);
+            Result values = FlatDataProvider.GenerateResult(new AreaItemsCollection(null) { measure }, new AreaItemsCollection(null) { axisItem },
+                new AreaItemsCollection(null), Filters, Cube, _measureOperations, ParentInFront);
+            for (int row = 0; row < values.RowAxis.Tuples.Count; row++)
+            {
+                IMember member = values.RowAxis.Tuples[row].Members[0];
+                ICell cell = values.Cells[row, 0];
+                if (member.ParentLevel != null && member.LevelDepth == condition.Level.Depth)
+                    verdicts[member.UniqueName] = cell != null && cell.Value != null
+                        && Meets(condition.Condition, Convert.ToDouble(cell.Value, CultureInfo.InvariantCulture).CompareTo(condition.Value.Value));
+            }
+            return verdicts;
+        }
+
+        private static bool IsAtOrBelow(IMember member, ILevel level, string memberUniqueName)
+        {
+            return member.ParentLevel != null && member.ParentLevel.ParentHierarchy.UniqueName == level.ParentHierarchy.UniqueName
+                && (member.UniqueName == memberUniqueName || member.UniqueName.StartsWith(memberUniqueName + ".", StringComparison.Ordinal));
+        }
+
+        private static bool Meets(ValueFilterCondition condition, int comparison)
+        {
+            switch (condition)
+            {
+                case ValueFilterCondition.Equals: return comparison == 0;
+                case ValueFilterCondition.NotEquals: return comparison != 0;
+                case ValueFilterCondition.GreaterThan: return comparison > 0;
+                case ValueFilterCondition.GreaterThanOrEqual: return comparison >= 0;
+                case ValueFilterCondition.LessThan: return comparison < 0;
+                default: return comparison <= 0;
+            }
+        }
+
+        /// <summary>
+        /// Puts the cube settings given before the provider existed first in its list, so they win
+        /// over any the provider made for the same type while it had none.
+        /// </summary>
+        private void HandOverPendingCubesSettings()
+        {
+            FlatDataProvider.CubesSettings.InsertRange(0, _pendingCubesSettings);
+            _pendingCubesSettings.Clear();
         }
 
         /// <summary>
