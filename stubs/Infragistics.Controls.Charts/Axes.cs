@@ -1,9 +1,12 @@
 // Stand-ins for the chart axes and their label/title settings: they keep the values the charts
-// set, scale values linearly between the actual minimum and maximum, and draw nothing.
+// set and draw nothing. A numeric axis' actual range spans its series' values and its reference
+// value (or what is set) and scales linearly; a category axis places its items evenly along its
+// own direction.
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -136,12 +139,20 @@ namespace Infragistics.Controls.Charts
         }
 
         /// <summary>
-        /// Takes the set minimum/maximum as the actual range; true when it changed.
+        /// Takes the set minimum/maximum, or else the range of the reference value and the
+        /// values of the axis' series, as the actual range; true when it changed.
         /// </summary>
         internal bool UpdateRange()
         {
-            double min = double.IsNaN(MinimumValue) ? 0 : MinimumValue;
-            double max = double.IsNaN(MaximumValue) ? Math.Max(min + 1, ActualMaximumValue) : MaximumValue;
+            double dataMin = ReferenceValue;
+            double dataMax = ReferenceValue;
+            foreach (CategorySeries series in Series.OfType<CategorySeries>())
+                series.ExtendRange(ref dataMin, ref dataMax);
+
+            double min = double.IsNaN(MinimumValue) ? dataMin : MinimumValue;
+            double max = double.IsNaN(MaximumValue) ? dataMax : MaximumValue;
+            if (max <= min)
+                max = min + 1;
             bool changed = min != ActualMinimumValue || max != ActualMaximumValue;
             ActualMinimumValue = min;
             ActualMaximumValue = max;
@@ -239,7 +250,7 @@ namespace Infragistics.Controls.Charts
         }
 
         /// <summary>
-        /// Position of category <paramref name="index"/> in the viewport.
+        /// Position of category <paramref name="index"/> in the viewport, along the axis.
         /// </summary>
         internal double GetScaledValue(double index, ScalerParams p)
         {
@@ -247,6 +258,8 @@ namespace Infragistics.Controls.Charts
             double f = index / count;
             if (p.IsInverted)
                 f = 1 - f;
+            if (!IsVertical)
+                return p.ViewportRect.Left + (f - p.WindowRect.Left) / p.WindowRect.Width * p.ViewportRect.Width;
             return p.ViewportRect.Top + (f - p.WindowRect.Top) / p.WindowRect.Height * p.ViewportRect.Height;
         }
 
@@ -263,7 +276,9 @@ namespace Infragistics.Controls.Charts
         internal double GetUnscaledValue(double scaledValue, Rect windowRect, Rect viewportRect, CategoryMode categoryMode)
         {
             int count = Math.Max(1, ItemsCount - (categoryMode == CategoryMode.Mode0 ? 1 : 0));
-            double f = windowRect.Top + (scaledValue - viewportRect.Top) / viewportRect.Height * windowRect.Height;
+            double f = IsVertical
+                ? windowRect.Top + (scaledValue - viewportRect.Top) / viewportRect.Height * windowRect.Height
+                : windowRect.Left + (scaledValue - viewportRect.Left) / viewportRect.Width * windowRect.Width;
             if (IsInverted)
                 f = 1 - f;
             return f * count;

@@ -1,14 +1,19 @@
 // Stand-in for the XamDataChart engine (chart control, series, axes, views, frames and
 // settings): it holds what XAML and the first commit's layers, series and domain charts set and
-// read, shows the chart's series names, and does no plotting.
+// read. The chart hosts its axes and series over one plot area; each layout pass it sets the
+// series' viewports, takes the numeric axes' ranges from the data and renders every series
+// through its own PrepareFrame/RenderFrame (plotted series first tell the annotation layers),
+// and the pointer position over the chart drives the layers. No animation, legend or axis labels.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
@@ -54,16 +59,21 @@ namespace Infragistics.Controls.Charts
     [ContentProperty("Series")]
     public abstract class SeriesViewer : Control, INotifyPropertyChanged
     {
+        private static readonly Brush[] DefaultBrushes =
+        {
+            System.Windows.Media.Brushes.SteelBlue, System.Windows.Media.Brushes.IndianRed, System.Windows.Media.Brushes.SeaGreen,
+            System.Windows.Media.Brushes.DarkOrange, System.Windows.Media.Brushes.MediumPurple, System.Windows.Media.Brushes.Goldenrod,
+        };
+
         private readonly ObservableCollection<Series> _series = new ObservableCollection<Series>();
-        private readonly ItemsControl _presenter = new ItemsControl();
+        private readonly Grid _plotArea = new Grid { Background = System.Windows.Media.Brushes.Transparent };
 
         protected SeriesViewer()
         {
             WindowRect = new Rect(0, 0, 1, 1);
-            _presenter.DisplayMemberPath = "Title";
-            _presenter.ItemsSource = _series;
-            AddVisualChild(_presenter);
-            _series.CollectionChanged += OnSeriesCollectionChanged;
+            AddLogicalChild(_plotArea);
+            AddVisualChild(_plotArea);
+            _series.CollectionChanged += OnPlotElementsChanged;
         }
 
         public ObservableCollection<Series> Series
@@ -96,10 +106,11 @@ namespace Infragistics.Controls.Charts
         }
 
         /// <summary>
-        /// The stand-in renders synchronously, so there is nothing pending to flush.
+        /// Runs the pending layout pass, which renders the series.
         /// </summary>
         public void Flush()
         {
+            UpdateLayout();
         }
 
         public void HideToolTip()
@@ -111,35 +122,155 @@ namespace Infragistics.Controls.Charts
             return new ChartVisualData();
         }
 
-        private void OnSeriesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        /// <summary>
+        /// The brush of the series (or stacked fragment) at <paramref name="index"/> that sets
+        /// none: from Brushes, else from a default palette.
+        /// </summary>
+        internal Brush GetDefaultBrush(int index)
         {
-            if (e.OldItems != null)
-                foreach (Series series in e.OldItems)
-                    series.SeriesViewer = null;
-            if (e.NewItems != null)
-                foreach (Series series in e.NewItems)
-                    series.SeriesViewer = this;
+            if (Brushes != null && Brushes.Count > 0)
+                return ArrayUtil.GetModulus(Brushes, index);
+
+            return ArrayUtil.GetModulus(DefaultBrushes, index);
         }
 
+        /// <summary>
+        /// The elements drawn over the plot area, back to front.
+        /// </summary>
+        internal virtual IEnumerable<UIElement> PlotElements
+        {
+            get { return _series; }
+        }
+
+        /// <summary>
+        /// Puts new plot elements on the plot area (so they inherit the chart's data context and
+        /// reach its names) and takes removed ones off; a series joins after its view is made.
+        /// </summary>
+        internal void OnPlotElementsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            List<UIElement> elements = PlotElements.ToList();
+            for (int i = _plotArea.Children.Count - 1; i >= 0; i--)
+            {
+                UIElement element = _plotArea.Children[i];
+                if (elements.Contains(element))
+                    continue;
+
+                _plotArea.Children.RemoveAt(i);
+                Series series = element as Series;
+                if (series != null)
+                    series.SeriesViewer = null;
+            }
+
+            foreach (UIElement element in elements)
+            {
+                if (_plotArea.Children.Contains(element))
+                    continue;
+
+                _plotArea.Children.Add(element);
+                Series series = element as Series;
+                if (series != null)
+                {
+                    series.AttachView();
+                    series.SeriesViewer = this;
+                }
+            }
+
+            InvalidateArrange();
+        }
+
+        /// <summary>
+        /// Gives every series the plot area as its viewport, takes the numeric axes' ranges from
+        /// the data, then renders the series.
+        /// </summary>
+        private void RenderAllSeries(Size size)
+        {
+            List<Series> series = _series.ToList();
+            foreach (Series s in series)
+            {
+                if (s.View != null)
+                {
+                    s.View.Viewport = new Rect(0, 0, size.Width, size.Height);
+                    s.View.WindowRect = ActualWindowRect;
+                }
+            }
+
+            foreach (CategorySeries s in series.OfType<CategorySeries>())
+                s.UpdateNumericAxisRange();
+            foreach (Series s in series)
+                s.RenderSeries(false);
+        }
+
+        /// <summary>
+        /// Hands the pointer's world position (NaN off the chart) to every series and renders
+        /// the annotation layers that follow it.
+        /// </summary>
+        private void SetPointerPosition(Point world)
+        {
+            foreach (Series series in _series.ToList())
+            {
+                series.CurrentPosition = world;
+                if (series is AnnotationLayer)
+                    series.RenderSeries(false);
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+
+            Point position = e.GetPosition(_plotArea);
+            Rect window = ActualWindowRect;
+            if (_plotArea.ActualWidth > 0 && _plotArea.ActualHeight > 0)
+                SetPointerPosition(new Point(
+                    window.Left + window.Width * position.X / _plotArea.ActualWidth,
+                    window.Top + window.Height * position.Y / _plotArea.ActualHeight));
+        }
+
+        protected override void OnMouseLeave(MouseEventArgs e)
+        {
+            base.OnMouseLeave(e);
+            SetPointerPosition(new Point(double.NaN, double.NaN));
+        }
+
+        protected override IEnumerator LogicalChildren { get { return new object[] { _plotArea }.GetEnumerator(); } }
         protected override int VisualChildrenCount { get { return 1; } }
-        protected override Visual GetVisualChild(int index) { return _presenter; }
+        protected override Visual GetVisualChild(int index) { return _plotArea; }
 
         protected override Size MeasureOverride(Size constraint)
         {
-            _presenter.Measure(constraint);
-            return _presenter.DesiredSize;
+            _plotArea.Measure(constraint);
+            return _plotArea.DesiredSize;
         }
 
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
-            _presenter.Arrange(new Rect(arrangeBounds));
+            _plotArea.Arrange(new Rect(arrangeBounds));
+            RenderAllSeries(arrangeBounds);
             return arrangeBounds;
         }
     }
 
+    /// <summary>
+    /// Names the core's licence provider, through which the doughnut chart validates its licence
+    /// (as typeof(XamDataChart)); no key exists, so that check refuses.
+    /// </summary>
+    [LicenseProvider(typeof(global::Infragistics.Windows.Licensing.UltraLicenseProvider))]
     public class XamDataChart : SeriesViewer
     {
         private readonly ObservableCollection<Axis> _axes = new ObservableCollection<Axis>();
+
+        public XamDataChart()
+        {
+            _axes.CollectionChanged += OnPlotElementsChanged;
+        }
+
+        /// <summary>
+        /// The axes (which draw nothing) behind the series.
+        /// </summary>
+        internal override IEnumerable<UIElement> PlotElements
+        {
+            get { return _axes.Cast<UIElement>().Concat(base.PlotElements); }
+        }
 
         public ObservableCollection<Axis> Axes
         {
@@ -205,6 +336,7 @@ namespace Infragistics.Controls.Charts
             DependencyProperty.Register("TransitionDuration", typeof(TimeSpan), typeof(Series), new PropertyMetadata(TimeSpan.Zero, OnPropertyChangedCallback));
 
         private SeriesView _view;
+        private bool _viewAttached;
 
         protected Series()
         {
@@ -241,7 +373,7 @@ namespace Infragistics.Controls.Charts
 
         public Brush ActualBrush
         {
-            get { return (Brush)GetValue(ActualBrushProperty) ?? Brush; }
+            get { return (Brush)GetValue(ActualBrushProperty) ?? Brush ?? DefaultBrush; }
             set { SetValue(ActualBrushProperty, value); }
         }
 
@@ -325,6 +457,22 @@ namespace Infragistics.Controls.Charts
             get { return View != null ? View.Viewport : Rect.Empty; }
         }
 
+        /// <summary>
+        /// The brush a plotted series draws with when none is set: its chart's for its place.
+        /// </summary>
+        internal virtual Brush DefaultBrush
+        {
+            get { return SeriesViewer != null ? SeriesViewer.GetDefaultBrush(SeriesViewer.Series.IndexOf(this)) : null; }
+        }
+
+        /// <summary>
+        /// The frame that RenderSeries prepares and renders (none: the series draws nothing).
+        /// </summary>
+        internal virtual Frame RenderingFrame
+        {
+            get { return null; }
+        }
+
         #endregion // Properties
 
         #region Events and change plumbing
@@ -332,17 +480,39 @@ namespace Infragistics.Controls.Charts
         public event PropertyChangedEventHandler PropertyChanged;
         public event PropertyUpdatedEventHandler PropertyUpdated;
 
+        /// <summary>
+        /// Raises both change events; the chart then lays out and renders its series again.
+        /// </summary>
         protected internal void RaisePropertyChanged(string propertyName, object oldValue, object newValue)
         {
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             if (PropertyUpdated != null)
                 PropertyUpdated(this, new PropertyUpdatedEventArgs(propertyName, oldValue, newValue));
+            if (SeriesViewer != null)
+                SeriesViewer.InvalidateArrange();
+        }
+
+        private void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (SeriesViewer != null)
+                SeriesViewer.InvalidateArrange();
         }
 
         private static void OnPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((Series)d).RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
+            Series series = (Series)d;
+            if (e.Property == ItemsSourceProperty)
+            {
+                INotifyCollectionChanged oldItems = e.OldValue as INotifyCollectionChanged;
+                INotifyCollectionChanged newItems = e.NewValue as INotifyCollectionChanged;
+                if (oldItems != null)
+                    oldItems.CollectionChanged -= series.OnItemsSourceCollectionChanged;
+                if (newItems != null)
+                    newItems.CollectionChanged += series.OnItemsSourceCollectionChanged;
+            }
+
+            series.RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
         }
 
         #endregion // Events and change plumbing
@@ -370,11 +540,72 @@ namespace Infragistics.Controls.Charts
         #region Methods
 
         /// <summary>
-        /// The stand-in draws no series; a render only marks the content clean.
+        /// Prepares the series' frame from its data and the pointer position and renders it into
+        /// its view (no transition: the frame is drawn at once). A plotted series then lets the
+        /// other series of its chart (the annotation layers) render after it. Content is dirty
+        /// while the render runs.
         /// </summary>
         protected internal void RenderSeries(bool animate)
         {
-            ContentInfo.IsDirty = false;
+            SeriesView view = View;
+            Frame frame = RenderingFrame;
+            if (view == null || frame == null || !_viewAttached || SeriesViewer == null)
+            {
+                ContentInfo.IsDirty = false;
+                return;
+            }
+
+            ContentInfo.IsDirty = true;
+            try
+            {
+                PrepareFrame(frame, view);
+                RenderFrame(frame, view);
+            }
+            finally
+            {
+                ContentInfo.IsDirty = false;
+            }
+
+            if (this is AnnotationLayer)
+                return;
+
+            foreach (Series series in SeriesViewer.Series.ToList())
+                if (series != this)
+                    series.OnDependentSeriesRender(this, animate);
+        }
+
+        /// <summary>
+        /// Shows the view's root canvas as the series' content, once, after the view has taken
+        /// its parts (OnTemplateProvided, AttachUI).
+        /// </summary>
+        internal void AttachView()
+        {
+            SeriesView view = View;
+            if (view == null || _viewAttached)
+                return;
+
+            _viewAttached = true;
+            view.OnTemplateProvided();
+            view.AttachUI(view.RootCanvas);
+            AddVisualChild(view.RootCanvas);
+            InvalidateMeasure();
+        }
+
+        protected override int VisualChildrenCount { get { return _viewAttached ? 1 : 0; } }
+        protected override Visual GetVisualChild(int index) { return View.RootCanvas; }
+
+        protected override Size MeasureOverride(Size constraint)
+        {
+            if (_viewAttached)
+                View.RootCanvas.Measure(constraint);
+            return new Size();
+        }
+
+        protected override Size ArrangeOverride(Size arrangeBounds)
+        {
+            if (_viewAttached)
+                View.RootCanvas.Arrange(new Rect(arrangeBounds));
+            return arrangeBounds;
         }
 
         protected internal void NotifyThumbnailAppearanceChanged()
@@ -502,6 +733,19 @@ namespace Infragistics.Controls.Charts
         internal Frame PreviousFrame { get; set; }
         internal Frame CurrentFrame { get; set; }
         internal Frame TransitionFrame { get; set; }
+
+        internal override Frame RenderingFrame
+        {
+            get { return CurrentFrame; }
+        }
+
+        /// <summary>
+        /// A layer takes no palette brush: unset, it draws with its target series' brushes.
+        /// </summary>
+        internal override Brush DefaultBrush
+        {
+            get { return null; }
+        }
 
         /// <summary>
         /// A series the layer can annotate: a plotted series of the same chart, not a layer.
