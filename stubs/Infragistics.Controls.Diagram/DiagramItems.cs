@@ -1,5 +1,6 @@
 // Stand-ins for the diagram items (nodes and connections): content controls placed on the
-// diagram canvas at world positions; a press starts the first commit's DragController.
+// diagram canvas at world positions; a press starts the first commit's DragController. A
+// connection's ends attached to nodes follow them (start node's bottom, end node's top).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -145,6 +146,8 @@ namespace Infragistics.Controls.Charts
                 Point location = Diagram.WorldToViewport(Position);
                 Canvas.SetLeft(this, location.X);
                 Canvas.SetTop(this, location.Y);
+                foreach (DiagramConnection connection in Diagram.Items.OfType<DiagramConnection>().Where(c => c.StartNode == this || c.EndNode == this).ToList())
+                    connection.FollowNodes();
             }
 
             base.UpdateLocation();
@@ -231,6 +234,25 @@ namespace Infragistics.Controls.Charts
                 _endPosition = end;
                 UpdateLocation();
             }
+        }
+
+        /// <summary>
+        /// Puts the ends attached to nodes at the start node's bottom centre and the end node's
+        /// top centre.
+        /// </summary>
+        internal void FollowNodes()
+        {
+            if (StartNode != null)
+            {
+                Rect bounds = StartNode.Bounds;
+                _startPosition = new Point(bounds.Left + bounds.Width / 2, bounds.Bottom);
+            }
+            if (EndNode != null)
+            {
+                Rect bounds = EndNode.Bounds;
+                _endPosition = new Point(bounds.Left + bounds.Width / 2, bounds.Top);
+            }
+            UpdateLocation();
         }
 
         internal override DiagramItem Clone()
