@@ -1,11 +1,15 @@
 // Stand-in for the XamComboEditor control (combo-editor assembly, Infragistics.Controls.Editors): a
-// plain ItemsControl whose template is only the inner SpecializedTextBox. SelectedItem and
-// IsDropDownOpen are kept (no drop-down is drawn, nothing is filtered or auto-completed);
-// SelectionChanged is raised when SelectedItem changes.
+// plain ItemsControl whose template is the inner SpecializedTextBox, a toggle and a drop-down
+// (open while IsDropDownOpen) listing the items in ComboEditorItemControls. A click on an item
+// selects it, shows its text (DisplayMemberPath) in the text box and closes the drop-down;
+// SelectionChanged is raised when SelectedItem changes. Nothing is filtered or auto-completed.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Markup;
 using Infragistics.Controls.Editors.Primitives;
 
@@ -22,9 +26,65 @@ namespace Infragistics.Controls.Editors
 		public static readonly DependencyProperty IsDropDownOpenProperty = DependencyProperty.Register("IsDropDownOpen",
 			typeof(bool), typeof(XamComboEditor), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
+		private const string TextBoxName = "TextBox";
+
+		private SpecializedTextBox _textBox;
+
 		public XamComboEditor()
 		{
-			this.Template = new ControlTemplate(typeof(XamComboEditor)) { VisualTree = new FrameworkElementFactory(typeof(SpecializedTextBox)) };
+			this.Template = new ControlTemplate(typeof(XamComboEditor)) { VisualTree = CreateVisualTree() };
+		}
+
+		/// <summary>
+		/// The text box with a toggle beside it and, below, the drop-down holding the items.
+		/// </summary>
+		private static FrameworkElementFactory CreateVisualTree()
+		{
+			Binding isOpen = new Binding("IsDropDownOpen") { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay };
+
+			FrameworkElementFactory toggle = new FrameworkElementFactory(typeof(ToggleButton));
+			toggle.SetValue(DockPanel.DockProperty, Dock.Right);
+			toggle.SetValue(ContentControl.ContentProperty, "\u25BE");
+			toggle.SetBinding(ToggleButton.IsCheckedProperty, isOpen);
+
+			FrameworkElementFactory list = new FrameworkElementFactory(typeof(ScrollViewer));
+			list.SetValue(ScrollViewer.MaxHeightProperty, 200.0);
+			list.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
+
+			FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+			border.SetValue(Border.BackgroundProperty, SystemColors.WindowBrush);
+			border.SetValue(Border.BorderBrushProperty, SystemColors.ActiveBorderBrush);
+			border.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+			border.SetBinding(FrameworkElement.MinWidthProperty, new Binding("ActualWidth") { RelativeSource = RelativeSource.TemplatedParent });
+			border.AppendChild(list);
+
+			FrameworkElementFactory popup = new FrameworkElementFactory(typeof(Popup));
+			popup.SetValue(Popup.PlacementProperty, PlacementMode.Bottom);
+			popup.SetBinding(Popup.IsOpenProperty, isOpen);
+			popup.AppendChild(border);
+
+			FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+			root.AppendChild(toggle);
+			root.AppendChild(popup);
+			root.AppendChild(new FrameworkElementFactory(typeof(SpecializedTextBox), TextBoxName));
+			return root;
+		}
+
+		public override void OnApplyTemplate()
+		{
+			base.OnApplyTemplate();
+			_textBox = this.GetTemplateChild(TextBoxName) as SpecializedTextBox;
+			ShowSelectedItemText();
+		}
+
+		protected override DependencyObject GetContainerForItemOverride()
+		{
+			return new ComboEditorItemControl();
+		}
+
+		protected override bool IsItemItsOwnContainerOverride(object item)
+		{
+			return item is ComboEditorItemControl;
 		}
 
 		public object SelectedItem
@@ -52,9 +112,39 @@ namespace Infragistics.Controls.Editors
 			if (e.NewValue != null)
 				args.AddedItems.Add(e.NewValue);
 
+			editor.ShowSelectedItemText();
 			EventHandler<SelectionChangedEventArgs> handler = editor.SelectionChanged;
 			if (handler != null)
 				handler(editor, args);
+		}
+
+		/// <summary>
+		/// Puts the selected item's text (at DisplayMemberPath) into the text box.
+		/// </summary>
+		private void ShowSelectedItemText()
+		{
+			object item = this.SelectedItem;
+			if (_textBox == null || item == null)
+				return;
+
+			if (string.IsNullOrEmpty(this.DisplayMemberPath))
+			{
+				_textBox.Text = item.ToString();
+				return;
+			}
+
+			TextBlock text = new TextBlock();
+			text.SetBinding(TextBlock.TextProperty, new Binding(this.DisplayMemberPath) { Source = item });
+			_textBox.Text = text.Text;
+		}
+
+		/// <summary>
+		/// Selects the item a drop-down entry shows and closes the drop-down.
+		/// </summary>
+		internal void SelectItem(ComboEditorItemControl itemControl)
+		{
+			this.SelectedItem = this.ItemContainerGenerator.ItemFromContainer(itemControl);
+			this.IsDropDownOpen = false;
 		}
 	}
 
@@ -75,10 +165,27 @@ namespace Infragistics.Controls.Editors
 	}
 
 	/// <summary>
-	/// Stand-in for the element that shows one item in the drop-down (no selection visuals).
+	/// Stand-in for the element that shows one item in the drop-down (no selection visuals); a
+	/// click selects its item.
 	/// </summary>
 	public class ComboEditorItemControl : ContentControl
 	{
+		public ComboEditorItemControl()
+		{
+			this.Focusable = false;
+		}
+
+		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+		{
+			base.OnMouseLeftButtonDown(e);
+
+			XamComboEditor editor = ItemsControl.ItemsControlFromItemContainer(this) as XamComboEditor;
+			if (editor != null && !e.Handled)
+			{
+				editor.SelectItem(this);
+				e.Handled = true;
+			}
+		}
 	}
 }
 
