@@ -129,13 +129,13 @@ namespace Infragistics.Controls.Editors
 
 			if (string.IsNullOrEmpty(this.DisplayMemberPath))
 			{
-				_textBox.Text = item.ToString();
+				_textBox.SetCurrentValue(TextBox.TextProperty, item.ToString());
 				return;
 			}
 
 			TextBlock text = new TextBlock();
 			text.SetBinding(TextBlock.TextProperty, new Binding(this.DisplayMemberPath) { Source = item });
-			_textBox.Text = text.Text;
+			_textBox.SetCurrentValue(TextBox.TextProperty, text.Text);
 		}
 
 		/// <summary>
