@@ -34,6 +34,9 @@ namespace Infragistics.Reports.Engine
 			// an empty prefix when a name has none.
 			this.AddNamespace("Infragistics.Reports.Instance", string.Empty);
 			this.AddNamespace("Infragistics.Reports", "m");
+			// The data model's own types (the DataId that holds an object's Uuid) are written by
+			// their bare name, as PropertySerializer.WritePropertyIndex writes an owner type.
+			this.AddNamespace("Infragistics.Models.Data", string.Empty);
 		}
 
 		public void ResetDragonCache()
@@ -445,7 +448,7 @@ namespace Infragistics.Reports.Engine
 		{
 			lock (this.namespaces)
 			{
-				// The indexer throws if the namespace was never registered. Only the two
+				// The indexer throws if the namespace was never registered. Only the
 				// namespaces added in the constructor are known.
 				string prefix = this.namespaces[ns];
 				// An empty prefix yields the bare type name. Otherwise the result is

@@ -393,32 +393,35 @@ namespace Infragistics.Models.Data
 	/// <summary>
 	/// Flags of a data property. The model code names some flags in several ways; those names point
 	/// at one flag (Private, IsNotSerializable... at NotPersistent; AttachedExtension... at Extension;
-	/// IsReference at NotSetParent).
+	/// IsReference at NotSetParent). The first commit also writes some flags as numbers, where the
+	/// same property elsewhere names them: 1 for TreatAsAttachedPropertyDefinition (SectionScope as
+	/// TableScope), 512 for Nullable (a chart's Background as a label's) and 130 for
+	/// IsDataObject | IsReference (RelatedChart as RelatedLabel); the values follow those.
 	/// </summary>
 	[Flags]
 	public enum DataPropertyFlags
 	{
 		None = 0,
-		Calculated = 0x1,
-		Parent = 0x2,
+		Extension = 0x1,
+		DataObject = 0x2,
 		ParentProperty = 0x4,
 		NotCloneable = 0x8,
-		Extension = 0x10,
+		Calculated = 0x10,
 		NotPersistent = 0x20,
-		NotSetParent = 0x40,
-		NotUndoable = 0x80,
+		NotUndoable = 0x40,
+		NotSetParent = 0x80,
 		EventCommand = 0x100,
-		Hidden = 0x200,
+		Nullable = 0x200,
 		CustomDefault = 0x400,
 		ReadWriteCalculated = 0x800 | Calculated,
-		Nullable = 0x1000,
+		Hidden = 0x1000,
 		ReadOnly = 0x2000,
 		Inherited = 0x4000,
 		OverrideInheritability = 0x8000,
 		DirtyItemAffectsParent = 0x10000,
 		Alterable = 0x20000,
 		Settable = 0x40000,
-		DataObject = 0x80000,
+		Parent = 0x80000,
 		DesignTimeOnly = 0x100000,
 		AllowsEmptyString = 0x200000,
 		CollectionDespiteSerializable = 0x400000,

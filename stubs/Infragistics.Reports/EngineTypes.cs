@@ -238,6 +238,14 @@ namespace Infragistics.Reports.Client
 			{
 				Landscape = this.IsLandscape,
 				PaperSize = new PaperSize { Width = new Measure(this.Width), Height = new Measure(this.Height) },
+				Margin = new Margin
+				{
+					Left = new Measure(this.LeftMargin),
+					Top = new Measure(this.TopMargin),
+					Right = new Measure(this.RightMargin),
+					Bottom = new Measure(this.BottomMargin),
+					Mirrored = this.IsMirrored,
+				},
 			};
 		}
 	}

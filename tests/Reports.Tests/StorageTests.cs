@@ -42,11 +42,16 @@ namespace Reports.Tests
 			public void Dispose() { }
 		}
 
-		private static IReportStorage OpenSession(string sessionId, bool restore)
+		internal static IServiceModelManager OpenServiceModel(string sessionId, bool restore)
 		{
 			var configuration = new ServiceModelConfiguration { EngineMode = EngineMode.ReportServer, SessionId = sessionId, SessionRestoreRequired = restore };
 			configuration.PreconfigureService<IMefCatalogs>(new ReadableTypesCatalogs(), false);
-			return ServiceModelBuilder.Setup(configuration).GetService<IReportStorage, StorageTests>();
+			return ServiceModelBuilder.Setup(configuration);
+		}
+
+		private static IReportStorage OpenSession(string sessionId, bool restore)
+		{
+			return OpenServiceModel(sessionId, restore).GetService<IReportStorage, StorageTests>();
 		}
 
 		[Fact]
