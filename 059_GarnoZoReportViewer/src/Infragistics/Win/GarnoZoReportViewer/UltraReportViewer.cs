@@ -762,7 +762,7 @@ namespace Infragistics.Win.GarnoZoReportViewer
             // is computed before the null check, so RegionInfo is read even when there is no page
             // data.
             var unit = this._viewer.RegionInfo.IsMetric ? Unit.Millimeter : Unit.Inch;
-            var rawPageSettings = this._viewer.CurrentPageSettingsData;
+            var rawPageSettings = PageSettings.InPoints(this._viewer.CurrentPageSettingsData);
             // Callers get null, not an empty PageSettings, when the viewer reports no current page
             // data.
             if (rawPageSettings == null)
