@@ -2,6 +2,8 @@
 // which the first commit does not hold). It carries the members that ViewerStateMachine, the
 // WinForms wrapper (059) and the bindings use: it drives ViewerStateMachine, raises the viewer's
 // events, holds the toolbar/visual state as plain values and shows the rendered page as content.
+// It exports to the formats the stand-in export documents write (PDF, XLS, XLSX); CreateExporter
+// returns the plain ClientExporter.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,7 +29,7 @@ namespace Infragistics.Controls.Reports
         internal delegate void GoToErrorStateDelegate(bool hideReport);
         internal delegate void LoadErrorStateDelegate(ErrorState error);
 
-        private static readonly string[] ExportFormats = new[] { "PDF", "XPS" };
+        private static readonly string[] ExportFormats = new[] { "PDF", "XLS", "XLSX" };
 
         private readonly ViewerStateMachine _stateMachine;
         private readonly ReportParametersViewModel _parametersViewModel;
@@ -301,17 +303,17 @@ namespace Infragistics.Controls.Reports
 
         public IClientExporter CreateExporter(Uri definitionUri)
         {
-            throw new NotSupportedException();
+            return new ClientExporter(definitionUri, null, null);
         }
 
         public IClientExporter CreateExporter(Stream definitionStream)
         {
-            throw new NotSupportedException();
+            return new ClientExporter(null, definitionStream, null);
         }
 
         public IClientExporter CreateExporter(Uri definitionUri, Uri serviceEndpointDefinitionUri)
         {
-            throw new NotSupportedException();
+            return new ClientExporter(definitionUri, null, serviceEndpointDefinitionUri);
         }
 
         public void PrintWithDialog()

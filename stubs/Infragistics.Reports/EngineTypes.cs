@@ -112,8 +112,11 @@ namespace Infragistics.Reports.Engine
 		void Export(Stream targetStream);
 	}
 
-	/// <summary>Metadata of a rendering surface part: its formats and its report visitor type.</summary>
-	internal interface IRenderingSurfaceMetadata
+	/// <summary>
+	/// Metadata of a rendering surface part: its formats and its report visitor type. Public, as
+	/// MEF builds its metadata views only over public interfaces (like IItemRendererMetadata).
+	/// </summary>
+	public interface IRenderingSurfaceMetadata
 	{
 		string[] Platform { get; }
 		Type ReportVisitor { get; }
