@@ -112,8 +112,11 @@ namespace Infragistics.Reports.Engine
 		void Export(Stream targetStream);
 	}
 
-	/// <summary>Metadata of a rendering surface part: its formats and its report visitor type.</summary>
-	internal interface IRenderingSurfaceMetadata
+	/// <summary>
+	/// Metadata of a rendering surface part: its formats and its report visitor type. Public, as
+	/// MEF builds its metadata views only over public interfaces (like IItemRendererMetadata).
+	/// </summary>
+	public interface IRenderingSurfaceMetadata
 	{
 		string[] Platform { get; }
 		Type ReportVisitor { get; }
@@ -238,6 +241,14 @@ namespace Infragistics.Reports.Client
 			{
 				Landscape = this.IsLandscape,
 				PaperSize = new PaperSize { Width = new Measure(this.Width), Height = new Measure(this.Height) },
+				Margin = new Margin
+				{
+					Left = new Measure(this.LeftMargin),
+					Top = new Measure(this.TopMargin),
+					Right = new Measure(this.RightMargin),
+					Bottom = new Measure(this.BottomMargin),
+					Mirrored = this.IsMirrored,
+				},
 			};
 		}
 	}
