@@ -1,11 +1,19 @@
-// Stands in for the XamGrid's row and cell object model (rows, cells, their controls, the rows manager
-// and its data manager): plain holders of what the edit-mode code reads, no rendering or data binding.
+// Stands in for the XamGrid's row and cell object model (rows, cells, their controls, the column
+// content providers, the rows manager and its data manager). Plain: a cell reads and writes the property
+// of its row's item named by its column's key; its control shows the value as text, or a text box while
+// the cell is in edit mode; a click makes the cell active and a double click puts it in edit mode. The
+// data manager begins, ends and cancels the edit on an item that is an IEditableObject.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
 
 namespace Infragistics.Controls.Grids
 {
@@ -53,11 +61,11 @@ namespace Infragistics.Controls.Grids
 		public CellBaseCollection Cells { get; private set; }
 
 		/// <summary>
-		/// The cells of the visible columns, in column order.
+		/// The cells of the visible columns, in column order (a group column's visible child columns in its place).
 		/// </summary>
 		public Collection<CellBase> VisibleCells
 		{
-			get { return new Collection<CellBase>(this.ColumnLayout.Columns.VisibleColumns.Select(c => this.Cells[c]).ToList()); }
+			get { return new Collection<CellBase>(this.ColumnLayout.Columns.ShownColumns.Select(c => this.Cells[c]).ToList()); }
 		}
 
 		protected internal virtual CellBase CreateCell(Column column)
@@ -152,9 +160,16 @@ namespace Infragistics.Controls.Grids
 		{
 		}
 
+		/// <summary>
+		/// True for a cell of a data row whose item has a writable property of the column's key.
+		/// </summary>
 		public virtual bool IsEditable
 		{
-			get { return false; }
+			get
+			{
+				PropertyDescriptor property = this.Property;
+				return this.Row.RowType == RowType.DataRow && property != null && !property.IsReadOnly;
+			}
 		}
 
 		public bool IsEditing { get; private set; }
@@ -164,12 +179,38 @@ namespace Infragistics.Controls.Grids
 		/// </summary>
 		public virtual object Value
 		{
-			get { return null; }
+			get
+			{
+				PropertyDescriptor property = this.Property;
+				return property != null ? property.GetValue(this.Row.Data) : null;
+			}
 		}
 
+		/// <summary>
+		/// The property of the row's item that the column's key names; null when there is none.
+		/// </summary>
+		private PropertyDescriptor Property
+		{
+			get
+			{
+				if (this.Row.Data == null || this.Column.Key == null)
+					return null;
+				return TypeDescriptor.GetProperties(this.Row.Data)[this.Column.Key];
+			}
+		}
+
+		/// <summary>
+		/// Shows the editor in the cell's control; the edit cell also becomes the grid's current edit cell and takes the focus.
+		/// </summary>
 		protected internal virtual void EnterEditMode(bool cellIsEditCell)
 		{
 			this.IsEditing = true;
+
+			if (cellIsEditCell)
+				this.Row.ColumnLayout.Grid.CurrentEditCell = this;
+
+			if (this.Control != null)
+				this.Control.ShowContent(true, cellIsEditCell);
 		}
 
 		/// <summary>
@@ -177,7 +218,15 @@ namespace Infragistics.Controls.Grids
 		/// </summary>
 		protected internal virtual bool ExitEditMode(object newValue, bool editingCanceled, bool evaluateBindings)
 		{
+			// The value is written here unless the grid already pushed the editor's value or the edit was canceled.
+			if (evaluateBindings && !editingCanceled && !this.SetDataValue(newValue))
+				return false;
+
 			this.IsEditing = false;
+
+			if (this.Control != null)
+				this.Control.ShowContent(false, false);
+
 			return true;
 		}
 
@@ -186,12 +235,44 @@ namespace Infragistics.Controls.Grids
 		/// </summary>
 		protected internal virtual bool ResetDataValue(object value, bool raiseEvents)
 		{
-			return true;
+			return this.SetDataValue(value);
 		}
 
 		protected internal virtual object ResolveValueFromCell()
 		{
 			return this.Value;
+		}
+
+		/// <summary>
+		/// Writes the value to the item's property, converting text to the property's type; false when
+		/// there is no writable property or the value does not convert.
+		/// </summary>
+		internal bool SetDataValue(object value)
+		{
+			PropertyDescriptor property = this.Property;
+			if (property == null || property.IsReadOnly)
+				return false;
+
+			System.Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+			string text = value as string;
+
+			try
+			{
+				if (text != null && type != typeof(string))
+				{
+					if (text.Length == 0 && (!type.IsValueType || type != property.PropertyType))
+						value = null;
+					else
+						value = TypeDescriptor.GetConverter(type).ConvertFromString(null, CultureInfo.CurrentCulture, text);
+				}
+
+				property.SetValue(this.Row.Data, value);
+				return true;
+			}
+			catch (Exception ex) when (ex is FormatException || ex is NotSupportedException || ex is ArgumentException || ex.InnerException is FormatException)
+			{
+				return false;
+			}
 		}
 	}
 
@@ -200,17 +281,89 @@ namespace Infragistics.Controls.Grids
 	/// </summary>
 	public class CellControlBase : ContentControl
 	{
+		private static readonly Pen GridLinePen = new Pen(Brushes.LightGray, 1);
+
+		internal CellControlBase(CellBase cell)
+		{
+			this.Cell = cell;
+			this.ContentProvider = cell.Column.GenerateContentProvider();
+			this.Content = this.ContentProvider.ResolveDisplayElement((Cell)cell);
+		}
+
+		public CellBase Cell { get; private set; }
+
 		public ColumnContentProviderBase ContentProvider { get; protected internal set; }
+
+		/// <summary>
+		/// Shows the cell's editor, focused if asked, or its value again.
+		/// </summary>
+		internal void ShowContent(bool editing, bool focus)
+		{
+			Cell cell = (Cell)this.Cell;
+
+			if (editing)
+			{
+				FrameworkElement editor = this.ContentProvider.ResolveEditor(cell);
+				if (focus)
+					editor.Loaded += (s, e) => editor.Focus();
+				this.Content = editor;
+			}
+			else
+			{
+				bool hadFocus = this.IsKeyboardFocusWithin;
+				this.Content = this.ContentProvider.ResolveDisplayElement((Cell)cell);
+
+				// The grid takes back the focus of a closed editor, so its keys keep working.
+				if (hadFocus)
+					cell.Row.ColumnLayout.Grid.Focus();
+			}
+		}
+
+		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+		{
+			base.OnMouseLeftButtonDown(e);
+
+			XamGrid grid = this.Cell.Row.ColumnLayout.Grid;
+			grid.SetActiveCell(this.Cell, CellAlignment.NotSet, InvokeAction.Click);
+			grid.Focus();
+		}
+
+		protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+		{
+			base.OnMouseDoubleClick(e);
+
+			this.Cell.Row.ColumnLayout.Grid.EnterEditMode(this.Cell);
+		}
+
+		/// <summary>
+		/// Draws the cell's gridlines, and a frame around the grid's active cell.
+		/// </summary>
+		protected override void OnRender(DrawingContext drawingContext)
+		{
+			Rect bounds = new Rect(this.RenderSize);
+			drawingContext.DrawRectangle(this.Background ?? Brushes.Transparent, null, bounds);
+			drawingContext.DrawLine(GridLinePen, bounds.TopRight, bounds.BottomRight);
+			drawingContext.DrawLine(GridLinePen, bounds.BottomLeft, bounds.BottomRight);
+
+			if (this.Cell.Row.ColumnLayout.Grid.ActiveCell == this.Cell && bounds.Width > 2 && bounds.Height > 2)
+				drawingContext.DrawRectangle(null, new Pen(SystemColors.HighlightBrush, 2), new Rect(1, 1, bounds.Width - 2, bounds.Height - 2));
+		}
 	}
 
 	public class CellControl : CellControlBase
 	{
+		internal CellControl(CellBase cell)
+			: base(cell)
+		{
+		}
+
 		/// <summary>
-		/// Pushes the editor bindings to the data; false when validation failed.
+		/// Pushes the editor's value to the data; false when it does not convert to the property's type.
 		/// </summary>
 		protected internal virtual bool EvaluateEditingBindings()
 		{
-			return true;
+			Cell cell = (Cell)this.Cell;
+			return !cell.IsEditing || cell.SetDataValue(this.ContentProvider.ResolveValueFromEditor(cell));
 		}
 	}
 
@@ -228,15 +381,45 @@ namespace Infragistics.Controls.Grids
 		{
 			return null;
 		}
+
+		/// <summary>
+		/// The element that shows the cell's value.
+		/// </summary>
+		public abstract FrameworkElement ResolveDisplayElement(Cell cell);
+
+		/// <summary>
+		/// The element the cell's value is edited in.
+		/// </summary>
+		public abstract FrameworkElement ResolveEditor(Cell cell);
 	}
 
 	/// <summary>
-	/// The control that shows a row and its cells.
+	/// Shows a cell's value as text and edits it in a text box.
 	/// </summary>
-	public class CellsPanel : Panel
+	public class TextColumnContentProvider : ColumnContentProviderBase
 	{
-		protected internal virtual void RenderCell(CellBase cell)
+		private TextBox _editor;
+
+		public override bool CanResolveValueFromEditor
 		{
+			get { return true; }
+		}
+
+		public override object ResolveValueFromEditor(Cell cell)
+		{
+			return _editor != null ? _editor.Text : null;
+		}
+
+		public override FrameworkElement ResolveDisplayElement(Cell cell)
+		{
+			_editor = null;
+			return new TextBlock { Text = Convert.ToString(cell.Value, CultureInfo.CurrentCulture), Margin = new Thickness(4, 2, 4, 2), VerticalAlignment = VerticalAlignment.Center };
+		}
+
+		public override FrameworkElement ResolveEditor(Cell cell)
+		{
+			_editor = new TextBox { Text = Convert.ToString(cell.Value, CultureInfo.CurrentCulture) };
+			return _editor;
 		}
 	}
 
@@ -270,11 +453,14 @@ namespace Infragistics.Controls.Grids
 	}
 
 	/// <summary>
-	/// Edits the items of the data source. Returns false where the source does not support an edit,
-	/// so the grid falls back to IEditableObject.
+	/// Edits the items of the data source: an item that is an IEditableObject is told when its edit
+	/// begins, ends and is canceled. Returns false where the item does not support that, so the grid
+	/// falls back to IEditableObject itself.
 	/// </summary>
 	public class DataManagerBase
 	{
+		private IEditableObject _editItem;
+
 		public bool SupportsEditing
 		{
 			get { return true; }
@@ -282,19 +468,37 @@ namespace Infragistics.Controls.Grids
 
 		public bool EditItem(object item)
 		{
-			return false;
+			_editItem = item as IEditableObject;
+			if (_editItem == null)
+				return false;
+
+			_editItem.BeginEdit();
+			return true;
 		}
 
 		public bool CommitEdit()
 		{
-			return false;
+			IEditableObject item = _editItem;
+			_editItem = null;
+			if (item == null)
+				return false;
+
+			item.EndEdit();
+			return true;
 		}
 
 		public bool CancelEdit()
 		{
-			return false;
+			IEditableObject item = _editItem;
+			_editItem = null;
+			if (item == null)
+				return false;
+
+			item.CancelEdit();
+			return true;
 		}
 	}
+
 	/// <summary>
 	/// A filter condition (equals, starts with, ...).
 	/// </summary>

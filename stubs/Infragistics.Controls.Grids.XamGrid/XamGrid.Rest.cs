@@ -1,12 +1,18 @@
 // Stands in for the rest of the XamGrid control (its other partial parts: data binding, columns, rows,
-// panel, active cell, events). A plain stand-in: it keeps the state the selection and edit-mode part
-// reads and raises nothing; no rows are made from the data and nothing is drawn.
+// panel, active cell, keyboard, events). A plain stand-in: it keeps the state the selection and
+// edit-mode part reads and raises none of its cell, row or selection events. The rows are made from ItemsSource (again on each change of
+// the collection) and shown by the rows panel in a scroll viewer. Page Up / Page Down scroll a page and
+// activate a cell through the page callbacks, Enter and Escape end edit mode (committing or canceling),
+// and so does a click outside the edited cell; a click on a column header selects the column.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace Infragistics.Controls.Grids
 {
@@ -18,7 +24,9 @@ namespace Infragistics.Controls.Grids
 		public static readonly DependencyProperty AutoGenerateColumnsProperty = DependencyProperty.Register(
 			"AutoGenerateColumns", typeof(bool), typeof(XamGrid), new PropertyMetadata(true));
 
+		private readonly ScrollViewer _scrollViewer;
 		private RowsPanel _panel;
+		private CellBase _activeCell;
 		private bool _isLoaded;
 		private bool _currentlyEnteringEditMode;
 		private readonly Dictionary<string, object> _originalCellValues = new Dictionary<string, object>();
@@ -35,6 +43,17 @@ namespace Infragistics.Controls.Grids
 			this.InternalRows = new List<RowBase>();
 			this.Loaded += (s, e) => _isLoaded = true;
 			this.Unloaded += (s, e) => _isLoaded = false;
+
+			_panel = new RowsPanel { Grid = this };
+			_scrollViewer = new ScrollViewer
+			{
+				Content = _panel,
+				CanContentScroll = true,
+				Focusable = false,
+				HorizontalScrollBarVisibility = ScrollBarVisibility.Auto,
+				VerticalScrollBarVisibility = ScrollBarVisibility.Auto
+			};
+			this.AddVisualChild(_scrollViewer);
 		}
 
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -65,7 +84,23 @@ namespace Infragistics.Controls.Grids
 
 		public ColumnChooserSettings ColumnChooserSettings { get; set; }
 
-		public CellBase ActiveCell { get; set; }
+		/// <summary>
+		/// The cell the keyboard acts on; its control shows a frame.
+		/// </summary>
+		public CellBase ActiveCell
+		{
+			get { return _activeCell; }
+			set
+			{
+				CellBase oldCell = _activeCell;
+				_activeCell = value;
+
+				if (oldCell != null && oldCell.Control != null)
+					oldCell.Control.InvalidateVisual();
+				if (value != null && value.Control != null)
+					value.Control.InvalidateVisual();
+			}
+		}
 
 		protected internal RowsManager RowsManager { get; private set; }
 
@@ -110,6 +145,8 @@ namespace Infragistics.Controls.Grids
 		protected internal void InvalidateScrollPanel(bool resetScrollInfo)
 		{
 			this.InvalidateMeasure();
+			_panel.InvalidateMeasure();
+			_panel.InvalidateHeader();
 		}
 
 		protected internal void ResetPanelRows()
@@ -159,27 +196,155 @@ namespace Infragistics.Controls.Grids
 
 		private void AttachCellMouseDownToRootVis()
 		{
+			FrameworkElement element = PlatformProxy.GetRootVisual(this) as FrameworkElement;
+
+			if (element != null)
+			{
+				element.RemoveHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.RootVis_CellEditing_MouseLeftButtonDown));
+				element.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.RootVis_CellEditing_MouseLeftButtonDown), true);
+			}
 		}
 
 		private void DetachCellMouseDownToRootVis()
 		{
+			FrameworkElement element = PlatformProxy.GetRootVisual(this) as FrameworkElement;
+
+			if (element != null)
+				element.RemoveHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.RootVis_CellEditing_MouseLeftButtonDown));
 		}
 
 		private void AttachRowMouseDownToRootVis()
 		{
+			this.AttachCellMouseDownToRootVis();
 		}
 
 		private void DetachRowMouseDownToRootVis()
 		{
+			this.DetachCellMouseDownToRootVis();
 		}
 
+		/// <summary>
+		/// A click outside the edited cell (or, in row edit mode, outside the edited row) ends edit mode, keeping the edits.
+		/// </summary>
 		private void RootVis_CellEditing_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
+			UIElement editElement = this.CurrentEditRow != null
+				? (UIElement)this.CurrentEditRow.Control
+				: (this.CurrentEditCell != null ? this.CurrentEditCell.Control : null);
+
+			if (editElement == null)
+				return;
+
+			for (DependencyObject element = e.OriginalSource as DependencyObject; element != null; element = PlatformProxy.GetParent(element))
+			{
+				if (element == editElement)
+					return;
+			}
+
+			this.ExitEditMode(false);
+		}
+
+		/// <summary>
+		/// Selects the column of a clicked header as the selection settings allow: with Ctrl, a selected
+		/// column of a single selection is unselected.
+		/// </summary>
+		internal void OnColumnHeaderClick(Column column)
+		{
+			SelectionType columnSelection = this.SelectionSettings.ColumnSelection;
+			if (columnSelection == SelectionType.None)
+				return;
+
+			if (columnSelection == SelectionType.Single &&
+				(Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control &&
+				this.SelectionSettings.SelectedColumns.Contains(column))
+			{
+				this.UnselectColumn(column);
+				this.InvalidateScrollPanel(false);
+			}
+			else
+			{
+				this.SelectColumn(column, InvokeAction.Click);
+			}
+		}
+
+		protected override void OnPreviewKeyDown(KeyEventArgs e)
+		{
+			base.OnPreviewKeyDown(e);
+
+			bool isEditing = this.CurrentEditCell != null || this.CurrentEditRow != null;
+
+			switch (e.Key)
+			{
+				case Key.PageUp:
+					if (!isEditing)
+					{
+						_panel.ScrollPage(false, this.PageUpCallback);
+						e.Handled = true;
+					}
+					break;
+
+				case Key.PageDown:
+					if (!isEditing)
+					{
+						_panel.ScrollPage(true, this.PageDownCallback);
+						e.Handled = true;
+					}
+					break;
+
+				case Key.Enter:
+				case Key.Escape:
+					if (isEditing)
+					{
+						this.ExitEditMode(e.Key == Key.Escape);
+						e.Handled = true;
+					}
+					break;
+			}
+		}
+
+		protected override int VisualChildrenCount
+		{
+			get { return 1; }
+		}
+
+		protected override Visual GetVisualChild(int index)
+		{
+			if (index != 0)
+				throw new ArgumentOutOfRangeException("index");
+			return _scrollViewer;
+		}
+
+		protected override Size MeasureOverride(Size constraint)
+		{
+			_scrollViewer.Measure(constraint);
+			return _scrollViewer.DesiredSize;
+		}
+
+		protected override Size ArrangeOverride(Size arrangeBounds)
+		{
+			_scrollViewer.Arrange(new Rect(arrangeBounds));
+			return arrangeBounds;
 		}
 
 		private static void OnItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-			((XamGrid)d).OnPropertyChanged("ItemsSource");
+			XamGrid grid = (XamGrid)d;
+
+			INotifyCollectionChanged oldSource = e.OldValue as INotifyCollectionChanged;
+			if (oldSource != null)
+				oldSource.CollectionChanged -= grid.ItemsSource_CollectionChanged;
+
+			INotifyCollectionChanged newSource = e.NewValue as INotifyCollectionChanged;
+			if (newSource != null)
+				newSource.CollectionChanged += grid.ItemsSource_CollectionChanged;
+
+			grid.InvalidateData();
+			grid.OnPropertyChanged("ItemsSource");
+		}
+
+		private void ItemsSource_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+		{
+			this.InvalidateData();
 		}
 
 		protected virtual void OnPropertyChanged(string propertyName)
