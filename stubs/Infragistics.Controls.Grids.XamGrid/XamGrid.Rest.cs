@@ -1,9 +1,10 @@
 // Stands in for the rest of the XamGrid control (its other partial parts: data binding, columns, rows,
 // panel, active cell, keyboard, events). A plain stand-in: it keeps the state the selection and
-// edit-mode part reads and raises none of its cell, row or selection events. The rows are made from ItemsSource (again on each change of
-// the collection) and shown by the rows panel in a scroll viewer. Page Up / Page Down scroll a page and
-// activate a cell through the page callbacks, Enter and Escape end edit mode (committing or canceling),
-// and so does a click outside the edited cell; a click on a column header selects the column.
+// edit-mode part reads and raises none of its cell, row or selection events. The rows are made from
+// ItemsSource (again on each change of the collection) and shown by the rows panel in a scroll viewer.
+// Page Up / Page Down scroll a page and activate a cell through the page callbacks, Enter and Escape
+// end edit mode (committing or canceling), and so does a click outside the edited cell; a click on a
+// column header selects the column.
 using System;
 using System.Collections;
 using System.Collections.Generic;
