@@ -1,6 +1,11 @@
 // Stands in for the spreadsheet core's rendering framework that the render layers of part 034 derive
-// from and draw through (element layers, their view, the graphics surface, resource ids, header states,
-// cell value infos). Plain: nothing creates the layers or calls Render, and the graphics draw nothing.
+// from and draw through (element layers, their view, the layer containers, the graphics surface,
+// resource ids, header states, cell value infos). Plain: a pane's layer container creates the pane's
+// gridline, cell value, invalid data and interaction overlay layers, a header's container its background
+// and gridline layers, each shown by a view element that hands measure, arrange, render and unload on to
+// its layer. The graphics draw on the view's drawing context; with no brushes from the resource provider
+// stand-in, shapes named by a resource id are drawn in the system's dark control colour.
+using System;
 using System.Windows;
 using System.Windows.Media;
 
@@ -20,7 +25,9 @@ namespace Infragistics.Controls.Grids.Core
 	{
 		CellBackgrounds,
 		Gridlines,
-		CellValues
+		CellValues,
+		InvalidData,
+		InteractionOverlay
 	}
 
 	internal enum SpreadsheetHeaderState
@@ -163,6 +170,21 @@ namespace Infragistics.Controls.Grids.Core
 
 		internal PredefinedSpreadsheetLayers Layer { get; private set; }
 
+		/// <summary>
+		/// Gives a layer made without arguments the pane (or scroll region) it shows, its view and its place.
+		/// </summary>
+		internal void Initialize(TViewModel viewModel, IRendererElementLayerView<TViewModel, ISpreadsheetGraphics> view, PredefinedSpreadsheetLayers layer)
+		{
+			this.ViewModel = viewModel;
+			this.View = view;
+			this.Layer = layer;
+		}
+
+		internal void OnUnloaded()
+		{
+			this.OnUnloadedOverride();
+		}
+
 		internal abstract RenderLayerType LayerType { get; }
 
 		internal abstract SpreadsheetRenderCache RenderCache { get; }
@@ -193,19 +215,131 @@ namespace Infragistics.Controls.Grids.Core
 		/// </summary>
 		protected void InvalidateRender()
 		{
+			UIElement view = this.View as UIElement;
+			if (view != null)
+				view.InvalidateVisual();
 		}
 
 		protected void InvalidateArrange()
 		{
+			UIElement view = this.View as UIElement;
+			if (view != null)
+				view.InvalidateArrange();
 		}
 
 		protected void InvalidateLayout()
 		{
+			UIElement view = this.View as UIElement;
+			if (view != null)
+				view.InvalidateMeasure();
 		}
 	}
 
 	/// <summary>
-	/// The platform element that holds the layers of a pane or of a header.
+	/// The element that shows one layer: it measures, arranges and renders through the layer, and tells it when unloaded.
+	/// </summary>
+	internal class SpreadsheetElementLayerView<TViewModel> : FrameworkElement, IRendererElementLayerView<TViewModel, ISpreadsheetGraphics>
+		where TViewModel : class
+	{
+		private readonly PixelConverter _pixelConverter = new PixelConverter();
+
+		public SpreadsheetElementLayerView()
+		{
+			this.Unloaded += (s, e) =>
+			{
+				if (this.Layer != null)
+					this.Layer.OnUnloaded();
+			};
+		}
+
+		internal SpreadsheetRendererElementLayer<TViewModel> Layer { get; set; }
+
+		/// <summary>
+		/// The view of a layer made for it (a new view when none is given).
+		/// </summary>
+		internal static SpreadsheetElementLayerView<TViewModel> Create(Func<SpreadsheetElementLayerView<TViewModel>, SpreadsheetRendererElementLayer<TViewModel>> createLayer, SpreadsheetElementLayerView<TViewModel> view = null)
+		{
+			view = view ?? new SpreadsheetElementLayerView<TViewModel>();
+			view.Layer = createLayer(view);
+			return view;
+		}
+
+		/// <summary>
+		/// The view of a layer made without arguments, which is given its pane (or scroll region), the view and its place.
+		/// </summary>
+		internal static SpreadsheetElementLayerView<TViewModel> Create(SpreadsheetRendererElementLayer<TViewModel> layer, TViewModel viewModel, PredefinedSpreadsheetLayers place)
+		{
+			return Create(view =>
+			{
+				layer.Initialize(viewModel, view, place);
+				return layer;
+			});
+		}
+
+		protected override Size MeasureOverride(Size availableSize)
+		{
+			return this.Layer != null ? this.Layer.MeasureOverride(availableSize) : new Size();
+		}
+
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			if (this.Layer != null)
+				this.Layer.ArrangeOverride(finalSize);
+			return finalSize;
+		}
+
+		protected override void OnRender(DrawingContext drawingContext)
+		{
+			if (this.Layer != null && this.Layer.ViewModel != null)
+				this.Layer.Render(new SpreadsheetDrawingContextGraphics(drawingContext), _pixelConverter, this.Layer.AdjustRectForClip(new Rect(this.RenderSize)), new Point());
+		}
+	}
+
+	/// <summary>
+	/// Draws a layer's lines and shapes on a WPF drawing context.
+	/// </summary>
+	internal class SpreadsheetDrawingContextGraphics : ISpreadsheetGraphics
+	{
+		private readonly DrawingContext _drawingContext;
+
+		internal SpreadsheetDrawingContextGraphics(DrawingContext drawingContext)
+		{
+			_drawingContext = drawingContext;
+		}
+
+		private static Brush GetBrush(SpreadsheetResourceId brushId)
+		{
+			return SystemColors.ControlDarkBrush;
+		}
+
+		public void DrawLine(CellBorderPen pen, SpreadsheetResourceId brushId, double pixelSize, double x1, double y1, double x2, double y2)
+		{
+			_drawingContext.DrawLine(new Pen(GetBrush(brushId), SpreadsheetUtilities.GetPenThickness(pen, pixelSize)), new Point(x1, y1), new Point(x2, y2));
+		}
+
+		public void DrawLine(double thickness, Color color, double pixelSize, double x1, double y1, double x2, double y2)
+		{
+			_drawingContext.DrawLine(new Pen(new SolidColorBrush(color), thickness), new Point(x1, y1), new Point(x2, y2));
+		}
+
+		public void DrawLine(SpreadsheetGridLinePen pen, double pixelSize, double x1, double y1, double x2, double y2)
+		{
+			_drawingContext.DrawLine(new Pen(SystemColors.ControlLightBrush, pixelSize), new Point(x1, y1), new Point(x2, y2));
+		}
+
+		public void DrawEllipse(double thickness, SpreadsheetResourceId brushId, double pixelSize, double x, double y, double width, double height)
+		{
+			_drawingContext.DrawEllipse(null, new Pen(GetBrush(brushId), thickness), new Point(x + width / 2, y + height / 2), width / 2, height / 2);
+		}
+
+		public void FillRectangle(SpreadsheetResourceId brushId, double x, double y, double width, double height)
+		{
+			_drawingContext.DrawRectangle(GetBrush(brushId), null, new Rect(x, y, Math.Max(0, width), Math.Max(0, height)));
+		}
+	}
+
+	/// <summary>
+	/// The platform element that holds the layers of a pane or of a header, bottom to top, each over the whole container.
 	/// </summary>
 	internal abstract class ElementLayerContainer<TViewModel> : System.Windows.Controls.Panel
 	{
@@ -215,6 +349,25 @@ namespace Infragistics.Controls.Grids.Core
 		}
 
 		internal TViewModel ViewModel { get; private set; }
+
+		protected override Size MeasureOverride(Size availableSize)
+		{
+			Size desired = new Size();
+			foreach (UIElement child in this.InternalChildren)
+			{
+				child.Measure(availableSize);
+				desired.Width = Math.Max(desired.Width, child.DesiredSize.Width);
+				desired.Height = Math.Max(desired.Height, child.DesiredSize.Height);
+			}
+			return desired;
+		}
+
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			foreach (UIElement child in this.InternalChildren)
+				child.Arrange(new Rect(finalSize));
+			return finalSize;
+		}
 	}
 
 	/// <summary>

@@ -1,6 +1,7 @@
 // Stands in for the rest of the spreadsheet core engine (Core.Spreadsheet's other partial parts: the
 // workbook and worksheet state, panes, selection, edit mode, commands, keyboard and mouse processing,
-// events). Plain: it keeps the values set on it, makes no panes, processes no input and raises nothing.
+// events). Plain: it keeps the values set on it, makes no panes, processes no input and raises nothing;
+// when a view attaches it takes the view's cell edit manager.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -14,6 +15,7 @@ namespace Infragistics.Controls.Grids.Core
 	internal partial class Spreadsheet
 	{
 		private readonly ObservableCollection<SpreadsheetPane> _panes = new ObservableCollection<SpreadsheetPane>();
+		private ISpreadsheetView _view;
 
 		public Spreadsheet()
 		{
@@ -31,7 +33,20 @@ namespace Infragistics.Controls.Grids.Core
 
 		public object ExternalObject { get; set; }
 
-		internal ISpreadsheetView View { get; set; }
+		/// <summary>
+		/// The control that shows the spreadsheet; attaching one creates its cell edit manager.
+		/// </summary>
+		internal ISpreadsheetView View
+		{
+			get { return _view; }
+			set
+			{
+				_view = value;
+				this.CellEditManager = value != null ? value.CreateCellEditManager() : null;
+				if (this.CellEditManager != null)
+					this.CellEditManager.Initialize();
+			}
+		}
 
 		internal PixelConverter PixelConverter { get; private set; }
 

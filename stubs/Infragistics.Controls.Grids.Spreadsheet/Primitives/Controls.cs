@@ -1,7 +1,8 @@
 // Stands in for the spreadsheet's platform elements (the layout panel with its pane and header panels,
 // the formula bar and name box, the cell editors, pane splitters, worksheet tab area, select-all button,
 // input-message tip) and its context-menu and resource providers and command types. Plain elements:
-// they hold what the control and the layout manager set on them and draw nothing of their own.
+// they hold what the control and the layout manager set on them and draw nothing of their own; the
+// pane and header panels hold the render layers of their pane or scroll region.
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
@@ -55,24 +56,32 @@ namespace Infragistics.Controls.Grids.Primitives
 	}
 
 	/// <summary>
-	/// The panel that shows a pane's layers.
+	/// The panel that shows a pane's layers: gridlines, cell values, invalid data marks and the interaction overlay.
 	/// </summary>
 	internal class SpreadsheetPanePanel : ElementLayerContainer<Core.SpreadsheetPane>
 	{
 		internal SpreadsheetPanePanel(Core.SpreadsheetPane pane)
 			: base(pane)
 		{
+			this.Children.Add(SpreadsheetElementLayerView<Core.SpreadsheetPane>.Create(view => new SpreadsheetPaneGridlineLayer(pane, view)));
+			this.Children.Add(SpreadsheetElementLayerView<Core.SpreadsheetPane>.Create(
+				view => new SpreadsheetPaneCellValueGenerator(pane, (SpreadsheetPaneCellValueGenerator.CellValueContainer)view),
+				new SpreadsheetPaneCellValueGenerator.CellValueContainer()));
+			this.Children.Add(SpreadsheetElementLayerView<Core.SpreadsheetPane>.Create(new SpreadsheetPaneInvalidDataLayer(), pane, PredefinedSpreadsheetLayers.InvalidData));
+			this.Children.Add(SpreadsheetElementLayerView<Core.SpreadsheetPane>.Create(new SpreadsheetPaneInteractionOverlayLayer(), pane, PredefinedSpreadsheetLayers.InteractionOverlay));
 		}
 	}
 
 	/// <summary>
-	/// The panel that shows a scroll region's header layers.
+	/// The panel that shows a scroll region's header layers: the header backgrounds and gridlines.
 	/// </summary>
 	internal class SpreadsheetScrollRegionPanel : ElementLayerContainer<Core.SpreadsheetScrollRegion>
 	{
 		internal SpreadsheetScrollRegionPanel(Core.SpreadsheetScrollRegion scrollRegion)
 			: base(scrollRegion)
 		{
+			this.Children.Add(SpreadsheetElementLayerView<Core.SpreadsheetScrollRegion>.Create(view => new SpreadsheetHeaderBackgroundLayer(scrollRegion, view)));
+			this.Children.Add(SpreadsheetElementLayerView<Core.SpreadsheetScrollRegion>.Create(view => new SpreadsheetHeaderGridlineLayer(scrollRegion, view)));
 		}
 	}
 

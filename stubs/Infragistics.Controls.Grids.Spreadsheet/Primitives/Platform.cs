@@ -1,7 +1,8 @@
 // Stands in for the spreadsheet's WPF platform classes that the control and the layout manager create
 // or call and that no file holds: the render cache, the worksheet-tab edit manager, the automation peer,
 // the cell value generator, the edit-mode font and brush factories, scroll-bar and cursor adapters, the
-// pixel converter of an element. Plain: they measure and draw nothing.
+// pixel converter of an element. Plain: they measure and draw nothing, except the cell value generator,
+// the pane's cell value layer, which shows each cell value as a text block where the layer places it.
 using System;
 using System.Windows;
 using System.Windows.Automation.Peers;
@@ -175,20 +176,129 @@ namespace Infragistics.Controls.Grids.Primitives
 	}
 
 	/// <summary>
-	/// Makes the elements that show the cell values of a pane.
+	/// The cell value layer of a pane: a text block for each cell value, held by the layer's container element.
 	/// </summary>
-	internal class SpreadsheetPaneCellValueGenerator
+	internal class SpreadsheetPaneCellValueGenerator : SpreadsheetPaneCellValueLayerBase<TextBlock>
 	{
+		private readonly CellValueContainer _container;
+
+		internal SpreadsheetPaneCellValueGenerator(Core.SpreadsheetPane pane, CellValueContainer container)
+			: base(pane, container)
+		{
+			_container = container;
+		}
+
+		protected internal override Size MeasureOverride(Size availableSize)
+		{
+			this.PerformLayout();
+			return base.MeasureOverride(availableSize);
+		}
+
+		protected override TextBlock CreateVisual()
+		{
+			TextBlock visual = new TextBlock();
+			_container.AddVisual(visual);
+			return visual;
+		}
+
+		protected override void InitializeVisual(TextBlock visual, SpreadsheetCellValueInfo value, double left, double top, double right, double bottom)
+		{
+			visual.Tag = value;
+			visual.Text = System.Convert.ToString(value.Value, System.Globalization.CultureInfo.CurrentCulture);
+			visual.Foreground = value.Foreground.A != 0 ? new SolidColorBrush(value.Foreground) : SystemColors.WindowTextBrush;
+			visual.Width = Math.Max(0, right - left);
+			visual.Height = Math.Max(0, bottom - top);
+		}
+
+		protected override void InitializeVisualOffset(TextBlock visual, double left, double top)
+		{
+			_container.SetOffset(visual, new Point(left, top));
+		}
+
+		protected override void RemoveAllVisuals()
+		{
+			_container.RemoveAllVisuals();
+		}
+
+		protected override void RemoveVisual(TextBlock visual)
+		{
+			_container.RemoveVisual(visual);
+		}
+
 		/// <summary>
 		/// The element that holds a pane's cell values.
 		/// </summary>
-		internal class CellValueContainer : FrameworkElement
+		internal class CellValueContainer : SpreadsheetElementLayerView<Core.SpreadsheetPane>
 		{
+			private readonly System.Collections.Generic.List<TextBlock> _visuals = new System.Collections.Generic.List<TextBlock>();
+			private readonly System.Collections.Generic.Dictionary<TextBlock, Point> _offsets = new System.Collections.Generic.Dictionary<TextBlock, Point>();
+
+			internal void AddVisual(TextBlock visual)
+			{
+				_visuals.Add(visual);
+				this.AddVisualChild(visual);
+			}
+
+			internal void SetOffset(TextBlock visual, Point offset)
+			{
+				_offsets[visual] = offset;
+			}
+
+			internal void RemoveVisual(TextBlock visual)
+			{
+				_visuals.Remove(visual);
+				_offsets.Remove(visual);
+				this.RemoveVisualChild(visual);
+			}
+
+			internal void RemoveAllVisuals()
+			{
+				foreach (TextBlock visual in _visuals.ToArray())
+					this.RemoveVisual(visual);
+			}
+
+			protected override int VisualChildrenCount
+			{
+				get { return _visuals.Count; }
+			}
+
+			protected override Visual GetVisualChild(int index)
+			{
+				return _visuals[index];
+			}
+
+			protected override Size MeasureOverride(Size availableSize)
+			{
+				Size desired = base.MeasureOverride(availableSize);
+				foreach (TextBlock visual in _visuals)
+					visual.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+				return desired;
+			}
+
+			protected override Size ArrangeOverride(Size finalSize)
+			{
+				foreach (TextBlock visual in _visuals)
+				{
+					Point offset;
+					_offsets.TryGetValue(visual, out offset);
+					visual.Arrange(new Rect(offset, visual.DesiredSize));
+				}
+				return base.ArrangeOverride(finalSize);
+			}
+
 			/// <summary>
 			/// Adds where each shown cell's text lies, relative to the given panel.
 			/// </summary>
 			internal void AddCellLocations(System.Collections.Generic.Dictionary<Core.SpreadsheetCell, Rect> cellTextLocations, Panel relativeTo)
 			{
+				foreach (TextBlock visual in _visuals)
+				{
+					SpreadsheetCellValueInfo info = visual.Tag as SpreadsheetCellValueInfo;
+					Point offset;
+					_offsets.TryGetValue(visual, out offset);
+					if (info != null)
+						cellTextLocations[new Core.SpreadsheetCell(info.StartRowIndex, info.ColumnIndexForValue)] = this.TransformToAncestor(relativeTo).TransformBounds(new Rect(offset, visual.RenderSize));
+				}
 			}
 		}
 	}
