@@ -47,6 +47,30 @@ namespace Infragistics.Controls.Grids
             // Null when the template has no SortToggle part; the mouse-enter handling checks for
             // this.
             SortToggle = this.GetTemplateChild("SortToggle") as ToggleButton;
+            if (SortToggle != null)
+                SortToggle.Click += this.SortToggle_Click;
+        }
+
+        /// <summary>
+        /// Sorts the cell's data column the other way (ascending when it is not sorted ascending); with
+        /// Ctrl down the sort is added to the sorts in place. The ColumnSorting event can cancel it.
+        /// </summary>
+        private void SortToggle_Click(object sender, RoutedEventArgs e)
+        {
+            PivotColumnHeaderCell cell = this.Cell as PivotColumnHeaderCell;
+            if (cell == null || cell.DataColumn == null || !cell.Grid.SortingSettings.AllowSorting || !cell.DataColumn.IsSortable)
+                return;
+
+            PivotDataColumn column = cell.DataColumn;
+            PivotSortDirection previous = column.IsSorted;
+            PivotSortDirection next = previous == PivotSortDirection.Ascending ? PivotSortDirection.Descending : PivotSortDirection.Ascending;
+            bool addColumn = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control;
+
+            if (!cell.Grid.OnColumnSorting(column, next))
+            {
+                cell.Grid.GridLayout.InvalidateSort(column, next, addColumn);
+                cell.Grid.OnColumnSorted(column, previous);
+            }
         }
 
         /// <summary>
