@@ -190,10 +190,6 @@ namespace Infragistics.Controls.Grids
 	{
 		private readonly ColumnBase _owner;
 
-		public ColumnBaseCollection()
-		{
-		}
-
 		/// <summary>
 		/// The columns of a column layout, or of a group column within one.
 		/// </summary>
