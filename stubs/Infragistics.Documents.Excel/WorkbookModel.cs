@@ -1,7 +1,9 @@
 // Stands in for the worksheet model of the Excel workbook engine (worksheets, rows, columns, cells,
 // cell formats and fills, merged regions, frozen panes, hyperlinks, formatted strings, fonts, styles,
 // protected ranges, data validation): plain holders that keep what is set in memory, for the
-// spreadsheet (033) and the programs' exports (074). No formulas, no layout, no rendering.
+// spreadsheet (033) and the programs' exports (074, the DataPresenter exporter), which the workbook's
+// save writes out. No formulas, no layout, no rendering.
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Media;
 
@@ -52,7 +54,7 @@ namespace Infragistics.Documents.Excel
 		Solid
 	}
 
-	public class WorksheetCollection
+	public class WorksheetCollection : IEnumerable<Worksheet>
 	{
 		private readonly List<Worksheet> _worksheets = new List<Worksheet>();
 
@@ -65,6 +67,16 @@ namespace Infragistics.Documents.Excel
 			Worksheet worksheet = new Worksheet( name );
 			_worksheets.Add( worksheet );
 			return worksheet;
+		}
+
+		public IEnumerator<Worksheet> GetEnumerator()
+		{
+			return _worksheets.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
 		}
 	}
 
@@ -164,6 +176,11 @@ namespace Infragistics.Documents.Excel
 			_rows.TryGetValue( index, out row );
 			return row;
 		}
+
+		internal IEnumerable<WorksheetRow> CreatedRows
+		{
+			get { return _rows.Values; }
+		}
 	}
 
 	public class WorksheetColumn
@@ -200,6 +217,11 @@ namespace Infragistics.Documents.Excel
 				return column;
 			}
 		}
+
+		internal IEnumerable<WorksheetColumn> CreatedColumns
+		{
+			get { return _columns.Values; }
+		}
 	}
 
 	public class WorksheetCell
@@ -228,6 +250,14 @@ namespace Infragistics.Documents.Excel
 				return _cellFormat;
 			}
 		}
+
+		/// <summary>
+		/// The cell's format if one was asked for; null otherwise.
+		/// </summary>
+		internal WorksheetCellFormat CellFormatIfCreated
+		{
+			get { return _cellFormat; }
+		}
 	}
 
 	public class WorksheetCellCollection
@@ -253,6 +283,11 @@ namespace Infragistics.Documents.Excel
 
 				return cell;
 			}
+		}
+
+		internal IEnumerable<WorksheetCell> CreatedCells
+		{
+			get { return _cells.Values; }
 		}
 	}
 
@@ -305,6 +340,11 @@ namespace Infragistics.Documents.Excel
 			WorksheetMergedCellsRegion region = new WorksheetMergedCellsRegion( firstRow, firstColumn, lastRow, lastColumn );
 			_regions.Add( region );
 			return region;
+		}
+
+		internal IEnumerable<WorksheetMergedCellsRegion> Regions
+		{
+			get { return _regions; }
 		}
 	}
 

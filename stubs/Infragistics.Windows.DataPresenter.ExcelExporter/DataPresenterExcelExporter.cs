@@ -1,6 +1,11 @@
 // Stand-in for the DataPresenter Excel exporter (which writes a grid's records to a workbook
-// through the grid engine): it creates the workbook file it is asked for, in the requested
-// format, through the Documents.Excel Workbook, with no grid content.
+// through the grid engine): it adds a worksheet to a new workbook in the requested format, writes
+// a row of field labels, then one row per record with each field's value (a group record's
+// description with its child records below it; a label row again where a record's field layout
+// differs from the one labelled last), and saves the workbook to the file.
+// No styles, summaries or print settings.
+using System.ComponentModel;
+using System.Windows;
 using Infragistics.Documents.Excel;
 
 namespace Infragistics.Windows.DataPresenter.ExcelExporter
@@ -14,8 +19,83 @@ namespace Infragistics.Windows.DataPresenter.ExcelExporter
         public Workbook Export(DataPresenterBase dataPresenter, string fileName, WorkbookFormat workbookFormat)
         {
             Workbook workbook = new Workbook(workbookFormat);
+            Worksheet worksheet = workbook.Worksheets.Add("Sheet1");
+            int rowIndex = 0;
+            FieldLayout labelledLayout = null;
+
+            ExportRecords(worksheet, dataPresenter.Records, ref rowIndex, ref labelledLayout);
+
             workbook.Save(fileName);
             return workbook;
+        }
+
+        private static void ExportRecords(Worksheet worksheet, RecordCollection records, ref int rowIndex, ref FieldLayout labelledLayout)
+        {
+            foreach (Record record in records)
+            {
+                FieldLayout fieldLayout = record.FieldLayout;
+
+                if (fieldLayout != null && fieldLayout != labelledLayout)
+                {
+                    WorksheetRow labelRow = worksheet.Rows[rowIndex++];
+                    int labelColumn = 0;
+
+                    foreach (Field field in fieldLayout.Fields)
+                    {
+                        if (IsExported(field))
+                            labelRow.Cells[labelColumn++].Value = field.Label ?? field.Name;
+                    }
+
+                    labelledLayout = fieldLayout;
+                }
+
+                GroupByRecord groupByRecord = record as GroupByRecord;
+
+                if (groupByRecord != null)
+                {
+                    worksheet.Rows[rowIndex++].Cells[0].Value = groupByRecord.DescriptionWithSummaries ?? (object)groupByRecord.CommonValueInternal;
+
+                    if (groupByRecord.ChildRecords != null)
+                        ExportRecords(worksheet, groupByRecord.ChildRecords, ref rowIndex, ref labelledLayout);
+
+                    continue;
+                }
+
+                DataRecord dataRecord = record as DataRecord;
+
+                if (dataRecord == null || fieldLayout == null)
+                    continue;
+
+                WorksheetRow row = worksheet.Rows[rowIndex++];
+                int cellColumn = 0;
+
+                foreach (Field field in fieldLayout.Fields)
+                {
+                    if (IsExported(field))
+                        row.Cells[cellColumn++].Value = GetCellValue(dataRecord, field);
+                }
+            }
+        }
+
+        // A collapsed field is not shown; an expandable field shows child records, not a value.
+        private static bool IsExported(Field field)
+        {
+            return field.VisibilityResolved != Visibility.Collapsed && !field.IsExpandableResolved;
+        }
+
+        /// <summary>
+        /// The field's value on the record: through the property descriptor the record gives the field,
+        /// else the data item's property that the field's name names.
+        /// </summary>
+        private static object GetCellValue(DataRecord record, Field field)
+        {
+            if (record.DataItem == null)
+                return null;
+
+            PropertyDescriptor descriptor = field.GetPropertyDescriptor(record)
+                ?? TypeDescriptor.GetProperties(record.DataItem).Find(field.Name, false);
+
+            return descriptor != null ? descriptor.GetValue(record.DataItem) : null;
         }
     }
 }
