@@ -1,7 +1,7 @@
 // Stand-in for the Excel 2007 / 97-2003 workbook writers: it hands the writing on to NPOI (XSSF for
 // the Excel 2007 format, HSSF for Excel 97-2003). Written: worksheets in order with their cells'
 // values (text, numbers, booleans, dates; other values as their text) and the cell formats the
-// model keeps (alignment, shrink to fit, pattern fill), merged regions, frozen panes, column
+// model keeps (alignment, shrink to fit, solid fill), merged regions, frozen panes, column
 // widths, hidden and outlined columns and the default column width.
 using System;
 using System.Collections.Generic;
@@ -53,9 +53,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			object value = cell.Value;
 
-			if ( value is string || value is FormattedString || value is char )
-				target.SetCellValue( value.ToString() );
-			else if ( value is bool )
+			if ( value is bool )
 				target.SetCellValue( (bool)value );
 			else if ( value is DateTime )
 				target.SetCellValue( (DateTime)value );
