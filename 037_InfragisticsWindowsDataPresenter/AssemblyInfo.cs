@@ -5,4 +5,3 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://infragistics.com/DataPresenter", "Infragistics.Windows.DataPresenter.Events")]
 [assembly: XmlnsPrefix("http://infragistics.com/DataPresenter", "igDP")]
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DataPresenter.Tests")]

@@ -33,8 +33,17 @@ namespace Infragistics.Windows.DataPresenter
 			return SR.GetString(name, args);
 		}
 		public bool IsTreeView { get; set; }
-		public CustomizationsManager CustomizationsManager { get; set; }
-		public bool HasFieldSettings { get; set; }
+		public CustomizationsManager CustomizationsManager
+		{
+			get
+			{
+				if (_customizationsManager == null)
+					_customizationsManager = new CustomizationsManager();
+
+				return _customizationsManager;
+			}
+		}
+		public bool HasFieldSettings { get { return this.FieldSettings != null; } }
 		public FieldSettings FieldSettings
 		{
 			get { return (FieldSettings)this.GetValue(FieldSettingsProperty); }
@@ -44,9 +53,72 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get { return (ViewableRecordCollection)this.GetValue(ViewableRecordsProperty); }
 		}
-		public bool InternalSelectItem(object field, bool isSingleSelect, bool p3) { return default; }
-		public Infragistics.Windows.DataPresenter.Record[] GetRecordsInView(bool p1) { return default; }
-		public object ActiveRecordInternal { get; set; }
+		/// <summary>
+		/// Selects (or deselects) a record, cell or field, first clearing the selection when asked to.
+		/// </summary>
+		public bool InternalSelectItem(object item, bool clearExistingSelection, bool select)
+		{
+			if (clearExistingSelection)
+				this.ClearAllSelected();
+
+			SelectedItemHolder selected = this.SelectedItems;
+			Record record = item as Record;
+			Cell cell = item as Cell;
+			Field field = item as Field;
+
+			if (record != null)
+			{
+				record.IsSelected = select;
+				SetSelected(selected.Records, record, select);
+			}
+			else if (cell != null)
+			{
+				cell.IsSelected = select;
+				SetSelected(selected.Cells, cell, select);
+			}
+			else if (field != null)
+			{
+				SetSelected(selected.Fields, field, select);
+			}
+
+			return record != null || cell != null || field != null;
+		}
+
+		private static void SetSelected<T>(System.Collections.ObjectModel.Collection<T> items, T item, bool select)
+		{
+			if (select && !items.Contains(item))
+				items.Add(item);
+			else if (!select)
+				items.Remove(item);
+		}
+
+		/// <summary>
+		/// The records shown: the root records and, when <paramref name="includeNested"/> is true, the records under expanded ones.
+		/// </summary>
+		public Infragistics.Windows.DataPresenter.Record[] GetRecordsInView(bool includeNested)
+		{
+			List<Record> records = new List<Record>();
+			AddRecordsInView(this.Records, includeNested, records);
+			return records.ToArray();
+		}
+
+		private static void AddRecordsInView(IEnumerable records, bool includeNested, List<Record> inView)
+		{
+			foreach (Record record in records)
+			{
+				inView.Add(record);
+
+				IEnumerable children = includeNested && record.IsExpanded ? record.NestedRecords : null;
+				if (children != null)
+					AddRecordsInView(children, true, inView);
+			}
+		}
+
+		public object ActiveRecordInternal
+		{
+			get { return _activeRecord; }
+			set { this.ActiveRecord = value as Record; }
+		}
 		public bool IsReportControl { get; set; }
 		public void InternalRemoveLogicalChild(System.Windows.Controls.Control lastRecordPresenter) { }
 		public Infragistics.Windows.DataPresenter.ViewBase CurrentViewInternal { get; set; }
@@ -65,10 +137,124 @@ namespace Infragistics.Windows.DataPresenter
 		public void InvalidateGeneratedStylesAsync(bool p1 = false) { }
 		public FrameworkElement CurrentPanel { get; set; }
 		internal int _commandsBeingExecuted;
-		public bool ClearAllSelected() { return default; }
-		public bool DeleteSelectedRecords(bool p1) { return default; }
-		public Infragistics.Windows.DataPresenter.Record ActiveRecord { get; set; }
-		public Infragistics.Windows.DataPresenter.Cell ActiveCell { get; set; }
+		/// <summary>
+		/// Clears the selected records, cells and fields; false when nothing was selected.
+		/// </summary>
+		public bool ClearAllSelected()
+		{
+			SelectedItemHolder selected = this.SelectedItems;
+			bool hadSelection = selected.HasRecords || selected.HasCells || selected.HasFields;
+
+			selected.InternalClearSelection(true, true, true, true);
+
+			return hadSelection;
+		}
+
+		/// <summary>
+		/// Removes the items of the selected data records from their data sources; false when no record was deleted.
+		/// </summary>
+		public bool DeleteSelectedRecords(bool displayPromptMessage)
+		{
+			List<RecordManager> managers = new List<RecordManager>();
+
+			foreach (Record record in GridUtilities.ToArray<Record>(this.SelectedItems.Records))
+			{
+				DataRecord dataRecord = record as DataRecord;
+				RecordManager manager = dataRecord != null ? dataRecord.RecordManager : null;
+
+				if (manager == null || dataRecord.IsDeleted)
+					continue;
+
+				System.ComponentModel.IEditableCollectionView view = manager.DataSource as System.ComponentModel.IEditableCollectionView;
+				IList list = manager.DataSource as IList;
+
+				if (view != null && view.CanRemove)
+					view.Remove(dataRecord.DataItem);
+				else if (list != null && !list.IsReadOnly && !list.IsFixedSize)
+					list.Remove(dataRecord.DataItem);
+				else
+					continue;
+
+				if (!managers.Contains(manager))
+					managers.Add(manager);
+			}
+
+			// a source that reports no changes is read again here
+			foreach (RecordManager manager in managers)
+				manager.SynchronizeRecords();
+
+			this.ClearAllSelected();
+
+			return managers.Count > 0;
+		}
+
+		/// <summary>
+		/// The active record; setting another one raises RecordActivated.
+		/// </summary>
+		public Infragistics.Windows.DataPresenter.Record ActiveRecord
+		{
+			get { return _activeRecord as Record; }
+			set
+			{
+				Record oldRecord = _activeRecord as Record;
+
+				if (oldRecord == value)
+					return;
+
+				_activeRecord = value;
+
+				if (oldRecord != null)
+					oldRecord.IsActive = false;
+
+				Cell activeCell = this.ActiveCell;
+				if (activeCell != null && activeCell.Record != value)
+					this.ActiveCell = null;
+
+				if (value != null)
+				{
+					value.IsActive = true;
+					this.RaiseRecordActivated(new RecordActivatedEventArgs(value));
+				}
+			}
+		}
+
+		/// <summary>
+		/// The active cell.
+		/// </summary>
+		public Infragistics.Windows.DataPresenter.Cell ActiveCell
+		{
+			get { return _activeCell as Cell; }
+			set
+			{
+				Cell oldCell = _activeCell as Cell;
+
+				if (oldCell == value)
+					return;
+
+				_activeCell = value;
+
+				if (oldCell != null)
+					oldCell.IsActive = false;
+
+				if (value != null)
+					value.IsActive = true;
+			}
+		}
+
+		/// <summary>
+		/// Records of the data were deleted: a deleted active record is no longer active, deleted records are no longer selected.
+		/// </summary>
+		internal void OnRecordsDeleted()
+		{
+			this.VerifyActiveRecordNotDeleted();
+
+			foreach (Record record in GridUtilities.ToArray<Record>(this.SelectedItems.Records))
+			{
+				DataRecord dataRecord = record as DataRecord;
+				if (dataRecord != null && dataRecord.IsDeleted)
+					this.InternalSelectItem(record, false, false);
+			}
+		}
 		public void CommitChangesToRecord(Infragistics.Windows.DataPresenter.DataRecord record) { }
 		internal object _recordWhoseChangesAreBeingDiscarded;
 		internal RecordManager _recordManager;
@@ -79,15 +265,94 @@ namespace Infragistics.Windows.DataPresenter
 		public void OnInvalidateGeneratedStyles() { }
 		internal bool _isInPageUpDown;
 		internal AsyncCommand _asyncCommand;
-		public void SelectFirstOrLastDisplayedRecord(bool p1, bool augment, bool toggle) { }
-		public Infragistics.Windows.DataPresenter.Cell GetNavigationTargetCell(Infragistics.Windows.DataPresenter.Cell activeCell, Infragistics.Windows.DataPresenter.PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, Infragistics.Windows.DataPresenter.PanelSiblingNavigationStyle panelSiblingNavigationStyle) { return default; }
+		/// <summary>
+		/// Selects the first (or last) record shown, as the keyboard would.
+		/// </summary>
+		public void SelectFirstOrLastDisplayedRecord(bool first, bool augment, bool toggle)
+		{
+			Record[] records = this.GetRecordsInView(true);
+
+			if (records.Length == 0)
+				return;
+
+			Record target = first ? records[0] : records[records.Length - 1];
+			((ISelectionHost)this).GetSelectionStrategyForItem(target).SelectItemViaKeyboard(target, augment, toggle, false);
+		}
+
+		/// <summary>
+		/// The cell a navigation direction leads to from the active cell: the same field in the record shown above or below,
+		/// or the field before or after it (by row, then column) in the same record; null at the edge.
+		/// </summary>
+		public Infragistics.Windows.DataPresenter.Cell GetNavigationTargetCell(Infragistics.Windows.DataPresenter.Cell activeCell, Infragistics.Windows.DataPresenter.PanelNavigationDirection direction, Infragistics.Windows.DataPresenter.DataPresenterBase p3, bool augment, bool toggle, Infragistics.Windows.DataPresenter.PanelSiblingNavigationStyle panelSiblingNavigationStyle)
+		{
+			if (activeCell == null || activeCell.Record == null || activeCell.Field == null)
+				return null;
+
+			DataRecord record = activeCell.Record;
+			Field field = activeCell.Field;
+
+			switch (direction)
+			{
+				case PanelNavigationDirection.Up:
+				case PanelNavigationDirection.Down:
+				case PanelNavigationDirection.Top:
+				case PanelNavigationDirection.Bottom:
+				{
+					List<DataRecord> records = new List<DataRecord>();
+					foreach (Record shown in this.GetRecordsInView(true))
+					{
+						DataRecord dataRecord = shown as DataRecord;
+						if (dataRecord != null && dataRecord.FieldLayout == record.FieldLayout)
+							records.Add(dataRecord);
+					}
+
+					int index = records.IndexOf(record);
+					int target = direction == PanelNavigationDirection.Top ? 0
+						: direction == PanelNavigationDirection.Bottom ? records.Count - 1
+						: direction == PanelNavigationDirection.Up ? index - 1 : index + 1;
+
+					return target >= 0 && target < records.Count && target != index ? records[target].Cells[field] : null;
+				}
+				default:
+				{
+					List<Field> fields = new List<Field>();
+					foreach (Field candidate in record.FieldLayout.Fields)
+					{
+						if (candidate.IsVisibleInCellArea)
+							fields.Add(candidate);
+					}
+
+					fields.Sort(delegate(Field x, Field y)
+					{
+						FieldPosition px = x.ActualPosition, py = y.ActualPosition;
+						return px.Row != py.Row ? px.Row.CompareTo(py.Row) : px.Column.CompareTo(py.Column);
+					});
+
+					int index = fields.IndexOf(field);
+					int target = direction == PanelNavigationDirection.Left || direction == PanelNavigationDirection.CustomBackward ? index - 1 : index + 1;
+
+					return index >= 0 && target >= 0 && target < fields.Count ? record.Cells[fields[target]] : null;
+				}
+			}
+		}
 		internal bool _snaking;
 		public void BringCellIntoView(Infragistics.Windows.DataPresenter.Cell targetCell) { }
 		public Infragistics.Windows.DataPresenter.DataRecord FirstOverallDataRecord { get; set; }
 		public Infragistics.Windows.DataPresenter.DataRecord LastOverallDataRecord { get; set; }
 		public void GetRecordPresentersInViewHelper(Infragistics.Windows.DataPresenter.DataPresenterBase p1, object currentPanel, System.Collections.Generic.List<Infragistics.Windows.DataPresenter.RecordPresenter> inViewList, bool p4, bool horizontal, bool p6, bool p7, System.Type p8, bool p9, bool p10) { }
 		public void ClearActiveCell() { }
-		public bool EndEditMode(bool p1, bool p2) { return default; }
+		/// <summary>
+		/// Ends the edit mode of the active cell; true when no cell is left in edit mode.
+		/// </summary>
+		public bool EndEditMode(bool acceptChanges, bool force)
+		{
+			Cell activeCell = this.ActiveCell;
+
+			if (activeCell != null && activeCell.IsInEditMode)
+				activeCell.EndEditMode(acceptChanges);
+
+			return activeCell == null || !activeCell.IsInEditMode;
+		}
 		public bool IsUndoEnabled
 		{
 			get { return (bool)this.GetValue(IsUndoEnabledProperty); }
@@ -97,7 +362,16 @@ namespace Infragistics.Windows.DataPresenter
 		public ClipboardOperationInfo ClipboardOperationInfo { get; set; }
 		public Infragistics.Windows.DataPresenter.Record GetRecord(Infragistics.Windows.Commands.ExecuteCommandInfo commandInfo) { return default; }
 		public void ShowFieldChooser(Infragistics.Windows.DataPresenter.FieldLayout fieldLayout, bool p2, bool p3) { }
-		public DataPresenterExportHelper ExportHelper { get; set; }
+		public DataPresenterExportHelper ExportHelper
+		{
+			get
+			{
+				if (_exportHelper == null)
+					_exportHelper = new DataPresenterExportHelper();
+
+				return _exportHelper;
+			}
+		}
 		internal bool _isSettingSelectedDataItems;
 		public Infragistics.Windows.DataPresenter.SelectedDataItemsScope SelectedDataItemsScope { get; set; }
 		public object[] SelectedDataItems { get; set; }
@@ -136,12 +410,40 @@ namespace Infragistics.Windows.DataPresenter
 		public System.Windows.DependencyProperty VerticalScrollBarVisibilityPropertyKey { get; set; }
 		internal object _activeRecord;
 		internal object _activeCell;
-		public Infragistics.Windows.DataPresenter.FieldSettings FieldSettingsIfAllocated { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldSettings FieldSettingsIfAllocated { get { return this.FieldSettings; } }
 		public void RemoveStatusControl(object internalStatusControl) { }
 		internal System.Windows.Controls.Grid _contentSiteGrid;
 		public void GetGroupByAndDataAreaRows(ref int groupByAreaRow, ref int dataAreaRow) { }
 		internal System.Windows.Controls.Grid _dataAreaGrid;
-		public System.Windows.UIElement CurrentRecordListControl { get; set; }
+		/// <summary>
+		/// The data area's content: the list of the root records in a scroll viewer.
+		/// </summary>
+		public System.Windows.UIElement CurrentRecordListControl
+		{
+			get
+			{
+				if (_rootRecordListControl == null)
+				{
+					RecordListControl recordList = new RecordListControl();
+					recordList.ItemsSource = this.Records;
+					_rootRecordListControl = recordList;
+
+					_recordListScrollViewer = new ScrollViewer();
+					_recordListScrollViewer.Focusable = false;
+					_recordListScrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
+					_recordListScrollViewer.VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
+					_recordListScrollViewer.Content = recordList;
+					Grid.SetRow(_recordListScrollViewer, 1);
+				}
+
+				// a template applied again builds a new data area: the content leaves the old one first
+				Panel oldParent = _recordListScrollViewer.Parent as Panel;
+				if (oldParent != null && oldParent != _dataAreaGrid)
+					oldParent.Children.Remove(_recordListScrollViewer);
+
+				return _recordListScrollViewer;
+			}
+		}
 		internal object _contentSiteDataAreaContent;
 		public Infragistics.Windows.DataPresenter.GroupByAreaBase GetGroupByAreaResolved(bool p1) { return default; }
 		public void AddStatusControl(object internalStatusControl) { }
@@ -204,7 +506,7 @@ namespace Infragistics.Windows.DataPresenter
 		public void ResetAllRecordsAutoSizeMaxDepth() { }
 		public void OnProcessSortCriteria(object defaultFieldLayout) { }
 		internal object _dataSourceRootChildListWrappers;
-		public void ClearActiveRecord(bool p1) { }
+		public void ClearActiveRecord(bool p1) { this.ActiveRecord = null; }
 		public static readonly System.Windows.DependencyProperty GroupByAreaLocationProperty = System.Windows.DependencyProperty.Register("GroupByAreaLocation", typeof(Infragistics.Windows.DataPresenter.GroupByAreaLocation), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(Infragistics.Windows.DataPresenter.GroupByAreaLocation)));
 		public static readonly System.Windows.DependencyProperty GroupByAreaStyleProperty = System.Windows.DependencyProperty.Register("GroupByAreaStyle", typeof(System.Windows.Style), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		public void SetGroupByAreaStyle() { }
@@ -216,7 +518,16 @@ namespace Infragistics.Windows.DataPresenter
 		internal System.Windows.UIElement _rootRecordListControl;
 		public void OnIsFocusWithinChanged(bool p1) { }
 		internal object _defaultConverterCulture;
-		public void RaiseEventHelper(System.EventArgs args) { }
+		/// <summary>
+		/// Raises a routed event from its args (those whose event this build registers).
+		/// </summary>
+		public void RaiseEventHelper(System.EventArgs args)
+		{
+			RoutedEventArgs routedArgs = args as RoutedEventArgs;
+
+			if (routedArgs != null && routedArgs.RoutedEvent != null)
+				this.RaiseEvent(routedArgs);
+		}
 		public static readonly System.Windows.RoutedEvent AssigningFieldLayoutToItemEvent = System.Windows.EventManager.RegisterRoutedEvent("AssigningFieldLayoutToItem", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<AssigningFieldLayoutToItemEventArgs>), typeof(DataPresenterBase));
 		public static readonly System.Windows.RoutedEvent QuerySummaryResultEvent = System.Windows.EventManager.RegisterRoutedEvent("QuerySummaryResult", System.Windows.RoutingStrategy.Bubble, typeof(EventHandler<QuerySummaryResultEventArgs>), typeof(DataPresenterBase));
 		public System.Globalization.CultureInfo DefaultConverterCulture { get; set; }
@@ -314,7 +625,7 @@ namespace Infragistics.Windows.DataPresenter
 			public Infragistics.Windows.DataPresenter.Record DragField { get; set; }
 		public void OnDragEnd(System.Windows.Input.MouseEventArgs e, bool p2) { }
 			public bool IsSynchronousControl { get; set; }
-		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get { return (FieldLayoutSettings)this.GetValue(FieldLayoutSettingsProperty); } }
 
 		internal void SetPivotMember<T>(ref T member, T value) where T : class
 		{
@@ -380,6 +691,9 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		private SelectionStrategyBase _selectionStrategy;
+		private CustomizationsManager _customizationsManager;
+		private DataPresenterExportHelper _exportHelper;
+		private ScrollViewer _recordListScrollViewer;
 
 		private FieldLayoutCollection _fieldLayouts;
 		private FieldLayout _defaultFieldLayout;
@@ -394,7 +708,7 @@ namespace Infragistics.Windows.DataPresenter
 			get
 			{
 				if (_fieldLayouts == null)
-					_fieldLayouts = new FieldLayoutCollection();
+					_fieldLayouts = new FieldLayoutCollection(this);
 
 				return _fieldLayouts;
 			}
@@ -470,11 +784,29 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		/// <summary>
-		/// Hands the current data source to the root record manager, which rebuilds the root records from it.
+		/// Hands the current data source to the root record manager, which rebuilds the root records from it; each record takes
+		/// the field layout that matches its item.
 		/// </summary>
 		internal void InitializeRecordManagerDataSource()
 		{
-			this.RecordManager.SetDataSource((System.Collections.IEnumerable)this.GetValue(DataSourceInternalProperty), this.DefaultFieldLayout);
+			this.RecordManager.SetDataSource((System.Collections.IEnumerable)this.GetValue(DataSourceInternalProperty), null);
+		}
+
+		/// <summary>
+		/// A field label was dropped onto another: the field takes the other's position in the layout (the fields there move
+		/// aside), between the FieldPositionChanging and FieldPositionChanged events.
+		/// </summary>
+		internal void MoveField(Field field, Field targetField)
+		{
+			FieldPositionChangingEventArgs changing = new FieldPositionChangingEventArgs(field, FieldPositionChangeReason.Moved);
+			this.RaiseFieldPositionChanging(changing);
+
+			if (changing.Cancel)
+				return;
+
+			field.ActualPosition = targetField.ActualPosition;
+
+			this.RaiseFieldPositionChanged(new FieldPositionChangedEventArgs(field, FieldPositionChangeReason.Moved));
 		}
 
 		/// <summary>

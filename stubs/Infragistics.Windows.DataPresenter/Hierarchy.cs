@@ -86,7 +86,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class DataViewPropertyDescriptorProvider : PropertyDescriptorProvider { }
 	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout>
 	{
-		public void OnDataSourceChanged() { }
 		public void BumpSortVersions() { }
 	}
 	public partial class SummaryDefinitionCollection : ObservableCollection<SummaryDefinition> { }

@@ -214,6 +214,15 @@ namespace Infragistics.Windows.DataPresenter.Events
 
 	public partial class RecordActivatedEventArgs : RoutedEventArgs
 	{
+		public RecordActivatedEventArgs(Infragistics.Windows.DataPresenter.Record record)
+		{
+			this.Record = record;
+		}
+
+		/// <summary>
+		/// The record that became active.
+		/// </summary>
+		public Infragistics.Windows.DataPresenter.Record Record { get; private set; }
 	}
 
 	public partial class RecordActivatingEventArgs : RoutedEventArgs

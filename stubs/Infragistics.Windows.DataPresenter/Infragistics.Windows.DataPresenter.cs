@@ -118,7 +118,7 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		public Field Field { get; set; }
 		public CellValuePresenter AssociatedCellValuePresenter { get; set; }
-		public void EndEditMode(bool p1) { }
+		public void EndEditMode(bool p1) { this.IsInEditMode = false; }
 		public DataRecord Record { get; set; }
 		public bool IsInEditMode { get; set; }
 		public bool IsEditingAllowed { get; set; }
@@ -325,12 +325,9 @@ namespace Infragistics.Windows.DataPresenter
 		public bool IsDeleted { get; set; }
 		public void RefreshCellValues(System.Collections.Generic.List<Infragistics.Windows.DataPresenter.Field> fieldsToRefresh, bool p2) { }
 		public void FireInitializeRecord() { }
-		public System.ComponentModel.PropertyDescriptor GetPropertyDescriptor(Infragistics.Windows.DataPresenter.Field p1) { return default; }
-		public Cell GetCellIfAllocated(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 		public bool GetIsEditingAllowed(Infragistics.Windows.DataPresenter.Field p1) { return default; }
 			public object GetCellClickActionResolved(Infragistics.Windows.DataPresenter.Field field) { return default; }
 		public bool IsAddRecord { get; set; }
-		public CellCollection Cells { get; set; }
 	}
 
 	public partial class DataRecordCellArea
@@ -339,7 +336,6 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class DataRecordPresenter
 	{
-		public DataRecord DataRecord { get; set; }
 		public CellValuePresenter[] GetChildCellValuePresenters() { return default; }
 		public double AutoFitCellAreaHeight { get; set; }
 		public double AutoFitCellAreaWidth { get; set; }
@@ -440,11 +436,9 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FieldCollection
 	{
 		public int Version { get; set; }
-		public int IndexOf(string propertyName) { return default; }
-		public Infragistics.Windows.DataPresenter.Field GetFieldFromPropertyDescriptor(System.ComponentModel.PropertyDescriptor propertyDescriptor) { return default; }
 		public void RefreshDataValueChangedCounts() { }
 		public void OnFieldNameChanged(Infragistics.Windows.DataPresenter.Field field, string p2, string p3) { }
-			public void BumpVersion() { }
+			public void BumpVersion() { this.Version++; }
 	}
 
 	public partial class FieldGridBagLayoutManager
@@ -487,6 +481,15 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FieldLayoutSettings
 	{
 		public bool HasFieldBinding { get; set; }
+		public static readonly System.Windows.DependencyProperty AutoGenerateFieldsProperty = System.Windows.DependencyProperty.Register("AutoGenerateFields", typeof(bool), typeof(FieldLayoutSettings), new System.Windows.FrameworkPropertyMetadata(KnownBoxes.TrueBox));
+		/// <summary>
+		/// Whether the layouts generate a field for each property of the data that no field names.
+		/// </summary>
+		public bool AutoGenerateFields
+		{
+			get { return (bool)this.GetValue(AutoGenerateFieldsProperty); }
+			set { this.SetValue(AutoGenerateFieldsProperty, value); }
+		}
 	}
 
 	public partial class FieldLayoutTemplateGenerator
@@ -535,6 +538,7 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		Unfix,
 		Fix,
+		Moved,
 	}
 
 	public enum FieldResizingArea
@@ -820,9 +824,7 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class GroupByRecord
 	{
-		internal GroupByRecord(Field groupByField, RecordCollectionBase groupByRecordsColl, Infragistics.Windows.DataPresenter.GroupInfo groupInfo) { }
 		public static bool ShouldDisplaySummaries(GroupByRecord record) { return default; }
-		public string DescriptionWithSummaries { get; set; }
 		public Infragistics.Windows.DataPresenter.Field GroupByField { get; set; }
 		public int ScrollCountInternal { get; set; }
 		public object CommonValueInternal { get; set; }
@@ -988,23 +990,14 @@ namespace Infragistics.Windows.DataPresenter
 		AcrossParentsNoWrap,
 	}
 
-	public partial class PropertyDescriptorProvider
-	{
-		public System.ComponentModel.PropertyDescriptorCollection GetProperties() { return default; }
-		public object Source { get; set; }
-	}
-
 	public partial class Record
 	{
 		public RecordManager RecordManager { get; set; }
-		public bool ExpandCollapse(bool p1, bool p2, bool p3) { return default; }
 		public void FocusIfActive() { }
 		public bool IsFixed { get; set; }
 		public RecordCollectionBase ParentCollection { get; set; }
-		public bool IsSelected { get; set; }
 		public FixedRecordLocation FixedLocation { get; set; }
 		public bool IsFixedLocationAllowed(FixedRecordLocation location) { return default; }
-		public bool IsExpanded { get; set; }
 		public bool ToggleContainingCardCollapsedState(bool p1) { return default; }
 		public bool ToggleContainingCardEmptyCellsCollapsedState(bool p1) { return default; }
 		public void InternalSelect(bool p1) { }
@@ -1021,7 +1014,6 @@ namespace Infragistics.Windows.DataPresenter
 		public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
 		public int NestingDepth { get; set; }
 			public Infragistics.Windows.DataPresenter.RecordType RecordType { get; set; }
-		public bool IsActive { get; set; }
 			public object ParentRecord { get; set; }
 			public bool IsStillValid { get; set; }
 	}
@@ -1081,10 +1073,6 @@ namespace Infragistics.Windows.DataPresenter
 		public RecordFixedStateAction(Record[] p1, object fixedLocation) { }
 	}
 
-	public partial class RecordListControl
-	{
-	}
-
 	public partial class RecordManager
 	{
 		public void OnGroupyByRecordDisposed(GroupByRecord groupByRecord) { }
@@ -1099,18 +1087,13 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class RecordPresenter
 	{
 		public static readonly System.Windows.DependencyProperty ExpansionIndicatorVisibilityProperty = System.Windows.DependencyProperty.Register("ExpansionIndicatorVisibility", typeof(System.Windows.Visibility), typeof(RecordPresenter), new System.Windows.FrameworkPropertyMetadata(System.Windows.Visibility.Collapsed));
-		public static object TemplateRecordPresenterId { get; set; }
-		public Record Record { get; set; }
+		public static object TemplateRecordPresenterId { get; set; } = new object();
 		public bool IsHeaderRecord { get; set; }
 		public System.Windows.FrameworkElement TreeExpander { get; set; }
 		public bool HasHeaderContent { get; set; }
-		public System.Windows.FrameworkElement GetRecordContentSite() { return default; }
-		protected virtual void OnRecordChanged(Record oldRecord, Record newRecord) { }
-		protected virtual void OnRecordPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e) { }
 		internal virtual void PrepareContainerForItem(object item, bool isUsedForHeaderOnly = false) { }
 		public Infragistics.Windows.DataPresenter.FieldLayout FieldLayout { get; set; }
 		public object NestedContent { get; set; }
-		public System.Windows.FrameworkElement GetNestedContentSite() { return default; }
 		internal virtual ControlTemplate GetDefaultTemplateProperty( DependencyProperty templateProperty ) { return default; }
 		internal virtual string GetRecordDescription( ) { return default; }
 	}
@@ -1165,11 +1148,25 @@ namespace Infragistics.Windows.DataPresenter
 		public SelectedCellCollection Cells { get; set; }
 		public SelectedRecordCollection Records { get; set; }
 		public SelectedFieldCollection Fields { get; set; }
-		public bool HasCells { get; set; }
-		public bool HasRecords { get; set; }
-		public bool HasFields { get; set; }
+		public bool HasCells { get { return this.Cells.Count > 0; } }
+		public bool HasRecords { get { return this.Records.Count > 0; } }
+		public bool HasFields { get { return this.Fields.Count > 0; } }
 			public bool IsSelectionSameForItemType(System.Type p1, Infragistics.Windows.DataPresenter.SelectedItemHolder selected) { return default; }
-		public void InternalClearSelection(bool p1, bool p2, bool p3, bool p4) { }
+		/// <summary>
+		/// Clears the selected records, cells and fields.
+		/// </summary>
+		public void InternalClearSelection(bool p1, bool p2, bool p3, bool p4)
+		{
+			foreach (Record record in this.Records)
+				record.IsSelected = false;
+
+			foreach (Cell cell in this.Cells)
+				cell.IsSelected = false;
+
+			this.Records.Clear();
+			this.Cells.Clear();
+			this.Fields.Clear();
+		}
 	}
 
 	public partial class SelectedRecordCollection
@@ -1298,6 +1295,16 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class UnboundField
 	{
+		static UnboundField()
+		{
+			Field.BindingTypeProperty.OverrideMetadata(typeof(UnboundField), new System.Windows.FrameworkPropertyMetadata(BindingType.Unbound));
+		}
+
+		public UnboundField()
+		{
+			this._cachedBindingType = BindingType.Unbound;
+		}
+
 		public static readonly System.Windows.DependencyProperty BindingPathProperty = System.Windows.DependencyProperty.Register("BindingPath", typeof(System.Windows.PropertyPath), typeof(UnboundCell), new System.Windows.FrameworkPropertyMetadata(default(System.Windows.PropertyPath)));
 		public static readonly System.Windows.DependencyProperty BindingModeProperty = System.Windows.DependencyProperty.Register("BindingMode", typeof(object), typeof(UnboundCell), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		public System.Windows.PropertyPath BindingPath
@@ -1356,14 +1363,6 @@ namespace Infragistics.Windows.DataPresenter
 		public static System.Collections.Generic.List<VisibleDataBlock> Create(System.Collections.Generic.List<RecordPresenter> p1) { return default; }
 		public RecordManager RecordManager { get; set; }
 		public System.Collections.Generic.IList<Field> Fields { get; set; }
-	}
-
-	public partial class XamDataGrid
-	{
-	}
-
-	public partial class XamDataPresenter
-	{
 	}
 
 	public enum ItemSizeType

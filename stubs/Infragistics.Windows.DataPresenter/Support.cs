@@ -1,6 +1,6 @@
 // Stands in for helper objects of the grid engine that DataPresenterBase, Field and FieldLayout hold (history, clipboard
 // operation, customizations manager, selection snapshot, tree filter, cell bindings, record filters, auto-size info).
-// The members each one offers are those the DataPresenter's files call; the grid has no theme resources in this build.
+// The members each one offers are those the DataPresenter's files call.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -11,18 +11,14 @@ namespace Infragistics.Windows.DataPresenter
 	{
 	}
 
-	public partial class CellCollection
-	{
-		public Cell this[Field field] { get { return null; } }
-	}
-
 	public partial class FilterCellCollection
 	{
 		public new FilterCell this[Field field] { get { return null; } }
 	}
 
 	/// <summary>
-	/// The default styles of the DataPresenter's elements as its theme resource set supplies them (none in this build).
+	/// The default styles of the DataPresenter's elements as a theme resource set supplies them: none; the elements take their
+	/// default styles from themes/generic.xaml by type.
 	/// </summary>
 	internal static class DataPresenterResourceSet<TLocator>
 	{

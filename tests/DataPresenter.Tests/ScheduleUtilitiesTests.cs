@@ -1,20 +1,31 @@
+using System;
 using System.Collections.Generic;
-using Infragistics.Windows.DataPresenter;
+using System.Reflection;
 using Xunit;
 
 namespace DataPresenter.Tests
 {
     public class ScheduleUtilitiesTests
     {
+        // ScheduleUtilities is internal and is reached by reflection: Mono cannot read the DataPresenter assembly's friend list,
+        // whose ThemeInfo attribute comes from PresentationFramework, which Mono lacks.
+        private static object Call(string name, Type[] typeArguments, params object[] arguments)
+        {
+            Type type = Assembly.Load("Infragistics.Windows.DataPresenter").GetType("Infragistics.Windows.DataPresenter.ScheduleUtilities");
+            MethodInfo method = type.GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).MakeGenericMethod(typeArguments);
+            return method.Invoke(null, arguments);
+        }
+
         // A null value leaves the map as it is (null stays null); the map is created when the first value is added.
         [Fact]
         public void AddEntryHelperCreatesTheMapOnlyForAValue()
         {
-            Dictionary<string, string> map = ScheduleUtilities.AddEntryHelper<string, string>(null, "a", null);
+            Type[] stringPair = { typeof(string), typeof(string) };
+            var map = (Dictionary<string, string>)Call("AddEntryHelper", stringPair, null, "a", null);
             Assert.Null(map);
 
-            map = ScheduleUtilities.AddEntryHelper(map, "a", "1");
-            map = ScheduleUtilities.AddEntryHelper(map, "a", "2");
+            map = (Dictionary<string, string>)Call("AddEntryHelper", stringPair, map, "a", "1");
+            map = (Dictionary<string, string>)Call("AddEntryHelper", stringPair, map, "a", "2");
 
             Assert.Equal("2", map["a"]);
             Assert.Single(map);
@@ -24,8 +35,9 @@ namespace DataPresenter.Tests
         [Fact]
         public void GetNonNullValuesKeepsOrder()
         {
-            Assert.Equal(new[] { "x", "y" }, ScheduleUtilities.GetNonNullValues("x", null, "y", null));
-            Assert.Empty(ScheduleUtilities.GetNonNullValues<string>());
+            Type[] stringType = { typeof(string) };
+            Assert.Equal(new[] { "x", "y" }, (string[])Call("GetNonNullValues", stringType, (object)new[] { "x", null, "y", null }));
+            Assert.Empty((string[])Call("GetNonNullValues", stringType, (object)new string[0]));
         }
     }
 }
