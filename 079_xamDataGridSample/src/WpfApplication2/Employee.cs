@@ -6,7 +6,7 @@ namespace WpfApplication2
     /// <summary>
     /// Only FirstName and Group notify listeners; LastName, Age and Salary change silently.
     /// </summary>
-    class Employee : INotifyPropertyChanged
+    public class Employee : INotifyPropertyChanged
     {
         string _FirstName, _Group;
         /// <summary>
@@ -56,7 +56,7 @@ namespace WpfApplication2
     /// Every new instance starts with the same five employees, whose team codes match the five in
     /// GroupCollection.
     /// </summary>
-    class EmployeeCollection : ObservableCollection<Employee>
+    public class EmployeeCollection : ObservableCollection<Employee>
     {
         public EmployeeCollection()
         {

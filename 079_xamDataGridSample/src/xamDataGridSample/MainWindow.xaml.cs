@@ -11,8 +11,9 @@ namespace xamDataGridSample
     {
         public MainWindow()
         {
-            // Builds the button declared in MainWindow.xaml; nothing sets a DataContext here.
+            // Builds the button declared in MainWindow.xaml, whose command and parameter bind to the view model.
             InitializeComponent();
+            this.DataContext = new MainWindowViewModel();
         }
     }
 }

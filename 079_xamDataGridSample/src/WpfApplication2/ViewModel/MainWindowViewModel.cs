@@ -5,7 +5,7 @@ using Microsoft.Practices.Prism.Mvvm;
 
 namespace WpfApplication2.ViewModel
 {
-    class MainWindowViewModel
+    public class MainWindowViewModel
     {
         EmployeeCollection _ECollection;
         public EmployeeCollection ECollection
