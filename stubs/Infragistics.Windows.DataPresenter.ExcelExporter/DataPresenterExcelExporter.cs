@@ -1,10 +1,10 @@
 // Stand-in for the DataPresenter Excel exporter (which writes a grid's records to a workbook
 // through the grid engine): it adds a worksheet to a new workbook in the requested format, writes
-// a row of field labels, then one row per record with each field's value (a group record's
-// description with its child records below it; a label row again where a record's field layout
+// a row of field labels, then one row per data record with each shown field's cell value as the
+// record gives it (a group record's description with its child records below it; a data record's
+// list fields' child records below it; a label row again where a data record's field layout
 // differs from the one labelled last), and saves the workbook to the file.
 // No styles, summaries or print settings.
-using System.ComponentModel;
 using System.Windows;
 using Infragistics.Documents.Excel;
 
@@ -29,13 +29,38 @@ namespace Infragistics.Windows.DataPresenter.ExcelExporter
             return workbook;
         }
 
-        private static void ExportRecords(Worksheet worksheet, RecordCollection records, ref int rowIndex, ref FieldLayout labelledLayout)
+        private static void ExportRecords(Worksheet worksheet, RecordCollectionBase records, ref int rowIndex, ref FieldLayout labelledLayout)
         {
             foreach (Record record in records)
             {
+                GroupByRecord groupByRecord = record as GroupByRecord;
+
+                if (groupByRecord != null)
+                {
+                    worksheet.Rows[rowIndex++].Cells[0].Value = groupByRecord.DescriptionWithSummaries ?? (object)groupByRecord.CommonValueInternal;
+
+                    if (groupByRecord.ChildRecords != null)
+                        ExportRecords(worksheet, groupByRecord.ChildRecords, ref rowIndex, ref labelledLayout);
+
+                    continue;
+                }
+
+                // a list field of a data record: its items' records
+                ExpandableFieldRecord expandableFieldRecord = record as ExpandableFieldRecord;
+
+                if (expandableFieldRecord != null)
+                {
+                    ExportRecords(worksheet, expandableFieldRecord.ChildRecords, ref rowIndex, ref labelledLayout);
+                    continue;
+                }
+
+                DataRecord dataRecord = record as DataRecord;
                 FieldLayout fieldLayout = record.FieldLayout;
 
-                if (fieldLayout != null && fieldLayout != labelledLayout)
+                if (dataRecord == null || fieldLayout == null)
+                    continue;
+
+                if (fieldLayout != labelledLayout)
                 {
                     WorksheetRow labelRow = worksheet.Rows[rowIndex++];
                     int labelColumn = 0;
@@ -49,31 +74,16 @@ namespace Infragistics.Windows.DataPresenter.ExcelExporter
                     labelledLayout = fieldLayout;
                 }
 
-                GroupByRecord groupByRecord = record as GroupByRecord;
-
-                if (groupByRecord != null)
-                {
-                    worksheet.Rows[rowIndex++].Cells[0].Value = groupByRecord.DescriptionWithSummaries ?? (object)groupByRecord.CommonValueInternal;
-
-                    if (groupByRecord.ChildRecords != null)
-                        ExportRecords(worksheet, groupByRecord.ChildRecords, ref rowIndex, ref labelledLayout);
-
-                    continue;
-                }
-
-                DataRecord dataRecord = record as DataRecord;
-
-                if (dataRecord == null || fieldLayout == null)
-                    continue;
-
                 WorksheetRow row = worksheet.Rows[rowIndex++];
                 int cellColumn = 0;
 
                 foreach (Field field in fieldLayout.Fields)
                 {
                     if (IsExported(field))
-                        row.Cells[cellColumn++].Value = GetCellValue(dataRecord, field);
+                        row.Cells[cellColumn++].Value = dataRecord.GetCellValue(field);
                 }
+
+                ExportRecords(worksheet, dataRecord.ChildRecords, ref rowIndex, ref labelledLayout);
             }
         }
 
@@ -81,21 +91,6 @@ namespace Infragistics.Windows.DataPresenter.ExcelExporter
         private static bool IsExported(Field field)
         {
             return field.VisibilityResolved != Visibility.Collapsed && !field.IsExpandableResolved;
-        }
-
-        /// <summary>
-        /// The field's value on the record: through the property descriptor the record gives the field,
-        /// else the data item's property that the field's name names.
-        /// </summary>
-        private static object GetCellValue(DataRecord record, Field field)
-        {
-            if (record.DataItem == null)
-                return null;
-
-            PropertyDescriptor descriptor = field.GetPropertyDescriptor(record)
-                ?? TypeDescriptor.GetProperties(record.DataItem).Find(field.Name, false);
-
-            return descriptor != null ? descriptor.GetValue(record.DataItem) : null;
         }
     }
 }
