@@ -1,7 +1,7 @@
 namespace Demo
 {
     /// <summary>
-    /// The car of an employee, shown in the employee's row: make, colour and model year.
+    /// The car of an employee: make, colour and model year.
     /// </summary>
     public class Car
     {
