@@ -285,6 +285,16 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
+		/// <summary>
+		/// The cell if it was created; null otherwise (a cell is created when first asked for).
+		/// </summary>
+		public WorksheetCell GetIfCreated( int columnIndex )
+		{
+			WorksheetCell cell;
+			_cells.TryGetValue( columnIndex, out cell );
+			return cell;
+		}
+
 		internal IEnumerable<WorksheetCell> CreatedCells
 		{
 			get { return _cells.Values; }

@@ -1,6 +1,9 @@
 // Stands in for the spreadsheet core's objects behind the public wrappers (panes, scroll regions,
 // selection, the selection's format, hit-test results, the sheet pane manager, worksheet tabs) and its
-// event arguments. Plain holders of what the wrappers read and set; the engine that fills them is absent.
+// event arguments. Plain holders of what the wrappers read and set; the sheet pane manager makes the
+// worksheet's panes (one, or one for each frozen part) and fills a pane with the stored values of the
+// cells in view, and a scroll region shows the rows (columns), of the sheet's default size, that fill the
+// extent it is laid out in. No scrolling, selection, hit testing or formats.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -139,11 +142,45 @@ namespace Infragistics.Controls.Grids.Core
 		public System.Windows.Media.Transform ZoomTransform { get; internal set; }
 
 		/// <summary>
-		/// The edges of the items in view relative to the region: one more entry than items.
+		/// The extent of one row (column): the sheet's default 20 (64) pixels.
+		/// </summary>
+		public abstract double ItemExtent { get; }
+
+		/// <summary>
+		/// The extent the region takes of the given one: a frozen region its frozen items, a
+		/// scrolling region all of it.
+		/// </summary>
+		internal double GetPreferredExtent(double available)
+		{
+			return this.IsFrozen ? (this.EndIndex - this.StartIndex + 1) * this.ItemExtent : available;
+		}
+
+		/// <summary>
+		/// Takes the extent the region is laid out in: a scrolling region shows the items from its
+		/// start that fill it (the last one in part).
+		/// </summary>
+		internal void SetActualExtent(double extent)
+		{
+			if (!this.IsFrozen)
+				this.EndIndex = this.StartIndex + (int)Math.Ceiling(extent / this.ItemExtent) - 1;
+
+			this.ActualExtent = extent;
+			_actualItemPositions.Clear();
+			for (int index = this.StartIndex; index <= this.EndIndex; index++)
+				_actualItemPositions.Add(new WorksheetItemPosition(index));
+		}
+
+		/// <summary>
+		/// The edges of the items in view relative to the region: one more entry than items, none
+		/// when no item is in view.
 		/// </summary>
 		public double[] GetRelativeItemPositions(bool includeHidden, bool includeLast)
 		{
-			return new double[] { 0 };
+			int count = _actualItemPositions.Count;
+			double[] positions = new double[count == 0 ? 0 : count + 1];
+			for (int i = 0; i < positions.Length; i++)
+				positions[i] = i * this.ItemExtent;
+			return positions;
 		}
 
 		/// <summary>
@@ -151,7 +188,7 @@ namespace Infragistics.Controls.Grids.Core
 		/// </summary>
 		public double GetRelativeOffset(int index, bool leadingEdge)
 		{
-			return 0;
+			return (index - this.StartIndex + (leadingEdge ? 0 : 1)) * this.ItemExtent;
 		}
 
 		public bool HasAnyVisibleSelection()
@@ -194,6 +231,11 @@ namespace Infragistics.Controls.Grids.Core
 		{
 			get { return false; }
 		}
+
+		public override double ItemExtent
+		{
+			get { return 64; }
+		}
 	}
 
 	internal class SpreadsheetRowScrollRegion : SpreadsheetScrollRegion
@@ -201,6 +243,11 @@ namespace Infragistics.Controls.Grids.Core
 		public override bool IsRowHeader
 		{
 			get { return true; }
+		}
+
+		public override double ItemExtent
+		{
+			get { return 20; }
 		}
 	}
 
@@ -333,6 +380,109 @@ namespace Infragistics.Controls.Grids.Core
 		public Worksheet Worksheet { get; internal set; }
 
 		public SpreadsheetRenderCache RenderCache { get; internal set; }
+
+		/// <summary>
+		/// Makes the worksheet's panes, each with its public wrapper: one, or with frozen panes one
+		/// for each part (the frozen rows above, the frozen columns left), row by row.
+		/// </summary>
+		internal void CreatePanes(IList<SpreadsheetPane> panes)
+		{
+			WorksheetDisplayOptions options = this.Worksheet.DisplayOptions;
+			int frozenRows = options.PanesAreFrozen ? options.FrozenPaneSettings.FrozenRows : 0;
+			int frozenColumns = options.PanesAreFrozen ? options.FrozenPaneSettings.FrozenColumns : 0;
+
+			List<SpreadsheetRowScrollRegion> rowRegions = this.CreateScrollRegions(frozenRows, () =>
+			{
+				var region = new SpreadsheetRowScrollRegion();
+				new Grids.SpreadsheetRowScrollRegion(region);
+				return region;
+			});
+			List<SpreadsheetColumnScrollRegion> columnRegions = this.CreateScrollRegions(frozenColumns, () =>
+			{
+				var region = new SpreadsheetColumnScrollRegion();
+				new Grids.SpreadsheetColumnScrollRegion(region);
+				return region;
+			});
+
+			foreach (SpreadsheetRowScrollRegion rowRegion in rowRegions)
+			{
+				foreach (SpreadsheetColumnScrollRegion columnRegion in columnRegions)
+				{
+					SpreadsheetPane pane = new SpreadsheetPane(columnRegion, rowRegion) { Owner = this };
+					new Grids.SpreadsheetPane(pane);
+					new Grids.SpreadsheetSelection(pane.Selection);
+					panes.Add(pane);
+				}
+			}
+		}
+
+		private List<T> CreateScrollRegions<T>(int frozenCount, Func<T> create)
+			where T : SpreadsheetScrollRegion
+		{
+			List<T> regions = new List<T>();
+			if (frozenCount > 0)
+			{
+				T frozen = create();
+				frozen.IsFrozen = true;
+				frozen.EndIndex = frozenCount - 1;
+				regions.Add(frozen);
+			}
+
+			T scrolling = create();
+			scrolling.StartIndex = frozenCount;
+			regions.Add(scrolling);
+
+			foreach (T region in regions)
+				region.SheetPaneOwner = this;
+			return regions;
+		}
+
+		/// <summary>
+		/// Fills the pane with the cells in view of its regions: the values stored in the worksheet,
+		/// no invalid data, no fills or borders, and the gridline pen.
+		/// </summary>
+		internal void VerifyVisibleCells(SpreadsheetPane pane)
+		{
+			SpreadsheetRowScrollRegion rows = pane.RowScrollRegion;
+			SpreadsheetColumnScrollRegion columns = pane.ColumnScrollRegion;
+			MDList<SpreadsheetCellValueInfo> values = new MDList<SpreadsheetCellValueInfo>();
+			List<SpreadsheetCellValueInfo> valueList = new List<SpreadsheetCellValueInfo>();
+
+			for (int rowIndex = rows.StartIndex; rowIndex <= rows.EndIndex; rowIndex++)
+			{
+				WorksheetRow row = this.Worksheet.Rows.GetIfCreated(rowIndex);
+				if (row == null)
+					continue;
+
+				for (int columnIndex = columns.StartIndex; columnIndex <= columns.EndIndex; columnIndex++)
+				{
+					WorksheetCell cell = row.Cells.GetIfCreated(columnIndex);
+					if (cell == null || cell.Value == null)
+						continue;
+
+					SpreadsheetCellValueInfo info = new SpreadsheetCellValueInfo
+					{
+						StartRowIndex = rowIndex,
+						EndRowIndex = rowIndex,
+						StartColumnIndex = columnIndex,
+						EndColumnIndex = columnIndex,
+						ColumnIndexForValue = columnIndex,
+						Value = cell.Value
+					};
+
+					// The value array counts from one.
+					values[rowIndex - rows.StartIndex + 1, columnIndex - columns.StartIndex + 1] = info;
+					valueList.Add(info);
+				}
+			}
+
+			pane.VisibleRange = new SpreadsheetCellRange(rows.StartIndex, columns.StartIndex, rows.EndIndex, columns.EndIndex);
+			pane.CellValueArray = values;
+			pane.InvalidCellArray = new MDBitArray();
+			pane.CellFillArray = new SpreadsheetCellRenderInfoArray(rows.EndIndex - rows.StartIndex + 3, columns.EndIndex - columns.StartIndex + 3);
+			pane.GridlinePen = new SpreadsheetGridLinePen();
+			pane.CellValuesInternal = valueList;
+		}
 
 		public object GetCellValue(SpreadsheetCell cell)
 		{

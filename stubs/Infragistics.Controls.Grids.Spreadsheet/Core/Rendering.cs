@@ -123,7 +123,7 @@ namespace Infragistics.Controls.Grids.Core
 	}
 
 	/// <summary>
-	/// The render infos of the visible cells, by row and column.
+	/// The render infos of the visible cells, by row and column; a new array's cells have no fill and no borders.
 	/// </summary>
 	internal class SpreadsheetCellRenderInfoArray
 	{
@@ -132,6 +132,9 @@ namespace Infragistics.Controls.Grids.Core
 		public SpreadsheetCellRenderInfoArray(int rows, int columns)
 		{
 			_items = new SpreadsheetCellRenderInfo[rows, columns];
+			for (int row = 0; row < rows; row++)
+				for (int column = 0; column < columns; column++)
+					_items[row, column] = new SpreadsheetCellRenderInfo { LeftBorderStyle = Documents.Excel.CellBorderLineStyle.None, TopBorderStyle = Documents.Excel.CellBorderLineStyle.None };
 		}
 
 		public SpreadsheetCellRenderInfo this[int row, int column]

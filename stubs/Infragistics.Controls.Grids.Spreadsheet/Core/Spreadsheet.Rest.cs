@@ -1,10 +1,13 @@
 // Stands in for the rest of the spreadsheet core engine (Core.Spreadsheet's other partial parts: the
 // workbook and worksheet state, panes, selection, edit mode, commands, keyboard and mouse processing,
-// events). Plain: it keeps the values set on it, makes no panes, processes no input and raises nothing;
-// when a view attaches it takes the view's cell edit manager.
+// events). Plain: it keeps the values set on it, processes no input and raises nothing but its own
+// property changes; when a view attaches it takes the view's cell edit manager, a workbook makes its first
+// worksheet the active one, and the active worksheet gets its panes (through a new sheet pane manager,
+// which the view is told of).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Infragistics.Documents.Excel;
@@ -16,6 +19,8 @@ namespace Infragistics.Controls.Grids.Core
 	{
 		private readonly ObservableCollection<SpreadsheetPane> _panes = new ObservableCollection<SpreadsheetPane>();
 		private ISpreadsheetView _view;
+		private Workbook _workbook;
+		private Worksheet _activeWorksheet;
 
 		public Spreadsheet()
 		{
@@ -59,7 +64,24 @@ namespace Infragistics.Controls.Grids.Core
 		internal SpreadsheetPane ActivePane { get; private set; }
 		internal SpreadsheetSelection ActiveSelection { get; private set; }
 		internal SpreadsheetCellRangeFormat ActiveSelectionCellRangeFormat { get; private set; }
-		internal Worksheet ActiveWorksheet { get; set; }
+
+		/// <summary>
+		/// The worksheet shown; setting another one makes its panes.
+		/// </summary>
+		internal Worksheet ActiveWorksheet
+		{
+			get { return _activeWorksheet; }
+			set
+			{
+				if (value == _activeWorksheet)
+					return;
+
+				_activeWorksheet = value;
+				this.CreatePanes();
+				this.OnPropertyChanged("ActiveWorksheet");
+			}
+		}
+
 		internal bool AllowAddWorksheet { get; set; }
 		internal bool AllowDeleteWorksheet { get; set; }
 		internal bool AreGridlinesVisible { get; set; }
@@ -83,7 +105,20 @@ namespace Infragistics.Controls.Grids.Core
 		internal ExcelSheetPaneManager SheetManager { get; private set; }
 		internal UndoManager UndoManager { get; set; }
 		internal Point? ValidationInputMessagePosition { get; set; }
-		internal Workbook Workbook { get; set; }
+
+		/// <summary>
+		/// The workbook shown; setting one makes its first worksheet the active one.
+		/// </summary>
+		internal Workbook Workbook
+		{
+			get { return _workbook; }
+			set
+			{
+				_workbook = value;
+				this.ActiveWorksheet = value != null ? value.Worksheets.FirstOrDefault() : null;
+			}
+		}
+
 		internal int ZoomLevel { get; set; }
 		internal bool MouseOperationWithCapture { get; private set; }
 
@@ -99,6 +134,38 @@ namespace Infragistics.Controls.Grids.Core
 		internal event EventHandler<SpreadsheetSelectionChangedEventArgs> SelectionChanged;
 		internal event EventHandler<SpreadsheetUserPromptDisplayingEventArgs> UserPromptDisplaying;
 		internal event EventHandler<SpreadsheetWorkbookDirtiedEventArgs> WorkbookDirtied;
+
+		/// <summary>
+		/// Replaces the panes with those of the active worksheet, under a new sheet pane manager;
+		/// the last (the scrolling) pane becomes the active one.
+		/// </summary>
+		private void CreatePanes()
+		{
+			ExcelSheetPaneManager oldManager = this.SheetManager;
+			ExcelSheetPaneManager manager = null;
+
+			_panes.Clear();
+			if (_activeWorksheet != null)
+			{
+				manager = new ExcelSheetPaneManager { Worksheet = _activeWorksheet, RenderCache = _view != null ? _view.CreateRenderCache() : null };
+				manager.CreatePanes(_panes);
+			}
+
+			this.SheetManager = manager;
+			this.ActivePane = _panes.LastOrDefault();
+			this.ActiveSelection = this.ActivePane != null ? this.ActivePane.Selection : null;
+			foreach (SpreadsheetPane pane in _panes)
+			{
+				pane.RowScrollRegion.ActiveSelection = this.ActiveSelection;
+				pane.ColumnScrollRegion.ActiveSelection = this.ActiveSelection;
+			}
+
+			if (_view != null)
+				_view.OnSheetManagerChanged(oldManager, manager);
+
+			this.OnPropertyChanged("ActivePane");
+			this.OnPropertyChanged("ActiveSelection");
+		}
 
 		internal void BeginInit()
 		{

@@ -1,7 +1,13 @@
 // Stands in for the spreadsheet core's area layout manager (the engine that lays out panes, headers,
 // scroll bars, splitters, the tab area and the in-place editor and calls the platform layer through the
-// overridables below). Plain: it lays out nothing, so none of the overridables is called by it.
+// overridables below). Plain: it takes the spreadsheet's sheet pane manager, creates a layer container for
+// each pane and (with headers shown) for each row and column scroll region, lays the column headers along
+// the top, the row headers down the left and the panes in the rest (frozen regions first, at their size),
+// has each pane filled with its cells in view, and measures and arranges the containers; it creates no
+// scroll bars, splitters, tab area, editor or input message.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Infragistics.Controls.Grids.Primitives;
 
@@ -9,11 +15,31 @@ namespace Infragistics.Controls.Grids.Core
 {
 	internal abstract class SpreadsheetAreaLayoutManager
 	{
-		internal Spreadsheet Spreadsheet { get; set; }
+		private Spreadsheet _spreadsheet;
+
+		/// <summary>
+		/// The spreadsheet laid out; setting it takes its sheet pane manager and lays out again.
+		/// </summary>
+		internal Spreadsheet Spreadsheet
+		{
+			get { return _spreadsheet; }
+			set
+			{
+				_spreadsheet = value;
+				this.VerifySheetManager();
+				this.InvalidateMeasure();
+			}
+		}
 
 		internal PixelConverter PixelConverter { get; set; }
 
 		internal Rect RectWithinTabsAndScrollbars { get; set; }
+
+		/// <summary>
+		/// The height of the column headers and the width of the row headers.
+		/// </summary>
+		private const double ColumnHeaderHeight = 20;
+		private const double RowHeaderWidth = 40;
 
 		protected const int ZIndex_InPlaceEditorBackground = 10;
 		protected const int ZIndex_InPlaceEditor = 11;
@@ -65,6 +91,54 @@ namespace Infragistics.Controls.Grids.Core
 		/// </summary>
 		internal void VerifySheetManager()
 		{
+			ExcelSheetPaneManager manager = _spreadsheet != null ? _spreadsheet.SheetManager : null;
+			if (manager == this.SheetPaneManager)
+				return;
+
+			ExcelSheetPaneManager oldManager = this.SheetPaneManager;
+			this.SheetPaneManager = manager;
+			this.OnSheetPaneManagerChanged(oldManager, manager);
+		}
+
+		/// <summary>
+		/// Creates the layer containers of new panes (and scroll regions) and removes those of panes gone.
+		/// </summary>
+		private void VerifyLayers<T>(IList<SheetLayerInfo<T>> infos, IList<T> viewObjects, Func<T, ElementLayerContainer<T>> createLayer)
+			where T : class
+		{
+			for (int i = infos.Count - 1; i >= 0; i--)
+			{
+				if (!viewObjects.Contains(infos[i].ViewObject))
+				{
+					this.OnLayerContainerRemoved(infos[i].LayerContainer);
+					infos.RemoveAt(i);
+				}
+			}
+
+			foreach (T viewObject in viewObjects)
+			{
+				if (!infos.Any(info => info.ViewObject == viewObject))
+					infos.Add(new SheetLayerInfo<T> { ViewObject = viewObject, LayerContainer = createLayer(viewObject) });
+			}
+		}
+
+		/// <summary>
+		/// Gives each scroll region its extent along the axis, one after another from the start,
+		/// and returns where each one starts.
+		/// </summary>
+		private static Dictionary<SpreadsheetScrollRegion, double> LayOutRegions(IEnumerable<SpreadsheetScrollRegion> regions, double start, double end)
+		{
+			Dictionary<SpreadsheetScrollRegion, double> offsets = new Dictionary<SpreadsheetScrollRegion, double>();
+			double offset = start;
+			foreach (SpreadsheetScrollRegion region in regions)
+			{
+				double room = Math.Max(0, end - offset);
+				double extent = Math.Min(region.GetPreferredExtent(room), room);
+				region.SetActualExtent(extent);
+				offsets[region] = offset;
+				offset += extent;
+			}
+			return offsets;
 		}
 
 		protected SpreadsheetPane GetInPlaceEditorPane()
@@ -86,7 +160,15 @@ namespace Infragistics.Controls.Grids.Core
 		}
 
 		public virtual Size Arrange(Size finalSize)
-		{ return finalSize; }
+		{
+			foreach (SheetLayerInfo<SpreadsheetScrollRegion> info in this.RowInfo.HeaderLayerInfos.Concat(this.ColumnInfo.HeaderLayerInfos))
+				this.ArrangeLayerContainer(info.LayerContainer, info.Bounds);
+
+			foreach (SheetLayerInfo<SpreadsheetPane> info in this.PaneInfos)
+				this.ArrangeLayerContainer(info.LayerContainer, info.Bounds);
+
+			return finalSize;
+		}
 
 		protected virtual void CancelElementDragOverride()
 		{ }
@@ -176,7 +258,51 @@ namespace Infragistics.Controls.Grids.Core
 		{ }
 
 		public virtual Size Measure(Size availableSize)
-		{ return new Size(); }
+		{
+			this.LastMeasureSize = availableSize;
+			this.VerifySheetManager();
+
+			// An unbounded side is laid out empty.
+			Size size = new Size(double.IsInfinity(availableSize.Width) ? 0 : availableSize.Width,
+				double.IsInfinity(availableSize.Height) ? 0 : availableSize.Height);
+			this.RectWithinTabsAndScrollbars = new Rect(size);
+
+			IList<SpreadsheetPane> panes = this.SheetPaneManager != null ? _spreadsheet.Panes : new SpreadsheetPane[0];
+			bool headers = _spreadsheet != null && _spreadsheet.AreHeadersVisible;
+			List<SpreadsheetScrollRegion> rowRegions = panes.Select(pane => (SpreadsheetScrollRegion)pane.RowScrollRegion).Distinct().ToList();
+			List<SpreadsheetScrollRegion> columnRegions = panes.Select(pane => (SpreadsheetScrollRegion)pane.ColumnScrollRegion).Distinct().ToList();
+
+			this.VerifyLayers(this.PaneInfos, panes, this.CreatePaneLayer);
+			this.VerifyLayers(this.RowInfo.HeaderLayerInfos, headers ? rowRegions : new List<SpreadsheetScrollRegion>(), this.CreateHeaderLayer);
+			this.VerifyLayers(this.ColumnInfo.HeaderLayerInfos, headers ? columnRegions : new List<SpreadsheetScrollRegion>(), this.CreateHeaderLayer);
+
+			double top = headers ? Math.Min(ColumnHeaderHeight, size.Height) : 0;
+			double left = headers ? Math.Min(RowHeaderWidth, size.Width) : 0;
+			Dictionary<SpreadsheetScrollRegion, double> rowOffsets = LayOutRegions(rowRegions, top, size.Height);
+			Dictionary<SpreadsheetScrollRegion, double> columnOffsets = LayOutRegions(columnRegions, left, size.Width);
+
+			foreach (SheetLayerInfo<SpreadsheetScrollRegion> info in this.RowInfo.HeaderLayerInfos)
+				info.Bounds = new Rect(0, rowOffsets[info.ViewObject], left, info.ViewObject.ActualExtent);
+
+			foreach (SheetLayerInfo<SpreadsheetScrollRegion> info in this.ColumnInfo.HeaderLayerInfos)
+				info.Bounds = new Rect(columnOffsets[info.ViewObject], 0, info.ViewObject.ActualExtent, top);
+
+			foreach (SheetLayerInfo<SpreadsheetPane> info in this.PaneInfos)
+			{
+				SpreadsheetPane pane = info.ViewObject;
+				this.SheetPaneManager.VerifyVisibleCells(pane);
+				info.Bounds = new Rect(columnOffsets[pane.ColumnScrollRegion], rowOffsets[pane.RowScrollRegion],
+					pane.ColumnScrollRegion.ActualExtent, pane.RowScrollRegion.ActualExtent);
+			}
+
+			foreach (SheetLayerInfo<SpreadsheetScrollRegion> info in this.RowInfo.HeaderLayerInfos.Concat(this.ColumnInfo.HeaderLayerInfos))
+				this.MeasureLayerContainer(info.LayerContainer, info.Bounds.Size);
+
+			foreach (SheetLayerInfo<SpreadsheetPane> info in this.PaneInfos)
+				this.MeasureLayerContainer(info.LayerContainer, info.Bounds.Size);
+
+			return size;
+		}
 
 		protected virtual void OnSheetPaneManagerChanged(ExcelSheetPaneManager oldValue, ExcelSheetPaneManager newValue)
 		{ }

@@ -2,7 +2,8 @@
 // the formula bar and name box, the cell editors, pane splitters, worksheet tab area, select-all button,
 // input-message tip) and its context-menu and resource providers and command types. Plain elements:
 // they hold what the control and the layout manager set on them and draw nothing of their own; the
-// pane and header panels hold the render layers of their pane or scroll region.
+// layout panel is measured and arranged by its layout manager, and the pane and header panels hold the
+// render layers of their pane or scroll region.
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
@@ -26,6 +27,16 @@ namespace Infragistics.Controls.Grids.Primitives
 		}
 
 		internal WpfSpreadsheetAreaLayoutManager LayoutManager { get; private set; }
+
+		protected override Size MeasureOverride(Size availableSize)
+		{
+			return this.LayoutManager.Measure(availableSize);
+		}
+
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			return this.LayoutManager.Arrange(finalSize);
+		}
 
 		internal static void SetScrollInfo(DependencyObject element, SpreadsheetScrollInfo scrollInfo)
 		{
