@@ -1,6 +1,7 @@
 // Stands in for the pivot grid's axis providers (a whole-control engine part no folder of the first
 // commit holds): a plain stand-in that gives one header cell per tuple of an axis, for its deepest
-// member, with no merging of repeated parent members.
+// member, with no merging of repeated parent members; the cell sits on its tuple's data row (column) and
+// on the header column (row) of its member's level.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Infragistics.Olap.Data;
@@ -34,6 +35,27 @@ namespace Infragistics.Controls.Grids
 
         protected abstract PivotHeaderCell CreateHeaderCell();
 
+        /// <summary>
+        /// Puts the cell of the tuple at the index on its data row (column) and on the header column
+        /// (row) of its member's level.
+        /// </summary>
+        protected abstract void PlaceCell(PivotHeaderCell cell, int index);
+
+        /// <summary>
+        /// The header level of the cell's member: the levels of the hierarchies before it on the axis
+        /// plus its own depth, kept within the count of header levels.
+        /// </summary>
+        protected static int GetLevel(PivotHeaderCell cell, IResultAxis axis, int levelCount)
+        {
+            int[] offsets = axis.MaxDepthAxis;
+            int level = offsets != null && cell.MemberIndex > 0 && cell.MemberIndex <= offsets.Length ? offsets[cell.MemberIndex - 1] : 0;
+            if (cell.Member != null)
+            {
+                level += cell.Member.LevelDepth;
+            }
+            return System.Math.Max(0, System.Math.Min(level, levelCount - 1));
+        }
+
         public void Clear()
         {
             _cells.Clear();
@@ -62,6 +84,7 @@ namespace Infragistics.Controls.Grids
                 cell.MemberIndex = memberIndex;
                 cell.IsToggleVisible = member != null && member.ChildCount > 0;
                 cell.SetIsExpandedSilence(member != null && member.DrilledDown);
+                this.PlaceCell(cell, index);
                 _cells.Add(index, cell);
             }
             return cell;
@@ -165,6 +188,16 @@ namespace Infragistics.Controls.Grids
         {
             return new PivotRowHeaderCell();
         }
+
+        protected override void PlaceCell(PivotHeaderCell cell, int index)
+        {
+            PivotHeaderColumnCollection columns = this.GridLayout.PrivateColumnsForRowPanel;
+            cell.Row = this.GridLayout.Rows[index];
+            if (columns.Count > 0)
+            {
+                cell.Column = columns[GetLevel(cell, this.GridLayout.Result.RowAxis, columns.Count)];
+            }
+        }
     }
 
     public class ColumnAxisProvider : AxisProvider
@@ -177,6 +210,16 @@ namespace Infragistics.Controls.Grids
         protected override PivotHeaderCell CreateHeaderCell()
         {
             return new PivotColumnHeaderCell();
+        }
+
+        protected override void PlaceCell(PivotHeaderCell cell, int index)
+        {
+            PivotHeaderRowCollection rows = this.GridLayout.PrivateRowsForColumnPanel;
+            cell.Column = this.GridLayout.Columns[index];
+            if (rows.Count > 0)
+            {
+                cell.Row = rows[GetLevel(cell, this.GridLayout.Result.ColumnAxis, rows.Count)];
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for the pivot grid's data cell, row header cell and their controls, and the cells
-// collection of a data row (whole-control engine parts no folder of the first commit holds).
+// collection of a data row (whole-control engine parts no folder of the first commit holds). A data
+// cell holds the result's cell of its row and column; its control takes its look from the theme.
 using System;
 using System.Collections.Generic;
 using Infragistics.Collections;
@@ -29,6 +30,10 @@ namespace Infragistics.Controls.Grids
 
     public class PivotCellControl : PivotCellBaseControl
     {
+        public PivotCellControl()
+        {
+            this.DefaultStyleKey = typeof(PivotCellControl);
+        }
     }
 
     /// <summary>
@@ -101,7 +106,7 @@ namespace Infragistics.Controls.Grids
             PivotCell cell = base.GetItem(index);
             if (cell == null)
             {
-                cell = new PivotCell { Row = _row, Column = _columns[index], Grid = _row.GridLayout.Grid };
+                cell = new PivotCell { Row = _row, Column = _columns[index], Grid = _row.GridLayout.Grid, Data = _row.GetDataCell(index) };
                 this.AddItemSilently(index, cell);
             }
             return cell;
