@@ -1,6 +1,7 @@
 // Stands in for the pivot grid's data cell, row header cell and their controls, and the cells
 // collection of a data row (whole-control engine parts no folder of the first commit holds). A data
-// cell holds the result's cell of its row and column; its control takes its look from the theme.
+// cell holds the result's cell of its row and column, raises the grid's CellControlAttached when its
+// control attaches; its control takes its look from the theme.
 using System;
 using System.Collections.Generic;
 using Infragistics.Collections;
@@ -20,6 +21,17 @@ namespace Infragistics.Controls.Grids
         protected override PivotGridCellControlBase CreateInstanceOfRecyclingElement()
         {
             return new PivotCellControl();
+        }
+
+        /// <summary>
+        /// Tells the grid (its CellControlAttached event); a handler that marks the cell dirty has its
+        /// control measured again.
+        /// </summary>
+        protected override void OnElementAttached(PivotGridCellControlBase element)
+        {
+            base.OnElementAttached(element);
+            if (element != null && this.Grid != null && this.Grid.OnCellControlAttached(this))
+                element.InvalidateMeasure();
         }
 
         protected override Type RecyclingElementType
