@@ -125,41 +125,19 @@ namespace Infragistics.Reports.Engine
 				this.VisitEnter(page);
 				foreach (Section section in page.Sections)
 					this.Visit(section);
-				this.VisitLeave(page);
 			}
 			else if (item is Section section)
 			{
-				this.VisitEnter(section);
-				foreach (ReportItem child in section.Items.OrderBy(i => i.PositionYInPx).ThenBy(i => i.PositionXInPx).ToList())
+				foreach (ReportItem child in section.Items.OrderBy(i => i.PositionYInPx).ThenBy(i => i.PositionXInPx))
 					this.Visit(child);
-				this.VisitLeave(section);
 			}
 			else if (item is Table table)
 			{
-				this.VisitEnter(table);
-				foreach (TableRecord record in table.Records)
-					this.Visit(record);
-				this.VisitLeave(table);
-			}
-			else if (item is TableRecord record)
-			{
-				this.VisitEnter(record);
-				foreach (TableRecordField field in record.Fields)
-					this.Visit(field);
-				this.VisitLeave(record);
-			}
-			else if (item is TableRecordField field)
-			{
-				this.VisitEnter(field);
-				if (field.Item != null)
+				foreach (TableRecordField field in table.Fields.Where(f => f.Item != null))
 					this.Visit(field.Item);
-				this.VisitLeave(field);
 			}
 			else if (item is Label label)
-			{
 				this.VisitEnter(label);
-				this.VisitLeave(label);
-			}
 		}
 
 		public void VisitEnter(Page reportItem) { _document.AddPage(reportItem.WidthInPx, reportItem.HeightInPx); }

@@ -331,7 +331,6 @@ namespace Infragistics.Olap.FlatData
         {
             Dictionary<ValueConditionExpression, Dictionary<string, bool>> verdicts = (FilterExpressions ?? Enumerable.Empty<IFilterExpression>())
                 .OfType<ValueConditionExpression>()
-                .Where(c => c.Measure != null && c.Level != null && c.Value != null)
                 .ToDictionary(c => c, MemberVerdicts);
             if (verdicts.Count == 0)
                 return result;
