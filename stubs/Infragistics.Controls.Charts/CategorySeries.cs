@@ -111,6 +111,17 @@ namespace Infragistics.Controls.Charts
         }
 
         /// <summary>
+        /// Moves the series from the old axis to the new one and tells of the change.
+        /// </summary>
+        internal static void OnAxisChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            CategorySeries series = (CategorySeries)d;
+            series.DeregisterForAxis(e.OldValue as Axis);
+            series.RegisterForAxis(e.NewValue as Axis);
+            series.RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
+        }
+
+        /// <summary>
         /// The value of item <paramref name="index"/> (NaN when it has none).
         /// </summary>
         internal virtual double GetValue(int index)
@@ -313,8 +324,7 @@ namespace Infragistics.Controls.Charts
     public abstract class AnchoredCategorySeries : CategorySeries
     {
         public static readonly DependencyProperty ValueMemberPathProperty =
-            DependencyProperty.Register("ValueMemberPath", typeof(string), typeof(AnchoredCategorySeries), new PropertyMetadata(null,
-                (d, e) => ((Series)d).RaisePropertyChanged("ValueMemberPath", e.OldValue, e.NewValue)));
+            DependencyProperty.Register("ValueMemberPath", typeof(string), typeof(AnchoredCategorySeries), new PropertyMetadata(null));
         public static readonly DependencyProperty ActualTrendLineBrushProperty =
             DependencyProperty.Register("ActualTrendLineBrush", typeof(Brush), typeof(AnchoredCategorySeries), new PropertyMetadata(null));
 
@@ -337,20 +347,6 @@ namespace Infragistics.Controls.Charts
         {
             IList items = FastItemsSource;
             return items != null && index >= 0 && index < items.Count ? GetMemberValue(items[index], ValueMemberPath) : double.NaN;
-        }
-
-        /// <summary>
-        /// Also takes the range of the values into the value column.
-        /// </summary>
-        protected override void PrepareFrame(Frame frame, SeriesView view)
-        {
-            base.PrepareFrame(frame, view);
-
-            double minimum = double.PositiveInfinity;
-            double maximum = double.NegativeInfinity;
-            ExtendRange(ref minimum, ref maximum);
-            ValueColumn.Minimum = minimum <= maximum ? minimum : double.NaN;
-            ValueColumn.Maximum = minimum <= maximum ? maximum : double.NaN;
         }
     }
 
@@ -396,14 +392,6 @@ namespace Infragistics.Controls.Charts
         internal override bool UpdateNumericAxisRange()
         {
             return YAxis != null && YAxis.UpdateRange();
-        }
-
-        private static void OnAxisChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            CategorySeries series = (CategorySeries)d;
-            series.DeregisterForAxis(e.OldValue as Axis);
-            series.RegisterForAxis(e.NewValue as Axis);
-            series.RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
         }
     }
 
@@ -594,8 +582,6 @@ namespace Infragistics.Controls.Charts
         internal override CategoryMode PreferredCategoryMode(CategoryAxisBase axis) { return CategoryMode.Mode1; }
         internal override Axis GetXAxis() { return XAxis; }
         internal override Axis GetYAxis() { return YAxis; }
-        internal override void SetXAxis(Axis xAxis) { XAxis = xAxis as CategoryAxisBase; }
-        internal override void SetYAxis(Axis yAxis) { YAxis = yAxis as NumericYAxis; }
 
         internal override bool UpdateNumericAxisRange()
         {
@@ -673,14 +659,6 @@ namespace Infragistics.Controls.Charts
         {
             base.RenderFrame(frame, view);
             ((StackedColumnSeriesView)view).RenderColumns(frame.Buckets, 0.8 * XAxis.GetGroupSize(view.WindowRect, view.Viewport));
-        }
-
-        private static void OnAxisChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            StackedColumnSeries series = (StackedColumnSeries)d;
-            series.DeregisterForAxis(e.OldValue as Axis);
-            series.RegisterForAxis(e.NewValue as Axis);
-            series.RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
         }
     }
 

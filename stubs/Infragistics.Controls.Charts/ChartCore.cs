@@ -493,26 +493,9 @@ namespace Infragistics.Controls.Charts
                 SeriesViewer.InvalidateArrange();
         }
 
-        private void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
-        {
-            if (SeriesViewer != null)
-                SeriesViewer.InvalidateArrange();
-        }
-
         private static void OnPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            Series series = (Series)d;
-            if (e.Property == ItemsSourceProperty)
-            {
-                INotifyCollectionChanged oldItems = e.OldValue as INotifyCollectionChanged;
-                INotifyCollectionChanged newItems = e.NewValue as INotifyCollectionChanged;
-                if (oldItems != null)
-                    oldItems.CollectionChanged -= series.OnItemsSourceCollectionChanged;
-                if (newItems != null)
-                    newItems.CollectionChanged += series.OnItemsSourceCollectionChanged;
-            }
-
-            series.RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
+            ((Series)d).RaisePropertyChanged(e.Property.Name, e.OldValue, e.NewValue);
         }
 
         #endregion // Events and change plumbing

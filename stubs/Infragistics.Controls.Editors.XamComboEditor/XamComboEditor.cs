@@ -28,8 +28,6 @@ namespace Infragistics.Controls.Editors
 
 		private const string TextBoxName = "TextBox";
 
-		private SpecializedTextBox _textBox;
-
 		public XamComboEditor()
 		{
 			this.Template = new ControlTemplate(typeof(XamComboEditor)) { VisualTree = CreateVisualTree() };
@@ -49,19 +47,13 @@ namespace Infragistics.Controls.Editors
 
 			FrameworkElementFactory list = new FrameworkElementFactory(typeof(ScrollViewer));
 			list.SetValue(ScrollViewer.MaxHeightProperty, 200.0);
+			list.SetValue(ScrollViewer.BackgroundProperty, SystemColors.WindowBrush);
 			list.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
-
-			FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
-			border.SetValue(Border.BackgroundProperty, SystemColors.WindowBrush);
-			border.SetValue(Border.BorderBrushProperty, SystemColors.ActiveBorderBrush);
-			border.SetValue(Border.BorderThicknessProperty, new Thickness(1));
-			border.SetBinding(FrameworkElement.MinWidthProperty, new Binding("ActualWidth") { RelativeSource = RelativeSource.TemplatedParent });
-			border.AppendChild(list);
 
 			FrameworkElementFactory popup = new FrameworkElementFactory(typeof(Popup));
 			popup.SetValue(Popup.PlacementProperty, PlacementMode.Bottom);
 			popup.SetBinding(Popup.IsOpenProperty, isOpen);
-			popup.AppendChild(border);
+			popup.AppendChild(list);
 
 			FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 			root.AppendChild(toggle);
@@ -70,21 +62,9 @@ namespace Infragistics.Controls.Editors
 			return root;
 		}
 
-		public override void OnApplyTemplate()
-		{
-			base.OnApplyTemplate();
-			_textBox = this.GetTemplateChild(TextBoxName) as SpecializedTextBox;
-			ShowSelectedItemText();
-		}
-
 		protected override DependencyObject GetContainerForItemOverride()
 		{
 			return new ComboEditorItemControl();
-		}
-
-		protected override bool IsItemItsOwnContainerOverride(object item)
-		{
-			return item is ComboEditorItemControl;
 		}
 
 		public object SelectedItem
@@ -123,19 +103,13 @@ namespace Infragistics.Controls.Editors
 		/// </summary>
 		private void ShowSelectedItemText()
 		{
-			object item = this.SelectedItem;
-			if (_textBox == null || item == null)
+			SpecializedTextBox textBox = this.GetTemplateChild(TextBoxName) as SpecializedTextBox;
+			if (textBox == null || this.SelectedItem == null)
 				return;
-
-			if (string.IsNullOrEmpty(this.DisplayMemberPath))
-			{
-				_textBox.SetCurrentValue(TextBox.TextProperty, item.ToString());
-				return;
-			}
 
 			TextBlock text = new TextBlock();
-			text.SetBinding(TextBlock.TextProperty, new Binding(this.DisplayMemberPath) { Source = item });
-			_textBox.SetCurrentValue(TextBox.TextProperty, text.Text);
+			text.SetBinding(TextBlock.TextProperty, new Binding(this.DisplayMemberPath) { Source = this.SelectedItem });
+			textBox.SetCurrentValue(TextBox.TextProperty, text.Text);
 		}
 
 		/// <summary>

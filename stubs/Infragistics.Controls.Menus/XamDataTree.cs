@@ -16,60 +16,30 @@ namespace Infragistics.Controls.Menus
 {
 	public class XamDataTree : TreeView
 	{
-		protected override DependencyObject GetContainerForItemOverride()
+		public XamDataTree()
 		{
-			return new XamDataTreeNode();
-		}
-
-		protected override bool IsItemItsOwnContainerOverride(object item)
-		{
-			return item is XamDataTreeNode;
-		}
-
-		protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
-		{
-			base.PrepareContainerForItemOverride(element, item);
-			XamDataTreeNode.Show((XamDataTreeNode)element, item);
-		}
-	}
-
-	/// <summary>
-	/// One node of the tree: its item's text as header, its item's child items below it.
-	/// </summary>
-	internal class XamDataTreeNode : TreeViewItem
-	{
-		protected override DependencyObject GetContainerForItemOverride()
-		{
-			return new XamDataTreeNode();
-		}
-
-		protected override bool IsItemItsOwnContainerOverride(object item)
-		{
-			return item is XamDataTreeNode;
-		}
-
-		protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
-		{
-			base.PrepareContainerForItemOverride(element, item);
-			Show((XamDataTreeNode)element, item);
+			// Every node passes the selector on to its own child nodes.
+			this.ItemTemplateSelector = new NodeTemplateSelector();
 		}
 
 		/// <summary>
-		/// Binds the node's header to the item's first text property and its items to the item's
-		/// first collection property (a string is neither a child list nor split into one).
+		/// A node's template: its item's first text property as header, its item's first collection
+		/// property (a string is neither a child list nor split into one) as child items.
 		/// </summary>
-		internal static void Show(XamDataTreeNode node, object item)
+		private class NodeTemplateSelector : DataTemplateSelector
 		{
-			if (item == null || item is string)
-				return;
+			public override DataTemplate SelectTemplate(object item, DependencyObject container)
+			{
+				if (item == null || item is string)
+					return null;
 
-			PropertyInfo[] properties = item.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0).ToArray();
-			PropertyInfo text = properties.FirstOrDefault(p => p.PropertyType == typeof(string));
-			PropertyInfo children = properties.FirstOrDefault(p => p.PropertyType != typeof(string) && typeof(IEnumerable).IsAssignableFrom(p.PropertyType));
-			if (text != null)
-				node.SetBinding(HeaderProperty, new Binding(text.Name) { Source = item });
-			if (children != null)
-				node.SetBinding(ItemsSourceProperty, new Binding(children.Name) { Source = item });
+				PropertyInfo[] properties = item.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0).ToArray();
+				PropertyInfo text = properties.FirstOrDefault(p => p.PropertyType == typeof(string));
+				PropertyInfo children = properties.FirstOrDefault(p => p.PropertyType != typeof(string) && typeof(IEnumerable).IsAssignableFrom(p.PropertyType));
+				FrameworkElementFactory header = new FrameworkElementFactory(typeof(TextBlock));
+				header.SetBinding(TextBlock.TextProperty, text != null ? new Binding(text.Name) : new Binding());
+				return new HierarchicalDataTemplate { VisualTree = header, ItemsSource = children != null ? new Binding(children.Name) : null };
+			}
 		}
 	}
 }
