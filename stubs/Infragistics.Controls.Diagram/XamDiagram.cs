@@ -2,12 +2,14 @@
 // world positions (zoom 1, no scrolling or toolbox drops), keeps the selection, starts the first
 // commit's drag/resize controllers and shows its handles through HandlesManager. An ItemsSource
 // becomes one node per item (the item as its content, shown by its first text property) and one
-// connection from each item to each item of its child collection, laid out in rows by depth.
+// connection from each item to each item of its child collection, laid out in rows by depth and
+// kept in step with those collections.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
@@ -32,7 +34,10 @@ namespace Infragistics.Controls.Charts
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(XamDiagram), new PropertyMetadata(null, OnItemsSourceChanged));
 
         private readonly ObservableCollection<DiagramItem> _items = new ObservableCollection<DiagramItem>();
-        private readonly List<DiagramItem> _sourceItems = new List<DiagramItem>();
+        private readonly Dictionary<object, DiagramNode> _sourceNodes = new Dictionary<object, DiagramNode>();
+        private readonly List<DiagramConnection> _sourceConnections = new List<DiagramConnection>();
+        private readonly List<INotifyCollectionChanged> _watchedCollections = new List<INotifyCollectionChanged>();
+        private readonly List<INotifyPropertyChanged> _watchedItems = new List<INotifyPropertyChanged>();
 
         public XamDiagram()
         {
@@ -249,64 +254,127 @@ namespace Infragistics.Controls.Charts
 
         #region Items source
 
-        /// <summary>
-        /// Replaces the items made from the previous items source with one node per item of the
-        /// items source and of the child collections below it (an item reached twice keeps one
-        /// node), laid out row by row by depth.
-        /// </summary>
         private static void OnItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            XamDiagram diagram = (XamDiagram)d;
-            foreach (DiagramItem item in diagram._sourceItems)
-                diagram._items.Remove(item);
-            diagram._sourceItems.Clear();
+            ((XamDiagram)d).SyncSourceItems();
+        }
 
-            Dictionary<object, DiagramNode> nodes = new Dictionary<object, DiagramNode>();
+        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            SyncSourceItems();
+        }
+
+        private void OnSourceItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            PropertyInfo children = GetChildrenProperty(sender);
+            if (children != null && (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == children.Name))
+                SyncSourceItems();
+        }
+
+        /// <summary>
+        /// Makes the generated nodes and connections match the items source and the child
+        /// collections below it (items reached twice keep one node), keeps the nodes of items
+        /// still there, and lays the nodes out row by row by depth.
+        /// </summary>
+        private void SyncSourceItems()
+        {
+            foreach (INotifyCollectionChanged collection in _watchedCollections)
+                collection.CollectionChanged -= OnSourceCollectionChanged;
+            foreach (INotifyPropertyChanged item in _watchedItems)
+                item.PropertyChanged -= OnSourceItemPropertyChanged;
+            _watchedCollections.Clear();
+            _watchedItems.Clear();
+
+            List<List<object>> rows = new List<List<object>>();
+            HashSet<object> reached = new HashSet<object>();
+            List<Tuple<object, object>> links = new List<Tuple<object, object>>();
             List<object> row = new List<object>();
-            diagram.AddSourceItems(diagram.ItemsSource, null, 0, row, nodes);
-            for (int depth = 1; row.Count > 0; depth++)
+            AddSourceItems(ItemsSource, null, row, reached, links);
+            while (row.Count > 0)
             {
-                List<object> next = new List<object>();
-                foreach (object parent in row)
+                rows.Add(row);
+                row = new List<object>();
+                foreach (object parent in rows[rows.Count - 1])
                 {
+                    INotifyPropertyChanged notifier = parent as INotifyPropertyChanged;
+                    if (notifier != null)
+                    {
+                        notifier.PropertyChanged += OnSourceItemPropertyChanged;
+                        _watchedItems.Add(notifier);
+                    }
+
                     PropertyInfo children = GetChildrenProperty(parent);
-                    diagram.AddSourceItems(children != null ? children.GetValue(parent, null) as IEnumerable : null, nodes[parent], depth, next, nodes);
+                    AddSourceItems(children != null ? children.GetValue(parent, null) as IEnumerable : null, parent, row, reached, links);
                 }
-                row = next;
+            }
+
+            foreach (DiagramConnection connection in _sourceConnections.ToList())
+            {
+                if (!links.Contains(Tuple.Create(connection.StartNode.Content, connection.EndNode.Content)))
+                {
+                    _sourceConnections.Remove(connection);
+                    _items.Remove(connection);
+                }
+            }
+
+            foreach (object item in _sourceNodes.Keys.Where(item => !reached.Contains(item)).ToList())
+            {
+                _items.Remove(_sourceNodes[item]);
+                _sourceNodes.Remove(item);
+            }
+
+            for (int depth = 0; depth < rows.Count; depth++)
+            {
+                for (int column = 0; column < rows[depth].Count; column++)
+                {
+                    object item = rows[depth][column];
+                    DiagramNode node;
+                    if (!_sourceNodes.TryGetValue(item, out node))
+                    {
+                        node = new DiagramNode { Content = item, ContentTemplate = CreateTextTemplate(item), Width = 100, Height = 40 };
+                        _sourceNodes.Add(item, node);
+                        _items.Add(node);
+                    }
+                    node.Position = new Point(20 + column * 140, 20 + depth * 100);
+                }
+            }
+
+            foreach (Tuple<object, object> link in links)
+            {
+                if (_sourceConnections.Any(c => c.StartNode.Content == link.Item1 && c.EndNode.Content == link.Item2))
+                    continue;
+
+                DiagramConnection connection = new DiagramConnection { StartNode = _sourceNodes[link.Item1], EndNode = _sourceNodes[link.Item2] };
+                _sourceConnections.Add(connection);
+                _items.Add(connection);
+                connection.FollowNodes();
             }
         }
 
         /// <summary>
-        /// Adds a node for each item of <paramref name="items"/> not reached before at the end of
-        /// row <paramref name="depth"/>, and a connection to it from <paramref name="parent"/>.
+        /// Puts the items of <paramref name="items"/> not reached before into the next row and
+        /// a link from <paramref name="parent"/> to each; watches the collection for changes.
         /// </summary>
-        private void AddSourceItems(IEnumerable items, DiagramNode parent, int depth, List<object> row, Dictionary<object, DiagramNode> nodes)
+        private void AddSourceItems(IEnumerable items, object parent, List<object> row, HashSet<object> reached, List<Tuple<object, object>> links)
         {
             if (items == null)
                 return;
+
+            INotifyCollectionChanged collection = items as INotifyCollectionChanged;
+            if (collection != null)
+            {
+                collection.CollectionChanged += OnSourceCollectionChanged;
+                _watchedCollections.Add(collection);
+            }
 
             foreach (object item in items)
             {
                 if (item == null)
                     continue;
-
-                DiagramNode node;
-                if (!nodes.TryGetValue(item, out node))
-                {
-                    node = new DiagramNode { Content = item, ContentTemplate = CreateTextTemplate(item), Width = 100, Height = 40, Position = new Point(20 + row.Count * 140, 20 + depth * 100) };
-                    nodes.Add(item, node);
-                    row.Add(item);
-                    _sourceItems.Add(node);
-                    _items.Add(node);
-                }
-
                 if (parent != null)
-                {
-                    DiagramConnection connection = new DiagramConnection { StartNode = parent, EndNode = node };
-                    _sourceItems.Add(connection);
-                    _items.Add(connection);
-                    connection.FollowNodes();
-                }
+                    links.Add(Tuple.Create(parent, item));
+                if (reached.Add(item))
+                    row.Add(item);
             }
         }
 
