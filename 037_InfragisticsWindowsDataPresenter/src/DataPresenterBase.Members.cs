@@ -625,7 +625,7 @@ namespace Infragistics.Windows.DataPresenter
 			public Infragistics.Windows.DataPresenter.Record DragField { get; set; }
 		public void OnDragEnd(System.Windows.Input.MouseEventArgs e, bool p2) { }
 			public bool IsSynchronousControl { get; set; }
-		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get { return (FieldLayoutSettings)this.GetValue(FieldLayoutSettingsProperty); } }
+		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get; set; }
 
 		internal void SetPivotMember<T>(ref T member, T value) where T : class
 		{
@@ -789,7 +789,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal void InitializeRecordManagerDataSource()
 		{
-			this.RecordManager.SetDataSource((System.Collections.IEnumerable)this.GetValue(DataSourceInternalProperty), null);
+			this.RecordManager.SetDataSource((System.Collections.IEnumerable)this.GetValue(DataSourceInternalProperty));
 		}
 
 		/// <summary>

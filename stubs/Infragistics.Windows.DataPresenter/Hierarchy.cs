@@ -86,6 +86,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class DataViewPropertyDescriptorProvider : PropertyDescriptorProvider { }
 	public partial class FieldLayoutCollection : ObservableCollection<FieldLayout>
 	{
+		public void OnDataSourceChanged() { }
 		public void BumpSortVersions() { }
 	}
 	public partial class SummaryDefinitionCollection : ObservableCollection<SummaryDefinition> { }

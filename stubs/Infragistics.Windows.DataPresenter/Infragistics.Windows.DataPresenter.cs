@@ -481,15 +481,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FieldLayoutSettings
 	{
 		public bool HasFieldBinding { get; set; }
-		public static readonly System.Windows.DependencyProperty AutoGenerateFieldsProperty = System.Windows.DependencyProperty.Register("AutoGenerateFields", typeof(bool), typeof(FieldLayoutSettings), new System.Windows.FrameworkPropertyMetadata(KnownBoxes.TrueBox));
-		/// <summary>
-		/// Whether the layouts generate a field for each property of the data that no field names.
-		/// </summary>
-		public bool AutoGenerateFields
-		{
-			get { return (bool)this.GetValue(AutoGenerateFieldsProperty); }
-			set { this.SetValue(AutoGenerateFieldsProperty, value); }
-		}
 	}
 
 	public partial class FieldLayoutTemplateGenerator
@@ -1014,6 +1005,7 @@ namespace Infragistics.Windows.DataPresenter
 		public Infragistics.Windows.DataPresenter.DataPresenterBase DataPresenter { get; set; }
 		public int NestingDepth { get; set; }
 			public Infragistics.Windows.DataPresenter.RecordType RecordType { get; set; }
+		public bool IsActive { get; set; }
 			public object ParentRecord { get; set; }
 			public bool IsStillValid { get; set; }
 	}

@@ -294,11 +294,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			DefaultStyleKeyProperty.OverrideMetadata(typeof(CellValuePresenter), new FrameworkPropertyMetadata(typeof(CellValuePresenter)));
 		}
-
-		public Field Field
-		{
-			get { return this.Cell != null ? this.Cell.Field : null; }
-		}
 	}
 
 	public partial class LabelPresenter

@@ -51,7 +51,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// <summary>
 		/// Takes a data source and builds the records from it; a source that reports changes rebuilds them on each change.
 		/// </summary>
-		internal void SetDataSource(IEnumerable dataSource, FieldLayout fieldLayout)
+		internal void SetDataSource(IEnumerable dataSource)
 		{
 			if (dataSource != this.DataSource)
 			{
@@ -68,7 +68,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			this.DataSource = dataSource;
-			this.FieldLayout = fieldLayout;
+			this.FieldLayout = null;
 			this.SynchronizeRecords();
 		}
 
@@ -117,7 +117,6 @@ namespace Infragistics.Windows.DataPresenter
 						_unsorted.Add(child);
 					}
 
-					children.FieldLayout = children.Count > 0 ? children[0].FieldLayout : null;
 					_records.SparseArray.Add(groupByRecord);
 				}
 
@@ -138,10 +137,8 @@ namespace Infragistics.Windows.DataPresenter
 				}
 			}
 
-			_records.FieldLayout = _unsorted.Count > 0 ? _unsorted[0].FieldLayout : this.FieldLayout;
-
-			if (this.FieldLayout == null)
-				this.FieldLayout = _records.FieldLayout;
+			if (this.FieldLayout == null && _unsorted.Count > 0)
+				this.FieldLayout = _unsorted[0].FieldLayout;
 
 			foreach (DataRecord record in _unsorted)
 				previous.Remove(record);
@@ -189,14 +186,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 	}
 
-	public partial class RecordCollectionBase
-	{
-		/// <summary>
-		/// The layout of the collection's (first) data records.
-		/// </summary>
-		public FieldLayout FieldLayout { get; internal set; }
-	}
-
 	public partial class RecordCollection
 	{
 		/// <summary>
@@ -220,17 +209,9 @@ namespace Infragistics.Windows.DataPresenter
 		}
 	}
 
-	/// <summary>
-	/// The expandable field records of a data record: one per field of its layout that holds a list.
-	/// </summary>
-	public partial class ExpandableFieldRecordCollection : RecordCollectionBase
-	{
-	}
-
 	public partial class Record
 	{
 		private bool _isExpanded;
-		private bool _isActive;
 		private bool _isSelected;
 
 		public bool IsExpanded
@@ -242,19 +223,6 @@ namespace Infragistics.Windows.DataPresenter
 				{
 					_isExpanded = value;
 					this.RaisePropertyChangedEvent("IsExpanded");
-				}
-			}
-		}
-
-		public bool IsActive
-		{
-			get { return _isActive; }
-			set
-			{
-				if (_isActive != value)
-				{
-					_isActive = value;
-					this.RaisePropertyChangedEvent("IsActive");
 				}
 			}
 		}
@@ -296,7 +264,6 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class GroupByRecord
 	{
 		private readonly GroupInfo _groupInfo;
-		private string _descriptionWithSummaries;
 
 		internal GroupByRecord(Field groupByField, RecordCollectionBase groupByRecordsColl, GroupInfo groupInfo)
 		{
@@ -309,17 +276,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public string DescriptionWithSummaries
 		{
-			get
-			{
-				if (_descriptionWithSummaries == null && _groupInfo != null)
-					_descriptionWithSummaries = string.Format("{0} ({1})", _groupInfo.Value, _groupInfo.ChildDataRecordCount);
-
-				return _descriptionWithSummaries;
-			}
-			set
-			{
-				_descriptionWithSummaries = value;
-			}
+			get { return _groupInfo != null ? string.Format("{0} ({1})", _groupInfo.Value, _groupInfo.ChildDataRecordCount) : null; }
 		}
 
 		internal override IEnumerable NestedRecords
@@ -331,7 +288,7 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class DataRecord
 	{
 		private CellCollection _cells;
-		private ExpandableFieldRecordCollection _childRecords;
+		private RecordCollection _childRecords;
 
 		/// <summary>
 		/// The cells of the record, one per field, made when first asked for.
@@ -356,13 +313,13 @@ namespace Infragistics.Windows.DataPresenter
 		/// <summary>
 		/// The expandable field records of the record: one per field of its layout that holds a list.
 		/// </summary>
-		public ExpandableFieldRecordCollection ChildRecords
+		public RecordCollection ChildRecords
 		{
 			get
 			{
 				if (_childRecords == null)
 				{
-					_childRecords = new ExpandableFieldRecordCollection();
+					_childRecords = new RecordCollection();
 					_childRecords.ParentRecordManager = this.RecordManager;
 
 					if (this.FieldLayout != null)
@@ -494,7 +451,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal void RefreshChildRecords()
 		{
 			if (_childRecordManager != null)
-				_childRecordManager.SetDataSource(((DataRecord)this.ParentDataRecord).GetCellValue(this.Field) as IEnumerable, null);
+				_childRecordManager.SetDataSource(((DataRecord)this.ParentDataRecord).GetCellValue(this.Field) as IEnumerable);
 		}
 	}
 
@@ -628,17 +585,13 @@ namespace Infragistics.Windows.DataPresenter
 			base.OnCollectionChanged(e);
 
 			if (_owner != null)
-				_owner.OnFieldsChanged();
+				_owner.OnLayoutChanged();
 		}
 	}
 
 	public partial class FieldLayoutCollection
 	{
 		private readonly DataPresenterBase _presenter;
-
-		public FieldLayoutCollection()
-		{
-		}
 
 		internal FieldLayoutCollection(DataPresenterBase presenter)
 		{
@@ -651,15 +604,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (_presenter != null && item != null)
 				item.DataPresenter = _presenter;
-		}
-
-		/// <summary>
-		/// A new data source replaces the lists the layouts' property descriptor providers describe: the layouts forget them.
-		/// </summary>
-		public void OnDataSourceChanged()
-		{
-			foreach (FieldLayout fieldLayout in this)
-				fieldLayout._propertyDescriptorProviders = null;
 		}
 
 		/// <summary>
