@@ -24,14 +24,13 @@ namespace Infragistics.Controls.Grids
         }
 
         /// <summary>
-        /// Tells the grid (its CellControlAttached event); a handler that marks the cell dirty has its
-        /// control measured again.
+        /// Tells the grid (its CellControlAttached event).
         /// </summary>
         protected override void OnElementAttached(PivotGridCellControlBase element)
         {
             base.OnElementAttached(element);
-            if (element != null && this.Grid != null && this.Grid.OnCellControlAttached(this))
-                element.InvalidateMeasure();
+            if (this.Grid != null)
+                this.Grid.OnCellControlAttached(this);
         }
 
         protected override Type RecyclingElementType

@@ -79,8 +79,7 @@ namespace Infragistics.Controls.Grids
 		}
 
 		/// <summary>
-		/// Scrolls so that the cell is in view, its row at the top or bottom where asked; the callback
-		/// runs once the panel shows the new rows.
+		/// Scrolls so that the cell is in view, its row at the top or bottom where asked (no caller passes a callback).
 		/// </summary>
 		public void ScrollCellIntoView(CellBase cell, CellAlignment alignment, EmptyDelegate callback)
 		{
@@ -108,12 +107,6 @@ namespace Infragistics.Controls.Grids
 					else if (right > _offset.X + _viewport.Width)
 						this.SetHorizontalOffset(right - _viewport.Width);
 				}
-			}
-
-			if (callback != null)
-			{
-				this.UpdateLayout();
-				callback();
 			}
 		}
 
@@ -361,22 +354,21 @@ namespace Infragistics.Controls.Grids
 
 		public void SetHorizontalOffset(double offset)
 		{
-			offset = System.Math.Max(0, System.Math.Min(offset, _extent.Width - _viewport.Width));
-			if (offset != _offset.X)
-			{
-				_offset.X = offset;
-				this.InvalidateArrange();
-				if (this.ScrollOwner != null)
-					this.ScrollOwner.InvalidateScrollInfo();
-			}
+			this.ScrollTo(new Vector(offset, _offset.Y));
 		}
 
 		public void SetVerticalOffset(double offset)
 		{
-			offset = System.Math.Max(0, System.Math.Min(offset, _extent.Height - _viewport.Height));
-			if (offset != _offset.Y)
+			this.ScrollTo(new Vector(_offset.X, offset));
+		}
+
+		private void ScrollTo(Vector offset)
+		{
+			offset.X = System.Math.Max(0, System.Math.Min(offset.X, _extent.Width - _viewport.Width));
+			offset.Y = System.Math.Max(0, System.Math.Min(offset.Y, _extent.Height - _viewport.Height));
+			if (offset != _offset)
 			{
-				_offset.Y = offset;
+				_offset = offset;
 				this.InvalidateArrange();
 				if (this.ScrollOwner != null)
 					this.ScrollOwner.InvalidateScrollInfo();
@@ -584,8 +576,8 @@ namespace Infragistics.Controls.Grids
 		{
 			base.OnMouseLeftButtonDown(e);
 
-			if (this.Grid != null)
-				this.Grid.OnColumnHeaderClick(this.Column);
+			if (this.Grid != null && this.Grid.SelectionSettings.ColumnSelection != SelectionType.None)
+				this.Grid.SelectColumn(this.Column, InvokeAction.Click);
 		}
 
 		protected override void OnRender(DrawingContext drawingContext)

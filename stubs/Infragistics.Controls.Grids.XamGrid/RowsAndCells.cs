@@ -1,8 +1,7 @@
 // Stands in for the XamGrid's row and cell object model (rows, cells, their controls, the column
 // content providers, the rows manager and its data manager). Plain: a cell reads and writes the property
 // of its row's item named by its column's key; its control shows the value as text, or a text box while
-// the cell is in edit mode; a click makes the cell active and a double click puts it in edit mode. The
-// data manager begins, ends and cancels the edit on an item that is an IEditableObject.
+// the cell is in edit mode; a click makes the cell active and a double click puts it in edit mode.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -253,18 +252,12 @@ namespace Infragistics.Controls.Grids
 			if (property == null || property.IsReadOnly)
 				return false;
 
-			System.Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
 			string text = value as string;
 
 			try
 			{
-				if (text != null && type != typeof(string))
-				{
-					if (text.Length == 0 && (!type.IsValueType || type != property.PropertyType))
-						value = null;
-					else
-						value = TypeDescriptor.GetConverter(type).ConvertFromString(null, CultureInfo.CurrentCulture, text);
-				}
+				if (text != null && property.PropertyType != typeof(string))
+					value = TypeDescriptor.GetConverter(property.PropertyType).ConvertFromString(null, CultureInfo.CurrentCulture, text);
 
 				property.SetValue(this.Row.Data, value);
 				return true;
@@ -286,7 +279,7 @@ namespace Infragistics.Controls.Grids
 		internal CellControlBase(CellBase cell)
 		{
 			this.Cell = cell;
-			this.ContentProvider = cell.Column.GenerateContentProvider();
+			this.ContentProvider = new TextColumnContentProvider();
 			this.Content = this.ContentProvider.ResolveDisplayElement((Cell)cell);
 		}
 
@@ -453,14 +446,11 @@ namespace Infragistics.Controls.Grids
 	}
 
 	/// <summary>
-	/// Edits the items of the data source: an item that is an IEditableObject is told when its edit
-	/// begins, ends and is canceled. Returns false where the item does not support that, so the grid
-	/// falls back to IEditableObject itself.
+	/// Edits the items of the data source. Returns false where the source does not support an edit,
+	/// so the grid falls back to IEditableObject.
 	/// </summary>
 	public class DataManagerBase
 	{
-		private IEditableObject _editItem;
-
 		public bool SupportsEditing
 		{
 			get { return true; }
@@ -468,37 +458,19 @@ namespace Infragistics.Controls.Grids
 
 		public bool EditItem(object item)
 		{
-			_editItem = item as IEditableObject;
-			if (_editItem == null)
-				return false;
-
-			_editItem.BeginEdit();
-			return true;
+			return false;
 		}
 
 		public bool CommitEdit()
 		{
-			IEditableObject item = _editItem;
-			_editItem = null;
-			if (item == null)
-				return false;
-
-			item.EndEdit();
-			return true;
+			return false;
 		}
 
 		public bool CancelEdit()
 		{
-			IEditableObject item = _editItem;
-			_editItem = null;
-			if (item == null)
-				return false;
-
-			item.CancelEdit();
-			return true;
+			return false;
 		}
 	}
-
 	/// <summary>
 	/// A filter condition (equals, starts with, ...).
 	/// </summary>

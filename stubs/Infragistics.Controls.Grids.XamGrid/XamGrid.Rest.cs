@@ -3,8 +3,7 @@
 // edit-mode part reads and raises none of its cell, row or selection events. The rows are made from
 // ItemsSource (again on each change of the collection) and shown by the rows panel in a scroll viewer.
 // Page Up / Page Down scroll a page and activate a cell through the page callbacks, Enter and Escape
-// end edit mode (committing or canceling), and so does a click outside the edited cell; a click on a
-// column header selects the column.
+// end edit mode (committing or canceling), and so does a click outside the edited cell.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -243,29 +242,6 @@ namespace Infragistics.Controls.Grids
 			}
 
 			this.ExitEditMode(false);
-		}
-
-		/// <summary>
-		/// Selects the column of a clicked header as the selection settings allow: with Ctrl, a selected
-		/// column of a single selection is unselected.
-		/// </summary>
-		internal void OnColumnHeaderClick(Column column)
-		{
-			SelectionType columnSelection = this.SelectionSettings.ColumnSelection;
-			if (columnSelection == SelectionType.None)
-				return;
-
-			if (columnSelection == SelectionType.Single &&
-				(Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control &&
-				this.SelectionSettings.SelectedColumns.Contains(column))
-			{
-				this.UnselectColumn(column);
-				this.InvalidateScrollPanel(false);
-			}
-			else
-			{
-				this.SelectColumn(column, InvokeAction.Click);
-			}
 		}
 
 		protected override void OnPreviewKeyDown(KeyEventArgs e)

@@ -310,14 +310,9 @@ namespace Infragistics.Controls.Grids.Core
 			_drawingContext = drawingContext;
 		}
 
-		private static Brush GetBrush(SpreadsheetResourceId brushId)
-		{
-			return SystemColors.ControlDarkBrush;
-		}
-
 		public void DrawLine(CellBorderPen pen, SpreadsheetResourceId brushId, double pixelSize, double x1, double y1, double x2, double y2)
 		{
-			_drawingContext.DrawLine(new Pen(GetBrush(brushId), SpreadsheetUtilities.GetPenThickness(pen, pixelSize)), new Point(x1, y1), new Point(x2, y2));
+			_drawingContext.DrawLine(new Pen(SystemColors.ControlDarkBrush, SpreadsheetUtilities.GetPenThickness(pen, pixelSize)), new Point(x1, y1), new Point(x2, y2));
 		}
 
 		public void DrawLine(double thickness, Color color, double pixelSize, double x1, double y1, double x2, double y2)
@@ -332,12 +327,12 @@ namespace Infragistics.Controls.Grids.Core
 
 		public void DrawEllipse(double thickness, SpreadsheetResourceId brushId, double pixelSize, double x, double y, double width, double height)
 		{
-			_drawingContext.DrawEllipse(null, new Pen(GetBrush(brushId), thickness), new Point(x + width / 2, y + height / 2), width / 2, height / 2);
+			_drawingContext.DrawEllipse(null, new Pen(SystemColors.ControlDarkBrush, thickness), new Point(x + width / 2, y + height / 2), width / 2, height / 2);
 		}
 
 		public void FillRectangle(SpreadsheetResourceId brushId, double x, double y, double width, double height)
 		{
-			_drawingContext.DrawRectangle(GetBrush(brushId), null, new Rect(x, y, Math.Max(0, width), Math.Max(0, height)));
+			_drawingContext.DrawRectangle(SystemColors.ControlDarkBrush, null, new Rect(x, y, Math.Max(0, width), Math.Max(0, height)));
 		}
 	}
 
