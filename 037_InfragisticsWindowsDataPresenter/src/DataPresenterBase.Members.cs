@@ -625,7 +625,7 @@ namespace Infragistics.Windows.DataPresenter
 			public Infragistics.Windows.DataPresenter.Record DragField { get; set; }
 		public void OnDragEnd(System.Windows.Input.MouseEventArgs e, bool p2) { }
 			public bool IsSynchronousControl { get; set; }
-		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get; set; }
+		public Infragistics.Windows.DataPresenter.FieldLayoutSettings FieldLayoutSettingsIfAllocated { get { return (FieldLayoutSettings)this.GetValue(FieldLayoutSettingsProperty); } }
 
 		internal void SetPivotMember<T>(ref T member, T value) where T : class
 		{

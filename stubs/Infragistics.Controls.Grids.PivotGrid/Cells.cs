@@ -24,13 +24,14 @@ namespace Infragistics.Controls.Grids
         }
 
         /// <summary>
-        /// Tells the grid (its CellControlAttached event).
+        /// Tells the grid (its CellControlAttached event); a handler that marks the cell dirty has its
+        /// control measured again.
         /// </summary>
         protected override void OnElementAttached(PivotGridCellControlBase element)
         {
             base.OnElementAttached(element);
-            if (this.Grid != null)
-                this.Grid.OnCellControlAttached(this);
+            if (element != null && this.Grid != null && this.Grid.OnCellControlAttached(this))
+                element.InvalidateMeasure();
         }
 
         protected override Type RecyclingElementType

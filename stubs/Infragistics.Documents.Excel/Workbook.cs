@@ -1,6 +1,6 @@
 // Stand-in for the workbook engine of the Documents.Excel library (worksheets, cells,
 // serialization): only what the first commit's files, the exporter stand-in and 074's export call.
-// The worksheets are kept in memory (WorkbookModel.cs); saving writes them as an Excel 2007 file
+// The worksheets are kept in memory (WorkbookModel.cs); saving writes them in the workbook's format
 // (Serialization/WorkbookSerializer.cs).
 using System;
 using System.IO;
@@ -33,10 +33,13 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
-		/// <summary>Saving writes the Excel 2007 format whatever is asked for, so the format is not kept.</summary>
 		public Workbook( WorkbookFormat format )
 		{
+			this.CurrentFormat = format;
 		}
+
+		/// <summary>The file format the workbook is saved in.</summary>
+		public WorkbookFormat CurrentFormat { get; private set; }
 
 		public WorksheetCollection Worksheets
 		{
@@ -45,6 +48,7 @@ namespace Infragistics.Documents.Excel
 
 		public void SetCurrentFormat( WorkbookFormat format )
 		{
+			this.CurrentFormat = format;
 		}
 
 		public void Save( string fileName )

@@ -1,5 +1,5 @@
 // Stand-in for the DataPresenter Excel exporter (which writes a grid's records to a workbook
-// through the grid engine): it adds a worksheet to a new workbook, writes
+// through the grid engine): it adds a worksheet to a new workbook in the requested format, writes
 // a row of field labels, then one row per data record with each shown field's cell value as the
 // record gives it (a group record's description with its child records below it; a data record's
 // list fields' child records below it; a label row again where a data record's field layout

@@ -481,6 +481,15 @@ namespace Infragistics.Windows.DataPresenter
 	public partial class FieldLayoutSettings
 	{
 		public bool HasFieldBinding { get; set; }
+		public static readonly System.Windows.DependencyProperty AutoGenerateFieldsProperty = System.Windows.DependencyProperty.Register("AutoGenerateFields", typeof(bool), typeof(FieldLayoutSettings), new System.Windows.FrameworkPropertyMetadata(KnownBoxes.TrueBox));
+		/// <summary>
+		/// Whether the layouts generate a field for each property of the data that no field names.
+		/// </summary>
+		public bool AutoGenerateFields
+		{
+			get { return (bool)this.GetValue(AutoGenerateFieldsProperty); }
+			set { this.SetValue(AutoGenerateFieldsProperty, value); }
+		}
 	}
 
 	public partial class FieldLayoutTemplateGenerator

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Infragistics.Documents.Excel;
+using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using Xunit;
@@ -39,6 +40,25 @@ namespace DocumentsExcel.Tests
             Assert.Equal(new DateTime(2016, 3, 1), sheet.GetRow(1).GetCell(2).DateCellValue);
             Assert.Equal("A1:C1", sheet.GetMergedRegion(0).FormatAsString());
             Assert.Equal(7, saved.GetSheet("Second").GetRow(3).GetCell(1).NumericCellValue);
+        }
+
+        [Fact]
+        public void Excel97To2003FormatSavesAnXlsFile()
+        {
+            Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+            workbook.Worksheets.Add("Sheet1").Rows[0].Cells[0].Value = "x";
+            string path = Path.GetTempFileName();
+
+            try
+            {
+                workbook.Save(path);
+                using (FileStream stream = File.OpenRead(path))
+                    Assert.IsType<HSSFWorkbook>(WorkbookFactory.Create(stream));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
     }
 }

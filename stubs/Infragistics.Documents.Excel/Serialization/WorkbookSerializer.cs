@@ -1,13 +1,13 @@
-// Stand-in for the Excel 2007 / 97-2003 workbook writers: it hands the writing on to NPOI's XSSF,
-// an Excel 2007 file whatever format the workbook names (the programs save only that format).
-// Written: worksheets in order with their cells' values (text, numbers, booleans, dates; other
-// values as their text) and the cell formats the model keeps (alignment, shrink to fit, solid
-// fill), merged regions, frozen panes, column widths, hidden and outlined columns and the default
-// column width.
+// Stand-in for the Excel 2007 / 97-2003 workbook writers: it hands the writing on to NPOI (XSSF for
+// the Excel 2007 format, HSSF for Excel 97-2003). Written: worksheets in order with their cells'
+// values (text, numbers, booleans, dates; other values as their text) and the cell formats the
+// model keeps (alignment, shrink to fit, solid fill), merged regions, frozen panes, column
+// widths, hidden and outlined columns and the default column width.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Media;
+using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
@@ -24,7 +24,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 		internal static void Save( Workbook workbook, Stream stream )
 		{
-			IWorkbook target = new XSSFWorkbook();
+			IWorkbook target = workbook.CurrentFormat == WorkbookFormat.Excel2007
+				? (IWorkbook)new XSSFWorkbook()
+				: new HSSFWorkbook();
 
 			Dictionary<string, ICellStyle> styles = new Dictionary<string, ICellStyle>();
 
@@ -95,7 +97,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			style.ShrinkToFit = format.ShrinkToFit == ExcelDefaultableBoolean.True;
 
 			if ( fill != null )
-				ApplyFill( style, fill );
+				ApplyFill( workbook, style, fill );
 
 			return style;
 		}
@@ -107,7 +109,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			return pattern != null ? pattern.PatternStyle + pattern.BackgroundColor.ToString() : "";
 		}
 
-		private static void ApplyFill( ICellStyle style, CellFill fill )
+		private static void ApplyFill( IWorkbook workbook, ICellStyle style, CellFill fill )
 		{
 			CellFillPattern pattern = fill as CellFillPattern;
 
@@ -116,7 +118,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				return;
 
 			Color color = pattern.BackgroundColor;
-			( (XSSFCellStyle)style ).SetFillForegroundColor( new XSSFColor( new byte[] { color.R, color.G, color.B } ) );
+			XSSFCellStyle xssfStyle = style as XSSFCellStyle;
+
+			if ( xssfStyle != null )
+				xssfStyle.SetFillForegroundColor( new XSSFColor( new byte[] { color.R, color.G, color.B } ) );
+			else
+				style.FillForegroundColor = ( (HSSFWorkbook)workbook ).GetCustomPalette().FindSimilarColor( color.R, color.G, color.B ).Indexed;
+
 			style.FillPattern = FillPattern.SolidForeground;
 		}
 
