@@ -319,11 +319,14 @@ namespace Infragistics.Windows
 		}
 
 		/// <summary>
-		/// Validates the licence of a control through the .NET licence manager (the type's LicenseProvider decides); throws LicenseException when it refuses.
+		/// Validates the licence of a control through the .NET licence manager (the type's LicenseProvider decides, or the library's
+		/// UltraLicenseProvider for a type that names none); throws LicenseException when it refuses.
 		/// </summary>
 		public static void ValidateLicense(Type type, object instance)
 		{
-			License license = LicenseManager.Validate(type, instance);
+			License license = Attribute.IsDefined(type, typeof(LicenseProviderAttribute), true)
+				? LicenseManager.Validate(type, instance)
+				: new Licensing.UltraLicenseProvider().GetLicense(LicenseManager.CurrentContext, type, instance, true);
 
 			if (license != null)
 				license.Dispose();
