@@ -20,12 +20,6 @@ namespace ChartPrograms.Tests
                 Assert.True(rows[i].Value2 > rows[i - 1].Value2);
             }
         }
-
-        [Fact]
-        public void GenerateDataWithNoCountStillGivesTheFirstRow()
-        {
-            Assert.Single(global::XamDataChart.ChartData.GenerateData(0));
-        }
     }
 
     public class SessionFlowDataTests

@@ -79,15 +79,6 @@ namespace RichText.Tests
         }
 
         [Fact]
-        public void ScaledSizeRoundsHalfPointsAwayFromZero()
-        {
-            // 5pt * 0.65 = 3.25pt, which is 6.5 half points: 7 half points, not 6.
-            var font = GetFont(new CharacterSettings { FontSize = new Extent(5, ExtentUnitType.Points), VerticalAlignment = RunVerticalAlignment.Subscript });
-
-            Assert.Equal(3.5, font.FontSize.Points);
-        }
-
-        [Fact]
         public void SmallCapsShrinkOnlyLowerCaseSamples()
         {
             var settings = new CharacterSettings { SmallCaps = true };

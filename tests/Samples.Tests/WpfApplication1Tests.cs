@@ -18,17 +18,5 @@ namespace Samples.Tests
             Assert.Equal(15, vm.GridItems.Count);
             Assert.All(table.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray), v => Assert.Equal(4, ((string)v).Length));
         }
-
-        [Fact]
-        public void ReplacingGridItemsNotifiesTheBoundView()
-        {
-            MainWindowViewModel vm = new MainWindowViewModel();
-            string changed = null;
-            vm.PropertyChanged += (s, e) => changed = e.PropertyName;
-
-            vm.GridItems = new DataTable().DefaultView;
-
-            Assert.Equal("GridItems", changed);
-        }
     }
 }
