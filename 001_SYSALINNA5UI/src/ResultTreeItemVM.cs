@@ -115,7 +115,6 @@ namespace SYSALIN.NA5.UI
                 if (_colorMapper == null)
                 {
                     _colorMapper = new TrinityMap<Brush>();
-                    _colorMapper.Add("risk_factor", "Critical", Brushes.Red);
                     _colorMapper.Add("risk_factor", "High", Brushes.Red);
                     _colorMapper.Add("risk_factor", "Medium", Brushes.Orange);
                     _colorMapper.Add("risk_factor", "None", Brushes.Green);

@@ -1069,7 +1069,7 @@ namespace Infragistics.Controls.Reports
         }
 
         /// <summary>
-        /// The current ProcessingMode is not changed here; the session gets LocalExact only when
+        /// The current ProcessingMode is not changed here; the session gets Local only when
         /// the caller passes true.
         /// </summary>
         private void RecreateProcessingSession(bool areLocalSettingsSpecified)

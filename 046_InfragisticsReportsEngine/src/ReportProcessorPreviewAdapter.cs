@@ -293,17 +293,17 @@ namespace Infragistics.Reports.Engine
             _remoteProcessor.GetParametersValues(parameters, callbackAdapted);
         }
 
+        public void ProcessReport(IDictionary<string, string> parameters, PageSettingsData pageSettingsData)
+        {
+            this.ProcessReport(parameters, pageSettingsData, null);
+        }
+
         /// <summary>
         /// Processes the specified <see cref="Report"/> using the specified parameters
         /// </summary>
         /// <param name="parameters">The name/parameter value pairs for the report. Can be null.</param>
         /// <param name="pageSettingsData">Optional. Overrides the default paging strategy.<see cref="PageSettingsData"/></param>
         /// <param name="callback">The async execution context.</param>
-        public void ProcessReport(IDictionary<string, string> parameters, PageSettingsData pageSettingsData)
-        {
-            this.ProcessReport(parameters, pageSettingsData, null);
-        }
-
         public void ProcessReport(IDictionary<string, string> parameters, PageSettingsData pageSettingsData, IAsyncReportProcessorAction<int> callback)
         {
             if (_disposed)

@@ -45,7 +45,7 @@ namespace Infragistics.Models.Data.Bindings
 		[SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", MessageId = "targetDefault", Justification = "It is defined to be able to infer the value types with its ussage without specifing all the generic types.")]
 		public static DataBindingDefinition OneTime<TSource, TTarget, TSourceValue, TTargetValue>(TSource sourceDefault, TTarget targetDefault,
 			Func<TSource, DataEvaluation, TSourceValue> getSourceValue, Func<TTarget, TTargetValue> getTargetValue, Action<TTarget, DataEvaluation, TTargetValue> setTargetValue,
-			IDataConverter converter, DataBindingDefinition[] valueBindings = null)
+			IDataConverter converter, DataBindingDefinition[] valueBindings)
 		{
 			// sourceDefault, targetDefault and getTargetValue are ignored. They only let the
 			// compiler infer the generic arguments.

@@ -1,3 +1,4 @@
+using Infragistics.Reports.Output;
 
 namespace Infragistics.Reports.Engine
 {

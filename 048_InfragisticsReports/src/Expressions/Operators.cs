@@ -49,6 +49,6 @@ namespace Infragistics.Reports.Expressions
         [DisplayName("LIKE")]
         Like,
         [DisplayName("IS")]
-        Is,
+        Is
     }
 }

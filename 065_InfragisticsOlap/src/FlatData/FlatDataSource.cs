@@ -102,9 +102,6 @@ namespace Infragistics.Olap.FlatData
         }
 
         /// <summary>
-        /// Gets a collection of <see cref="CubeMetadata"/> used by this data source.
-        /// </summary>
-        /// <summary>
         /// Gets or sets which members of the items become dimensions and measures; it is handed to the provider when the schema loads.
         /// </summary>
         public DimensionsGenerationMode DimensionsGenerationMode { get; set; }
@@ -114,6 +111,9 @@ namespace Infragistics.Olap.FlatData
         /// </summary>
         public bool PreserveMembersOrder { get; set; } = true;
 
+        /// <summary>
+        /// Gets a collection of <see cref="CubeMetadata"/> used by this data source.
+        /// </summary>
         public List<CubeMetadata> CubesSettings
         {
             get
@@ -173,10 +173,6 @@ namespace Infragistics.Olap.FlatData
 
         #region Public
 
-        /// <summary>
-        /// Adds a <see cref="HierarchyDescriptor"/> to this data source.
-        /// </summary>
-        /// <param name="hierarchyDescriptor"><see cref="HierarchyDescriptor"/> to add to this data source.</param>
         public override void LoadSchemaAsync()
         {
             if (FlatDataProvider != null)
@@ -188,6 +184,10 @@ namespace Infragistics.Olap.FlatData
             base.LoadSchemaAsync();
         }
 
+        /// <summary>
+        /// Adds a <see cref="HierarchyDescriptor"/> to this data source.
+        /// </summary>
+        /// <param name="hierarchyDescriptor"><see cref="HierarchyDescriptor"/> to add to this data source.</param>
         public void AddHierarchyDescriptor(HierarchyDescriptor hierarchyDescriptor)
         {
             // Requires a FlatDataModelProvider. Otherwise FlatDataProvider is null and this throws

@@ -8,7 +8,7 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         #region Constructor
 
         /// <summary>
-        /// parentInFront and exceptMembers go unchanged to the base member set.
+        /// memberSetParentInFront and excMembers go unchanged to the base member set.
         /// </summary>
         public QueryMemberSet(ReadOnlyCollection<ITuple> tuples, OlapElementCollection<IMember> excMembers = null, bool memberSetParentInFront = false)
             : base(tuples, excMembers, memberSetParentInFront)
