@@ -7,10 +7,10 @@ using System.Linq;
 using System.Reflection;
 using Infragistics.Reports.Expressions;
 using Infragistics.Models.Data;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     /// <summary>
     /// This is a single engine service that evaluates binding expressions and writes the results
     /// into members of report items through reflection.

@@ -1,9 +1,9 @@
 using System;
 using System.Linq.Expressions;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
 	/// <summary>
 	/// Builds the instance image for one image definition. It moves the image data into report
 	/// storage on the server, or into local storage on the client.

@@ -1,8 +1,8 @@
 using System.Linq;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     /// <summary>
     /// Calculates the size of <see cref="Label"/>.
     /// </summary>

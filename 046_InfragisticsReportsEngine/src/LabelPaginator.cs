@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     /// <summary>
     /// Represents the paginator for <see cref="Label"/> object.
     /// </summary>

@@ -5,12 +5,12 @@ using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Reflection;
 using Infragistics.Reports.Engine;
+using Infragistics.Reports.Instance;
 
 using Infragistics.Reports.Licensing;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     /// <summary>
     /// Loads the appropriate renderer at runtime
     /// </summary>

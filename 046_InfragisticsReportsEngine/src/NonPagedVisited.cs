@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Infragistics.Models.Data;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
-	using Section = Infragistics.Reports.Instance.Section;
     /// <summary>
     /// Walks report content for continuous output, keeping one depth-tracking state for the report
     /// and one per related table, so footers are held back until the group they close has ended.

@@ -2,12 +2,12 @@
 
 using System;
 using System.Collections.Generic;
+using Infragistics.Reports.Instance;
 
 #endregion Using directives
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     using ReportItem = Infragistics.Reports.Instance.ReportItem;
 
     /// <summary>

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data;
+using Infragistics.Reports.Instance;
 using System.Linq;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     using ReportItem = Infragistics.Reports.Instance.ReportItem;
 
     /// <summary>

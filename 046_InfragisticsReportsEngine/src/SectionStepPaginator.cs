@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     /// <summary>
     /// The paginator for the step.
     /// </summary>

@@ -2,10 +2,10 @@ using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using Infragistics.Reports.Expressions;
+using Infragistics.Reports.Instance;
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
     /// <summary>
     /// Gives access to shared engine services, each looked up once on first use and then kept.
     /// TConsumer is passed to every lookup so the service model knows which consumer is asking.

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Robj = Infragistics.Reports;
 using Infragistics.Reports.Instance;
+using Robj = Infragistics.Reports;
 
 namespace Infragistics.Reports.Engine
 {

@@ -1,6 +1,7 @@
 #region Using directives
 
 using System;
+using Infragistics.Reports.Instance;
 using Infragistics.Reports;
 using Infragistics.Models.Data;
 using System.ComponentModel.Composition;
@@ -11,7 +12,6 @@ using System.Collections.Generic;
 
 namespace Infragistics.Reports.Engine.Pagination
 {
-	using Infragistics.Reports.Instance;
     using Section = Infragistics.Reports.Instance.Section;
 
 	/// <summary>
