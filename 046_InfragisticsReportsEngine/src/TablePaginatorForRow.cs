@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Infragistics.Models.Data;
+using Infragistics.Reports.Instance;
 
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
 	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// Collects one table row plus the following rows that its row-spanning fields reach into, and

@@ -2,11 +2,11 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Infragistics.Models.Data;
+using Infragistics.Reports.Instance;
 
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
 	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// One grouping level. Each sibling step at this depth is opened as a step paginator.

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Infragistics.Reports.Instance;
 
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
 	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// Shared base for the nested group paginators. It keeps the headers and footers of a scope,

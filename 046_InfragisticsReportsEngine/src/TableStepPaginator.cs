@@ -1,11 +1,11 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Infragistics.Reports.Instance;
 
 
 namespace Infragistics.Reports.Engine
 {
-	using Infragistics.Reports.Instance;
 	using ReportItem = Infragistics.Reports.Instance.ReportItem;
 	/// <summary>
 	/// One group instance. Its deeper parts open nested scopes, and cells in the columns merged at
