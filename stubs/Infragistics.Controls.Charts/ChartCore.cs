@@ -99,12 +99,6 @@ namespace Infragistics.Controls.Charts
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected void RaisePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
-
         /// <summary>
         /// Runs the pending layout pass, which renders the series.
         /// </summary>

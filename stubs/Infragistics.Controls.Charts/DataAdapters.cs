@@ -58,11 +58,6 @@ namespace Infragistics.Controls.Charts.DataAdapters
         public DataSeriesAxisType SuggestedPrimaryAxis { get; set; }
         public DataSeriesAxisType SuggestedSecondaryAxis { get; set; }
 
-        public void SetMemberPathFor(DataSeriesIntent intent, string memberPath)
-        {
-            _memberPaths[intent] = memberPath;
-        }
-
         public string GetMemberPathFor(DataSeriesIntent intent)
         {
             string path;

@@ -210,12 +210,6 @@ namespace Infragistics.Controls.Charts
 
     public class CategoryChartSeriesEventArgs : EventArgs
     {
-        public CategoryChartSeriesEventArgs(Series series)
-        {
-            Series = series;
-        }
-
-        public Series Series { get; private set; }
     }
 
     public delegate void CategoryChartSeriesEventHandler(object sender, CategoryChartSeriesEventArgs e);
@@ -272,18 +266,6 @@ namespace Infragistics.Controls.Charts
     {
         public event CategoryChartSeriesEventHandler SeriesAdded;
         public event CategoryChartSeriesEventHandler SeriesRemoved;
-
-        internal void RaiseSeriesAdded(Series series)
-        {
-            if (SeriesAdded != null)
-                SeriesAdded(this, new CategoryChartSeriesEventArgs(series));
-        }
-
-        internal void RaiseSeriesRemoved(Series series)
-        {
-            if (SeriesRemoved != null)
-                SeriesRemoved(this, new CategoryChartSeriesEventArgs(series));
-        }
     }
 
     /// <summary>

@@ -69,14 +69,12 @@ namespace Infragistics.Controls.Charts
     internal class DictInterpolator<TKey, TValue, TFrame>
     {
         private readonly Action<TValue, float, TValue, TValue, TFrame, TFrame> _interpolate;
-        private readonly Func<TValue, TKey> _getKey;
         private readonly Func<TValue, bool> _isValid;
         private readonly Func<TValue> _create;
 
         public DictInterpolator(Action<TValue, float, TValue, TValue, TFrame, TFrame> interpolate, Func<TValue, TKey> getKey, Func<TValue, bool> isValid, Func<TValue> create)
         {
             _interpolate = interpolate;
-            _getKey = getKey;
             _isValid = isValid;
             _create = create;
         }

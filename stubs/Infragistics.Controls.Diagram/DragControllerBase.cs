@@ -10,7 +10,6 @@ namespace Infragistics.Controls.Charts.DraggingControllers
     {
         protected XamDiagram _diagram;
         protected FrameworkElement _rootElement;
-        protected Control _element;
         protected Point _startDragLocation;
         protected bool _shouldCopy;
 
@@ -18,7 +17,6 @@ namespace Infragistics.Controls.Charts.DraggingControllers
         {
             _rootElement = rootElement;
             _diagram = rootElement as XamDiagram;
-            _element = element;
             _startDragLocation = startDragLocation;
         }
 

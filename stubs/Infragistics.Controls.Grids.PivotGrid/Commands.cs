@@ -11,8 +11,6 @@ namespace Infragistics.Controls
     public class CommandSource
     {
         public ICommand Command { get; set; }
-        public object Parameter { get; set; }
-        public object OriginalSource { get; set; }
     }
 
     /// <summary>

@@ -30,10 +30,5 @@ namespace Infragistics.DragDrop
         {
             element.SetValue(DropTargetProperty, value);
         }
-
-        public static DropTarget GetDropTarget(DependencyObject element)
-        {
-            return (DropTarget)element.GetValue(DropTargetProperty);
-        }
     }
 }

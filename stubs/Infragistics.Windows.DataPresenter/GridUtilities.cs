@@ -43,11 +43,8 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal class TreeViewFilterManager
 		{
-			private readonly DataPresenterBase _presenter;
-
 			internal TreeViewFilterManager(DataPresenterBase presenter)
 			{
-				_presenter = presenter;
 			}
 
 			internal void Start()
@@ -68,11 +65,6 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal class FieldInfo
 		{
-			internal FieldInfo(Field field)
-			{
-				this.Field = field;
-			}
-
 			internal Field Field { get; private set; }
 		}
 			public static object GetCellElement(System.Windows.Controls.Control child, bool p2) { return default; }

@@ -93,11 +93,6 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 			_record = record;
 		}
 
-		public Record Record
-		{
-			get { return _record; }
-		}
-
 		protected override AutomationControlType GetAutomationControlTypeCore()
 		{
 			return AutomationControlType.DataItem;

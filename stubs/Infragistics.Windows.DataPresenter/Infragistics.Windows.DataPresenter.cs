@@ -1057,10 +1057,6 @@ namespace Infragistics.Windows.DataPresenter
 
 	public partial class RecordFilter
 	{
-		public RecordFilter()
-		{
-		}
-
 		public RecordFilter(Field field)
 		{
 			this.Field = field;
@@ -1211,8 +1207,6 @@ namespace Infragistics.Windows.DataPresenter
 		public object SourceFieldName { get; set; }
 		public string PositionFieldName { get; set; }
 		public bool IsVisible { get; set; }
-			public System.Windows.Input.ModifierKeys Modifiers { get; set; }
-		public int TickCount { get; set; }
 	}
 
 	public partial class SummaryDefinitionCollection

@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using System.Windows;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -30,7 +29,6 @@ namespace Infragistics.Windows.DataPresenter
 		public static readonly object FalseBox = Infragistics.Windows.Helpers.KnownBoxes.FalseBox;
 		public static readonly object VisibilityVisibleBox = Infragistics.Windows.Helpers.KnownBoxes.VisibilityVisibleBox;
 		public static readonly object VisibilityCollapsedBox = Infragistics.Windows.Helpers.KnownBoxes.VisibilityCollapsedBox;
-		public static readonly object VisibilityHiddenBox = Infragistics.Windows.Helpers.KnownBoxes.VisibilityHiddenBox;
 
 		public static object FromValue(bool value)
 		{
@@ -38,11 +36,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		public static object FromValue(System.Windows.Controls.ScrollBarVisibility value)
-		{
-			return Infragistics.Windows.Helpers.KnownBoxes.FromValue(value);
-		}
-
-		public static object FromValue(Visibility value)
 		{
 			return Infragistics.Windows.Helpers.KnownBoxes.FromValue(value);
 		}

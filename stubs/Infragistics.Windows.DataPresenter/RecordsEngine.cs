@@ -522,10 +522,6 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		private readonly FieldLayout _owner;
 
-		public FieldCollection()
-		{
-		}
-
 		internal FieldCollection(FieldLayout owner)
 		{
 			_owner = owner;

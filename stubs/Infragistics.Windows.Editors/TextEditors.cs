@@ -61,38 +61,6 @@ namespace Infragistics.Windows.Editors
 		public static readonly DependencyProperty ValueToDisplayTextConverterProperty = DependencyProperty.Register("ValueToDisplayTextConverter",
 			typeof(IValueConverter), typeof(TextEditorBase), new FrameworkPropertyMetadata(null));
 
-		/// <summary>Text shown when the value is null.</summary>
-		public string NullText
-		{
-			get { return (string)this.GetValue(NullTextProperty); }
-			set { this.SetValue(NullTextProperty, value); }
-		}
-
-		public IValueConverter ValueToDisplayTextConverter
-		{
-			get { return (IValueConverter)this.GetValue(ValueToDisplayTextConverterProperty); }
-			set { this.SetValue(ValueToDisplayTextConverterProperty, value); }
-		}
-
-		/// <summary>
-		/// The text shown outside edit mode: NullText for a null value, else the display converter's text, else Text.
-		/// </summary>
-		public string DisplayText
-		{
-			get
-			{
-				object value = this.Value;
-				if (value == null || value is DBNull)
-					return this.NullText;
-
-				IValueConverter converter = this.ValueToDisplayTextConverter;
-				if (converter != null)
-					return converter.Convert(value, typeof(string), this, System.Globalization.CultureInfo.CurrentCulture) as string;
-
-				return this.Text;
-			}
-		}
-
 		protected override Type DefaultValueType
 		{
 			get { return typeof(string); }

@@ -23,7 +23,6 @@ namespace Infragistics.Controls.Grids.Core
 	/// </summary>
 	internal class SpreadsheetScrollInfo : SpreadsheetObjectBase
 	{
-		internal ScrollInfoOrientation Orientation { get; set; }
 	}
 
 	/// <summary>

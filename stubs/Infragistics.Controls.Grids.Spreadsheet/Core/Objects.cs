@@ -508,8 +508,6 @@ namespace Infragistics.Controls.Grids.Core
 	/// </summary>
 	internal class SpreadsheetTabInfo
 	{
-		public Worksheet Worksheet { get; internal set; }
-
 		/// <summary>
 		/// The element that shows the tab.
 		/// </summary>
@@ -653,8 +651,6 @@ namespace Infragistics.Controls.Grids.Core
 
 	internal class WorkbookDataObjectPastingEventArgs : CancellableEventArgs
 	{
-		public object ExternalObject { get; set; }
-
 		public System.Windows.IDataObject DataObject { get; set; }
 
 		public string FormatToApply { get; set; }

@@ -243,11 +243,10 @@ namespace Infragistics.Controls.Grids
 	}
 
 	/// <summary>
-	/// A spreadsheet command of a given type, executed on the spreadsheet given as parameter.
+	/// A spreadsheet command: the type the spreadsheet names when its commands' CanExecute may have changed.
 	/// </summary>
 	public class SpreadsheetCommand : SpreadsheetCommandBase
 	{
-		public SpreadsheetCommandType CommandType { get; set; }
 	}
 
 	/// <summary>

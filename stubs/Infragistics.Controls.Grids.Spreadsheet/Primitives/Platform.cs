@@ -342,11 +342,6 @@ namespace Infragistics.Controls.Primitives
 		public static readonly DependencyProperty ResourceProviderProperty = DependencyProperty.RegisterAttached(
 			"ResourceProvider", typeof(object), typeof(ResourceProvider), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
-		public static object GetResourceProvider(DependencyObject element)
-		{
-			return element.GetValue(ResourceProviderProperty);
-		}
-
 		public static void SetResourceProvider(DependencyObject element, object value)
 		{
 			element.SetValue(ResourceProviderProperty, value);

@@ -35,18 +35,10 @@ namespace Infragistics.Controls
 
 	internal class IGFormattedTextParagraph
 	{
-		public IList<IGFormattedTextRun> Runs { get; } = new List<IGFormattedTextRun>();
 	}
 
 	internal class IGFormattedTextRun
 	{
-		public IGFormattedTextRun()
-		{
-			this.TextSettings = new IGFormattedTextSettings();
-		}
-
-		public string Text { get; set; }
-
 		public IGFormattedTextSettings TextSettings { get; private set; }
 	}
 

@@ -36,7 +36,6 @@ namespace Infragistics
 	internal static class KnownBoxes
 	{
 		public static readonly object TrueBox = true;
-		public static readonly object FalseBox = false;
 	}
 
 	internal static class DependencyPropertyUtilities
@@ -146,19 +145,10 @@ namespace Infragistics
 	}
 
 	/// <summary>
-	/// A range of values from Start to End.
+	/// A range of values; the header layers only test a sender for a list of ranges.
 	/// </summary>
 	internal struct Range<T>
 	{
-		public Range(T start, T end)
-			: this()
-		{
-			this.Start = start;
-			this.End = end;
-		}
-
-		public T Start { get; private set; }
-		public T End { get; private set; }
 	}
 }
 
