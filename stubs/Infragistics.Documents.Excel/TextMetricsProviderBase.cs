@@ -13,11 +13,6 @@ namespace Infragistics.Documents.Excel
 			_workbook = workbook;
 		}
 
-		public Workbook Workbook
-		{
-			get { return _workbook; }
-		}
-
 		public abstract bool IsDisplayProvider { get; }
 
 		public abstract double GetDefaultRowHeight( WorksheetCellFormatData format );

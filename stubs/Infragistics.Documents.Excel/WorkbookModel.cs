@@ -368,12 +368,7 @@ namespace Infragistics.Documents.Excel
 
 	public class FormattedString
 	{
-		public FormattedString(string unformattedString)
-		{
-			this.UnformattedString = unformattedString;
-		}
-
-		public string UnformattedString { get; private set; }
+		public string UnformattedString { get; }
 
 		public override string ToString()
 		{
@@ -415,7 +410,6 @@ namespace Infragistics.Documents.Excel
 	public interface IWorkbookFont
 	{
 		string Name { get; set; }
-		double? Height { get; set; }
 	}
 
 	public class WorkbookStyle
@@ -425,7 +419,6 @@ namespace Infragistics.Documents.Excel
 
 	public class WorksheetProtectedRange
 	{
-		public string Title { get; set; }
 	}
 
 	public class DataValidationRule

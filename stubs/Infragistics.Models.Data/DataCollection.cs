@@ -31,7 +31,6 @@ namespace Infragistics.Models.Data
 	{
 		DataType ItemType { get; }
 		DataProperty OwnerProperty { get; }
-		DataObject Owner { get; }
 		void RemoveRange(int index, int count);
 		void InsertRange(int index, object[] items);
 		void MoveTo(IDataCollection target, bool clearTarget);
@@ -236,14 +235,6 @@ namespace Infragistics.Models.Data
 			this.Clear();
 			foreach (T item in items)
 				target.Add(item);
-		}
-
-		public void Move(int oldIndex, int newIndex)
-		{
-			T item = _items[oldIndex];
-			_items.RemoveAt(oldIndex);
-			_items.Insert(newIndex, item);
-			this.OnChanged(DataCollectionChangedAction.Move, item, oldIndex, false, item, newIndex, false);
 		}
 
 		public void Clear()

@@ -67,13 +67,6 @@ namespace Infragistics.Models.Data.Bindings
 	{
 		private static readonly Dictionary<KeyValuePair<Type, Type>, IDataConverter> _Converters = new Dictionary<KeyValuePair<Type, Type>, IDataConverter>();
 
-		/// <summary>Registers the converter used by bindings between the two value types.</summary>
-		public static void Register<TFrom, TTo>(IDataConverter converter)
-		{
-			lock (_Converters)
-				_Converters[new KeyValuePair<Type, Type>(typeof(TFrom), typeof(TTo))] = converter;
-		}
-
 		private static readonly Dictionary<Type, IDataConverter> _Instances = new Dictionary<Type, IDataConverter>();
 
 		/// <summary>The shared instance of a converter type.</summary>
@@ -153,7 +146,6 @@ namespace Infragistics.Models.Data
 	internal class DataDependency
 	{
 		public string MemberName;
-		public Type OwnerType;
 		public IEvaluationSource Source;
 		public bool IsBoundProperty;
 		public DataCollectionChangedHandler CollectionHandler;
@@ -220,7 +212,7 @@ namespace Infragistics.Models.Data
 
 		public static void RegisterBoundProperty(Type ownerType, string memberName, IEvaluationSource source, ref DataDependencyList list)
 		{
-			Add(new DataDependency { MemberName = memberName, OwnerType = ownerType, Source = source, IsBoundProperty = true }, ref list);
+			Add(new DataDependency { MemberName = memberName, Source = source, IsBoundProperty = true }, ref list);
 		}
 
 		public static void RegisterCollectionHandler(DataCollectionChangedHandler handler, ref DataDependencyList list)

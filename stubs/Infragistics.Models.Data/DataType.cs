@@ -363,15 +363,10 @@ namespace Infragistics.Models.Data
 	/// <summary>Data type of Nullable&lt;T&gt;: it serializes through the type of T.</summary>
 	public class DataNullableType : DataType
 	{
-		private readonly DataType _valueType;
-
 		private DataNullableType(Type instanceType, DataType valueType)
 			: base(valueType.Namespace, valueType.Name + "?", DataTypeKind.PrimitiveType, instanceType, null, null, t => null, null, valueType.Serializer)
 		{
-			_valueType = valueType;
 		}
-
-		public DataType ValueType { get { return _valueType; } }
 
 		public override object DefaultValueObject { get { return null; } }
 

@@ -1,6 +1,7 @@
 // Stands in for the engine errors of the reports assembly that no file of the first commit holds
-// (EngineError, LocalizableEngineError and the leaf errors the engine raises); written from their
-// callers and from the existing error classes that derive from them.
+// (EngineError, LocalizableEngineError, the leaf errors the engine raises and those the service's
+// error data lists as known types); written from their callers and from the existing error classes
+// that derive from them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -109,23 +110,18 @@ namespace Infragistics.Reports.Engine
 	[DataContract]
 	public class RepaginateEngineError : EngineError
 	{
-		public RepaginateEngineError() : base("Repaginate.") { }
-		public RepaginateEngineError(Exception exception) : base("Repaginate: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class CreateNewSessionEngineError : EngineError
 	{
-		public CreateNewSessionEngineError() : base("Create new session.") { }
-		public CreateNewSessionEngineError(Exception exception) : base("Create new session: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class ExporterEngineError : EngineError
 	{
-		public ExporterEngineError() : base("Exporter.") { }
 		public ExporterEngineError(Exception exception) : base("Exporter: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
@@ -133,7 +129,6 @@ namespace Infragistics.Reports.Engine
 	[DataContract]
 	public class GetFragmentsEngineError : EngineError
 	{
-		public GetFragmentsEngineError() : base("Get fragments.") { }
 		public GetFragmentsEngineError(Exception exception) : base("Get fragments: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
@@ -141,23 +136,18 @@ namespace Infragistics.Reports.Engine
 	[DataContract]
 	public class GetPageCountEngineError : EngineError
 	{
-		public GetPageCountEngineError() : base("Get page count.") { }
-		public GetPageCountEngineError(Exception exception) : base("Get page count: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class GetPageEngineError : EngineError
 	{
-		public GetPageEngineError() : base("Get page.") { }
-		public GetPageEngineError(Exception exception) : base("Get page: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class GetPageRangeEngineError : EngineError
 	{
-		public GetPageRangeEngineError() : base("Get page range.") { }
 		public GetPageRangeEngineError(Exception exception) : base("Get page range: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
@@ -165,7 +155,6 @@ namespace Infragistics.Reports.Engine
 	[DataContract]
 	public class GetParametersEngineError : EngineError
 	{
-		public GetParametersEngineError() : base("Get parameters.") { }
 		public GetParametersEngineError(Exception exception) : base("Get parameters: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
@@ -173,23 +162,18 @@ namespace Infragistics.Reports.Engine
 	[DataContract]
 	public class InvalidSessionEngineError : EngineError
 	{
-		public InvalidSessionEngineError() : base("Invalid session.") { }
-		public InvalidSessionEngineError(Exception exception) : base("Invalid session: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class PlannerEngineError : EngineError
 	{
-		public PlannerEngineError() : base("Planner.") { }
-		public PlannerEngineError(Exception exception) : base("Planner: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class ProcessingReportEngineError : EngineError
 	{
-		public ProcessingReportEngineError() : base("Processing report.") { }
 		public ProcessingReportEngineError(Exception exception) : base("Processing report: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
@@ -197,80 +181,60 @@ namespace Infragistics.Reports.Engine
 	[DataContract]
 	public class ReadPageEngineError : EngineError
 	{
-		public ReadPageEngineError() : base("Read page.") { }
-		public ReadPageEngineError(Exception exception) : base("Read page: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class ReportDefinitionEngineError : EngineError
 	{
-		public ReportDefinitionEngineError() : base("Report definition.") { }
-		public ReportDefinitionEngineError(Exception exception) : base("Report definition: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class ReportStorageEngineError : EngineError
 	{
-		public ReportStorageEngineError() : base("Report storage.") { }
-		public ReportStorageEngineError(Exception exception) : base("Report storage: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class RuntimeDataSourceEngineError : EngineError
 	{
-		public RuntimeDataSourceEngineError() : base("Runtime data source.") { }
-		public RuntimeDataSourceEngineError(Exception exception) : base("Runtime data source: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class WritePageEngineError : EngineError
 	{
-		public WritePageEngineError() : base("Write page.") { }
-		public WritePageEngineError(Exception exception) : base("Write page: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class CannotCreateRecordsEngineError : EngineError
 	{
-		public CannotCreateRecordsEngineError() : base("Cannot create records.") { }
-		public CannotCreateRecordsEngineError(Exception exception) : base("Cannot create records: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class CannotReadReportEngineError : EngineError
 	{
-		public CannotReadReportEngineError() : base("Cannot read report.") { }
-		public CannotReadReportEngineError(Exception exception) : base("Cannot read report: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class ReportDefinitionDownloadTimeoutEngineError : EngineError
 	{
-		public ReportDefinitionDownloadTimeoutEngineError() : base("Report definition download timeout.") { }
-		public ReportDefinitionDownloadTimeoutEngineError(Exception exception) : base("Report definition download timeout: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class ReportDefinitionNotFoundEngineError : EngineError
 	{
-		public ReportDefinitionNotFoundEngineError() : base("Report definition not found.") { }
-		public ReportDefinitionNotFoundEngineError(Exception exception) : base("Report definition not found: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
 	[DataContract]
 	public class CancelExecutionEngineError : EngineError
 	{
-		public CancelExecutionEngineError() : base("Cancel execution.") { }
-		public CancelExecutionEngineError(Exception exception) : base("Cancel execution: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 
 	[Serializable]
@@ -278,7 +242,6 @@ namespace Infragistics.Reports.Engine
 	public class InvalidPageRangeEngineError : EngineError
 	{
 		public InvalidPageRangeEngineError() : base("Invalid page range.") { }
-		public InvalidPageRangeEngineError(Exception exception) : base("Invalid page range: " + (exception != null ? exception.Message : string.Empty)) { this.ExceptionMessage = exception != null ? exception.Message : null; }
 	}
 }
 

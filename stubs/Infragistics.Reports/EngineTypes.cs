@@ -128,7 +128,6 @@ namespace Infragistics.Reports.Engine
 	{
 		private readonly List<EngineError> _errors = new List<EngineError>();
 
-		public EngineException() { }
 		public EngineException(string message) : base(message) { }
 		public EngineException(string message, Exception innerException) : base(message, innerException) { }
 
@@ -136,7 +135,6 @@ namespace Infragistics.Reports.Engine
 		public string Detail { get; set; }
 
 		public void AddError(EngineError error) { _errors.Add(error); }
-		public void AddError(string message) { _errors.Add(new EngineError(message)); }
 		public void AddErrorRange(IEnumerable<EngineError> errors) { _errors.AddRange(errors); }
 	}
 
@@ -156,7 +154,6 @@ namespace Infragistics.Reports.Engine
 		public IEnumerable<EngineError> Errors { get { return _errors; } }
 
 		public void AddError(EngineError error) { _errors.Add(error); }
-		public void AddError(string message) { _errors.Add(new EngineError(message)); }
 	}
 
 	[Serializable]
@@ -253,11 +250,10 @@ namespace Infragistics.Reports.Client
 		}
 	}
 
-	/// <summary>Where a report definition comes from: an XML text or a URI.</summary>
+	/// <summary>Where a report definition comes from: a URI or a report already loaded.</summary>
 	[Serializable]
 	public class ReportSource
 	{
-		public string Definition { get; set; }
 		public Uri Uri { get; set; }
 
 		[NonSerialized]

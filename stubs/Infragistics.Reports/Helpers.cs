@@ -51,39 +51,24 @@ namespace Infragistics.Reports.Expressions
 	/// <summary>A token of the expression scanner: its text and position.</summary>
 	internal class Token
 	{
-		public int kind;
-		public int pos;
 		public int line;
 		public int col;
 		public string val;
 	}
 
-	/// <summary>A syntax error reported by the parser at a position.</summary>
+	/// <summary>The kind of parse error the migration looks for; the parser reports none of this kind.</summary>
 	internal class SyntaxError
 	{
-		public SyntaxError(int line, int column, string message)
-		{
-			this.Line = line;
-			this.Column = column;
-			this.Message = message;
-		}
-
-		public int Line { get; private set; }
-		public int Column { get; private set; }
-		public string Message { get; private set; }
 	}
 
 	/// <summary>
 	/// The culture expressions format with: the culture of the item being evaluated when it has
-	/// a language, the report's otherwise, the current culture when neither has one.
+	/// a language, the current culture otherwise.
 	/// </summary>
 	internal class CultureResolver
 	{
-		private readonly Report _report;
-
 		public CultureResolver(Report report)
 		{
-			_report = report;
 		}
 
 		/// <summary>The item being evaluated.</summary>

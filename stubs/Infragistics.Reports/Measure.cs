@@ -58,11 +58,6 @@ namespace Infragistics.Reports
 			return new Measure(this.InPixels + pixels, Unit.Pixels).ConvertTo(_unit);
 		}
 
-		public bool EqualsInMillimeters(Measure other)
-		{
-			return Math.Abs(this.InMillimeters - other.InMillimeters) < 0.01;
-		}
-
 		/// <summary>Converts a value between units.</summary>
 		public static double ConvertTo(double value, Unit from, Unit to)
 		{

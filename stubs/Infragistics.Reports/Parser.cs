@@ -237,7 +237,7 @@ namespace Infragistics.Reports.Expressions
 			while (_position < _text.Length && char.IsWhiteSpace(_text[_position]))
 				_position++;
 
-			_token = new Token { pos = _position, line = 1, col = _position + 1 };
+			_token = new Token { line = 1, col = _position + 1 };
 			if (_position >= _text.Length)
 			{
 				_kind = Kind.End;

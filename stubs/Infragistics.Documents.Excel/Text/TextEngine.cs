@@ -91,7 +91,6 @@ namespace Infragistics.Controls
 		}
 
 		public IGTextRunProperties TextRunProperties { get; private set; }
-		public double Width { get { return _text.Width; } }
 		public double WidthIncludingTrailingWhitespace { get { return _text.WidthIncludingTrailingWhitespace; } }
 		public double Height { get { return _text.Height; } }
 	}

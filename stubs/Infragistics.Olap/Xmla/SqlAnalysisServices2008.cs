@@ -28,15 +28,8 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
 
     public class KeyPerformanceIndicator
     {
-        public KeyPerformanceIndicator(string name, string caption, string description)
-        {
-            this.Name = name;
-            this.Caption = caption;
-            this.Description = description;
-        }
-
-        public string Name { get; private set; }
-        public string Caption { get; private set; }
-        public string Description { get; private set; }
+        public string Name { get; }
+        public string Caption { get; }
+        public string Description { get; }
     }
 }
