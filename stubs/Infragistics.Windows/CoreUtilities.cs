@@ -17,11 +17,6 @@ namespace Infragistics
 			return Math.Max(min, Math.Min(max, value));
 		}
 
-		public static int Clamp(int value, int min, int max)
-		{
-			return Math.Max(min, Math.Min(max, value));
-		}
-
 		#endregion // Clamp
 
 		#region ValidateNotNull
@@ -184,11 +179,6 @@ namespace Infragistics
 			{
 				ValidateNotNull(list, "list");
 				_list = list;
-			}
-
-			public IList List
-			{
-				get { return _list; }
 			}
 
 			public T this[int index]

@@ -41,10 +41,9 @@ namespace Infragistics
 	}
 
 	/// <summary>
-	/// Receives typed change notifications: the sender of type TItem and the property identified by TProperty.
+	/// The typed change-listener contract that the DataPresenter's calculation adapter interface names; nothing calls it, so it has no members.
 	/// </summary>
 	public interface ITypedPropertyChangeListener<TItem, TProperty>
 	{
-		void OnPropertyValueChanged(TItem dataItem, TProperty property, object extraInfo);
 	}
 }

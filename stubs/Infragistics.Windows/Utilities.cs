@@ -205,11 +205,6 @@ namespace Infragistics.Windows
 		public static readonly DependencyProperty IsHiddenElementForMeasuringProperty = DependencyProperty.RegisterAttached("IsHiddenElementForMeasuring",
 			typeof(bool), typeof(Utilities), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.Inherits));
 
-		public static bool GetIsHiddenElementForMeasuring(DependencyObject d)
-		{
-			return (bool)d.GetValue(IsHiddenElementForMeasuringProperty);
-		}
-
 		public static void SetIsHiddenElementForMeasuring(DependencyObject d, bool value)
 		{
 			d.SetValue(IsHiddenElementForMeasuringProperty, value);

@@ -225,7 +225,6 @@ namespace Microsoft.Practices.Prism.Regions
 
     public interface IRegionManager
     {
-        IDictionary<string, IRegion> Regions { get; }
         void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback);
     }
 
@@ -252,8 +251,6 @@ namespace Microsoft.Practices.Prism.Regions
         }
 
         public RegionAdapterMappings AdapterMappings { get; set; }
-
-        public IDictionary<string, IRegion> Regions { get { return _regions; } }
 
         public static string GetRegionName(DependencyObject element) { return (string)element.GetValue(RegionNameProperty); }
         public static void SetRegionName(DependencyObject element, string value) { element.SetValue(RegionNameProperty, value); }

@@ -52,11 +52,6 @@ namespace Infragistics.Windows.Commands
 			this.ParameterSource = parameterSource;
 		}
 
-		public ExecuteCommandInfo(RoutedCommand command)
-			: this(command, null, null)
-		{
-		}
-
 		public RoutedCommand RoutedCommand { get; private set; }
 
 		public object Parameter { get; private set; }
@@ -69,8 +64,6 @@ namespace Infragistics.Windows.Commands
 	/// </summary>
 	public abstract class CommandsBase
 	{
-		/// <summary>The wrappers of all commands of the set.</summary>
-		public abstract CommandWrapper[] CommandWrappers { get; }
 	}
 
 	/// <summary>
@@ -89,19 +82,6 @@ namespace Infragistics.Windows.Commands
 			{
 				foreach (CommandWrapper wrapper in wrappers)
 					_wrappers[wrapper.Command] = wrapper;
-			}
-		}
-
-		public override CommandWrapper[] CommandWrappers
-		{
-			get
-			{
-				lock (_wrappers)
-				{
-					CommandWrapper[] array = new CommandWrapper[_wrappers.Count];
-					_wrappers.Values.CopyTo(array, 0);
-					return array;
-				}
 			}
 		}
 

@@ -88,23 +88,11 @@ namespace Infragistics.Windows.Controls
 	}
 
 	/// <summary>
-	/// A comparison of a value with an operand by an operator, and the helpers that relate operators to data types.
+	/// A comparison condition's operand, and the helpers that relate operators to data types.
 	/// </summary>
 	public class ComparisonCondition : ICondition
 	{
 		private static readonly ComparisonOperator[] _allOperators = (ComparisonOperator[])Enum.GetValues(typeof(ComparisonOperator));
-
-		public ComparisonCondition()
-		{
-		}
-
-		public ComparisonCondition(ComparisonOperator comparisonOperator, object value)
-		{
-			this.Operator = comparisonOperator;
-			this.Value = value;
-		}
-
-		public ComparisonOperator Operator { get; set; }
 
 		public object Value { get; set; }
 

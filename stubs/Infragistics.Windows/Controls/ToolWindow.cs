@@ -11,8 +11,6 @@ namespace Infragistics.Windows.Controls
 	/// </summary>
 	public class ToolWindow : ContentControl
 	{
-		private Window _window;
-
 		public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title",
 			typeof(string), typeof(ToolWindow), new FrameworkPropertyMetadata(string.Empty));
 
@@ -67,22 +65,11 @@ namespace Infragistics.Windows.Controls
 					handler(this, e);
 			};
 
-			_window = window;
 			window.ShowDialog();
-			_window = null;
 			window.Content = null;
 
 			if (closedCallback != null)
 				closedCallback(this, this.DialogResult);
-		}
-
-		/// <summary>
-		/// Closes the shown window.
-		/// </summary>
-		public void Close()
-		{
-			if (_window != null)
-				_window.Close();
 		}
 	}
 

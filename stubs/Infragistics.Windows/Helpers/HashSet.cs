@@ -15,11 +15,6 @@ namespace Infragistics.Windows.Helpers
 		{
 		}
 
-		public HashSet(IEnumerable items)
-		{
-			this.AddItems(items);
-		}
-
 		/// <summary>Adds the item; false when it was already there.</summary>
 		public bool Add(object item)
 		{
@@ -35,24 +30,9 @@ namespace Infragistics.Windows.Helpers
 				_set.Add(item);
 		}
 
-		public bool Remove(object item)
-		{
-			return _set.Remove(item);
-		}
-
 		public bool Exists(object item)
 		{
 			return _set.Contains(item);
-		}
-
-		public bool Contains(object item)
-		{
-			return _set.Contains(item);
-		}
-
-		public void Clear()
-		{
-			_set.Clear();
 		}
 
 		public int Count
@@ -74,13 +54,6 @@ namespace Infragistics.Windows.Helpers
 		{
 			foreach (object item in _set)
 				array.SetValue(item, index++);
-		}
-
-		public object[] ToArray()
-		{
-			object[] array = new object[_set.Count];
-			_set.CopyTo(array);
-			return array;
 		}
 
 		public T[] ToArray<T>()

@@ -24,11 +24,6 @@ namespace Infragistics.Windows.Helpers
 		public static readonly object ScrollBarVisibilityHiddenBox = ScrollBarVisibility.Hidden;
 		public static readonly object ScrollBarVisibilityVisibleBox = ScrollBarVisibility.Visible;
 
-		public static object FromValue(bool value)
-		{
-			return value ? TrueBox : FalseBox;
-		}
-
 		public static object FromValue(Visibility value)
 		{
 			switch (value)

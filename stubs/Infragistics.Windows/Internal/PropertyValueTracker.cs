@@ -27,18 +27,8 @@ namespace Infragistics.Windows.Internal
 		{
 		}
 
-		public PropertyValueTracker(object source, string propertyPath, PropertyValueChangedHandler handler)
-			: this(source, propertyPath, handler, false)
-		{
-		}
-
 		public PropertyValueTracker(object source, DependencyProperty property, PropertyValueChangedHandler handler, bool callAsynchronously)
 			: this(source, new PropertyPath(property), handler, callAsynchronously)
-		{
-		}
-
-		public PropertyValueTracker(object source, DependencyProperty property, PropertyValueChangedHandler handler)
-			: this(source, property, handler, false)
 		{
 		}
 
@@ -58,12 +48,6 @@ namespace Infragistics.Windows.Internal
 
 		/// <summary>Any object the owner wants to keep with the tracker.</summary>
 		public object Tag { get; set; }
-
-		/// <summary>The current value of the tracked property.</summary>
-		public object Target
-		{
-			get { return this.GetValue(ValueProperty); }
-		}
 
 		private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{

@@ -1,17 +1,17 @@
-// Stands in for the control library's resource customizer (core assembly, Infragistics.Shared): per-application replacements of resource strings, read by every assembly's SR.
+// Stands in for the control library's resource customizer (core assembly, Infragistics.Shared): the per-application replacements of resource strings that every assembly's SR asks for; nothing sets any, so it holds none.
 using System;
 using System.Collections.Generic;
 
 namespace Infragistics.Shared
 {
 	/// <summary>
-	/// Holds replacement texts for named resource strings.
+	/// Holds replacement texts for named resource strings (none is set).
 	/// </summary>
 	public class ResourceCustomizer
 	{
 		private readonly Dictionary<string, string> _customizedStrings = new Dictionary<string, string>();
 
-		/// <summary>Raised when a replacement text is set or removed.</summary>
+		/// <summary>Listened to by the dynamic resource strings; raised when a replacement text is set or removed, which nothing does.</summary>
 		public event EventHandler ResourceCustomizationsChanged;
 
 		/// <summary>
@@ -24,26 +24,6 @@ namespace Infragistics.Shared
 				return s;
 
 			return null;
-		}
-
-		/// <summary>
-		/// Sets the replacement text for the named string; null removes it.
-		/// </summary>
-		public void SetCustomizedString(string name, string customizedText)
-		{
-			if (customizedText == null)
-				_customizedStrings.Remove(name);
-			else
-				_customizedStrings[name] = customizedText;
-
-			this.OnResourceCustomizationsChanged();
-		}
-
-		private void OnResourceCustomizationsChanged()
-		{
-			EventHandler handler = this.ResourceCustomizationsChanged;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
 		}
 	}
 

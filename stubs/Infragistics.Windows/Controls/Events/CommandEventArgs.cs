@@ -13,11 +13,6 @@ namespace Infragistics.Windows.Controls.Events
 		{
 		}
 
-		public CancelableRoutedEventArgs(RoutedEvent routedEvent, object source)
-			: base(routedEvent, source)
-		{
-		}
-
 		/// <summary>True to stop the action.</summary>
 		public bool Cancel { get; set; }
 	}
@@ -31,11 +26,6 @@ namespace Infragistics.Windows.Controls.Events
 		{
 			this.Command = command;
 			this.Parameter = parameter;
-		}
-
-		public ExecutingCommandEventArgs(RoutedCommand command)
-			: this(command, null)
-		{
 		}
 
 		public RoutedCommand Command { get; private set; }
@@ -55,11 +45,6 @@ namespace Infragistics.Windows.Controls.Events
 		{
 			this.Command = command;
 			this.Parameter = parameter;
-		}
-
-		public ExecutedCommandEventArgs(RoutedCommand command)
-			: this(command, null)
-		{
 		}
 
 		public RoutedCommand Command { get; private set; }
