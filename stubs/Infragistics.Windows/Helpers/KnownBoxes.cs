@@ -14,7 +14,6 @@ namespace Infragistics.Windows.Helpers
 
 		public static readonly object VisibilityVisibleBox = Visibility.Visible;
 		public static readonly object VisibilityCollapsedBox = Visibility.Collapsed;
-		public static readonly object VisibilityHiddenBox = Visibility.Hidden;
 
 		public static readonly object HorizontalAlignmentCenterBox = HorizontalAlignment.Center;
 		public static readonly object VerticalAlignmentCenterBox = VerticalAlignment.Center;
@@ -23,19 +22,6 @@ namespace Infragistics.Windows.Helpers
 		public static readonly object ScrollBarVisibilityDisabledBox = ScrollBarVisibility.Disabled;
 		public static readonly object ScrollBarVisibilityHiddenBox = ScrollBarVisibility.Hidden;
 		public static readonly object ScrollBarVisibilityVisibleBox = ScrollBarVisibility.Visible;
-
-		public static object FromValue(Visibility value)
-		{
-			switch (value)
-			{
-				case Visibility.Visible:
-					return VisibilityVisibleBox;
-				case Visibility.Collapsed:
-					return VisibilityCollapsedBox;
-				default:
-					return VisibilityHiddenBox;
-			}
-		}
 
 		public static object FromValue(ScrollBarVisibility value)
 		{
