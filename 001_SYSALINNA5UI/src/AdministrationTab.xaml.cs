@@ -50,6 +50,8 @@ namespace SYSALIN.NA5.UI
                 if (System.Math.Abs(dragEnd.X - dragStart.X) > SystemParameters.MinimumHorizontalDragDistance || System.Math.Abs(dragEnd.Y - dragStart.Y) > SystemParameters.MinimumVerticalDragDistance)
                 {
                     var dataItem = UsersDataGrid.ActiveDataItem;
+                    if (dataItem == null)
+                        return;
                     var dataObject = new DataObject();
 
                     // The item's runtime type is the format key, so a drop target must ask for
