@@ -398,6 +398,7 @@ namespace SYSALIN.NA5.UI
 				node = node.Items[0] as TreeViewItem;
 			}
 			TreeItems.Add(node.Header.ToString());
+			_LastTreeViewItem = node;
 			levelCombo.Items.Clear();
 			// The combo holds 1..N for N levels with N selected, e.g. 3 levels give "1", "2", "3"
 			// and select "3".
