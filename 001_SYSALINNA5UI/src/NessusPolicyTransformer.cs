@@ -153,6 +153,9 @@ namespace SYSALIN.NA5.UI
                 XmlNode selectedValueNode = i.SelectSingleNode("selectedValue");
                 XmlElement valueNode = source.CreateElement("value");
                 valueNode.InnerText = selectedValueNode.InnerText;
+                XmlAttribute valueIdAttribute = source.CreateAttribute("id");
+                valueIdAttribute.Value = i.Attributes["id"].Value;
+                valueNode.Attributes.Append(valueIdAttribute);
                 i.ReplaceChild(valueNode, selectedValueNode);
 
                 XmlNode preferenceNameNode = i.SelectSingleNode("preferenceName");
@@ -180,7 +183,8 @@ namespace SYSALIN.NA5.UI
         /// <summary>
         /// Copies name, description, _rev and _id to the target parameter, creating any the target
         /// lacks; elements missing from the source leave the target untouched. Then copies value
-        /// text by id. Every value element in both documents needs a numeric id attribute. A
+        /// text by id. Value elements without an id attribute, such as radio options, are skipped;
+        /// every other value element in both documents needs a numeric id attribute. A
         /// repeated id throws, and so does a source id that is absent from the target. Target
         /// values with no source match keep their text.
         /// </summary>
@@ -214,12 +218,20 @@ namespace SYSALIN.NA5.UI
             Dictionary<int, string> sourceValueHash = new Dictionary<int, string>();
             foreach (XmlNode j in sourceValueNodes)
             {
+                if (j.Attributes["id"] == null)
+                {
+                    continue;
+                }
                 sourceValueHash.Add(int.Parse(j.Attributes["id"].Value), j.InnerText);
             }
 
             Dictionary<int, XmlNode> valueHash = new Dictionary<int, XmlNode>();
             foreach (XmlNode j in valueNodes)
             {
+                if (j.Attributes["id"] == null)
+                {
+                    continue;
+                }
                 valueHash.Add(int.Parse(j.Attributes["id"].Value), j);
             }
 
