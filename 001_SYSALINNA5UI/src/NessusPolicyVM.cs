@@ -275,7 +275,7 @@ namespace SYSALIN.NA5.UI
 
                 if (_selectedPluginTreeNode.Name != "plugin")
                     return null;
-                string pluginId = XmlNodeHelper.GetText(_selectedPluginTreeNode, "id");
+                string pluginId = XmlNodeHelper.GetText(_selectedPluginTreeNode, "pluginid");
                 XmlNode pluginDetailNode = XmlNodeHelper.AddChildNode(new XmlDocument(), "pd");
                 pluginDetailNode.InnerXml = Post("nessus/plugin", pluginId);
 
