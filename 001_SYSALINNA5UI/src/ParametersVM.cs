@@ -278,6 +278,11 @@ namespace SYSALIN.NA5.UI
                     _selectedParameterNode = value;
                     if (_selectedParameterNode == null)
                     {
+                        RenameParameterCommand.OnCanExecuteChanged();
+                        SaveParameterCommand.OnCanExecuteChanged();
+                        DeleteParameterCommand.OnCanExecuteChanged();
+                        ExportParameterCommand.OnCanExecuteChanged();
+                        UseSelectedParameterCommand.OnCanExecuteChanged();
                         return;
                     }
                     if (_selectedParameterNode.SelectSingleNode("policies") == null)
