@@ -19,9 +19,9 @@ namespace SYSALIN.NA5.UI
         private XmlNode _comparingResultsNode;
 
         /// <summary>
-        /// Does nothing until both sides are picked. It changes both stored trees in place: matched
-        /// and leftover right items are removed from the right side. Hosts found only in the right
-        /// report are not added.
+        /// Does nothing until both sides are picked. It annotates a fresh copy of the left tree and
+        /// changes the stored right tree in place: matched and leftover right items are removed from
+        /// the right side. Hosts found only in the right report are not added.
         /// </summary>
         public void Init()
         {
@@ -30,7 +30,8 @@ namespace SYSALIN.NA5.UI
                 return;
             }
 
-            foreach (XmlNode h in _leftNode.SelectNodes("Report/ReportHost"))
+            XmlNode left = _leftNode.CloneNode(true);
+            foreach (XmlNode h in left.SelectNodes("Report/ReportHost"))
             {
                 foreach (XmlNode hh in _rightNode.SelectNodes("Report/ReportHost"))
                 {
@@ -70,7 +71,7 @@ namespace SYSALIN.NA5.UI
                     }
                 }
             }
-            if (_leftNode != null) ComparingResultsNode = _leftNode;
+            if (_leftNode != null) ComparingResultsNode = left;
         }
         public XmlNode ComparingResultsNode
         {
