@@ -246,20 +246,25 @@ namespace SYSALIN.NA5.UI
         {
             if (_nessusReportNodeList == null || _nessusReportNodeList.Count == 0)
                 return false;
-            _backgroundWorker.ReportProgress(80, "Extracting Report");
+            ReportProgressIfRunning(80, "Extracting Report");
             ExtractToReportItemNodeList();
 
-            _backgroundWorker.ReportProgress(82, "Removing Duplicates");
+            ReportProgressIfRunning(82, "Removing Duplicates");
             RemoveDuplicateNameChildNodesOnReportItemNodeList();
 
-            _backgroundWorker.ReportProgress(83, "Cleaning Report");
+            ReportProgressIfRunning(83, "Cleaning Report");
             CleanScannerInfoOnReportItemNodeList();
 
 
 
-            _backgroundWorker.ReportProgress(90, "Rendering Report");
+            ReportProgressIfRunning(90, "Rendering Report");
             return true;
 
+        }
+        private void ReportProgressIfRunning(int percent, string message)
+        {
+            if (_backgroundWorker != null && _backgroundWorker.IsBusy)
+                _backgroundWorker.ReportProgress(percent, message);
         }
         /// <summary>
         /// These three steps must run in this order: mark the items, split them by mark, then build
@@ -1208,7 +1213,7 @@ namespace SYSALIN.NA5.UI
                             _nessusReportNodeList = nodeList;
 
                             InitData();
-                            SetUIRoot();
+                            RefreshWithNewFilter();
                         }
                     }, o =>
                     {
