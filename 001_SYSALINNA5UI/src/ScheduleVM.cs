@@ -121,7 +121,7 @@ namespace SYSALIN.NA5.UI
             
             if(Start != null && End != null)
             {
-                _scheduleNode.SetText("allow_time", (End.Value - Start.Value).TotalSeconds.ToString());
+                _scheduleNode.SetText("allow_time", ((int)(End.Value - Start.Value).TotalSeconds).ToString());
             }
             else if (Start != null)
             {
