@@ -96,7 +96,7 @@ namespace SYSALIN.NA5.UI
                         else
                         {
                             // The scan is new to this client. It is fetched and attached under its
-                            // session, and the scans element is created if missing.
+                            // session once that session's scans have been loaded.
                             var scanXml = this.SilentPost("db/scan", scanId);
                             if (scanXml == null)
                                 continue;
@@ -104,12 +104,15 @@ namespace SYSALIN.NA5.UI
                             var newScanNode = new XmlDocument().AddChildNode("scan");
                             newScanNode.InnerXml = scanXml;
                             var sessionId = newScanNode.GetText("session");
-                            var sessionNode = SessionsNode.SelectSingleNode(string.Format("session/basic[_id='{0}']", sessionId)).ParentNode;
+                            var sessionBasicNode = SessionsNode.SelectSingleNode(string.Format("session/basic[_id='{0}']", sessionId));
+                            if (sessionBasicNode == null)
+                                continue;
+                            var sessionNode = sessionBasicNode.ParentNode;
                             this.RunOnUIThread(() =>
                                 {
                                     var scansNode = sessionNode.SelectSingleNode("scans");
                                     if (scansNode == null)
-                                        scansNode = sessionNode.AddChildNode("scans");
+                                        return;
                                     scanNode = scansNode.AddChildNode("scan");
                                     scanNode.InnerXml = scanXml;
                                 });
@@ -165,7 +168,14 @@ namespace SYSALIN.NA5.UI
                     _selectedSessionNode = value;
                     this.SelectedScanNode = null;
                     if (_selectedSessionNode == null)
+                    {
+                        this.DeleteSessionCommand.OnCanExecuteChanged();
+                        this.StartScanCommand.OnCanExecuteChanged();
+                        this.ScheduleSessionCommand.OnCanExecuteChanged();
+                        this.RenameSessionCommand.OnCanExecuteChanged();
+                        this.OnPropetyChanged("SelectedSessionNode");
                         return;
+                    }
 
                     var basicNode = _selectedSessionNode.SelectSingleNode("basic");
                     if (basicNode == null)
