@@ -397,6 +397,12 @@ namespace SYSALIN.NA5.UI
                             if (IncludeSelected != null)
                             {
                                 temp = IncludeSelected;
+                                string ruleError = ObeyRuleCheck(Edited, NAVM.Instance.AdministrationVM.RuleTargetVM, temp);
+                                if (ruleError != null)
+                                {
+                                    Microsoft.Windows.Controls.MessageBox.Show(ruleError);
+                                    return;
+                                }
                                 XmlNode newNode = CreateXmlNode(Edited.Data, true);
                                 ChangeXmlNode(newNode, temp.Data);
 
@@ -457,8 +463,8 @@ namespace SYSALIN.NA5.UI
         private void ValidAndOverlayCheck()
         {
             // Three outcomes: invalid, so nothing is allowed; overlap with another include, so
-            // nothing is allowed; overlap with the selected include only, so change but not add.
-            // Otherwise both are allowed.
+            // only a selected exclude may change; overlap with the selected include only, so change
+            // but not add. Otherwise both are allowed.
             if (!Edited.IsValid)
             {
                 Edited.IsOverlay = false;
@@ -476,7 +482,7 @@ namespace SYSALIN.NA5.UI
                 Edited.IsOverlay = true;
                 Edited.OverlayWithData = inclOverlay;
                 Edited.CanInclude = false;
-                Edited.CanChanged = false;
+                Edited.CanChanged = ExcludeSelected != null;
                 return;
             }
 
@@ -563,11 +569,16 @@ namespace SYSALIN.NA5.UI
         /// </summary>
         private string ObeyRuleCheck(IPRangeVM me, TargetVM targetRuleVM)
         {
+            return ObeyRuleCheck(me, targetRuleVM, null);
+        }
+
+        private string ObeyRuleCheck(IPRangeVM me, TargetVM targetRuleVM, IPRangeVM replaced)
+        {
             if (_ignoreRule)
                 return null;
 
             // The ceiling is tested before the null checks, so it applies even without rule data.
-            if (TotalCount + IPRangeFormatter.GetCount(Edited.Data.ToString()) > MAX_HOSTS_PER_SESSION)
+            if (TotalCount - (replaced != null ? replaced.Count : 0) + IPRangeFormatter.GetCount(Edited.Data.ToString()) > MAX_HOSTS_PER_SESSION)
             {
                 return "Not allow more than " + MAX_HOSTS_PER_SESSION + " in one session";
             }
