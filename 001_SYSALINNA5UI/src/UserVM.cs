@@ -126,9 +126,9 @@ namespace SYSALIN.NA5.UI
         {
             // Contains is a substring test on the whole history text, so any password found inside
             // it is rejected.
-            if (this.UserNode.GetText("password_history").Contains(Password))
+            if ((this.UserNode.GetText("password_history") ?? "").Contains(Password))
             {
-                MessageBox.Show("NetAudit cannot update the Password because the New Password does not meet the Password Policy requirement.  Password Policy requires the Password:" + Environment.NewLine +
+                this.ShowMessage("NetAudit cannot update the Password because the New Password does not meet the Password Policy requirement.  Password Policy requires the Password:" + Environment.NewLine +
                     "  • Is 7 to 20 characters in length" + Environment.NewLine +
                     "  • Contain at least one numeric digit (0-9)" + Environment.NewLine +
                     "  • Contain at least one upper case letter (A-Z)" + Environment.NewLine +
@@ -145,7 +145,7 @@ namespace SYSALIN.NA5.UI
         {
             // The password is checked only when the name is valid, so at most one message is
             // shown.
-            return CheckUserName() && CheckPassword();
+            return CheckUserName() && CheckPassword() && (string.IsNullOrWhiteSpace(Password) || CheckAgainstPasswordHistory());
         }
 
         public void Save()
