@@ -93,8 +93,9 @@ namespace SYSALIN.NA5.UI
                                 MessageBoxButton.YesNoCancel,
                                 MessageBoxImage.Warning) == MessageBoxResult.Yes)
                             {
-                                this.Post("db/delete_user", this.SelectedUserNode.GetText("_id"));
-                                this.SelectedUserNode.Delete();
+                                var result = this.Post("db/delete_user", this.SelectedUserNode.GetText("_id"));
+                                if (result != null)
+                                    this.SelectedUserNode.Delete();
                             }
                         },
                         o => this.SelectedUserNode != null);
@@ -113,7 +114,8 @@ namespace SYSALIN.NA5.UI
 
                 var users = Post("db/users");
                 // The server's array wrapper elements are renamed to "user".
-                UsersNode.InnerXml = users.Replace(XML_WRAPPER_FOR_ARRAY, "user");
+                if (users != null)
+                    UsersNode.InnerXml = users.Replace(XML_WRAPPER_FOR_ARRAY, "user");
             }
         }        
     }
