@@ -1651,7 +1651,7 @@ namespace Infragistics.Controls.Charts
 			}
 
 			// SetLegendHeader
-			if ( this.Legend != null && this.Legend.Content != null )
+			if ( this.Legend != null && this.Legend.Content == null )
 				this.Legend.Content = "Legend (" + DataChart.Series.Count + " Series)";
 
 			// Set/Apply defaults
