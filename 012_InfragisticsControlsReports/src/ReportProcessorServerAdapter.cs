@@ -516,6 +516,7 @@ namespace Infragistics.Controls.Reports
             Interlocked.Increment(ref _repaginationsLaunched);
             _repaginateCallback = callback;
             // Uses _reportData.Token, so a session must already exist when Repaginate is called.
+            StopGetPageCountTimer();
             _getPageCountDispatcherTimer = new DispatcherTimer();
             _getPageCountDispatcherTimer.Interval = new TimeSpan(0, 0, 1);
             _getPageCountDispatcherTimer.Tick += GetPageDispatcherTimerTick;
@@ -624,7 +625,7 @@ namespace Infragistics.Controls.Reports
             string requestId = Guid.NewGuid().ToString();
             _activeCallbacks[requestId] = callback;
 
-            _service.GetPageRangeAsync(_reportData.Token, requestId, range);
+            _service.GetPageRangeAsync(_reportData.Token, requestId, range, requestId);
         }
 
         /// <summary>
@@ -764,7 +765,7 @@ namespace Infragistics.Controls.Reports
             if (e.Error != null)
             {
                 var engineException = CreateReportServerCustomException(e.Error);
-                var callbackError = GetPageRangeCallback(e.Result.RequestId);
+                var callbackError = GetPageRangeCallback((string)e.UserState);
                 callbackError.AsyncError(engineException);
             }
             else
@@ -1185,6 +1186,7 @@ namespace Infragistics.Controls.Reports
 
             if (disposing)
             {
+                StopGetPageCountTimer();
                 _cache.Dispose();
                 if (_service != null)
                 {
