@@ -94,6 +94,7 @@ namespace Infragistics.Olap.Adomd
         {
             // A BackgroundWorker throws if started while still busy, so a second call before
             // completion fails. The same holds for every worker started here.
+            _dimensionsLoaded = false;
             _loadDimensionsWorker.RunWorkerAsync(cube);
         }
 
@@ -125,6 +126,7 @@ namespace Infragistics.Olap.Adomd
             restr.Add("MEMBER_UNIQUE_NAME", memberUniqueName);
 
             var ds = conn.GetSchemaDataSet("MDSCHEMA_MEMBERS", restr);
+            conn.Close();
 
             // Only the starting member is marked selected. Every node built from the rows is
             // unselected.
@@ -161,22 +163,34 @@ namespace Infragistics.Olap.Adomd
             // An unknown cube, dimension, hierarchy or level returns without raising the
             // completion event, so callers receive no notification.
             if (adomdCube == null)
+            {
+                conn.Close();
                 return;
+            }
 
             if (filterMember != null)
             {
                 var adomdDimension = adomdCube.Dimensions[filterMember.Member.ParentLevel.ParentHierarchy.ParentDimension.Name];
                 if (adomdDimension == null)
+                {
+                    conn.Close();
                     return;
+                }
 
                 var adomdHierarchy = adomdDimension.Hierarchies[filterMember.Member.ParentLevel.ParentHierarchy.Name];
                 if (adomdHierarchy == null)
+                {
+                    conn.Close();
                     return;
+                }
                 // Children live one level below the member, so the level index is the member's
                 // depth plus one. For example, a member at depth 1 reads level 2.
                 var adomdLevel = adomdHierarchy.Levels[filterMember.Member.LevelDepth + 1];
                 if (adomdLevel == null)
+                {
+                    conn.Close();
                     return;
+                }
 
                 var adomdLowerLevel = adomdLevel;
                 long cnt = 0;
@@ -205,6 +219,8 @@ namespace Infragistics.Olap.Adomd
                 }
             }
 
+            conn.Close();
+
             // This is raised on the calling thread, because this overload loads synchronously
             // despite its name. It is raised even when filterMember is null.
             base.OnLoadMembersCompleted(new AsyncCompletedEventArgs(null, false, filterMember));
@@ -217,20 +233,32 @@ namespace Infragistics.Olap.Adomd
 
             var adomdCube = conn.Cubes[cube.Name];
             if (adomdCube == null)
+            {
+                conn.Close();
                 return;
+            }
 
             if (level != null)
             {
                 var adomdDimension = adomdCube.Dimensions[level.ParentHierarchy.ParentDimension.Name];
                 if (adomdDimension == null)
+                {
+                    conn.Close();
                     return;
+                }
 
                 var adomdHierarchy = adomdDimension.Hierarchies[level.ParentHierarchy.Name];
                 if (adomdHierarchy == null)
+                {
+                    conn.Close();
                     return;
+                }
                 var adomdLevel = adomdHierarchy.Levels[level.Name];
                 if (adomdLevel == null)
+                {
+                    conn.Close();
                     return;
+                }
 
                 MemberCollection mc = adomdLevel.GetMembers();
 
@@ -249,6 +277,7 @@ namespace Infragistics.Olap.Adomd
                 base.OnLoadMembersCompleted(new AsyncCompletedEventArgs(null, false, level));
 
             }
+            conn.Close();
         }
 
         public override void LoadMeasureGroupsAsync(ICube cube)
@@ -267,8 +296,8 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadSchemaWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var schema = (Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.OlapSchema)e.Result;
-            base.OnLoadSchemaCompleted(new LoadSchemaCompletedEventArgs(schema, null, false, schema));
+            var schema = e.Error == null ? (Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.OlapSchema)e.Result : null;
+            base.OnLoadSchemaCompleted(new LoadSchemaCompletedEventArgs(schema, e.Error, false, schema));
         }
 
         private void LoadSchemaWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -287,8 +316,8 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadCubesWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var schema = (Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.OlapSchema)e.Result;
-            base.OnLoadCubesCompleted(new LoadCubesCompletedEventArgs(schema, null, false, schema));
+            var schema = e.Error == null ? (Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.OlapSchema)e.Result : null;
+            base.OnLoadCubesCompleted(new LoadCubesCompletedEventArgs(schema, e.Error, false, schema));
         }
 
         private void LoadCubesWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -312,8 +341,8 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadDimensionsWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var cube = (ICube)e.Result;
-            base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(null, false, cube));
+            var cube = e.Error == null ? (ICube)e.Result : null;
+            base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, false, cube));
         }
 
         private void LoadDimensionsWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -328,7 +357,10 @@ namespace Infragistics.Olap.Adomd
 
             var adomdCube = conn.Cubes[cube.Name];
             if (adomdCube == null)
+            {
+                conn.Close();
                 return;
+            }
             foreach (Microsoft.AnalysisServices.AdomdClient.Dimension dimension in adomdCube.Dimensions)
             {
                 // The server's dimension type name is mapped onto the grid's DimensionType by
@@ -364,6 +396,8 @@ namespace Infragistics.Olap.Adomd
                 }
             }
 
+            conn.Close();
+
             // This is reached only when the cube was found, which releases the measure group
             // dimensions worker.
             _dimensionsLoaded = true;
@@ -371,8 +405,8 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadMeasuresWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var cube = (ICube)e.Result;
-            base.OnLoadMeasuresCompleted(new AsyncCompletedEventArgs(null, false, cube));
+            var cube = e.Error == null ? (ICube)e.Result : null;
+            base.OnLoadMeasuresCompleted(new AsyncCompletedEventArgs(e.Error, false, cube));
         }
 
         private void LoadMeasuresWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -385,7 +419,12 @@ namespace Infragistics.Olap.Adomd
 
             var adomdCube = conn.Cubes[cube.Name];
             if (adomdCube == null)
+            {
+                conn.Close();
+                _measureGroups.Clear();
+                _measureGroupsLoaded = true;
                 return;
+            }
 
             // _measureGroups is shared with the measure group worker, which reads it only after
             // _measureGroupsLoaded turns true. The flag is set last for that reason.
@@ -412,15 +451,16 @@ namespace Infragistics.Olap.Adomd
             {
                 _measureGroups.Add(new MeasureGroup(measureGroupName, measureGroupName, measureGroupName));
             }
+            conn.Close();
             _measureGroupsLoaded = true;
         }
 
         private void LoadMembersWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var returnMember = (object[])e.Result;
+            var returnMember = e.Error == null ? (object[])e.Result : null;
             // The second argument is the filter member or level that was loaded. It is reported
             // back as the event's user state.
-            base.OnLoadMembersCompleted(new AsyncCompletedEventArgs(null, false, returnMember[1]));
+            base.OnLoadMembersCompleted(new AsyncCompletedEventArgs(e.Error, false, returnMember == null ? null : returnMember[1]));
         }
 
         private void LoadMembersWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -511,15 +551,15 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadMeasureGroupsWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var cube = (ICube)e.Result;
-            base.OnLoadMeasureGroupsCompleted(new AsyncCompletedEventArgs(null, false, cube.MeasureGroups));
+            var cube = e.Error == null ? (ICube)e.Result : null;
+            base.OnLoadMeasureGroupsCompleted(new AsyncCompletedEventArgs(e.Error, false, cube == null ? null : cube.MeasureGroups));
         }
 
         private void LoadMeasureGroupsWorkerDoWork(object sender, DoWorkEventArgs e)
         {
             // Measure groups come from LoadMeasuresWorkerDoWork, so this polls every 100 ms until
-            // that worker sets the flag. If measures are never loaded for this schema, or that
-            // worker returns early because the cube is missing, this thread keeps spinning.
+            // that worker sets the flag. If measures are never loaded for this schema, this
+            // thread keeps spinning.
             while (!_measureGroupsLoaded)
             {
                 Thread.Sleep(100);
@@ -537,15 +577,16 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadMeasureGroupDimensionsWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var cube = (ICube)e.Result;
-            base.OnLoadMeasureGroupDimensionsCompleted(new AsyncCompletedEventArgs(null, false, cube.MeasureGroups));
+            var cube = e.Error == null ? (ICube)e.Result : null;
+            base.OnLoadMeasureGroupDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, false, cube == null ? null : cube.MeasureGroups));
         }
 
         private void LoadMeasureGroupDimensionsWorkerDoWork(object sender, DoWorkEventArgs e)
         {
             // Measure group dimensions are attached to dimensions that must already be on the
             // cube, so this waits for LoadDimensionsWorkerDoWork to set the flag. LoadSchemaAsync
-            // resets the flag, and a missing cube in that worker leaves it false.
+            // and LoadDimensionsAsync reset the flag, and a missing cube in that worker leaves it
+            // false.
             while (!_dimensionsLoaded)
             {
                 Thread.Sleep(100);
@@ -562,6 +603,7 @@ namespace Infragistics.Olap.Adomd
             // Each row links one measure group to one dimension by unique name. The dimensions
             // must already be on the cube, which is why this waits for them.
             DataSet ds = conn.GetSchemaDataSet("MDSCHEMA_MEASUREGROUP_DIMENSIONS", restr);
+            conn.Close();
             foreach (DataRow row in ds.Tables[0].Rows)
             {
                 var measureGroupName = (string)row["MEASUREGROUP_NAME"];
