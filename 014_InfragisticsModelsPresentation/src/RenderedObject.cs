@@ -295,11 +295,10 @@ namespace Infragistics.Models.Presentation
 			{
 				// Copied to an array because Detach raises removal notifications that edit the
 				// dictionary during the loop.
-				var elements = _objectToUIElement.Values.ToArray();
+				var elements = _objectToUIElement.Values.SelectMany( v => v as UIElement[] ?? new[] { v } ).ToArray();
 				foreach ( object result in elements )
 				{
-					// Array values are not DependencyObjects, so elements held in arrays are
-					// skipped here.
+					// Elements held in arrays are flattened above; free null slots are skipped here.
 					DependencyObject element = result as DependencyObject;
 					if ( element != null )
 					{
