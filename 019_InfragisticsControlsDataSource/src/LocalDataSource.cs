@@ -178,11 +178,10 @@ namespace Infragistics.Controls.DataSource
 		/// </remarks>
 		public new bool IsItemIndexLookupSupported
 		{
-			// Hides the base property, which reads the engine. This one reads its own dependency
-			// property, which starts at false.
+			// Hides the base property, which reads the engine. This one returns the base value.
 			get
 			{
-				return (bool)GetValue(IsItemIndexLookupSupportedProperty);
+				return base.IsItemIndexLookupSupported;
 
 			}
 		}
@@ -200,7 +199,7 @@ namespace Infragistics.Controls.DataSource
 		{
 			get
 			{
-				return (bool)GetValue(IsKeyIndexLookupSupportedProperty);
+				return base.IsKeyIndexLookupSupported;
 
 			}
 		}
