@@ -123,12 +123,15 @@ namespace Infragistics.Models.Data.Adapters
 
 
                 TypeAdapters typeAdapters;
-                if (!_adapters.TryGetValue(target, out typeAdapters))
+                lock (_sync)
                 {
-                    typeAdapters = TypeAdapters.ForType(target);
-                    // This writes to _adapters while frozen and without the lock, unlike
-                    // InnerRegisterAdapter.
-                    _adapters.Add(target, typeAdapters);
+                    if (!_adapters.TryGetValue(target, out typeAdapters))
+                    {
+                        typeAdapters = TypeAdapters.ForType(target);
+                        // This writes to _adapters while frozen, under the same lock as
+                        // InnerRegisterAdapter.
+                        _adapters[target] = typeAdapters;
+                    }
                 }
 
                 // The third argument marks the entry as derived rather than user registered;
@@ -253,9 +256,9 @@ namespace Infragistics.Models.Data.Adapters
                         {
                             // The result found through a subtype is recorded under the exact
                             // target, so the next lookup takes the direct path.
-                            typeAdapters.Add(adaptedObject.GetType(), typeAdapters.Get(adaptedObject.GetType()), true);
+                            typeAdapters.Add(adaptedObject.GetType(), value.Get(adaptedObject.GetType()), true);
                         }
-                        else _adapters[targetType] = item.Value;
+                        else _adapters[targetType] = TypeAdapters.InferredFromSubtype(value);
                         return adapter;
                     }
                 }
