@@ -627,8 +627,9 @@ namespace Infragistics.Models.Data.Adapters
 			public TypeFactory(DependenciesFactory factory)
 			{
 				_factory = factory;
-				// The first public constructor is always used, not the longest one. A type with no
-				// public constructor throws IndexOutOfRangeException here.
+				// The first public constructor is used, not the longest one, unless the stored
+				// arguments outnumber its parameters. A type with no public constructor throws
+				// IndexOutOfRangeException here.
 				_constructorEntry = new ConstructorEntry(typeof(T).GetConstructors()[0]);
 			}
 
@@ -648,7 +649,17 @@ namespace Infragistics.Models.Data.Adapters
 			{
 				// The stored arguments are only leading values. The rest of the parameters are
 				// resolved through the owning DependenciesFactory.
-				var instance = (T)_factory.CreateWith(_constructorEntry, CreateWithArguments ?? _EmptyArgumentArray);
+				var arguments = CreateWithArguments ?? _EmptyArgumentArray;
+				var entry = _constructorEntry;
+				if (arguments.Length > entry.Parameters.Length)
+				{
+					var info = FindConstructorForFirstArguments(typeof(T), arguments);
+					if (info == null)
+						throw new FactoryException(SR.DependenciesFactoryNoValidConstructorFound(typeof(T).FullName));
+					entry = new ConstructorEntry(info);
+				}
+
+				var instance = (T)_factory.CreateWith(entry, arguments);
 				if (_initializers != null)
 				{
 					foreach (var initializer in _initializers)
