@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -18,7 +19,7 @@ namespace Infragistics.Models.Data.Adapters
 		/// </summary>
 		/// <typeparam name="T">The interface to adapt to</typeparam>
 		/// <param name="source">the instance to adapt to interface</param>
-		/// <param name="newTypeName">A defined new type name, defaults to the source type name followed by AdapterTo and the interface name</param>
+		/// <param name="newTypeName">A defined new type name, defaults to the source type namespace and name followed by AdapterTo and the interface name</param>
 		/// <param name="typeAttributes">Type attributes to be applied to the new type, best used to specify serialization attributes.  Use with caution!</param>
 		/// <returns>an interface remapping the instance's public 'type' methods to an interface declared by T</returns>
 		public static T Adapt<T>(object source, string newTypeName = null, Type[] typeAttributes = null) where T : class
@@ -29,12 +30,12 @@ namespace Infragistics.Models.Data.Adapters
 			// An object that already implements T is returned unwrapped. Because the check uses
 			// "as", a null source returns null here.
 			var adapter = source as T;
-			if (adapter != null)
+			if (adapter != null || source == null)
 				return adapter;
 
 			var sourceType = source.GetType();
 			var moduleBuilder = GetModuleBuilder();
-			var dynamicTypeName = newTypeName ?? (sourceType.Name + "AdapterTo" + typeof(T).Name);
+			var dynamicTypeName = newTypeName ?? ((sourceType.Namespace != null ? sourceType.Namespace + "." : "") + sourceType.Name + "AdapterTo" + typeof(T).Name);
 
 			// Generated types are cached by name in the shared dynamic assembly. Two different
 			// source types given the same newTypeName would reuse the first type, and the
@@ -49,12 +50,11 @@ namespace Infragistics.Models.Data.Adapters
 
 				if (typeAttributes != null)
 					for (int i = 0; i < typeAttributes.Length; i++)
-						typeBuilder.SetCustomAttribute(new CustomAttributeBuilder(typeAttributes[i].GetConstructor(Type.EmptyTypes), null));
+						typeBuilder.SetCustomAttribute(new CustomAttributeBuilder(typeAttributes[i].GetConstructor(Type.EmptyTypes), new object[0]));
 
-				// Only the methods declared on T are implemented. Methods inherited from base
-				// interfaces are not emitted, and property accessors appear here as get_ and set_
-				// methods.
-				foreach (var method in typeof(T).GetMethods())
+				// The methods declared on T and on its base interfaces are implemented, and
+				// property accessors appear here as get_ and set_ methods.
+				foreach (var method in GetInterfaceMethods(typeof(T)))
 				{
 					var parameters = method.GetParameters();
 					var paramTypes = new Type[parameters.Length];
@@ -93,6 +93,14 @@ namespace Infragistics.Models.Data.Adapters
 			dynamicInstance.Adapted = source;
 
 			return dynamicInstance as T;
+		}
+
+		private static MethodInfo[] GetInterfaceMethods(Type type)
+		{
+			var methods = new List<MethodInfo>(type.GetMethods());
+			foreach (var baseInterface in type.GetInterfaces())
+				methods.AddRange(baseInterface.GetMethods());
+			return methods.ToArray();
 		}
 
 		private static ModuleBuilder GetModuleBuilder()
