@@ -272,9 +272,6 @@ namespace Infragistics.Models.Data.Bindings.Cases
             }
 
             //If there is no comparer the items should just be appended
-            if (index > sortedSource.Count)
-                index = sortedSource.Count;
-
             List<object> sameItems = null;
 
             var sourceCollectionList = sourceCollection as IList;
@@ -300,6 +297,9 @@ namespace Infragistics.Models.Data.Bindings.Cases
                 sourceCollectionList = sameItems;
             }
 
+            if (index > sourceCollectionList.Count)
+                index = sourceCollectionList.Count;
+
             while (index > 0)
             {
                 var prevItem = sourceCollectionList[index - 1];
@@ -307,7 +307,7 @@ namespace Infragistics.Models.Data.Bindings.Cases
                 /* Look if one of previous items (in the source collection) is in sorted destination collection. If so 
                  * then our current (newItem) item should be inserted right after it, if not the check is repeated 
                    for previous item. */
-                for (var i = index - 1; i >= 0; i--)
+                for (var i = Math.Min(index, sortedSource.Count) - 1; i >= 0; i--)
                 {
                     // The new item goes right after the nearest preceding source item already
                     // shown.
@@ -390,6 +390,8 @@ namespace Infragistics.Models.Data.Bindings.Cases
                 {
                     this.AddSortedItem(sortComparison, item, index, evaluation, sortedSourceT, sourceCollection, targetCollection, ref itemBindings);
                 }
+
+                index++;
             }
         }
         #endregion // AddItemsSortedInTargetCollection
