@@ -783,9 +783,9 @@ namespace Infragistics.Models.Data.Bindings.Evaluation
 					{
 						break;
 					}
-					// A callback is removed only while its property name is still in the
+					// A callback is removed only once its property name is no longer in the
 					// dependency list.
-					if (callback.IsRegistered && dependencies.HasDependency(callback.Descriptor.Name))
+					if (callback.IsRegistered && !dependencies.HasDependency(callback.Descriptor.Name))
 					{
 						callback.Unregister();
 					}
