@@ -469,6 +469,7 @@ namespace Infragistics.Models.Data
             {
                 this.Detach(_rootObject, null);
                 _objects = null;
+                _objectsById = null;
                 _rootAttached = false;
             }
         }
@@ -634,7 +635,7 @@ namespace Infragistics.Models.Data
                 {
                     for (int i = 0; i < objCollection.Count; i++)
                     {
-                        var item = (Infragistics.Models.Data.DataObject)objCollection[i];
+                        var item = objCollection[i] as Infragistics.Models.Data.DataObject;
                         if (item != null)
                         {
                             Detach(item, obj);
