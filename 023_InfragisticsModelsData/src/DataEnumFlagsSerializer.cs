@@ -109,10 +109,11 @@ namespace Infragistics.Models.Data
                     // Otherwise names are added in declaration order, and each matched value's
                     // bits are cleared so overlapping values are not named twice. Example: with A
                     // = 1, B = 2, C = 4, the value 5 becomes "A|C".
+                    int fullValue = enumValue;
                     for (int i = 0; i < enumType.Values.Count; i++)
                     {
                         var value = enumType.Values[i];
-                        if ((value.Value & enumValue) != 0)
+                        if ((value.Value & enumValue) != 0 && (value.Value & fullValue) == value.Value)
                         {
                             if (String.IsNullOrEmpty(result))
                             {
