@@ -157,7 +157,7 @@ namespace Infragistics.Models.Data
         /// <param name="handler">A handler to remove from the event subscribers.</param>
         public void Unsubscribe(DataObject obj, Action<object, object> handler)
         {
-            DataEventManager.Unsubscribe(obj, handler);
+            DataEventManager.Unsubscribe(obj, this, handler);
         }
         /// <summary>
         /// Sets the command assigned to this event on an object.

@@ -35,6 +35,12 @@ namespace Infragistics.Models.Data
 		/// <summary>Removes the last subscription of the handler, whatever its event.</summary>
 		public static void Unsubscribe(DataObject obj, object handler)
 		{
+			Unsubscribe(obj, null, handler);
+		}
+
+		/// <summary>Removes the last subscription of the handler to the event, or to any event when it is null.</summary>
+		public static void Unsubscribe(DataObject obj, DataEvent evnt, object handler)
+		{
 			if (handler == null)
 				return;
 
@@ -45,7 +51,7 @@ namespace Infragistics.Models.Data
 					return;
 				for (int i = handlers.Length - 1; i >= 0; i--)
 				{
-					if (Equals(handlers[i].Handler, handler))
+					if (Equals(handlers[i].Handler, handler) && (evnt == null || handlers[i].Event == evnt))
 					{
 						obj._eventHandlers = Remove(handlers, i);
 						return;
