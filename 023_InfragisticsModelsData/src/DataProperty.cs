@@ -31,8 +31,7 @@ namespace Infragistics.Models.Data
             static int _LastIndex;
             public static int GetNextIndex()
             {
-                System.Threading.Interlocked.Add(ref _LastIndex, 3);
-                return _LastIndex;
+                return System.Threading.Interlocked.Add(ref _LastIndex, 3);
             }
         }
         readonly int _globalIndex = Global.GetNextIndex();
