@@ -187,13 +187,14 @@ namespace Infragistics.Models.Data
 					// At most _GrowBySize slots are probed from the home slot before the table
 					// grows, which keeps probe chains short.
 					int i = 0;
+					int vacant = -1;
 					DataProperty key = entries[ index ].Property;
 
 					while ( true )
 					{
-						// The first tombstone or empty slot is reused, so the same property could
-						// also sit further along the chain. Only the first match is ever found.
-						if ( key == null || ReferenceEquals( key, _EmptySlot ) )
+						// The first tombstone on the chain is remembered and reused only once the
+						// chain ends without finding the property.
+						if ( key == null )
 						{
 							oldValue = (T)property.DefaultValue;
 							
@@ -204,9 +205,16 @@ namespace Infragistics.Models.Data
 							InvokeSetParent( property, value, obj );
 							// found a vacant slot in the queue, or none exists yet, so add the
 							// value now.
+							if ( vacant >= 0 )
+								index = vacant;
 							entries[ index ].Set( property, value );
 							// notify that there was a change - DefaultValue got replaced with value and we need to invalidate.
 							return true;
+						}
+						else if ( ReferenceEquals( key, _EmptySlot ) )
+						{
+							if ( vacant < 0 )
+								vacant = index;
 						}
 						else if ( Object.ReferenceEquals( key, property ) )
 						{
