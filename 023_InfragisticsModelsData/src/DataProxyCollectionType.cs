@@ -31,24 +31,21 @@ namespace Infragistics.Models.Data
 		/// </summary>
 		public override DataType ItemType
 		{
-			// Computed once and cached. For a non-generic IList, or a generic type with no
+			// Computed once and cached. For a type that implements no
 			// ICollection<T>, it falls back to Object.
 			get
 			{
 				if (_itemType == null)
 				{
 					_itemType = DataBuiltInTypes.Object;
-					if (TargetType.IsGenericType)
+					var intfs = TargetType.GetInterfaces();
+					for (int i = 0; i < intfs.Length; i++)
 					{
-						var intfs = TargetType.GetInterfaces();
-						for (int i = 0; i < intfs.Length; i++)
+						// No break here, so if more than one ICollection<T> is implemented,
+						// the last one in interface order wins.
+						if (intfs[i].IsGenericType && intfs[i].GetGenericTypeDefinition() == typeof(ICollection<>))
 						{
-							// No break here, so if more than one ICollection<T> is implemented,
-							// the last one in interface order wins.
-							if (intfs[i].IsGenericType && intfs[i].GetGenericTypeDefinition() == typeof(ICollection<>))
-							{
-								_itemType = DataTypeCatalog.GetDataType(intfs[i].GetGenericArguments()[0], true);
-							}
+							_itemType = DataTypeCatalog.GetDataType(intfs[i].GetGenericArguments()[0], true);
 						}
 					}
 				}
