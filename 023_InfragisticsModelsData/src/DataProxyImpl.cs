@@ -154,8 +154,8 @@ namespace Infragistics.Models.Data
 			{
 				parents = new DataProxyReference[1];
 				parents[0] = new DataProxyReference(parentProperty, parent);
-				// True only when the array was first created. The caller uses this to record the
-				// reverse link, so later parents never trigger RegisterGetProxyFromProperty.
+				// True whenever a parent is added. The caller uses this to record the
+				// reverse link through RegisterGetProxyFromProperty.
 				return true;
 			}
 
@@ -187,7 +187,7 @@ namespace Infragistics.Models.Data
 			}
 
 			parents[unassignedIndex] = new DataProxyReference(parentProperty, parent);
-			return false;
+			return true;
 		}
 		#endregion RegisterParentProxy
 
