@@ -80,9 +80,9 @@ namespace Infragistics.Models.Data
 		{
 			if (_setHandler == null)
 			{
-				// The target modifier takes the raw value directly, with no GetValueFromProxy
-				// unwrapping.
-				obj.ModifyProxyTarget(this, (TValue)value);
+				// The value is unwrapped through GetValueFromProxy before it reaches the target
+				// modifier.
+				obj.ModifyProxyTarget(this, (TValue)GetValueFromProxy(obj, value));
 			}
 			else
 			{
@@ -105,9 +105,9 @@ namespace Infragistics.Models.Data
 			// instance getter needs a managed pointer as its receiver.
 			gen.DeclareLocal(typeof(TTargetType));
 			gen.Emit(OpCodes.Ldarg_0);
-			gen.Emit(OpCodes.Call, _GetTarget);
+			gen.Emit(OpCodes.Callvirt, _GetTarget);
 			gen.Emit(OpCodes.Stloc_0);
-			gen.Emit(OpCodes.Ldloca, 0);
+			gen.Emit(OpCodes.Ldloca_S, (byte)0);
 			gen.Emit(OpCodes.Call, getMethod);
 			gen.Emit(OpCodes.Ret);
 
