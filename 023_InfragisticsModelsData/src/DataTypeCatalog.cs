@@ -88,7 +88,9 @@ namespace Infragistics.Models.Data
 
 				// The assembly's XML namespace definitions are read at once, even if it was loaded
 				// before the load event was subscribed.
-				LoadXmlNamespacesFromAssembly(assembly);
+				lock (_XmlNamespaceContentCache)
+				lock (_XmlNamespaceByAssemblyNamespace)
+					LoadXmlNamespacesFromAssembly(assembly);
 			}
 		}
 
@@ -100,6 +102,8 @@ namespace Infragistics.Models.Data
 			lock (_Loaders)
 			{
 				_Loaders.Clear();
+				_LastLoaderKey = null;
+				_LastLoader = null;
 			}
 		}
 
@@ -165,7 +169,10 @@ namespace Infragistics.Models.Data
 					int assemblyNameStart = argStart;
 					if (assemblyNameStart >= assemblyQualifiedName.Length - 1 || assemblyQualifiedName[assemblyNameStart] != ',')
 						throw new ArgumentException(SR.MissingAssemblyNameInAssemblyQualifiedName(assemblyQualifiedName));
-					assemblyName = assemblyQualifiedName.Substring(assemblyNameStart + 1);
+					assemblyName = assemblyQualifiedName.Substring(assemblyNameStart + 1).Trim();
+
+					if (Array.IndexOf(typeArguments, null) != -1)
+						return null;
 				}
 				else
 				{
@@ -174,8 +181,7 @@ namespace Infragistics.Models.Data
 						throw new ArgumentException(SR.MissingAssemblyNameInAssemblyQualifiedName(assemblyQualifiedName));
 
 					typeName = assemblyQualifiedName.Substring(0, assemblyNameStart);
-					// In this branch the assembly name is trimmed. In the generic branch above it
-					// is not, so any space after the ',' stays in the name.
+					// The assembly name is trimmed here, as in the generic branch above.
 					assemblyName = assemblyQualifiedName.Substring(assemblyNameStart + 1).Trim();
 				}
 
@@ -589,12 +595,11 @@ namespace Infragistics.Models.Data
 				if (assembly == null)
 				{
 					// A name with the ".SL" suffix falls back to the assembly without it, and the
-					// result is cached under the suffixed name. The fallback uses the
-					// single-argument overload, which throws when the stripped name is not found
-					// either.
+					// result is cached under the suffixed name. The fallback passes on the same
+					// throwExceptionIfNotFound flag.
 					if (assemblyName.EndsWith(SilverlightAssemblySuffix, StringComparison.Ordinal))
 					{
-						assembly = GetAssembly(assemblyName.Substring(0, assemblyName.Length - SilverlightAssemblySuffix.Length));
+						assembly = GetAssembly(assemblyName.Substring(0, assemblyName.Length - SilverlightAssemblySuffix.Length), throwExceptionIfNotFound);
 					}
 
 					if (assembly == null)
@@ -625,6 +630,7 @@ namespace Infragistics.Models.Data
 		/// <returns>The xml namespace that the assembly nams and the namespace name defines. If there is no xml namespace defined, null is returned.</returns>
 		public static string GetXmlNamespace(string assemblyName, string namespaceName)
 		{
+			lock (_XmlNamespaceContentCache)
 			lock (_XmlNamespaceByAssemblyNamespace)
 			{
 				AssemblyNamespaceKey entry = new AssemblyNamespaceKey(assemblyName, namespaceName);
@@ -975,6 +981,10 @@ namespace Infragistics.Models.Data
 					}
 
 					start = end + 2;
+				}
+				else
+				{
+					start = end;
 				}
 			}
 
