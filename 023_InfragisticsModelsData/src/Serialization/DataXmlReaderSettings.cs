@@ -207,7 +207,10 @@ namespace Infragistics.Models.Data.Serialization
                 ExternalDocuments = this.ExternalDocuments,
                 Format = this.Format,
                 ReferenceCollector = this.ReferenceCollector,
-                BindingsSerializer = this.BindingsSerializer
+                BindingsSerializer = this.BindingsSerializer,
+                DocumentProvider = this.DocumentProvider,
+                MigrationManager = this.MigrationManager,
+                ForceMigrationCheck = this.ForceMigrationCheck
             };
         }
         #endregion Public
