@@ -86,6 +86,11 @@ namespace Infragistics.Models.Data.Serialization.Migration
                     IDataXmlMigrator migrator;
                     if ( !entry.TryGet( version, out migrator ) )
                     {
+                        if ( toVersion == LastVersion && version != fromVersion )
+                        {
+                            break;
+                        }
+
                         throw new MigrationException( MigrationError.NoAvailableMigrationPath, SR.NoAvailableMigrationPathFromTo( version, toVersion, fromVersion ) );
                     }
 
