@@ -55,8 +55,8 @@ namespace Infragistics.Models.Data.Serialization
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
         private static void XmlEncode(string value, EncodeFormat format, StringBuilder builder)
         {
-			// The scan does not look for braces, so in AttributeNoBraces a value whose only
-			// special characters are braces is appended unchanged here.
+			// In AttributeNoBraces the scan also looks for braces, so a value whose only
+			// special characters are braces still reaches the loop below.
 			int index = XmlUtility.IndexOfXmlEncodingChar( value, 0, format );
 			if ( index == -1 )
 			{
@@ -201,6 +201,10 @@ namespace Infragistics.Models.Data.Serialization
 								break;
 							}
 					}
+				}
+				else if ( format == EncodeFormat.AttributeNoBraces && ( ch == '{' || ch == '}' ) )
+				{
+					return i;
 				}
 			}
 			// -1 means nothing needs escaping, so the caller can append the whole value in one
