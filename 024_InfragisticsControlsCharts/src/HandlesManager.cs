@@ -147,12 +147,16 @@ namespace Infragistics.Controls.Charts
                     {
                         Rectangle rect = h as Rectangle;
 
-                        // The rectangle is copied from the item's unconverted size and Canvas
-                        // position, with no viewport conversion.
-                        rect.Width = element.ActualWidth;
-                        rect.Height = element.ActualHeight;
-                        Canvas.SetLeft(rect, Canvas.GetLeft(element));
-                        Canvas.SetTop(rect, Canvas.GetTop(element));
+                        // The rectangle is copied from the item's bounds converted to viewport
+                        // coordinates.
+                        Rect boundsRect = element.Diagram.WorldToViewport(element.Bounds);
+                        if (boundsRect != Rect.Empty)
+                        {
+                            rect.Width = boundsRect.Width;
+                            rect.Height = boundsRect.Height;
+                            Canvas.SetLeft(rect, boundsRect.X);
+                            Canvas.SetTop(rect, boundsRect.Y);
+                        }
                     }
                     else if (h is DiagramResizeHandleBase)
                     {
