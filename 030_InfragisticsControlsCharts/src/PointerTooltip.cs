@@ -767,7 +767,7 @@ namespace Infragistics.Controls.Charts
 			}
 
 
-			if (_lastLocation == this.PointerLocation && _lastPosition.Equals(this.PointerPosition))
+			if (_lastLocation == this.PointerLocation && _lastPosition.Equals(this.PointerPosition) && width == this.ActualBoxWidth && height == this.ActualBoxHeight)
 			{
 				ActualBoxWidth = width;
 				ActualBoxHeight = height;
