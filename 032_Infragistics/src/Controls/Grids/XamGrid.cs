@@ -209,7 +209,7 @@ namespace Infragistics.Controls.Grids
 										}
 										else
 										{
-											for (int i = indexStart; i >= indexEnd; i--)
+											for (int i = indexStart; i >= Math.Max(indexEnd, 0); i--)
 											{
 												Column selCol = columnsInDisplayOrder[i];
 
