@@ -1115,7 +1115,7 @@ namespace Infragistics.Controls.Grids.Core
                 this.Spreadsheet.IsInEditMode &&
                 e.NewFocus is DependencyObject &&
                 e.OldFocus is DependencyObject &&
-                newEditor != this._formulaBarEditor && newEditor != this._inplaceEditor &&
+                (newEditor == null || (newEditor != this._formulaBarEditor && newEditor != this._inplaceEditor)) &&
                 FocusManager.GetFocusScope((DependencyObject)e.OldFocus) == FocusManager.GetFocusScope((DependencyObject)e.NewFocus))
             {
                 if (this.EndEdit(SpreadsheetCellExitModeAction.UpdateActiveCell, false, false, true) == false)
