@@ -1970,7 +1970,7 @@ namespace Infragistics.Controls.Grids
 		private object GetCommandParameter(CommandSource source)
 		{
 			// Use this control as the parameter for spreadsheet command sources.
-			if (source.Command is Primitives.SpreadsheetCommandSource)
+			if (source.Command is SpreadsheetCommandBase)
 				return this;
 
 			return null;
