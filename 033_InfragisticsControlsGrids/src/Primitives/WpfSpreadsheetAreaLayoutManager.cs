@@ -205,7 +205,7 @@ namespace Infragistics.Controls.Grids.Primitives
                                 // The peer is looked up again when the queued call runs, because
                                 // the editor may have been removed or replaced between queuing and
                                 // running. _editor may then be null.
-                                AutomationPeer peer2 = UIElementAutomationPeer.FromElement(_editor);
+                                AutomationPeer peer2 = _editor != null ? UIElementAutomationPeer.FromElement(_editor) : null;
 
                                 if (peer2 != null)
                                     peer2.RaiseAutomationEvent(AutomationEvents.AutomationFocusChanged);
