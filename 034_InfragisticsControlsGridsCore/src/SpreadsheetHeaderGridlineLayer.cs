@@ -142,9 +142,9 @@ namespace Infragistics.Controls.Grids.Core
                 // Simply repeat the second to last gridline for the last gridline.
                 if (count > 0)
                 {
-                    // This needs count to be at least 2. With a single boundary the index would be
-                    // -1.
-                    gridlineIds[count - 1] = gridlineIds[count - 2];
+                    // This needs count to be at least 2. With a single boundary the normal brush
+                    // is used.
+                    gridlineIds[count - 1] = count > 1 ? gridlineIds[count - 2] : normalId;
                 }
 
                 if (isColumnHeader)
