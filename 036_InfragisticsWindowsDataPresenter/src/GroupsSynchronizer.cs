@@ -113,6 +113,10 @@ namespace Infragistics.Windows.DataPresenter
 
 		private object GetGroupObjectFromGroupByRecord( GroupByRecord groupByRecord )
 		{
+			CollectionViewGroupInfo groupInfo = groupByRecord.CommonValueInternal as CollectionViewGroupInfo;
+			if ( groupInfo != null )
+				return groupInfo.CollectionViewGroup;
+
 			return groupByRecord.CommonValueInternal;
 		}
 
