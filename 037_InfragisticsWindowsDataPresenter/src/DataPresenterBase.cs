@@ -244,7 +244,7 @@ namespace Infragistics.Windows.DataPresenter
                     // Next and previous map to the direction of the panel's layout: down or up for
                     // vertical card view, right or left for horizontal grid view, and custom
                     // forward or back for custom layouts. Any other layout falls to
-                    // CustomBackward.
+                    // CustomForward or CustomBackward.
                     PanelNavigationDirection direction = command == DataPresenterCommands.RecordAbove ?
                         PanelNavigationDirection.Up :
                         command == DataPresenterCommands.RecordBelow ?
@@ -265,6 +265,8 @@ namespace Infragistics.Windows.DataPresenter
                         PanelNavigationDirection.CustomForward :
                         command == DataPresenterCommands.RecordPrevious && panel.LayoutStyle == PanelLayoutStyle.Custom ?
                         PanelNavigationDirection.CustomBackward :
+                        command == DataPresenterCommands.RecordNext ?
+                        PanelNavigationDirection.CustomForward :
                         PanelNavigationDirection.CustomBackward;
  
                     Record recordTarget = panel.GetNavigationTargetRecord(this.ActiveRecord, direction, this, augment, toggle,
