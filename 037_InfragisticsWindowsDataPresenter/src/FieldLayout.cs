@@ -66,7 +66,7 @@ namespace Infragistics.Windows.DataPresenter
 				}
 
 				// Merging updates the existing object in place. In that case newLayoutInfo is not
-				// kept, but it is still used below for the visibility sync.
+				// kept, and the visibility sync below uses the retained object.
 				if (this._fieldLayoutInfo != null && mergeWithCurrent == true)
 				{
 					this._fieldLayoutInfo.Merge(newLayoutInfo, true);
@@ -84,7 +84,7 @@ namespace Infragistics.Windows.DataPresenter
 			// changes in the layout info object
 			if (syncFieldVisibility && newLayoutInfo != null)
 			{
-				newLayoutInfo.SynchronizeFieldVisibility();
+				this._fieldLayoutInfo.SynchronizeFieldVisibility();
 			}
 		}
 
