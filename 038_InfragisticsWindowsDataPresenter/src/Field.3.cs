@@ -768,7 +768,14 @@ namespace Infragistics.Windows.DataPresenter
 		/// <seealso cref="Field.HeightResolved"/>
 		public static readonly DependencyProperty IsExpandableProperty = DependencyProperty.Register("IsExpandable", typeof(bool?), typeof(Field),
 			new FrameworkPropertyMetadata(null,
-			FrameworkPropertyMetadataOptions.Inherits));
+			FrameworkPropertyMetadataOptions.Inherits,
+			new PropertyChangedCallback(OnIsExpandableChanged)));
+
+		private static void OnIsExpandableChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			Field field = (Field)target;
+			field._cachedIsExpandable = (bool?)e.NewValue;
+		}
 
 		/// <summary>
 		/// Returns or sets whether the field represents data of a type that implements <see cref="IEnumerable"/> and should have a 
