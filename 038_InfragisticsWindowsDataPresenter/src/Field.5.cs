@@ -1023,10 +1023,10 @@ namespace Infragistics.Windows.DataPresenter
 		#region ClearEditorProperties
 		internal protected virtual void ClearEditorProperties( ValueEditor editor, bool isInFilterCell )
 		{
-			// The 22 test masks _editorPropsSetBits with the number 22 while ClearEditorProperty
-			// is given index 22. This call runs before the zero-bits early return so a field that
+			// The test masks _editorPropsSetBits with the bit for slot 22, the index given to
+			// ClearEditorProperty. This call runs before the zero-bits early return so a field that
 			// was once a tree field still gets that property reset.
-			if ( this._wasEverTreeField && ( this._editorPropsSetBits & 22L ) == 0 )
+			if ( this._wasEverTreeField && ( this._editorPropsSetBits & ( 1L << 22 ) ) == 0 )
 				this.ClearEditorProperty( editor, 22 );
 			
 			// don't check this at the beginning if _wasEverTreeField is true because the 
