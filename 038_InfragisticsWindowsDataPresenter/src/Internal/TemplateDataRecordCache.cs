@@ -842,10 +842,10 @@ namespace Infragistics.Windows.DataPresenter.Internal
 
             if (fieldLayout.IsHorizontal)
             {
-                // Horizontal near offset includes the content height itself plus the presenter's
-                // vertical margins whenever either offset is nonzero. Example: content at Y 5 with
-                // height 20 and margins 2 top and 3 bottom gives 30.
-                nearOffset = topLeft.Y + contentSize.Height;
+                // Horizontal near offset includes the presenter's vertical margins whenever
+                // either offset is nonzero. Example: content at Y 5 with margins 2 top and
+                // 3 bottom gives 10.
+                nearOffset = topLeft.Y;
                 farOffset = rp.DesiredSize.Height - bottomRight.Y;
                 if (GridUtilities.AreClose(farOffset, 0d))
                     farOffset = 0d;
