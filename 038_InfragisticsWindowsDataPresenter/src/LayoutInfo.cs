@@ -1471,7 +1471,7 @@ namespace Infragistics.Windows.DataPresenter
             // If positions still match the fields and there is no overlap of any kind, each item's
             // fixed location is simply taken from its field. Otherwise the groups are separated
             // and then moved to match the fields' locations.
-            if ( !this.HasPositionsChanged() || this.HasOverlappingItems() || this.HasOverlappingFixedAreas() )
+            if ( this.HasPositionsChanged() || this.HasOverlappingItems() || this.HasOverlappingFixedAreas() )
             {
                 this.EnsureFixedLocationsDontOverlap();
                 this.EnsureFixedLocationsInSync();
