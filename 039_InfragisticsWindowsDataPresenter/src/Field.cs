@@ -667,7 +667,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// <param name="isInFilterCell">True if the editor is used in a filter cell.</param>
 		protected internal virtual void ClearEditorProperties(ValueEditor editor, bool isInFilterCell)
 		{
-			if (_wasEverTreeField && (_editorPropsSetBits & 22L) == 0L)
+			if (_wasEverTreeField && (_editorPropsSetBits & (1L << 22)) == 0L)
 				this.ClearEditorProperty(editor, 22);
 
 			if (_editorPropsSetBits == 0L)
@@ -999,7 +999,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// <param name="isInFilterCell">True if the editor is used in a filter cell.</param>
 		protected internal virtual void InitializeEditorProperties(ValueEditor editor, bool isInFilterCell)
 		{
-			if (_wasEverTreeField && (_editorPropsSetBits & 22L) == 0L)
+			if (_wasEverTreeField && (_editorPropsSetBits & (1L << 22)) == 0L)
 				this.ClearEditorProperty(editor, 22);
 
 			if (_editorPropsSetBits == 0L)
@@ -1028,7 +1028,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				long bit = 1L << index;
 
-				if (this.GetIsEditorPropSet(bit))
+				if ((remainingBits & bit) != 0L)
 				{
 					remainingBits &= ~bit;
 					this.SetEditorProperty(editor, index);
