@@ -27,9 +27,7 @@ namespace Infragistics
             this.To = to;
             this.IntervalMilliseconds = intervalMilliseconds;
 
-            // Update runs on every rendered frame from construction on; while not Active it
-            // returns at once.
-            CompositionTarget.Rendering += new EventHandler(CompositionTarget_Rendering);
+            // Update is hooked to rendered frames from Start until Stop.
         }
         #endregion Constructor       
 
@@ -134,6 +132,8 @@ namespace Infragistics
 
             Active = true;
             _watch.Start();
+            CompositionTarget.Rendering -= new EventHandler(CompositionTarget_Rendering);
+            CompositionTarget.Rendering += new EventHandler(CompositionTarget_Rendering);
  
 
             _currentTime = 0;
@@ -150,7 +150,7 @@ namespace Infragistics
             {
                 Active = false;
                 _watch.Reset();
-
+                CompositionTarget.Rendering -= new EventHandler(CompositionTarget_Rendering);
             }
         }
         #endregion Methods
