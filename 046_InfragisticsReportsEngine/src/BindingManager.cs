@@ -111,9 +111,9 @@ namespace Infragistics.Reports.Engine
                                 var fields = binding.Target.Split(new char[] { '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
                                 bool parameterized = fields.Length > 1;
                                 member = parameterized ? fields[0] : member;
-                                // The member is only looked up for the first segment. Later
-                                // segments reuse the same memberInfo, and the out type from
-                                // Process* is not used to look them up again.
+                                // Each segment is looked up again on the type that the previous
+                                // segment's Process* call reported.
+                                memberInfo = null;
                                 if (memberInfo == null)
                                 {
                                     memberInfo = GetMemberInfo(currentType, member);
@@ -174,17 +174,16 @@ namespace Infragistics.Reports.Engine
                 try
                 {
                     System.Threading.Monitor.Enter(FormatCache, ref lockTaken);
-                    // The cache is keyed by the related type only, not by property name. Whichever
-                    // property's attribute is stored first is returned for every property of that
-                    // type. A missing attribute is not cached and is looked up again each time.
-                    if (!FormatCache.TryGetValue(relatedType, out formatAttribute))
+                    // The cache is keyed by the related type and the property name. A missing
+                    // attribute is not cached and is looked up again each time.
+                    if (!FormatCache.TryGetValue(Tuple.Create(relatedType, property), out formatAttribute))
                     {
                         var propertyInfo = relatedType.GetProperty(property);
                         formatAttribute = null == propertyInfo ? null : propertyInfo.GetCustomAttributes(true/*inherit*/).FirstOrDefault(a => a is FormatPropertyAttribute) as FormatPropertyAttribute;
 
                         if (null != formatAttribute)
                         {
-                            FormatCache[relatedType] = formatAttribute;
+                            FormatCache[Tuple.Create(relatedType, property)] = formatAttribute;
                         }
                     }
                 }
@@ -355,9 +354,9 @@ namespace Infragistics.Reports.Engine
                     return;
                 }
 
-                // The index arguments are wrapped in a single object[] that holds a string[]. This
-                // is not the flat argument list that the getter above uses.
-                propertyInfo.SetValue(target, processedValue, parameterized ? new object[] { fields.Skip(1).Cast<object>().ToArray() } : null);
+                // The index arguments are passed as the same flat argument list that the getter
+                // above uses.
+                propertyInfo.SetValue(target, processedValue, parameterized ? fields.Skip(1).Cast<object>().ToArray() : null);
             }
         }
 
@@ -512,6 +511,6 @@ namespace Infragistics.Reports.Engine
             return dict[member];
         }
 
-        private static readonly Dictionary<Type, FormatPropertyAttribute> FormatCache = new Dictionary<Type, FormatPropertyAttribute>();
+        private static readonly Dictionary<Tuple<Type, string>, FormatPropertyAttribute> FormatCache = new Dictionary<Tuple<Type, string>, FormatPropertyAttribute>();
     }
 }
