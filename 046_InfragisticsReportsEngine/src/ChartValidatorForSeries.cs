@@ -42,9 +42,9 @@ namespace Infragistics.Reports.Engine
                     financialSerie.OpenMemberPath
                 };
 
-                // A missing path may arrive as null or as empty; only the empty string is tested
-                // here, and a null entry still counts as one distinct path.
-                if (memberPaths.Count() < 4 || memberPaths.Contains(String.Empty))
+                // A missing path may arrive as null or as empty; both are tested
+                // here.
+                if (memberPaths.Count() < 4 || memberPaths.Contains(String.Empty) || memberPaths.Contains(null))
                 {
                     errors.Add(new ChartMemberPathEngineError(Chart, ErrorSeverity.Error));
                 }
