@@ -244,7 +244,7 @@ namespace Infragistics.Reports.Engine
                          member == null ||
                          contextExpression.Scope == ContextScope.This && (!"CurrentDataContext".Equals(member.Value, StringComparison.OrdinalIgnoreCase) || this.ReportModel.GetEffectiveDataContext(item as IHierarchy ?? item.Parent as IHierarchy) == null) ||
                          contextExpression.Scope == ContextScope.Parent && this.ReportModel.GetEffectiveDataContext(item.Parent as IHierarchy) == null ||
-                         contextExpression.Scope == ContextScope.Grandparent && this.ReportModel.GetEffectiveDataContext(item.Parent.Parent as IHierarchy) == null)
+                         contextExpression.Scope == ContextScope.Grandparent && (item.Parent == null || this.ReportModel.GetEffectiveDataContext(item.Parent.Parent as IHierarchy) == null))
                 {
                     errors.Add(new ParseExpressionEngineError(expression, Infragistics.Reports.SR.InvalidDataContexErrorMsg(expression), item, ErrorSeverity.Error));
                 }
