@@ -104,8 +104,8 @@ namespace Infragistics.Reports.Engine.Data
             // Prepare for type construction
             DynamicTypeSignature signature = new DynamicTypeSignature(schemaMetadataTable.AsEnumerable());
 
-            // ItemInfo field types are only added when a new type is emitted. When the type comes
-            // from the cache, this instance's ItemInfo gets no field types, only DataItemType.
+            // ItemInfo field types are added for every instance, whether the type is newly emitted
+            // or taken from the cache.
             if (!DynamicTypesCache.ContainsKey(signature))
             {
                 // Start by constructing the TypeBuilder
@@ -122,6 +122,13 @@ namespace Infragistics.Reports.Engine.Data
                 // CreateType seals the builder; the finished Type is what is cached and returned.
                 DynamicTypesCache[signature] = typeBuilder.CreateType();
 
+            }
+            else
+            {
+                foreach (PropertySignature property in signature.Properties)
+                {
+                    ItemInfo.AddFieldType(property.Name, property.Type);
+                }
             }
 
             return DynamicTypesCache[signature];
