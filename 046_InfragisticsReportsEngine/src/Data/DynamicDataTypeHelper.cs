@@ -58,7 +58,7 @@ namespace Infragistics.Reports.Engine.Data
 
 			// Accessors are protected-or-internal rather than public; ReflectionExtensions reaches
 			// them through non-public binding flags.
-			MethodBuilder getMethodBuilder = typeBuilder.DefineMethod("get_value",
+			MethodBuilder getMethodBuilder = typeBuilder.DefineMethod("get_" + fieldName,
 				MethodAttributes.FamANDAssem | MethodAttributes.Family | MethodAttributes.HideBySig,
 				fieldType, Type.EmptyTypes);
 			ILGenerator getILGenerator = getMethodBuilder.GetILGenerator();
@@ -66,7 +66,7 @@ namespace Infragistics.Reports.Engine.Data
 			getILGenerator.Emit(OpCodes.Ldfld, fieldBuilder);
 			getILGenerator.Emit(OpCodes.Ret);
 
-			MethodBuilder setMethodBuilder = typeBuilder.DefineMethod("set_value",
+			MethodBuilder setMethodBuilder = typeBuilder.DefineMethod("set_" + fieldName,
 				MethodAttributes.FamANDAssem | MethodAttributes.Family | MethodAttributes.HideBySig, null, new Type[] { fieldType });
 			ILGenerator setILGenerator = setMethodBuilder.GetILGenerator();
 			setILGenerator.Emit(OpCodes.Ldarg_0);
