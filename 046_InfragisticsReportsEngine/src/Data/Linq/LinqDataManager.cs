@@ -192,7 +192,7 @@ namespace Infragistics.Reports.Engine.Data.Linq
                 {
                     return (x == null && y == null || 
                             x != null && y != null && 
-                            x.Length == y.Length && !x.Select((_, i)=> !object.Equals(y[i], x[i])).Any());
+                            x.Length == y.Length && !x.Select((_, i)=> !object.Equals(y[i], x[i])).Any(b => b));
                 }
                 
                 /// <summary>
