@@ -27,9 +27,9 @@ namespace Infragistics.Reports.Engine.Data
         private const string Db2DataProvider = "IBM.Data.DB2";
 
         /// <summary>
-        /// Captures '@' plus word characters; a bare '@' matches with an empty name.
+        /// Captures '@' plus word characters; '@@' system variables are not matched.
         /// </summary>
-        private const string SqlServerParameterRegExPattern = @"(?<Parameter>@\w*)";
+        private const string SqlServerParameterRegExPattern = @"(?<Parameter>(?<!@)@\w+)";
         private const string OracleServerParameterRegExPattern = @"(?<Parameter>:\w*)";
         private const string MySqlParameterRegExPattern = @"(?<Parameter>@\w*)";
         /// <summary>
