@@ -289,8 +289,8 @@ namespace Infragistics.Reports.Engine.Data
             IReportDataProvider provider = GetDataProvider(dataSource);
 
             IEnumerable result = provider.Execute();
-            // Unlike GetData, a null from Execute is not replaced by an empty sequence here.
-            return new MemoryReportDataSource(result.AsQueryable());
+            // As in GetData, a null from Execute is replaced by an empty sequence here.
+            return new MemoryReportDataSource((result ?? Enumerable.Empty<object>()).AsQueryable());
         }
 
         IReportDataProvider GetDataProvider(DataSource dataSource)
