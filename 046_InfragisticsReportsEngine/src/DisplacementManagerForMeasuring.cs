@@ -216,7 +216,7 @@ namespace Infragistics.Reports.Engine
 
                 foreach (var item in itemsAbove)
                 {
-                    result += (item.DefinitionRect.Bottom - maxBottom);
+                    result += Math.Max(0.0, item.DefinitionRect.Bottom - maxBottom);
                     maxBottom = Math.Max(maxBottom, item.DefinitionRect.Bottom);
                 }
 
@@ -241,7 +241,7 @@ namespace Infragistics.Reports.Engine
 
                 foreach (var item in itemsAbove)
                 {
-                    result += (item.DefinitionRect.Bottom - existsLine);
+                    result += Math.Max(0.0, item.DefinitionRect.Bottom - existsLine);
                     existsLine = Math.Max(existsLine, item.DefinitionRect.Bottom);
                 }
 
