@@ -193,10 +193,9 @@ namespace Infragistics.Reports.Engine
                         this.actions.Add(delegate(DataObject obj, DataDocument doc, BinaryWriter writer)
                         {
                             this.WritePropertyIndex(prop, writer);
-                            // Written as invariant-culture text and parsed back with the same
-                            // culture in DeserializeProperty. Precision is only as fine as that
-                            // text form.
-                            writer.Write(value.ToString(CultureInfo.InvariantCulture));
+                            // Written as invariant-culture round-trip text and parsed back with the
+                            // same culture in DeserializeProperty, keeping precision and kind.
+                            writer.Write(value.ToString("o", CultureInfo.InvariantCulture));
                         });
                     
                     }
@@ -499,7 +498,7 @@ namespace Infragistics.Reports.Engine
                 if (index == -1)
                 {
                     var metadata = this.metadataManager.GetMetadata(prop.OwnerDataType);
-                    writer.Write(metadata.DataType.Name);
+                    writer.Write(this.metadataManager.GetSerializationName(metadata.DataType));
                     writer.Write(metadata.GetPropertyIndex(prop));
                 }
             }
@@ -1055,9 +1054,13 @@ namespace Infragistics.Reports.Engine
             {
                 return reader.ReadString();
             }
-            // Signed and unsigned types of the same width share one reader call. The value comes
-            // back with the signed type and is stored as such.
-            if ((pptType == typeof(byte)) || (pptType == typeof(sbyte)))
+            // Signed and unsigned types of the same width, other than bytes, share one reader call.
+            // The value comes back with the signed type and is stored as such.
+            if (pptType == typeof(sbyte))
+            {
+                return reader.ReadSByte();
+            }
+            if (pptType == typeof(byte))
             {
                 return reader.ReadByte();
             }
@@ -1087,7 +1090,7 @@ namespace Infragistics.Reports.Engine
             }
             if (pptType == typeof(DateTime))
             {
-                return DateTime.Parse(reader.ReadString(),CultureInfo.InvariantCulture);
+                return DateTime.Parse(reader.ReadString(),CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
             }
             if (pptType == typeof(Guid))
             {
