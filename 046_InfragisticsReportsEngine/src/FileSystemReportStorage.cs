@@ -312,6 +312,8 @@ namespace Infragistics.Reports.Engine
 						Directory.SetLastWriteTime(path, timeStamp);
 						done = true;
 					}
+					else
+						break;
 				}
 				catch (UnauthorizedAccessException)
 				{
@@ -343,7 +345,8 @@ namespace Infragistics.Reports.Engine
 				{
 					var fs = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None);
 					try { serializer.Serialize(fs, value); }
-					finally { fs.Close(); stored = true; }
+					finally { fs.Close(); }
+					stored = true;
 				}
 				catch (UnauthorizedAccessException)
 				{
