@@ -221,7 +221,7 @@ namespace Infragistics.Reports.Expressions
         {
             get
             {
-                if (!this.dataContext.Any())
+                if (!this.dataContext.Any() || this.dataContext.Peek().Parent == null)
                 {
                     return null;
                 }
