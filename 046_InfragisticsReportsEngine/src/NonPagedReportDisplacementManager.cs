@@ -116,10 +116,11 @@ namespace Infragistics.Reports.Engine
         public void NotifyNewInstanceToProcess(Section section)
         {
             this._currentContainer = section;
-            // Starts clean for the new section; the previous step is kept for continuations.
+            // Starts clean for the new section, carrying only the definition line; the previous step is kept for continuations.
             this._currentStep = new DisplacementProgressInfo
                                     {
-                                        SplittedItems = new Dictionary<ReportItem, Rect>()
+                                        SplittedItems = new Dictionary<ReportItem, Rect>(),
+                                        LastDefinitionProgressLine = this._previousStep.LastDefinitionProgressLine
                                     };
         }
 
@@ -311,7 +312,7 @@ namespace Infragistics.Reports.Engine
                 var orderedSiblings = hiddenSiblings.OrderBy(item => item.DefinitionRect.Top);
                 foreach (var sibling in orderedSiblings)
                 {
-                    hidden += sibling.DefinitionRect.Bottom - bottom1;
+                    hidden += Math.Max(0, sibling.DefinitionRect.Bottom - bottom1);
                     bottom1 = Math.Max(bottom1, sibling.DefinitionRect.Bottom);
                 }
                 return hidden;
