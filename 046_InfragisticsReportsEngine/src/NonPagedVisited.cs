@@ -196,7 +196,7 @@ namespace Infragistics.Reports.Engine
         /// </summary>
         private static void VisitingEnded(IReportItemDepthInfo reportItemDepthInfo, Action<ReportItem> acceptAction)
         {
-            while (reportItemDepthInfo.FootersByDepth.Any() || reportItemDepthInfo.CurrentDepthFooters.Any())
+            while (reportItemDepthInfo.FootersByDepth.Any() || reportItemDepthInfo.CurrentDepthFooters.Any() || reportItemDepthInfo.CurrentDepthSummaryFooters.Any())
             {
                 AcceptCurrentFooters(reportItemDepthInfo.CurrentDepthSummaryFooters, acceptAction);
                 AcceptCurrentFooters(reportItemDepthInfo.CurrentDepthFooters, acceptAction);
