@@ -62,11 +62,14 @@ namespace Infragistics.Reports.Engine.Pagination
         }
         
         /// <summary>
-        /// Not locked; the snapshot is copied with ToArray so callers don't enumerate live state.
+        /// Locked; the snapshot is copied with ToArray so callers don't enumerate live state.
         /// </summary>
         public IEnumerable<T> Where(Func<T, bool> predicate)
         {
-            return _cache.Select(pair => pair.Value.Item).Where(predicate).ToArray();
+            lock (_cache)
+            {
+                return _cache.Select(pair => pair.Value.Item).Where(predicate).ToArray();
+            }
         }
 
         public void Remove(TK key)
