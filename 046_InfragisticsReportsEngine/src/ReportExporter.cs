@@ -265,7 +265,9 @@ namespace Infragistics.Reports.Engine
 
                     // Errors that occur after cancellation are only logged, because a cancel can
                     // make the document throw.
-                    if (!cancelationProvider.Canceled)
+                    // On the worker thread, an error with no AsyncError handler is only logged.
+                    if (!cancelationProvider.Canceled &&
+                        (callback == null || (callback.CompletedCallback != null && callback.CompletedCallback.AsyncError != null)))
                     {
                         ExceptionHandler(callback == null ? null : callback.CompletedCallback, ex);
                     }
