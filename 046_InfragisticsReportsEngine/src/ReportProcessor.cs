@@ -448,8 +448,8 @@ namespace Infragistics.Reports.Engine
 
             try
             {
-                // Captured for the worker thread, which restores it only if something on that path
-                // calls RestoreThreadCurrentCulture.
+                // Captured for the worker thread, which restores it with RestoreThreadCurrentCulture
+                // before evaluating the parameters.
                 currentCulture = Thread.CurrentThread.CurrentCulture;
 
                 Thread getParametersBackgroundThread = new Thread(this.GetParametersValuesInternal);
@@ -484,6 +484,8 @@ namespace Infragistics.Reports.Engine
         {
             try
             {
+                this.RestoreThreadCurrentCulture();
+
                 // ToArray forces the whole evaluation to run on this worker, so its errors are
                 // caught here rather than when the caller enumerates.
                 var parametersValues = this.GetParametersValues(this.parameters).ToArray();
@@ -580,7 +582,8 @@ namespace Infragistics.Reports.Engine
                 {
                     try
                     {
-                        this.processReportCallback.AsyncError(ex);
+                        if (this.processReportCallback.AsyncError != null)
+                            this.processReportCallback.AsyncError(ex);
                     }
                     catch (RemotingException)
                     {
