@@ -641,8 +641,8 @@ namespace Infragistics.Reports.Engine
         /// <param name="totalPages">Number of exported pages. If zero, all report pages are exported.</param>
         public IReportExporter Export(Infragistics.Reports.Controls.IBitmapRenderingService bitmapRenderingService, Stream targetStream, String renderingFormat, ExportCallback callback, IEnumerable<EmbeddedFont> embeddedFonts, int totalPages)
         {
-            Assembly pdfRendererAssembly = Assembly.Load(new AssemblyName(MefReportItemRendererFactory.PdfRendererAssemblyFullName));
-            Assembly excelRendererAssembly = Assembly.Load(new AssemblyName(MefReportItemRendererFactory.ExcelRendererAssemblyFullName));
+            Assembly pdfRendererAssembly = TryLoadAssembly(MefReportItemRendererFactory.PdfRendererAssemblyFullName);
+            Assembly excelRendererAssembly = TryLoadAssembly(MefReportItemRendererFactory.ExcelRendererAssemblyFullName);
 
             List<Assembly> assemblies = null;
             // When neither renderer assembly is available, the list stays null and ReportExporter
@@ -846,6 +846,21 @@ namespace Infragistics.Reports.Engine
             };
 
             _remoteProcessor.GetPageRange(range, callbackAdapted);
+        }
+
+        /// <summary>
+        /// Loads the assembly with the given full name, or returns null when it is not installed.
+        /// </summary>
+        private static Assembly TryLoadAssembly(string fullName)
+        {
+            try
+            {
+                return Assembly.Load(new AssemblyName(fullName));
+            }
+            catch (FileNotFoundException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
