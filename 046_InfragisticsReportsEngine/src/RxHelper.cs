@@ -208,9 +208,16 @@ namespace Infragistics.Reports.Engine
 
             this.InternalException = this.InternalException ?? e;
 
-            if (this.allPagesNotified != null)
+            var evt = this.allPagesNotified;
+            if (evt != null)
             {
-                this.allPagesNotified.Set();
+                try
+                {
+                    evt.Set();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
 
@@ -220,9 +227,16 @@ namespace Infragistics.Reports.Engine
 
         private void EndWithSuccess()
         {
-            if (this.allPagesNotified != null)
+            var evt = this.allPagesNotified;
+            if (evt != null)
             {
-                this.allPagesNotified.Set();
+                try
+                {
+                    evt.Set();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
 
