@@ -534,6 +534,7 @@ namespace Infragistics.Reports.Engine
                             //which is going to be created in #ProcessItem method.
                             this._currentControlInstance.SplittedItem = false;
                             //the control will continue the processing
+                            this._suspendedProcessors[_currentControlIndex] = _currentControlProcessor;
                         }
                         else
                         {
