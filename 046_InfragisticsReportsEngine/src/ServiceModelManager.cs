@@ -103,8 +103,8 @@ namespace Infragistics.Reports.Engine
 		public void Dispose()
 		{
 			// Only instances implementing IDisposable are disposed; this runs without taking the
-			// lock.
-			foreach (var disposable in _registeredServices.OfType<IDisposable>())
+			// lock. The manager is registered in itself as IServiceModelManager, so it is skipped.
+			foreach (var disposable in _registeredServices.Values.Where(service => service != this).OfType<IDisposable>())
 			{
 				disposable.Dispose();
 			}
