@@ -52,7 +52,7 @@ namespace Infragistics.Reports.Engine
 			{
 				// The deepest inner exception is rethrown so the real load failure is reported;
 				// doing so loses the original stack trace.
-				Exception exception = rtle.InnerException;
+				Exception exception = rtle.InnerException ?? rtle;
 				//We get If he original exception is hidden in inner exceptions.
 				while(exception.InnerException != null)
 				{
