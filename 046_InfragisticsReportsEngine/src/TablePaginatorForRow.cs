@@ -283,7 +283,7 @@ namespace Infragistics.Reports.Engine
                 foreach (var internalField in Records[j].Fields.Where(f => start + f.RowSpan - 1 >= n))
                 {
                     internalField.Item.HeightInPx += newHeight;
-                    internalField.HeightInPx = field.Item.HeightInPx;
+                    internalField.HeightInPx = internalField.Item.HeightInPx;
                     if (start + internalField.RowSpan - 1 > n)
                         FixHeights(internalField, start);
                 }
