@@ -93,7 +93,7 @@ namespace Infragistics.Reports.Engine
 			{
 				for (int i = 1; i < bufferCollection.Length; i++)
 				{
-					foreach (var columnIndex in ColumnsToMerge)
+					foreach (var columnIndex in ColumnsToMerge.OrderByDescending(c => c))
 					{
 						// Each later row gives its cell in a merged column to the first row. The
 						// first row's cell grows in span and height, and the later row's cell is
