@@ -358,14 +358,14 @@ namespace Infragistics.Reports.Engine
 					MethodInfo[] methods = type.GetStaticMethods();
 					// Overloads stay together: each name maps to every method with that name, and
 					// the caller picks one by argument types.
-					var dict = methods.GroupBy(mth => mth.Name).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
+					var dict = methods.GroupBy(mth => mth.Name, StringComparer.OrdinalIgnoreCase).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
 					this.metadatacache[type] = metadata = new TypeMetadata() { StaticMethods = methods, StaticMethodsByName = dict };
 				}
 
 				if (metadata.StaticMethods == null)
 				{
 					metadata.StaticMethods = type.GetStaticMethods();
-					metadata.StaticMethodsByName = metadata.StaticMethods.GroupBy(mth => mth.Name).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
+					metadata.StaticMethodsByName = metadata.StaticMethods.GroupBy(mth => mth.Name, StringComparer.OrdinalIgnoreCase).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
 				}
 				return metadata;
 			}
@@ -421,14 +421,14 @@ namespace Infragistics.Reports.Engine
 				if (!this.metadatacache.TryGetValue(type, out metadata))
 				{
 					MethodInfo[] methods = type.GetInstanceMethods();
-					var dict = methods.GroupBy(mth => mth.Name).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
+					var dict = methods.GroupBy(mth => mth.Name, StringComparer.OrdinalIgnoreCase).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
 					this.metadatacache[type] = metadata = new TypeMetadata() { InstanceMethods = methods, InstanceMethodsByName = dict };
 				}
 
 				if (metadata.InstanceMethods == null)
 				{
 					metadata.InstanceMethods = type.GetInstanceMethods();
-					metadata.InstanceMethodsByName = metadata.InstanceMethods.GroupBy(mth => mth.Name).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
+					metadata.InstanceMethodsByName = metadata.InstanceMethods.GroupBy(mth => mth.Name, StringComparer.OrdinalIgnoreCase).ToDictionary(grp => grp.Key, grp => grp.ToArray(), StringComparer.OrdinalIgnoreCase);
 				}
 				return metadata;
 			}
