@@ -98,6 +98,10 @@ namespace Infragistics.Controls.Charts
         /// </summary>
         private IEnumerable ReflectItemSource(object obj_)
         {   
+            if (ChildrenMemberPath == null)
+            {
+                return null;
+            }
             var property = obj_.GetType().GetProperty(ChildrenMemberPath);
             if (property != null)
             {
