@@ -301,11 +301,11 @@ namespace Infragistics.Controls.Charts {
                 ItemTooltipCollisionInfo item2 = items[index - 1];
                 Rect tooltip1Rect = new Rect(item1.Position.X, item1.Position.Y, item1.Width, item1.Height);
                 Rect tooltip2Rect = new Rect(item2.Position.X, item2.Position.Y, item2.Width, item2.Height);
-                // On the way up, each tooltip is placed 1 pixel above the one below it. Its top
-                // edge lands at the lower tooltip's Top - 1, so the upper tooltip can still touch
-                // it by its own height; this pass does not reach the top edge of the viewport.
+                // On the way up, each tooltip is placed 1 pixel above the one below it. Its bottom
+                // edge lands at the lower tooltip's Top - 1; this pass does not reach the top edge
+                // of the viewport.
                 if (tooltip1Rect.IntersectsWith(tooltip2Rect) || tooltip1Rect.Bottom < tooltip2Rect.Top) {
-                    item2.Position = new Point(item2.Position.X, tooltip1Rect.Top - 1);
+                    item2.Position = new Point(item2.Position.X, tooltip1Rect.Top - item2.Height - 1);
                 }
             }
 
@@ -331,12 +331,14 @@ namespace Infragistics.Controls.Charts {
 
             // not sorted by Y, but collisions will be the same
             for (int index = 0; index < items.Count - 1; index++) {
-                ItemTooltipCollisionInfo item1 = items[index];
-                ItemTooltipCollisionInfo item2 = items[index + 1];
-                Rect tooltip1Rect = new Rect(item1.Position.X, item1.Position.Y, item1.Width, item1.Height);
-                Rect tooltip2Rect = new Rect(item2.Position.X, item2.Position.Y, item2.Width, item2.Height);
-                if (tooltip1Rect.IntersectsWith(tooltip2Rect)) {
-                    return true;
+                for (int other = index + 1; other < items.Count; other++) {
+                    ItemTooltipCollisionInfo item1 = items[index];
+                    ItemTooltipCollisionInfo item2 = items[other];
+                    Rect tooltip1Rect = new Rect(item1.Position.X, item1.Position.Y, item1.Width, item1.Height);
+                    Rect tooltip2Rect = new Rect(item2.Position.X, item2.Position.Y, item2.Width, item2.Height);
+                    if (tooltip1Rect.IntersectsWith(tooltip2Rect)) {
+                        return true;
+                    }
                 }
                 
             }
