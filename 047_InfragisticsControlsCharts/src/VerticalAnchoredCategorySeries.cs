@@ -181,8 +181,8 @@ namespace Infragistics.Controls.Charts
 				this.View.WindowRect,
 				this.View.Viewport,
 				this.XAxis.IsInverted);
-			// The value scaler uses the viewer's EffectiveViewport, while the category scaler
-			// below uses ViewportRect instead.
+			// The value scaler uses the viewer's EffectiveViewport, as does the category scaler
+			// below.
 			xScaler.EffectiveViewportRect = this.SeriesViewer.EffectiveViewport;
 			double chartPos = world.Y;
 			// This maps the world Y, a fraction of the window, to a pixel Y. For example, a
@@ -206,7 +206,7 @@ namespace Infragistics.Controls.Charts
 					this.View.WindowRect,
 					this.View.Viewport,
 					this.YAxis.IsInverted);
-				categoryScaler.EffectiveViewportRect = this.SeriesViewer.ViewportRect;
+				categoryScaler.EffectiveViewportRect = this.SeriesViewer.EffectiveViewport;
 				// The comparison is strict, so an exact midpoint goes to the lower index. For
 				// example, 4.5 snaps to 4 and 4.6 snaps to 5.
 				if (Math.Abs(exactIndex - lowIndex) > Math.Abs(highIndex - exactIndex))
