@@ -27,9 +27,9 @@ namespace Infragistics.Reports
 		
 		protected override string ValueToString(BitmapImage value)
 		{
-			// Only the URI path is written out, so the scheme and host are dropped on save.
-			if(null != value)
-				return value.UriSource.AbsolutePath;
+			// The full source URI is written out so it can be parsed back on load.
+			if(null != value && null != value.UriSource)
+				return value.UriSource.OriginalString;
 			else
 				return string.Empty;
 		}
