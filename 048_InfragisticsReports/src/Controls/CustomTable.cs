@@ -455,6 +455,8 @@ namespace Infragistics.Reports.Controls
             _mainPanel.Width = this.Width;
             _mainPanel.Height = this.Height;
             // Clearing first drops the cells from the previous render, so nothing is drawn twice.
+            foreach (Canvas oldCell in _mainPanel.Children.OfType<Canvas>())
+                oldCell.Children.Clear();
             _mainPanel.Children.Clear();
 
             // Clipping to the control size hides cell borders that the negative margins below push
