@@ -52,7 +52,7 @@ namespace Infragistics.Reports.Controls
             set
             {
                 // The equality check also keeps a first set to the current value from dividing by
-                // it; a value of 0 still divides by zero.
+                // it; a zero thickness on either side leaves the dashes unscaled.
                 if (_line.StrokeThickness != value)
                 {
                     // Dash lengths are in units of stroke thickness, so keeping their absolute
@@ -60,6 +60,8 @@ namespace Infragistics.Reports.Controls
                     // into 2, still 4 pixels.
                     double ratio = _line.StrokeThickness / value;
                     _line.StrokeThickness = value;
+                    if (double.IsInfinity(ratio) || ratio == 0 || _line.StrokeDashArray == null)
+                        return;
 
                     var newArr = new DoubleCollection();
 
