@@ -51,7 +51,7 @@ namespace Infragistics.Reports.Expressions
             {
                 // A leading apostrophe marks literal text. "'Total" becomes ="Total", with the
                 // apostrophe dropped.
-                expression = string.Format( CultureInfo.InvariantCulture, @"=""{0}""", expression.Substring(1) );
+                expression = string.Format( CultureInfo.InvariantCulture, @"=""{0}""", expression.Substring(1).Replace( "\\", @"\\" ).Replace( "\"", @"\" + "\"" ) );
             }
             else if( !equalSignRequired && !expression.StartsWith( "=", StringComparison.OrdinalIgnoreCase ) )
             {
