@@ -704,9 +704,10 @@ namespace Infragistics.Reports
 		{
 			get
 			{
-				if (!_definitionRectComputed)
+				var rect = new Rect(Left.InPixels, Top.InPixels + (Height.InPixels - LineThickness.InPixels) / 2d, Width.InPixels, LineThickness.InPixels);
+				if (!_definitionRectComputed || rect != _definitionRect)
 				{
-					_definitionRect = new Rect(Left.InPixels, Top.InPixels + (Height.InPixels - LineThickness.InPixels) / 2d, Width.InPixels, LineThickness.InPixels);
+					_definitionRect = rect;
 					_definitionRectComputed = true;
 				}
 
