@@ -293,7 +293,7 @@ namespace Infragistics.Reports.Instance
 		/// </summary>
 		public bool IsHeader {
 			get {
-				return this.RelatedReportItem is PageFooterSection || ControlFlow.GetHeader(this);
+				return this.RelatedReportItem is PageHeaderSection || ControlFlow.GetHeader(this);
 			}
 		}
 		
