@@ -619,10 +619,7 @@ namespace Infragistics.Reports
                 if (args.Count == 2)
                 {
                     var dataSource = args[1] as StringLiteral;
-                    if (dataSource != null)
-                    {
-                        _currentDataSourceStack.Push(dataSource.Value);
-                    }
+                    _currentDataSourceStack.Push(dataSource != null ? dataSource.Value : null);
                 }
                 else
                 {
