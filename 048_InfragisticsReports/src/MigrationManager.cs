@@ -542,8 +542,11 @@ namespace Infragistics.Reports
 		{
 			string ns = document.Root.GetDefaultNamespace().NamespaceName;
 
-			GroupInfo currentGroupInfo = groups.First();
-			groups.RemoveAt(0);
+			GroupInfo currentGroupInfo = groups.FirstOrDefault();
+			if (currentGroupInfo != null)
+			{
+				groups.RemoveAt(0);
+			}
 
 			// No groups remain, so this is the innermost level and it holds the detail rows.
 			if (!groups.Any())
@@ -600,10 +603,13 @@ namespace Infragistics.Reports
 					{
 						XElement item = new XElement(XName.Get("GroupExpression", ns));
 						groupExpressionsElement.Add(item);
-						// Each GroupExpression always gets an Expression attribute here. A null
-						// GroupBy entry would make the XAttribute constructor throw.
-						XAttribute expressionAtrr = new XAttribute("Expression", groupExpression);
-						item.Add(expressionAtrr);
+						// A null GroupBy entry yields a GroupExpression element without an
+						// Expression attribute.
+						if (groupExpression != null)
+						{
+							XAttribute expressionAtrr = new XAttribute("Expression", groupExpression);
+							item.Add(expressionAtrr);
+						}
 					}
 				}
 
