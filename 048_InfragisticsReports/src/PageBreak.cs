@@ -18,7 +18,7 @@ namespace Infragistics.Reports
 		{
 			get
 			{
-				if( !_definitionRectComputed )
+				if( !_definitionRectComputed || _definitionRect.Y != Top.InPixels )
 				{
 					_definitionRect = new Rect( 0, Top.InPixels, 1, 1 );
 					_definitionRectComputed = true;
