@@ -551,7 +551,7 @@ namespace Infragistics.Reports {
             if (!onlyInRows) {
               rowOperation(scope);
             }
-            TraverseRows(scope, rowOperation, false);
+            TraverseRows(scope, rowOperation, onlyInRows);
           }
         }
       }
@@ -615,7 +615,7 @@ namespace Infragistics.Reports {
             if (!onlyInRows) {
               rowOperation(scope);
             }
-            TraverseRows(scope, rowOperation, false);
+            TraverseRows(scope, rowOperation, onlyInRows);
           }
         }
       }
@@ -1457,7 +1457,7 @@ namespace Infragistics.Reports {
           }
         }
       }
-      var columns = table.Columns.Where(column => columnsNumber.Contains(column.ColumnNumber));
+      var columns = table.Columns.Where(column => columnsNumber.Contains(column.ColumnNumber)).ToList();
 
       //delete all merge info
       RefreshTableCells(table);
@@ -1475,7 +1475,8 @@ namespace Infragistics.Reports {
           Cell.SetColumn(cell, (Cell.GetColumn(cell) - lowerColumnNumber) + endPosition);
         }
 
-        foreach (var column in columns) {
+        // Last column first, so a column still to move is not shifted by one moved before it.
+        foreach (var column in Enumerable.Reverse(columns)) {
           var num = column.ColumnNumber;
           table.Columns.RemoveAt(num);
           table.Columns.Insert(endPosition + num - lowerColumnNumber, column);
