@@ -195,6 +195,17 @@ namespace Infragistics.Reports
             IEnumerable<DataSource> dataSources,
             string dataSourceName)
         {
+            return CheckIfParameterCausesRecursion(parameterNameToCompare, parseContext, parameters, dataSources, dataSourceName, new HashSet<string>(StringComparer.OrdinalIgnoreCase));
+        }
+
+        private static bool CheckIfParameterCausesRecursion(
+            string parameterNameToCompare,
+            IEvaluationContext parseContext,
+            IEnumerable<Parameter> parameters,
+            IEnumerable<DataSource> dataSources,
+            string dataSourceName,
+            HashSet<string> visited)
+        {
             // Parameter and data source names are matched here ignoring case.
             var parameterToCompare = parameters.FirstOrDefault(x => x.Name.Equals(parameterNameToCompare, StringComparison.OrdinalIgnoreCase));
 
@@ -223,15 +234,20 @@ namespace Infragistics.Reports
             // and the link is circular.
             if (!dataSourceName.Equals(currentDataSource.Name, StringComparison.OrdinalIgnoreCase))
             {
-                // FirstOrDefault returns only the first result, whether true or false, and false
-                // when the data source has no parameters that reference other parameters. Later
-                // parameters of the same data source are never checked. There is no visited set,
-                // so a loop that does not pass through dataSourceName recurses without end.
+                // Every parameter of the data source that references another parameter is checked
+                // until one reports a cycle, and the result is false when none does. A data source
+                // already visited returns false, so a loop that does not pass through
+                // dataSourceName ends.
+                if (!visited.Add(currentDataSource.Name))
+                {
+                    return false;
+                }
+
                 return currentDataSource.Parameters
                     .Select(dataSourceParameter => GetParameterName(dataSourceParameter.Value, parseContext))
                     .Where(dataSourceParameterName => !string.IsNullOrEmpty(dataSourceParameterName))
-                    .Select(dataSourceParameterName => CheckIfParameterCausesRecursion(dataSourceParameterName, parseContext, parameters, dataSources, dataSourceName))
-                    .FirstOrDefault();
+                    .Select(dataSourceParameterName => CheckIfParameterCausesRecursion(dataSourceParameterName, parseContext, parameters, dataSources, dataSourceName, visited))
+                    .Any(result => result);
             }
             else
             {
@@ -246,11 +262,29 @@ namespace Infragistics.Reports
             IEnumerable<DataSource> dataSources,
             string dataSourceNameToCompare)
         {
+            return CheckIfDataSourceCausesRecursion(parameterName, parseContext, parameters, dataSources, dataSourceNameToCompare, new HashSet<string>(StringComparer.OrdinalIgnoreCase));
+        }
+
+        private static bool CheckIfDataSourceCausesRecursion(
+            string parameterName,
+            IEvaluationContext parseContext,
+            IEnumerable<Parameter> parameters,
+            IEnumerable<DataSource> dataSources,
+            string dataSourceNameToCompare,
+            HashSet<string> visited)
+        {
             // An unknown data source name returns false and does not throw, unlike
             // CheckIfParameterCausesRecursion.
             var currentSource = dataSources.FirstOrDefault(x => x.Name.Equals(dataSourceNameToCompare, StringComparison.OrdinalIgnoreCase));
 
             if (currentSource == null)
+            {
+                return false;
+            }
+
+            // A data source already visited returns false, so a loop that does not lead back to
+            // parameterName ends.
+            if (!visited.Add(currentSource.Name))
             {
                 return false;
             }
@@ -274,10 +308,12 @@ namespace Infragistics.Reports
                 var parameterFound = parameters.FirstOrDefault(x => x.Name.Equals(dataSourceParameterName));
                 if (parameterFound != null && parameterFound.ValidValues != null && parameterFound.ValidValues.DataSourceReference != null)
                 {
-                    // The return ends the loop at the first parameter that is backed by a data
-                    // source, even when that branch finds no cycle. Parameters after it are not
-                    // checked.
-                    return CheckIfDataSourceCausesRecursion(parameterName, parseContext, parameters, dataSources, parameterFound.ValidValues.DataSourceReference.DataSourceName);
+                    // The loop ends only when this branch finds a cycle. Otherwise the parameters
+                    // after it are checked as well.
+                    if (CheckIfDataSourceCausesRecursion(parameterName, parseContext, parameters, dataSources, parameterFound.ValidValues.DataSourceReference.DataSourceName, visited))
+                    {
+                        return true;
+                    }
                 }
             }
             return false;
