@@ -101,9 +101,12 @@ namespace Infragistics.Controls.Grids
 
             foreach (PivotDataRow row in this._visibleRows)
             {
-                row.Control.Arrange(new Rect(0, tempOffY, finalSize.Width, row.Height));
-                // Rows sit behind other content in the panel.
-                Panel.SetZIndex(row.Control, -1);
+                if (row.Control != null)
+                {
+                    row.Control.Arrange(new Rect(0, tempOffY, finalSize.Width, row.Height));
+                    // Rows sit behind other content in the panel.
+                    Panel.SetZIndex(row.Control, -1);
+                }
                 tempOffY += row.Height;
             }
 
