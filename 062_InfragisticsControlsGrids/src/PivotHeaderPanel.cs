@@ -505,7 +505,7 @@ namespace Infragistics.Controls.Grids
                     if (PanelScrollBar.Value != val && !Grid.IsColumnResizing)
                     {
                         PanelScrollBar.Value = val;
-                        ScrollValueChanged(this, null);
+                        if (ScrollValueChanged != null) ScrollValueChanged(this, null);
                     }
                 }
                 else if (reverseDemension < 0 && PanelScrollBar != null && PanelScrollBar.Visibility == Visibility.Visible)
@@ -516,7 +516,7 @@ namespace Infragistics.Controls.Grids
                     if (PanelScrollBar.Value != val && !Grid.IsColumnResizing)
                     {
                         PanelScrollBar.Value = val;
-                        ScrollValueChanged(this, null);
+                        if (ScrollValueChanged != null) ScrollValueChanged(this, null);
                     }
                 }
             }
