@@ -2181,6 +2181,7 @@ namespace Infragistics.Controls.Grids
                         // The cell is remembered so that button-up raises a click only when the
                         // release happens over this same cell.
                         this._mouseDownCell = cell.Cell;
+                        this._doubleClickCell = cell.Cell;
                     }
                     else if (dataCell != null && this.IsColumnResizing)
                     {
