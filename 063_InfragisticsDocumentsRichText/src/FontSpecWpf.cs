@@ -190,7 +190,7 @@ namespace Infragistics.Documents.RichText
 			this._widthOfParagraphMark = new Extent(metricsProvider.GetTextWidth("¶", this), ExtentUnitType.LogicalPixels);
 
 			this._widthOfAverageCharacter = new Extent(
-				(metricsProvider.GetTextWidth("A B C D E F G H I J K L M N O P Q R S T U V W X Y Z", this) - (_widthOfSpace.LogicalPixels * 13)) / 26,
+				(metricsProvider.GetTextWidth("A B C D E F G H I J K L M N O P Q R S T U V W X Y Z", this) - (_widthOfSpace.LogicalPixels * 25)) / 26,
 				ExtentUnitType.LogicalPixels);
 		}
 		#endregion //Constructor
