@@ -261,7 +261,7 @@ namespace Infragistics.Olap.Excel
 
         void CreateData()
         {
-            if (_backgroundWorker == null)
+            if (_backgroundWorker == null || _backgroundWorker.IsBusy)
             {
                 _backgroundWorker = new BackgroundWorker();
                 _backgroundWorker.WorkerSupportsCancellation = false;
@@ -271,13 +271,16 @@ namespace Infragistics.Olap.Excel
                 _backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
             }
 
-            // RunWorkerAsync throws InvalidOperationException if a previous load is still running,
-            // so a new stream must not be assigned before ItemsSource has changed.
-            _backgroundWorker.RunWorkerAsync();
+            // A worker still busy with a previous load is replaced, and its result is ignored when
+            // it completes.
+            _backgroundWorker.RunWorkerAsync(_excelWorkbook);
         }
 
         private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (sender != _backgroundWorker)
+                return;
+
             // Rethrows the worker's exception on the thread that raised completion, which for a
             // WPF caller is the UI thread.
             if (e.Error != null)
@@ -294,15 +297,16 @@ namespace Infragistics.Olap.Excel
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             Worksheet sheet;
+            var workbook = (Workbook)e.Argument;
 
             // A non-empty name takes precedence over WorksheetIndex.
             if (!string.IsNullOrEmpty(WorksheetName))
             {
-                sheet = _excelWorkbook.Worksheets[WorksheetName];
+                sheet = workbook.Worksheets[WorksheetName];
             }
             else
             {
-                sheet = _excelWorkbook.Worksheets[WorksheetIndex];
+                sheet = workbook.Worksheets[WorksheetIndex];
             }
 
             e.Result = BuildFlatData(sheet);
@@ -437,7 +441,7 @@ namespace Infragistics.Olap.Excel
                         // types are passed through and must already match the property type.
                         if (indexPropertyInfo.PropertyType == typeof(DateTime))
                         {
-                            if (cellDataObject.GetType() == typeof(double))
+                            if (cellDataObject != null && cellDataObject.GetType() == typeof(double))
                             {
                                 cellDataObject = ExcelCalcValue.ExcelDateToDateTime(worksheet.Workbook, (double)cellDataObject);
                             }
