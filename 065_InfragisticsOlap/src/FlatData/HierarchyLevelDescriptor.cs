@@ -103,8 +103,12 @@ namespace Infragistics.Olap.FlatData
                 case ExpressionType.MemberAccess:
                 {
                     MemberExpression me = (MemberExpression) expression;
-                    if (me.Expression.NodeType == ExpressionType.Constant)
-                        return GetExpressionData(instance, me.Expression);
+                    if (me.Expression == null || me.Expression.NodeType == ExpressionType.Constant)
+                    {
+                        object owner = me.Expression == null ? null : ((ConstantExpression) me.Expression).Value;
+                        FieldInfo fi = me.Member as FieldInfo;
+                        return fi != null ? fi.GetValue(owner) : ((PropertyInfo) me.Member).GetValue(owner, null);
+                    }
 
                     object target = GetExpressionData(instance, me.Expression);
                     // A null part of the path gives null instead of throwing.
