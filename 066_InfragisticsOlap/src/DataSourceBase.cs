@@ -858,7 +858,7 @@ namespace Infragistics.Olap
                 return;
 
             // These are the column positions of the sort tuples, in column-axis order. A sort
-            // tuple that is absent from the column axis leaves a trailing zero slot.
+            // tuple that is absent from the column axis gets no slot.
             int[] sortColumns = new int[this.SortDescriptors.Count];
             int sortColumnIndex = 0;
             int columnIndex;
@@ -873,6 +873,8 @@ namespace Infragistics.Olap
                     sortColumnIndex++;
                 }
             }
+
+            Array.Resize(ref sortColumns, sortColumnIndex);
 
             // This relies on an extension that turns the 2-D cell array into one ICell[] per row,
             // so result[r][c] equals Cells[r, c].
@@ -956,6 +958,8 @@ namespace Infragistics.Olap
                     foreach (KeyValuePair<ITuple, SortDirection> kvpSortDimensionDirection in this._sortDescriptors.Reverse())
                     {
                         int tupleIndexInColumnAxis = this.Result.ColumnAxis.Tuples.IndexOf(kvpSortDimensionDirection.Key);
+                        if (tupleIndexInColumnAxis < 0)
+                            continue;
                         PropertyInfo propertyInfo = temporaryType.GetProperty("SortColumn" + tupleIndexInColumnAxis);
                         ListSortDirection sortDirection = ListSortDirection.Ascending;
 
