@@ -63,8 +63,8 @@ namespace Infragistics.Olap
 				return true;
 			}
 
-			// Fallback when no constructor matches exactly: each parameter type must be assignable
-			// to the connector type at the same position.
+			// Fallback when no constructor matches exactly: each connector type must be assignable
+			// to the parameter type at the same position.
 			foreach (ConstructorInfo constructorInfo in mainType.GetConstructors())
 			{
 				ParameterInfo[] parameterInfos = constructorInfo.GetParameters();
@@ -74,7 +74,7 @@ namespace Infragistics.Olap
 					bool ok = true;
 					for (int i = 0; i < parameterInfos.Length; i++)
 					{
-						if (!interfaceConnectors[i].IsAssignableFrom(parameterInfos[i].ParameterType))
+						if (!parameterInfos[i].ParameterType.IsAssignableFrom(interfaceConnectors[i]))
 						{
 							ok = false;
 						}
@@ -117,11 +117,10 @@ namespace Infragistics.Olap
 					{
 						if (infice == null)
 						{
-							// For a class request, the requested type itself is created rather
-							// than the registered key.
+							// For a class request, the registered key is created as well.
 							if (partType.IsClass)
 							{
-								ret = Activator.CreateInstance(partType);
+								ret = Activator.CreateInstance(keyValuePair.Key);
 								return ret;
 							}
 							ret = Activator.CreateInstance(keyValuePair.Key);
