@@ -210,7 +210,7 @@ namespace Infragistics.Olap.Xmla
             soap_client.DiscoverCompleted += XmlaServiceDiscoverDimensionsCompleted;
 
             // This request starts a chain. The dimensions handler then discovers hierarchies, and
-            // the hierarchies handler discovers levels. The LoadDimensionsCompleted event is
+            // the hierarchies handler discovers levels. Without an error, LoadDimensionsCompleted is
             // raised only at the end of the levels step, so callers hear about completion once the
             // whole tree is filled.
             soap_client.DiscoverAsync(new DiscoverRequest(
@@ -370,9 +370,9 @@ namespace Infragistics.Olap.Xmla
             soap_client.DiscoverCompleted += (sender, args) =>
             {
                 var fvw = args.UserState as IFilterViewModel;
-                // This reads e.Result without checking e.Error. Only member unique names are taken
+                // On error no rows are read. Only member unique names are taken
                 // from the rows.
-                var result =
+                var result = args.Error != null ? Enumerable.Empty<string>() :
                 args.Result.DiscoverResponse.@return.Elements(XName.Get(RowStringConstant, "urn:schemas-microsoft-com:xml-analysis:rowset")).
                                     Select(c => (string)c.Element(XName.Get(MemberUniqueNameStringConstant, "urn:schemas-microsoft-com:xml-analysis:rowset")));
                 // The chain starts at the requested member. Each returned row becomes the Parent
@@ -902,10 +902,11 @@ namespace Infragistics.Olap.Xmla
 
         void XmlaServiceDiscoverDimensionsCompleted(object sender, DiscoverCompletedEventArgs e)
         {
-            // On error or an unexpected user state this returns without raising any event. Only
-            // the levels step raises LoadDimensionsCompleted.
+            // On error the dimension load completes with e.Error set. An unexpected user state
+            // returns without raising any event.
             if (e.Error != null)
             {
+                OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
                 return;
             }
 
@@ -1026,9 +1027,10 @@ namespace Infragistics.Olap.Xmla
 
         void XmlaServiceDiscoverHierarchiesCompleted(object sender, DiscoverCompletedEventArgs e)
         {
-            // As with dimensions, an error ends the chain and no completion event is raised.
+            // As with dimensions, an error ends the chain and the dimension load completes with e.Error set.
             if (e.Error != null)
             {
+                OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
                 return;
             }
 
@@ -1117,7 +1119,7 @@ namespace Infragistics.Olap.Xmla
                 }
             }
 
-            // This is the single completion point of the dimension, hierarchy and level chain.
+            // This is the completion point of the dimension, hierarchy and level chain when no earlier step failed.
             OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
         }
 
