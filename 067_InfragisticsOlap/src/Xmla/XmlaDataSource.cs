@@ -270,6 +270,7 @@ namespace Infragistics.Olap.Xmla
 					// The flag is cleared before the async cancel so a late completion cannot be
 					// waited on; its result is discarded.
 					_buildDataWorking = false;
+					command.ExecuteCommandCompleted -= XmlaCommandExecuteCommandCompleted;
 					command.ExecuteCommandCancelAsync();
 					return;
 				}
@@ -305,6 +306,9 @@ namespace Infragistics.Olap.Xmla
 				Data.IQueryAxis rows = query.RowAxis;
 				Data.IQueryAxis columns = query.ColumnAxis;
 				Data.IQueryAxis filters = query.SlicerAxis;
+
+				RetainAxisState( rows );
+				RetainAxisState( columns );
 
 				// When a query already exists, a new Query object is made from the fresh axes and
 				// the current cube rather than reused.
@@ -697,6 +701,7 @@ namespace Infragistics.Olap.Xmla
 			{
 				if ( filterViewModel.FilterMembers != null )
 				{
+					preFilteredMembers.Add( rootMember );
 					DrillFilterMember( rootMember, filterViewModel, null );
 				}
 				else
