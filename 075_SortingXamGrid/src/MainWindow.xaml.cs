@@ -36,7 +36,7 @@ namespace SortingXamGrid
             //Step1: get file path
             string filePath = @"C:\Test.xls";
             //Step2: generate excel stream object
-            Stream fileStream = new FileStream(filePath, FileMode.Open);
+            Stream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             //Step3: create flatDataSource object
             FlatDataSource fd = CreateDataSource(fileStream);
             //Step4: assign flat data source object to Pivot grid
