@@ -103,15 +103,18 @@ namespace OpenXmlUtils
 			// Errors are checked against the Office 2010 schema.
 			var validator = new OpenXmlValidator(FileFormatVersions.Office2010);
 
-			var errors = validator.Validate(SpreadsheetDocument.Open(filePath, true));
-
 			StringBuilder stringBuilder = new StringBuilder();
 
-			foreach (var error in errors)
+			using (var document = SpreadsheetDocument.Open(filePath, false))
 			{
-				stringBuilder.AppendLine(error.Description);
-				stringBuilder.AppendLine(error.Path.XPath);
-				stringBuilder.AppendLine(error.Part.Uri.ToString());
+				var errors = validator.Validate(document);
+
+				foreach (var error in errors)
+				{
+					stringBuilder.AppendLine(error.Description);
+					stringBuilder.AppendLine(error.Path.XPath);
+					stringBuilder.AppendLine(error.Part.Uri.ToString());
+				}
 			}
 
 			// The report is written to the current working directory, and is empty when there are
