@@ -54,6 +54,27 @@ namespace Reports.Tests
 			return OpenServiceModel(sessionId, restore).GetService<IReportStorage, StorageTests>();
 		}
 
+		private sealed class DisposableService : IEngineService, IDisposable
+		{
+			public bool Disposed;
+			public void Dispose() { this.Disposed = true; }
+		}
+
+		[Fact]
+		public void DisposingTheServiceModelDisposesItsServices()
+		{
+			var service = new DisposableService();
+			var configuration = new ServiceModelConfiguration { EngineMode = EngineMode.ReportServer, SessionId = Guid.NewGuid().ToString() };
+			configuration.PreconfigureService<IMefCatalogs>(new ReadableTypesCatalogs(), false);
+			configuration.PreconfigureService(service, false);
+			var serviceModel = ServiceModelBuilder.Setup(configuration);
+			serviceModel.GetService<IReportStorage, StorageTests>().CleanupCurrentSession();
+
+			serviceModel.Dispose();
+
+			Assert.True(service.Disposed);
+		}
+
 		[Fact]
 		public void SessionIsRestoredByAnotherServiceModelUntilItIsCleanedUp()
 		{
