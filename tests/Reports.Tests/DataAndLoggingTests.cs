@@ -70,6 +70,32 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void SqlRowsKeepTheirFieldTypesOnTheSecondRun()
+		{
+			var file = System.IO.Path.GetTempFileName();
+			var connectionString = "Data Source=" + file;
+			using (var connection = System.Data.Common.DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
+			{
+				connection.ConnectionString = connectionString;
+				connection.Open();
+				var command = connection.CreateCommand();
+				command.CommandText = "CREATE TABLE People (First TEXT, Last TEXT); INSERT INTO People VALUES ('Ada', 'Lovelace');";
+				command.ExecuteNonQuery();
+			}
+			var source = new SqlDataSource { Name = "People", DataProvider = "Mono.Data.Sqlite", ConnectionString = connectionString, Query = new Query { CommandText = "SELECT First, Last FROM People" } };
+
+			for (int run = 0; run < 2; run++)
+			{
+				var provider = (SqlReportDataProvider)ReportDataProviderFactory.CreateReportDataProvider(source, new Dictionary<string, object>(), null);
+				var row = provider.Execute().Cast<object>().Single();
+
+				Assert.Equal("Lovelace", row.GetType().GetProperty("Last").GetValue(row));
+				Assert.Equal(typeof(string), provider.ItemInfo.GetFieldType("Last"));
+			}
+			System.IO.File.Delete(file);
+		}
+
+		[Fact]
 		public void LogLevelFiltersLessSevereEvents()
 		{
 			var saved = LogManager.LogLevel;
