@@ -96,6 +96,14 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void SqlServerSystemVariablesAreNotParameters()
+		{
+			var source = new SqlDataSource { DataProvider = "System.Data.SqlClient", Query = new Query { CommandText = "SELECT @@ROWCOUNT WHERE Id = @id" } };
+
+			Assert.Equal(new[] { "id" }, new SqlReportDataProvider(source, null).ParameterNamesInQuery);
+		}
+
+		[Fact]
 		public void LogLevelFiltersLessSevereEvents()
 		{
 			var saved = LogManager.LogLevel;
