@@ -70,6 +70,15 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void ParentItemOfTheOutermostDataIsNull()
+		{
+			var context = new RuntimeEvaluationContext(new NoServices());
+			context.OpenDataContext(new DataProcessingScheme(), new[] { new Line { Price = 2 } });
+
+			Assert.Null(context.ParentItem);
+		}
+
+		[Fact]
 		public void SyntaxErrorIsReported()
 		{
 			var parsed = new ExpressionParser(new RuntimeEvaluationContext(new NoServices())).ParseExpression("=1 +");
