@@ -78,6 +78,19 @@ namespace Reports.Tests
 			Assert.Null(context.ParentItem);
 		}
 
+		public class Greeter
+		{
+			public string Hello() { return "hello"; }
+			public string HELLO() { return "HELLO"; }
+		}
+
+		// Function calls look methods up by name, ignoring case.
+		[Fact]
+		public void MethodsWhoseNamesDifferOnlyByCaseAreBothFound()
+		{
+			Assert.Equal(2, new TypeMetadataManager(new NoServices()).GetInstanceMethods(typeof(Greeter), "hello").Length);
+		}
+
 		[Fact]
 		public void SyntaxErrorIsReported()
 		{
