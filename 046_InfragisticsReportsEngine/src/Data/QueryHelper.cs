@@ -31,7 +31,7 @@ namespace Infragistics.Reports.Engine.Data
         /// </summary>
         private const string SqlServerParameterRegExPattern = @"(?<Parameter>(?<!@)@\w+)";
         private const string OracleServerParameterRegExPattern = @"(?<Parameter>:\w*)";
-        private const string MySqlParameterRegExPattern = @"(?<Parameter>@\w*)";
+        private const string MySqlParameterRegExPattern = @"(?<Parameter>(?<!@)@\w+)";
         /// <summary>
         /// Matches single-quoted literals with '' as an escaped quote, so parameter-like text
         /// inside strings is not taken as a parameter.
