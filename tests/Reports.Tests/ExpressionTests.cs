@@ -41,6 +41,12 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void ApostropheMarksLiteralTextEvenWithQuotes()
+		{
+			Assert.Equal("say \"hi\" \\ bye", Evaluate("'say \"hi\" \\ bye").Value);
+		}
+
+		[Fact]
 		public void FunctionsReadParametersScope()
 		{
 			var context = new RuntimeEvaluationContext(new NoServices());
