@@ -28,6 +28,16 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void TableWithDataContextAndNoGroupsGetsOneIterator()
+		{
+			var doc = Migrate("<Report xmlns='urn:report' Version='1.5'><Report.Sections><Section><Table DataContext='Orders'><Table.RowsDefinition><DetailRow /></Table.RowsDefinition></Table></Section></Report.Sections></Report>");
+
+			var iterator = doc.Root.Descendants().Single(e => e.Name.LocalName == "TableIterator");
+			Assert.Equal("Orders", (string)iterator.Attribute("DataContext"));
+			Assert.Equal("TableRow", iterator.Elements().Single().Name.LocalName);
+		}
+
+		[Fact]
 		public void NewerReportIsRefused()
 		{
 			Assert.Throws<MigrationException>(() => Migrate("<Report xmlns='urn:report' Version='9.0' />"));
