@@ -38,6 +38,16 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void AggregateOverAnExpressionSourceKeepsItsFieldsUnwrapped()
+		{
+			var doc = Migrate("<Report xmlns='urn:report' Version='1.2' DataSourceName='Orders'><Report.Groups><Group Name='Detail' /></Report.Groups><Report.Sections>" +
+				"<PageHeaderSection><Label Text='=Sum(Fields.Price, Parameters.Source) + Fields.Qty' /></PageHeaderSection><DetailSection /></Report.Sections></Report>");
+
+			var text = (string)doc.Root.Descendants().Single(e => e.Name.LocalName == "Label").Attribute("Text");
+			Assert.Equal("=Sum(Fields.Price, Parameters.Source) + First(Fields.Qty, DataSources.Orders)", text);
+		}
+
+		[Fact]
 		public void NewerReportIsRefused()
 		{
 			Assert.Throws<MigrationException>(() => Migrate("<Report xmlns='urn:report' Version='9.0' />"));
