@@ -77,6 +77,18 @@ namespace Reports.Tests
 			Assert.Equal("Page 2 of 3", ((Label)section.Items.Single()).Text);
 		}
 
+		// The paginators put a section that reports IsHeader with the headers and one that reports IsFooter with the footers.
+		[Fact]
+		public void PageHeaderAndFooterSectionsAreToldApart()
+		{
+			var header = new Section(new PageHeaderSection());
+			var footer = new Section(new PageFooterSection());
+
+			Assert.True(header.IsHeader);
+			Assert.False(footer.IsHeader);
+			Assert.True(footer.IsFooter);
+		}
+
 		// FragmentsPaginator projects every section onto a page column through the document's clone.
 		[Fact]
 		public void ClonedSectionKeepsItsItemsAndDefinition()
