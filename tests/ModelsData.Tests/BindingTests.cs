@@ -97,6 +97,19 @@ namespace ModelsData.Tests
 			Assert.Equal(new object[] { "Ida", "Dee" }, target.ToArray());
 		}
 
+		[Fact]
+		public void FilteredSourceItemsKeepTheSourceOrder()
+		{
+			var source = SerializationTests.Sample();
+			source.Friends.Add(new Person { Name = "Eve" });
+			var target = new ArrayList();
+
+			new DataBindingContext(null).Bind(source, target, DataBindingDefinition.SourceItems<Person, ArrayList, Person>((s, e) => s.Friends, (t, e) => t,
+				(Func<Person, Person, int>)null, (p, e) => p.Name != "Cid", new NameConverter(), null));
+
+			Assert.Equal(new object[] { "Dee", "Eve" }, target.ToArray());
+		}
+
 		private class Button
 		{
 			public event EventHandler Clicked;
