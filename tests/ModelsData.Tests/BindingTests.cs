@@ -135,5 +135,20 @@ namespace ModelsData.Tests
 
 			Assert.Equal(1, source.Age);
 		}
+
+		[Fact]
+		public void UnsubscribingFromOneEventKeepsTheHandlerOnTheOther()
+		{
+			var person = new Person();
+			var otherEvent = DataEvent.Create<EventArgs>(Person.DataTypeInstance, "Moved");
+			Action<object, object> handler = (s, e) => { };
+			BirthdayEvent.Subscribe(person, handler);
+			otherEvent.Subscribe(person, handler);
+
+			BirthdayEvent.Unsubscribe(person, handler);
+
+			Assert.False(BirthdayEvent.HasHandler(person));
+			Assert.True(otherEvent.HasHandler(person));
+		}
 	}
 }
