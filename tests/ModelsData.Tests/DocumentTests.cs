@@ -22,6 +22,20 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void DocumentFindsObjectsByIdAfterItsLastListenerLeft()
+		{
+			var root = SerializationTests.Sample();
+			var friend = root.Friends[1];
+			var document = new DataDocument(root, true);
+			document.GetByUuid(DataId.GetUuid(friend));
+			EventHandler<DataObjectAttachedEventArgs> listener = (s, e) => { };
+			document.DataObjectAttached += listener;
+			document.DataObjectAttached -= listener;
+
+			Assert.Same(friend, document.GetByUuid(DataId.GetUuid(friend)));
+		}
+
+		[Fact]
 		public void DocumentFollowsAddedAndRemovedObjects()
 		{
 			var root = SerializationTests.Sample();
