@@ -68,6 +68,28 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void ResetExtensionValueDoesNotComeBack()
+		{
+			// Of five properties at least two share a home slot in the four-slot value table.
+			var properties = new DataProperty[5];
+			for (int i = 0; i < properties.Length; i++)
+				properties[i] = DataProperty.Create(Person.DataTypeInstance, "Extra" + i, typeof(int), 0, DataPropertyFlags.Extension);
+
+			foreach (var first in properties)
+				foreach (var second in properties.Where(p => p != first))
+				{
+					var person = new Person();
+					first.SetValue(person, 1);
+					second.SetValue(person, 1);
+					first.Reset(person);
+					second.SetValue(person, 2);
+					second.Reset(person);
+
+					Assert.Equal(0, second.GetValue(person));
+				}
+		}
+
+		[Fact]
 		public void CloneIsDeepAndEqual()
 		{
 			var root = SerializationTests.Sample();
