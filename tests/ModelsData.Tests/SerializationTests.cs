@@ -87,6 +87,19 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void OldModelIsMigratedThroughEveryStep()
+		{
+			var manager = new DataMigrationManager();
+			manager.Register("People", "1", "2", (doc, services) => doc.Root.Name = services.DefaultNamespace + "Person");
+			manager.Register("People", "2", "3", (doc, services) => doc.Root.SetAttributeValue("Name", "Eve"));
+			const string oldXml = "<?Infragistics.Models version=\"1\" name=\"People\"?><OldPerson xmlns='urn:tests:models' />";
+
+			var read = DataXmlReader.LoadFromString<Person>(oldXml, new DataXmlReaderSettings { MigrationManager = manager });
+
+			Assert.Equal("Eve", read.Name);
+		}
+
+		[Fact]
 		public void MigrationWithoutPathFails()
 		{
 			var manager = new DataMigrationManager();
