@@ -30,7 +30,7 @@ namespace Infragistics.Models.Data
 
 			IDataProxy valueProxy = DataProxyMapper.GetProxy(value, Type as DataProxyType);
 			// Links the child to this owner so a child modification marks the owner. The reverse
-			// link is recorded only on the child's first registration.
+			// link is recorded whenever this owner is a new parent of the child.
 			if (valueProxy.RegisterParentProxy(proxy, this))
 			{
 				proxy.RegisterGetProxyFromProperty(valueProxy, this);
