@@ -310,6 +310,7 @@ namespace Infragistics.Olap.Adomd
             // The connection's current database is the only catalog added. Its name is used for
             // every name and caption field.
             XmlaDataProvider.AddDatabase(returnSchema, new Database(dbName, dbName, dbName, dbName));
+            conn.Close();
 
             e.Result = returnSchema;
         }
@@ -335,6 +336,7 @@ namespace Infragistics.Olap.Adomd
                     DataProviderBase.AddCube(returnSchema, new Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Cube(cubeDef.Name, cubeDef.Caption, cubeDef.Description, Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.CubeType.Cube, conn.Database, cubeDef.LastProcessed, cubeDef.LastUpdated));
                 }
             }
+            conn.Close();
 
             e.Result = returnSchema;
         }
