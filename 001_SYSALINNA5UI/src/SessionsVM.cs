@@ -231,7 +231,12 @@ namespace SYSALIN.NA5.UI
                     _selectedScanNode = value;
                     this.OnPropetyChanged("SelectedScanNode");
                     if (_selectedScanNode == null)
+                    {
+                        this.StopScanCommand.OnCanExecuteChanged();
+                        this.DeleteScanCommand.OnCanExecuteChanged();
+                        this.RetryScanCommand.OnCanExecuteChanged();
                         return;
+                    }
 
                     // A scan summary has no hosts. The full scan is fetched once and replaces the
                     // summary in place.
