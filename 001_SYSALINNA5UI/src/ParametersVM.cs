@@ -29,7 +29,7 @@ namespace SYSALIN.NA5.UI
             ParametersNode = XmlNodeHelper.AddChildNode(parentNode, "parameters");
             // Each array item is renamed to parameter, because every lookup and command here
             // selects "parameter" children.
-            ParametersNode.InnerXml = Post("db/parameter_subtracts").Replace(XML_WRAPPER_FOR_ARRAY, "parameter");
+            ParametersNode.InnerXml = Post("db/parameter_subtracts")?.Replace(XML_WRAPPER_FOR_ARRAY, "parameter");
         }
 
         public VMCommand DeleteParameterCommand
