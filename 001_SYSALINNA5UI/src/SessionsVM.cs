@@ -187,7 +187,7 @@ namespace SYSALIN.NA5.UI
                         scansNode = _selectedSessionNode.AddChildNode("scans");
                         // The server's array wrapper elements are renamed to "scan" so they become
                         // scan children.
-                        var scanBasicArray = this.Post("db/scan_subtracts_of_session", basicNode.GetText("_id")).Replace(XML_WRAPPER_FOR_ARRAY, "scan");
+                        var scanBasicArray = this.Post("db/scan_subtracts_of_session", basicNode.GetText("_id"))?.Replace(XML_WRAPPER_FOR_ARRAY, "scan");
                         scansNode.InnerXml = scanBasicArray;
                     }
 
