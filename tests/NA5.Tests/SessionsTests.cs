@@ -113,5 +113,16 @@ namespace NA5.Tests
             Assert.Equal("21600", sent.GetText("allow_time"));
             Assert.Equal("1", sent.GetText("week_days/week_day"));
         }
+
+        [Fact]
+        public void AnEndWithMillisecondsStoresWholeSecondsSoItCanBeCleared()
+        {
+            var schedule = new ScheduleVM();
+            schedule.Start = new System.DateTime(2016, 6, 1, 22, 0, 0);
+            schedule.End = new System.DateTime(2016, 6, 2, 4, 0, 0).AddMilliseconds(500);
+
+            schedule.End = null;
+            Assert.Equal(new System.DateTime(2016, 6, 2, 4, 0, 0), schedule.End);
+        }
     }
 }
