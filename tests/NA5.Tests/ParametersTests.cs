@@ -57,5 +57,21 @@ namespace NA5.Tests
             Assert.Equal("10", target.SelectSingleNode("//ServerPreferences/preference/value").InnerText);
             Assert.Equal("Renamed", target.SelectSingleNode("parameter/name").InnerText);
         }
+
+        [Fact]
+        public void EditsOfPluginPreferencesMapBackById()
+        {
+            const string parameter = "<parameter><policy><data><NessusClientData_v2><Policy><Preferences><ServerPreferences/>"
+                + "<PluginsPreferences><item><pluginName>Ping</pluginName><preferenceName>TCP ping</preferenceName><preferenceType>radio</preferenceType>"
+                + "<preferenceValues>yes;no</preferenceValues></item></PluginsPreferences></Preferences></Policy></NessusClientData_v2></data></policy></parameter>";
+            var original = new XmlDocument();
+            original.LoadXml(parameter);
+            var source = NessusPolicyTransformer.Transform((XmlDocument)original.Clone());
+            source.SelectSingleNode("//PluginsPreferences/group/item/value").InnerText = "no";
+            var target = NessusPolicyTransformer.Transform((XmlDocument)original.Clone());
+
+            NessusPolicyTransformer.ReflectChanges(source, target);
+            Assert.Equal("no", target.SelectSingleNode("//PluginsPreferences/group/item/value").InnerText);
+        }
     }
 }
