@@ -29,6 +29,17 @@ namespace NA5.Tests
             Assert.False(target.Edited.CanInclude);
         }
 
+        [Fact]
+        public void AnExcludeInsideAnIncludeMayBeChanged()
+        {
+            var ranges = new XmlDocument().AddChildNode("ip_ranges");
+            ranges.InnerXml = "<ip_range><value>10.0.0.0/24</value><use>include</use></ip_range><ip_range><value>10.0.0.7</value><use>exclude</use></ip_range>";
+            var target = new TargetVM(ranges, true);
+            target.ExcludeSelected = target.Excludes[0];
+            target.Edited.Data = "10.0.0.8";
+            Assert.True(target.ChangeCommand.CanExecute(null));
+        }
+
         [Theory]
         [InlineData("192.168.1.10", "192.168.1.10", "192.168.1.10", 1)]
         [InlineData("192.168.1.10-192.168.1.20", "192.168.1.10", "192.168.1.20", 11)]
