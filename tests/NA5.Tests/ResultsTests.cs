@@ -105,5 +105,26 @@ namespace NA5.Tests
             Assert.Equal(5, items.Count);
             Assert.All(items, p => Assert.Equal("yes", p.GetText("@same")));
         }
+
+        [Fact]
+        public void ComparingAgainWithANewRightReportStartsFromTheLeftReport()
+        {
+            XmlNode session;
+            var pick = new PickScanVM();
+            pick.SelectedScan = SelectSampleScan(out session);
+            var compare = new ResultCompareVM();
+            FieldInfo right = typeof(ResultCompareVM).GetField("_rightNode", BindingFlags.NonPublic | BindingFlags.Instance);
+            typeof(ResultCompareVM).GetField("_leftNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(compare, pick.Report[0].CloneNode(true));
+            right.SetValue(compare, pick.Report[0].CloneNode(true));
+            compare.Init();
+            XmlNode first = compare.ComparingResultsNode;
+
+            right.SetValue(compare, pick.Report[0].CloneNode(true));
+            compare.Init();
+            Assert.NotSame(first, compare.ComparingResultsNode);
+            var items = compare.ComparingResultsNode.SelectNodes("Report/ReportHost/ReportItem").Cast<XmlNode>().ToList();
+            Assert.Equal(5, items.Count);
+            Assert.All(items, p => Assert.Equal("yes", p.GetText("@same")));
+        }
     }
 }
