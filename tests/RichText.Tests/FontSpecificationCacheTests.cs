@@ -33,8 +33,8 @@ namespace RichText.Tests
             Assert.Equal(8.8, font.Baseline.LogicalPixels, 6);
             Assert.Equal(13.75, font.Height.LogicalPixels, 6);
             Assert.Equal(5.5, font.WidthOfSpace.LogicalPixels, 6);
-            // 51 characters of 5.5px, less 13 spaces, over 26 letters.
-            Assert.Equal((51 * 5.5 - 13 * 5.5) / 26, font.WidthOfAverageCharacter.LogicalPixels, 6);
+            // 51 characters of 5.5px, less 25 spaces, over 26 letters.
+            Assert.Equal((51 * 5.5 - 25 * 5.5) / 26, font.WidthOfAverageCharacter.LogicalPixels, 6);
             Assert.Equal(8.8 * 0.8, font.DropCapHeight.LogicalPixels, 6);
             Assert.Null(font.BasedOnFont);
 
