@@ -1599,7 +1599,7 @@ namespace Infragistics.Windows.DataPresenter
 			// If we were ever a tree field, we need to make sure 
 			// that we've reset the editor properties that
 			// we may have set on our field editors
-			if ( this._wasEverTreeField && ( this._editorPropsSetBits & 22L ) == 0 )
+			if ( this._wasEverTreeField && ( this._editorPropsSetBits & ( 1L << 22 ) ) == 0 )
 				this.ClearEditorProperty( editor, 22 );
 
 			// don't check this at the beginning if _wasEverTreeField is true because the 
