@@ -1055,12 +1055,12 @@ namespace Infragistics.Windows.DataPresenter
 			while ( bitsLeft != 0 )
 			{
 				// The bit is recomputed from index each pass, and a bit leaves bitsLeft only when
-				// GetIsEditorPropSet reports it set. The loop therefore ends only once every bit
+				// bitsLeft holds it. The loop therefore ends only once every bit
 				// still in bitsLeft has been matched at its index.
 				const long One = 1;
 				long bit = One << index;
 
-				if ( this.GetIsEditorPropSet( bit ) )
+				if ( ( bitsLeft & bit ) != 0 )
 				{
 					bitsLeft &= ~bit;
 					this.ClearEditorProperty( editor, index );
@@ -1633,7 +1633,7 @@ namespace Infragistics.Windows.DataPresenter
 				const long One = 1;
 				long bit = One << index;
 
-				if ( this.GetIsEditorPropSet( bit ) )
+				if ( ( bitsLeft & bit ) != 0 )
 				{
 					bitsLeft &= ~bit;
 					this.SetEditorProperty(editor, index);
