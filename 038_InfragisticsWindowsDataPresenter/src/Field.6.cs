@@ -1247,7 +1247,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				long bitToCheckOff = 1L << cntr;
 
-				if ( this.GetIsEditorPropChanged( bitToCheckOff ) )
+				if ( ( remainingChangedBits & bitToCheckOff ) != 0L )
 				{
 					remainingChangedBits &= ~bitToCheckOff;
 
