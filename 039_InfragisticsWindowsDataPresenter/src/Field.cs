@@ -699,7 +699,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				long bit = 1L << index;
 
-				if (this.GetIsEditorPropSet(bit))
+				if ((remainingBits & bit) != 0L)
 				{
 					remainingBits &= ~bit;
 					this.ClearEditorProperty(editor, index);
