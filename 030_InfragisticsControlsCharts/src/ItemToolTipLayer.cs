@@ -459,15 +459,16 @@ namespace Infragistics.Controls.Charts
             var vr = this.View.Viewport;
 
             for (int i = 0; i < items.Count - 1; i++)
+            for (int j = i + 1; j < items.Count; j++)
             {
                 var t1 = items[i];
-                var t2 = items[i + 1];
+                var t2 = items[j];
 
                 var tr1 = new Rect(t1.Position.X, t1.Position.Y, t1.Width, t1.Height);
                 var tr2 = new Rect(t2.Position.X, t2.Position.Y, t2.Width, t2.Height);
 
-                // Only sorted neighbours are compared, so an overlap between tooltips that are not
-                // adjacent in sort order is not detected here.
+                // Every pair is compared, so an overlap between tooltips that are not adjacent in
+                // sort order is detected too.
                 if (tr1.IntersectsWith(tr2))
                     return true;
 
