@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Threading;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
@@ -113,6 +114,15 @@ namespace Olap.Tests
 
             IResult distinct = Run(dataSource, () => { dataSource.SetMeasureAggregator(amount, MeasureAggregator.DistinctCount); dataSource.RefreshGrid(); });
             Assert.Equal(new object[] { 2, 2 }, new[] { distinct.Cells[0, 0].Value, distinct.Cells[1, 0].Value });
+        }
+
+        [Fact]
+        public void LevelExpressionReadsCapturedLocalsAndStaticMembers()
+        {
+            string suffix = "-BG";
+            var level = new HierarchyLevelDescriptor { LevelExpression = (Expression<Func<Sale, string>>)(s => string.Concat(s.City, suffix, string.Empty)) };
+
+            Assert.Equal("Sofia-BG", level.GetDataFromInstance(new Sale { City = "Sofia" }));
         }
 
         public class Ride
