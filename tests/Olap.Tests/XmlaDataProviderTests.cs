@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using Infragistics.Olap;
@@ -78,6 +79,23 @@ namespace Olap.Tests
                 Assert.Equal(new[] { "[City].[City].[(All)]", "[City].[City].[City]" }, hierarchy.Levels.Select(l => l.UniqueName));
                 Assert.Equal(1, hierarchy.Levels[1].Depth);
             }
+        }
+
+        [Fact]
+        public void ADimensionsRequestThatFailsCompletesTheLoadWithItsError()
+        {
+            var server = new LoopbackXmla(string.Empty);
+            server.Dispose();
+            var provider = new XmlaDataProvider(new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri }));
+            var cube = new Ssas.Cube("Sales", "Sales", string.Empty, Ssas.CubeType.Cube, "Shop", DateTime.Now, DateTime.Now);
+            AsyncCompletedEventArgs completed = null;
+            var done = new ManualResetEventSlim();
+            provider.LoadDimensionsCompleted += (s, e) => { completed = e; done.Set(); };
+
+            provider.LoadDimensionsAsync(cube);
+
+            Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            Assert.NotNull(completed.Error);
         }
     }
 }
