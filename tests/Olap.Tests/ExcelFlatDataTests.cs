@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
@@ -62,6 +63,36 @@ namespace Olap.Tests
 
             Assert.Equal("12", FlatDataPivotTests.Cell(result, "Varna", "A"));
             Assert.Equal("2", FlatDataPivotTests.Cell(result, "Sofia", "B"));
+        }
+
+        [Fact]
+        public void AnEmptyCellInADateColumnDoesNotStopTheLoad()
+        {
+            var workbook = new XSSFWorkbook();
+            var sheet = workbook.CreateSheet("Sheet1");
+            var date = workbook.CreateCellStyle();
+            date.DataFormat = workbook.CreateDataFormat().GetFormat("m/d/yy");
+            var header = sheet.CreateRow(0);
+            header.CreateCell(0).SetCellValue("When");
+            header.CreateCell(1).SetCellValue("Amount");
+            var first = sheet.CreateRow(1);
+            first.CreateCell(0).SetCellValue(45000.0);
+            first.GetCell(0).CellStyle = date;
+            first.CreateCell(1).SetCellValue(1.0);
+            sheet.CreateRow(2).CreateCell(1).SetCellValue(2.0);
+            var buffer = new MemoryStream();
+            workbook.Write(buffer, true);
+            buffer.Position = 0;
+
+            var loaded = new ManualResetEventSlim();
+            var settings = new ExcelDataConnectionSettings();
+            settings.ItemsSourceChanged += (s, e) => loaded.Set();
+            settings.WorksheetName = "Sheet1";
+            settings.GeneratedTypeName = "ExcelDates";
+            settings.FileStream = buffer;
+
+            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
         }
     }
 }
