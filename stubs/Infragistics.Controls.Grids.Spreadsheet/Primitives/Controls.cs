@@ -196,13 +196,6 @@ namespace Infragistics.Controls.Grids.Primitives
 
 		public string Message { get; set; }
 	}
-
-	/// <summary>
-	/// A command source whose command targets the spreadsheet.
-	/// </summary>
-	public class SpreadsheetCommandSource
-	{
-	}
 }
 
 namespace Infragistics.Controls.Grids
