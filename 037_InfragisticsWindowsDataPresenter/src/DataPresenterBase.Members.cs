@@ -469,7 +469,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal bool? _cachedAutoFit;
 		public static readonly System.Windows.DependencyProperty AutoFitProperty = System.Windows.DependencyProperty.Register("AutoFit", typeof(bool?), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));
 		internal bool _cachedIsNestedDataDisplayEnabled;
-		public static readonly System.Windows.DependencyProperty IsNestedDataDisplayEnabledProperty = System.Windows.DependencyProperty.Register("IsNestedDataDisplayEnabled", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata((object)true));
+		public static readonly System.Windows.DependencyProperty IsNestedDataDisplayEnabledProperty = System.Windows.DependencyProperty.Register("IsNestedDataDisplayEnabled", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(true));
 		internal Infragistics.Windows.DataPresenter.CellContainerGenerationMode _cachedCellContainerGenerationMode;
 		public static readonly System.Windows.DependencyProperty CellContainerGenerationModeProperty = System.Windows.DependencyProperty.Register("CellContainerGenerationMode", typeof(Infragistics.Windows.DataPresenter.CellContainerGenerationMode), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(Infragistics.Windows.DataPresenter.CellContainerGenerationMode)));
 		internal bool _cachedIsUndoEnabled;
@@ -492,8 +492,8 @@ namespace Infragistics.Windows.DataPresenter
 		internal Infragistics.Windows.DataPresenter.DataPresenterBase _fieldDragManager;
 		internal System.Windows.Input.MouseButtonEventArgs _previewMouseDownArgs;
 		internal int _renderVersion;
-		internal static readonly System.Windows.DependencyPropertyKey RenderVersionPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("RenderVersion", typeof(int), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata((object)0));
-		public static readonly System.Windows.DependencyProperty SortRecordsByDataTypeProperty = System.Windows.DependencyProperty.Register("SortRecordsByDataType", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata((object)false));
+		internal static readonly System.Windows.DependencyPropertyKey RenderVersionPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("RenderVersion", typeof(int), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(0));
+		public static readonly System.Windows.DependencyProperty SortRecordsByDataTypeProperty = System.Windows.DependencyProperty.Register("SortRecordsByDataType", typeof(bool), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(false));
 		public void BumpSortVersion() { }
 		public static readonly System.Windows.DependencyProperty DataSourceProperty = System.Windows.DependencyProperty.Register("DataSource", typeof(System.Collections.IEnumerable), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(default(object)));
 		internal static readonly System.Windows.DependencyPropertyKey DataSourceInternalPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("DataSourceInternal", typeof(System.Collections.IEnumerable), typeof(DataPresenterBase), new System.Windows.FrameworkPropertyMetadata(null));

@@ -65,7 +65,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal int _totalColumnsGenerated;
 		internal int _totalRowsGenerated;
 		internal bool _cachedHasSeparateHeader;
-		internal static readonly System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("HasSeparateHeader", typeof(bool), typeof(FieldLayout), new System.Windows.FrameworkPropertyMetadata((object)false));
+		internal static readonly System.Windows.DependencyPropertyKey HasSeparateHeaderPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("HasSeparateHeader", typeof(bool), typeof(FieldLayout), new System.Windows.FrameworkPropertyMetadata(false));
 		public bool ShouldSerializeSettings() { return default; }
 		public bool ShouldSerializeDescription() { return default; }
 		public bool ShouldSerializeFields() { return default; }
@@ -83,7 +83,7 @@ namespace Infragistics.Windows.DataPresenter
 		public int GroupByVersion { get; set; }
 		public bool HasFieldSettings { get; set; }
 		public FieldSettings FieldSettings { get; set; }
-		public static readonly System.Windows.DependencyProperty GridColumnWidthVersionProperty = System.Windows.DependencyProperty.Register("GridColumnWidthVersion", typeof(int), typeof(FieldLayout), new System.Windows.FrameworkPropertyMetadata((object)0));
+		public static readonly System.Windows.DependencyProperty GridColumnWidthVersionProperty = System.Windows.DependencyProperty.Register("GridColumnWidthVersion", typeof(int), typeof(FieldLayout), new System.Windows.FrameworkPropertyMetadata(0));
 		public Infragistics.Windows.DataPresenter.ChildRecordsDisplayOrder ChildRecordsDisplayOrderResolved { get; set; }
 		internal Infragistics.Windows.DataPresenter.PlaceholderField[] _placeholderFields;
 		internal int _placeholderFieldsVersion;
