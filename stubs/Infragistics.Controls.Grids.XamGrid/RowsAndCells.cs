@@ -304,7 +304,7 @@ namespace Infragistics.Controls.Grids
 			else
 			{
 				bool hadFocus = this.IsKeyboardFocusWithin;
-				this.Content = this.ContentProvider.ResolveDisplayElement((Cell)cell);
+				this.Content = this.ContentProvider.ResolveDisplayElement(cell);
 
 				// The grid takes back the focus of a closed editor, so its keys keep working.
 				if (hadFocus)

@@ -1310,7 +1310,7 @@ namespace Infragistics.Windows.DataPresenter
 		public object Binding { get; set; }
 		public object BindingMode
 		{
-			get { return (object)this.GetValue(BindingModeProperty); }
+			get { return this.GetValue(BindingModeProperty); }
 			set { this.SetValue(BindingModeProperty, value); }
 		}
 	}
