@@ -30,30 +30,6 @@ namespace NA5.Tests
                     // Opening the report in a viewer needs a desktop; the report is written first.
                 }
                 Assert.Equal("", File.ReadAllText("error.txt"));
-            }
-            finally
-            {
-                Environment.CurrentDirectory = previous;
-            }
-        }
-
-        [Fact]
-        public void TheCheckReleasesTheWorkbook()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string previous = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = folder;
-            try
-            {
-                HaveATry.Save("try.xlsx");
-                try
-                {
-                    HaveATry.VerifyXLSXFile("try.xlsx");
-                }
-                catch (Win32Exception)
-                {
-                }
                 // Nothing holds the workbook open any more, so it opens unshared.
                 File.Open("try.xlsx", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             }
