@@ -334,9 +334,7 @@ namespace SYSALIN.NA5.UI
                 table.AddCell(createCell("Family", true, 1, null));
                 table.AddCell(createCell(ResultTreeItemVM.GetValueByName("pluginFamily", sameIDItem), false, 5, null));
                 table.AddCell(createCell("Risk", true, 1, null));
-                table.AddCell(createCell(ResultTreeItemVM.GetValueByName("risk_factor", sameIDItem), false, 1, null));
-                table.AddCell(createCell("Solution", true, 1, null));
-                table.AddCell(createCell(ResultTreeItemVM.GetValueByName("solution", sameIDItem), false, 1, null));
+                table.AddCell(createCell(ResultTreeItemVM.GetValueByName("risk_factor", sameIDItem), false, 5, null));
                 table.AddCell(createCell("Version", true, 1, null));
                 table.AddCell(createCell(ResultTreeItemVM.GetValueByName("plugin_version", sameIDItem), false, 5, null));
 
