@@ -336,9 +336,9 @@ namespace Infragistics.Models.Data {
                     return value.ToString("d", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else {
-                    // The invariant "G" pattern has no fraction of a second, so a round trip keeps
-                    // whole seconds only. DateTimeKind is not written either.
-                    return value.ToString("G", System.Globalization.CultureInfo.InvariantCulture);
+                    // The invariant "G" pattern with the fraction of a second added when it is not
+                    // zero. Parse reads both forms. DateTimeKind is not written.
+                    return value.ToString("MM/dd/yyyy HH:mm:ss.FFFFFFF", System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }

@@ -46,6 +46,18 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void DateTimeKeepsMillisecondsAndReadsTheOldForm()
+		{
+			var stamp = new DateTime(2020, 3, 4, 5, 6, 7, 89);
+
+			string text = DataBuiltInTypes.DateTime.ConvertObjectToString(stamp);
+
+			Assert.Equal(stamp, DataBuiltInTypes.DateTime.ConvertObjectFromString(text));
+			Assert.Equal("03/04/2020 05:06:07", DataBuiltInTypes.DateTime.ConvertObjectToString(new DateTime(2020, 3, 4, 5, 6, 7)));
+			Assert.Equal(new DateTime(2020, 3, 4, 5, 6, 7), DataBuiltInTypes.DateTime.ConvertObjectFromString("03/04/2020 05:06:07"));
+		}
+
+		[Fact]
 		public void UuidsAreWrittenAndReadBack()
 		{
 			var root = Sample();
