@@ -70,6 +70,17 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void ContextGivesThePrefixOfANamespaceDeclaredOnTheRoot()
+		{
+			var readerType = typeof(DataXmlReader).GetNestedType("Reader", System.Reflection.BindingFlags.NonPublic);
+			var input = new System.IO.StringReader("<m:Person xmlns:m='urn:tests:models' Name='Ann' />");
+
+			var context = (IDataSerializationContext)Activator.CreateInstance(readerType, input, new DataXmlReaderSettings(), false);
+
+			Assert.Equal("m", context.GetPrefix(Person.DataTypeInstance));
+		}
+
+		[Fact]
 		public void UpdateResetsPropertiesMissingFromTheXml()
 		{
 			var person = new Person { Name = "Old", Age = 5 };

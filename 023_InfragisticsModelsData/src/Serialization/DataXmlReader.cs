@@ -1889,22 +1889,22 @@ namespace Infragistics.Models.Data.Serialization
 
 			private void ReadPrefixByNamespaceTable()
 			{
-				if (_reader.MoveToElement())
+				if (_reader.MoveToContent() == XmlNodeType.Element)
 				{
 					while (_reader.MoveToNextAttribute())
 					{
 						// a prefix with xmlns is detected like xmlns:myPrefix="myNamespace"
 						if (_reader.Prefix == "xmlns")
 						{
-							// Keys are prefixes and values are namespace URIs, yet GetPrefix looks
-							// up by namespace. A duplicate prefix on the root makes Add throw.
-							_prefixByNamespace.Add(_reader.LocalName, _reader.Value);
+							// Keys are namespace URIs and values are prefixes, as GetPrefix looks
+							// up by namespace. A URI declared twice keeps the last prefix.
+							_prefixByNamespace[_reader.Value] = _reader.LocalName;
 						}
 						else
 						{
 							// The default namespace is detected like xmlns="myNamespace"
 							if (string.IsNullOrEmpty(_reader.Prefix) && _reader.LocalName == "xmlns")
-								_prefixByNamespace.Add(string.Empty, _reader.Value);
+								_prefixByNamespace[_reader.Value] = string.Empty;
 						}
 					}
 
