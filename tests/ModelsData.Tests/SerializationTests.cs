@@ -58,6 +58,14 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void SeveralObjectsAreReadFromOneString()
+		{
+			var read = DataXmlReader.LoadObjectsFromString<Person>("<Person xmlns='urn:tests:models' Name='Ann' /><Person xmlns='urn:tests:models' Name='Bob' />");
+
+			Assert.Equal(new[] { "Ann", "Bob" }, read.Select(p => p.Name));
+		}
+
+		[Fact]
 		public void UuidsAreWrittenAndReadBack()
 		{
 			var root = Sample();

@@ -428,7 +428,7 @@ namespace Infragistics.Models.Data.Serialization
 				TextReader input,
 				DataXmlReaderSettings settings,
 				bool updateObject)
-			: this(XmlReader.Create(input, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Document }), settings, updateObject)
+			: this(XmlReader.Create(input, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }), settings, updateObject)
 			{
 			}
 
