@@ -103,6 +103,19 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void BreadthFirstVisitReachesEachObjectOnceAfterEntriesAreReused()
+		{
+			var root = new Person { Name = "A", Partner = new Person { Name = "B", Partner = new Person { Name = "C", Partner = new Person { Name = "D" } } } };
+			Assert.Empty(root.Friends);
+			var visited = new System.Collections.Generic.List<DataObject>();
+
+			DataVisitor.BreadthFirstVisit(root, o => { visited.Add(o); return VisitorAction.Continue; });
+
+			Assert.Equal(new[] { "A", "B", "C", "D" }, visited.OfType<Person>().Select(p => p.Name));
+			Assert.Equal(5, visited.Count);
+		}
+
+		[Fact]
 		public void CloneKeepsUuidOnlyWhenAsked()
 		{
 			var root = SerializationTests.Sample();

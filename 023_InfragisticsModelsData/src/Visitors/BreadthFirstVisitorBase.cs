@@ -185,6 +185,7 @@ namespace Infragistics.Models.Data.Visitors
                 {
                     result = _entryPool;
                     _entryPool = _entryPool.Next;
+                    result.Next = null;
                 }
 
                 result.Object = item;
