@@ -116,6 +116,17 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void BreadthFirstVisitSkipsTheItemsOfASkippedCollection()
+		{
+			var root = SerializationTests.Sample();
+			var visited = new System.Collections.Generic.List<DataObject>();
+
+			DataVisitor.BreadthFirstVisit(root, o => { visited.Add(o); return o is IDataCollection ? VisitorAction.Skip : VisitorAction.Continue; });
+
+			Assert.Equal(new[] { "Ann", "Bob" }, visited.OfType<Person>().Select(p => p.Name));
+		}
+
+		[Fact]
 		public void CloneKeepsUuidOnlyWhenAsked()
 		{
 			var root = SerializationTests.Sample();

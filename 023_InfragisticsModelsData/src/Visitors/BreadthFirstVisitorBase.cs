@@ -52,7 +52,10 @@ namespace Infragistics.Models.Data.Visitors
                 // Skip and Continue carry the same NoResult, so they can only be told apart by
                 // reference.
                 if (ReferenceEquals(action, VisitorAction.Skip))
+                {
+                    queue.SkipItemsOf(obj);
                     continue;
+                }
 
                 if (!ReferenceEquals(action, VisitorAction.Continue))
                     return action.Result;
@@ -153,6 +156,19 @@ namespace Infragistics.Models.Data.Visitors
                 }
 
                 return (DataObject)item;
+            }
+
+            /// <summary>
+            /// Drops the unread items of the collection when it is the current one, so the items of
+            /// a skipped collection are not handed out.
+            /// </summary>
+            public void SkipItemsOf(DataObject obj)
+            {
+                if (ReferenceEquals(_currentCollection, obj))
+                {
+                    _currentCollection = null;
+                    _currentIndex = 0;
+                }
             }
 
             /// <summary>
