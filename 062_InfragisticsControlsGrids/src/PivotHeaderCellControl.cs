@@ -77,11 +77,9 @@ namespace Infragistics.Controls.Grids
         protected internal override void EnsureContent()
         {
             base.EnsureContent();
-            // Cell is read here before the null check below, so a control with no cell throws at
-            // this line.
-            this.Content = this.Cell.ResolveData();
             if (Cell != null)
             {
+                this.Content = this.Cell.ResolveData();
                 System.Windows.Data.Binding binding = new System.Windows.Data.Binding("IsExpanded");
                 // The two-way binding lets a toggle in the template expand or collapse the cell,
                 // and lets a cancelled expansion push the old value back to the control.
