@@ -224,12 +224,13 @@ namespace Infragistics.Controls.Grids
             {
                 Style style = ResolveStyle;
 
-                // The visual state is refreshed before the new style is assigned, and both are
-                // skipped when the style is unchanged.
+                // The visual state is refreshed after the new style and its template are applied,
+                // and both are skipped when the style is unchanged.
                 if (Control.Style != style)
                 {
-                    EnsureCurrentState();
                     Control.Style = style;
+                    Control.ApplyTemplate();
+                    EnsureCurrentState();
                 }
             }
         }
