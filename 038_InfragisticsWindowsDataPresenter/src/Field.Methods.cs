@@ -115,6 +115,7 @@ namespace Infragistics.Windows.DataPresenter
 				this.CellBindings.InitializeFrom( source.CellBindings );
                         
 			this.CellValuePresenterStyle = source.CellValuePresenterStyle;
+			this.Column = source.Column;
 			this.ColumnSpan = source.ColumnSpan;
 			this.Converter = source.Converter;
 			this.ConverterCulture = source.ConverterCulture;
