@@ -59,6 +59,19 @@ namespace DataGridSamples.Tests
             Assert.All(vm.ConvDocs, g => Assert.Equal(3, g.Docs.Count));
             Assert.All(vm.ConvDocs.SelectMany(g => g.Docs), d => Assert.Equal("", d.Type));
         }
+
+        // 080: picking a type sets it on each document, and the document reports the change so its row shows it.
+        [Fact]
+        public void SettingDocumentTypeReportsTheChange()
+        {
+            ConvDoc doc = new TestVM().ConvDocs[0].Docs[0];
+            var changed = new System.Collections.Generic.List<string>();
+            ((System.ComponentModel.INotifyPropertyChanged)doc).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            doc.Type = "B";
+
+            Assert.Equal(new[] { "Type" }, changed);
+        }
     }
 
     public class LocalizationDemoTests

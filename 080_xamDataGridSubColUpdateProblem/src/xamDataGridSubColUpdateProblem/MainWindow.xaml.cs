@@ -36,8 +36,8 @@ namespace xamDataGridSubColUpdateProblem
                 doc.Type = (sender as XamComboEditor).Text;
             }
 
-            // ConvDoc raises no change events of its own, so the view is told through the view
-            // model's ConvDocs name instead.
+            // Each ConvDoc reports its own Type change to its row; the view model's ConvDocs name
+            // is notified as well.
             VM.NotifyPropertyChanged("ConvDocs");
 
             #region Check the value stored in the source
