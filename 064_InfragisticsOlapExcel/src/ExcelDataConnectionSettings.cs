@@ -343,9 +343,8 @@ namespace Infragistics.Olap.Excel
 
                     string valueFormatString = GetValueFormat(cell.CellFormat.FormatString);
 
-                    // A null cell in the first data row throws here, so every header column needs
-                    // a value directly beneath it.
-                    Type columnType = cell.Value.GetType();
+                    // A blank cell in the first data row makes the column an object column.
+                    Type columnType = cell.Value == null ? typeof(object) : cell.Value.GetType();
 
                     // Dates are stored as numbers in the sheet, so a double column becomes
                     // DateTime only when its cell format is listed in one of the date mapping

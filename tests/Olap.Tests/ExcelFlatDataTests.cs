@@ -94,5 +94,32 @@ namespace Olap.Tests
             Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
             Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
         }
+
+        [Fact]
+        public void ABlankCellInTheFirstDataRowDoesNotStopTheLoad()
+        {
+            var workbook = new XSSFWorkbook();
+            var sheet = workbook.CreateSheet("Sheet1");
+            var header = sheet.CreateRow(0);
+            header.CreateCell(0).SetCellValue("City");
+            header.CreateCell(1).SetCellValue("Amount");
+            sheet.CreateRow(1).CreateCell(1).SetCellValue(1.0);
+            var second = sheet.CreateRow(2);
+            second.CreateCell(0).SetCellValue("Sofia");
+            second.CreateCell(1).SetCellValue(2.0);
+            var buffer = new MemoryStream();
+            workbook.Write(buffer, true);
+            buffer.Position = 0;
+
+            var loaded = new ManualResetEventSlim();
+            var settings = new ExcelDataConnectionSettings();
+            settings.ItemsSourceChanged += (s, e) => loaded.Set();
+            settings.WorksheetName = "Sheet1";
+            settings.GeneratedTypeName = "ExcelBlank";
+            settings.FileStream = buffer;
+
+            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
+        }
     }
 }
