@@ -111,6 +111,40 @@ namespace Olap.Tests
                 Assert.Contains("The cube was not found.", events[0].Error.Message);
             }
         }
+
+        [Fact]
+        public void ACommandRunsAgainAfterACancel()
+        {
+            using (var server = new LoopbackXmla(Answer))
+            {
+                var command = new XmlaCommand(new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri }));
+                var cube = new Ssas.Cube("Sales Cube", "Sales Cube", string.Empty, Ssas.CubeType.Cube, "Db", DateTime.Now, DateTime.Now);
+                var measure = new Ssas.Measure("Sales", "[Measures].[Sales]", "Sales", string.Empty, string.Empty, string.Empty, MeasureAggregator.Sum);
+                var columns = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
+                {
+                    new Ssas.QueryMeasureSet(new OlapElementCollection<IMeasure>(new List<IMeasure> { measure }))
+                }));
+                var city = new Ssas.Member(null, "[City].[City].[All]", null, null, null, 0, null, 0, false, false, false);
+                var rows = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
+                {
+                    new Ssas.QueryMemberSet(new ReadOnlyCollection<ITuple>(new List<ITuple>
+                    {
+                        new Ssas.Tuple(new OlapElementCollection<IMember>(new List<IMember> { city }))
+                    }), new OlapElementCollection<IMember>(new List<IMember>()), false)
+                }));
+                ExecuteCommandCompletedEventArgs completed = null;
+                var done = new ManualResetEventSlim();
+                command.ExecuteCommandCompleted += (s, e) => { completed = e; done.Set(); };
+
+                command.ExecuteCommandCancelAsync();
+                command.ExecuteCommandAsync(new Ssas.Query(rows, columns, null, cube));
+
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+                Assert.False(completed.Cancelled);
+                Assert.Null(completed.Error);
+                Assert.Equal(2, completed.Result.RowAxis.Tuples.Count);
+            }
+        }
     }
 }
 

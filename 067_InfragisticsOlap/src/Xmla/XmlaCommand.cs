@@ -91,8 +91,8 @@ namespace Infragistics.Olap.Xmla
         /// </summary>
         public void ExecuteCommandCancelAsync()
         {
-            // Setting this flag only affects the next request sent and replies that have not yet
-            // been handled. A request already sent is not stopped.
+            // Setting this flag only affects replies that have not yet been handled, until the next
+            // ExecuteCommandAsync clears it. A request already sent is not stopped.
             this.CancelPending = true;
         }
 
@@ -113,6 +113,7 @@ namespace Infragistics.Olap.Xmla
         /// <param name="connection">The connection used to communicate with the XMLA Provider.</param>
         public virtual void ExecuteCommandAsync(IQuery query, XmlaConnection connection)
         {
+            this.CancelPending = false;
             String mdxCommand = GenerateCommand(query);
             // Cancellation is checked after the text is generated but before anything is sent. A
             // pending cancel means no request is made and no completion event is raised.
