@@ -24,9 +24,10 @@ namespace Infragistics.Olap.Adomd
         /// </summary>
         public override void ExecuteCommandAsync(Data.IQuery query, XmlaConnection connection)
         {
+            CancelPending = false;
             string commandString = XmlaCommand.GenerateCommand(query);
-            // If a cancel is already pending, nothing runs and the completion event is never
-            // raised.
+            // If a cancel arrives while the text is generated, nothing runs and the completion
+            // event is never raised.
             if (CancelPending)
             {
                 return;

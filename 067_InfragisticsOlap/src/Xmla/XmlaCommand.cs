@@ -84,7 +84,7 @@ namespace Infragistics.Olap.Xmla
         /// <summary>
         /// Gets whether a cancel is pending or not.
         /// </summary>
-        protected Boolean CancelPending { get; private set; }
+        protected Boolean CancelPending { get; set; }
 
         /// <summary>
         /// Cancel the execution of a command asynchronously.
