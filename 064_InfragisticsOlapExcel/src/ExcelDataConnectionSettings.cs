@@ -388,8 +388,7 @@ namespace Infragistics.Olap.Excel
                     dynamicProperties.Add(propertyInfo);
 
                     // Maps column position to property name so data cells can be matched by index;
-                    // data cells beyond the header width have no entry and make the lookup at the
-                    // indexer fail.
+                    // data cells beyond the header width have no entry and are skipped.
                     indexPropertyNameMap.Add(i, propertyInfo.PropertyName);
                 }
             }
@@ -428,9 +427,12 @@ namespace Infragistics.Olap.Excel
 
                     // The data object and column info that we're going to populate
                     object cellDataObject = worksheet.Rows[j].Cells[k].Value;
-                    // Throws KeyNotFoundException when a data row has more cells than the header
-                    // row.
-                    string indexPropertyName = indexPropertyNameMap[k];
+                    // A data cell beyond the header width has no column.
+                    string indexPropertyName;
+                    if (!indexPropertyNameMap.TryGetValue(k, out indexPropertyName))
+                    {
+                        continue;
+                    }
                     System.Reflection.PropertyInfo indexPropertyInfo = t.GetProperty(indexPropertyName);
 
                     // Set the data object as the value of the instance's property

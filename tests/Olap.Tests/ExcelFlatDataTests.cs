@@ -121,5 +121,30 @@ namespace Olap.Tests
             Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
             Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
         }
+
+        [Fact]
+        public void ACellPastTheLastHeaderIsSkipped()
+        {
+            var workbook = new XSSFWorkbook();
+            var sheet = workbook.CreateSheet("Sheet1");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("Amount");
+            sheet.CreateRow(1).CreateCell(0).SetCellValue(1.0);
+            var second = sheet.CreateRow(2);
+            second.CreateCell(0).SetCellValue(2.0);
+            second.CreateCell(1).SetCellValue("note");
+            var buffer = new MemoryStream();
+            workbook.Write(buffer, true);
+            buffer.Position = 0;
+
+            var loaded = new ManualResetEventSlim();
+            var settings = new ExcelDataConnectionSettings();
+            settings.ItemsSourceChanged += (s, e) => loaded.Set();
+            settings.WorksheetName = "Sheet1";
+            settings.GeneratedTypeName = "ExcelWide";
+            settings.FileStream = buffer;
+
+            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
+        }
     }
 }
