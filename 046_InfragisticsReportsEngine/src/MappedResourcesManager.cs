@@ -95,18 +95,18 @@ namespace Infragistics.Reports.Engine
 
             // Each rooted file is stored only once per manager and then reuses its first URL, even
             // when later calls pass a different format or attachment flag.
-            if (!fileToId.ContainsKey(resourceFilePath))
+            lock (fileToId)
             {
-                lock (fileToId)
+                if (!fileToId.ContainsKey(resourceFilePath))
                 {
                     fileToId[resourceFilePath] = MappedUrlFromResource(
                         File.ReadAllBytes(resourceFilePath),
                         format,
                         asAttachment);
                 }
-            }
 
-            return fileToId[resourceFilePath];
+                return fileToId[resourceFilePath];
+            }
         }
 
         /// <summary>
