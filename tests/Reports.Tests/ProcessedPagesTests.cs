@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Infragistics.Models.Data;
 using Infragistics.Reports;
 using Infragistics.Reports.Client;
 using Infragistics.Reports.Engine;
+using Infragistics.Reports.Expressions;
 using Infragistics.Reports.Instance;
 using Xunit;
 using Label = Infragistics.Reports.Instance.Label;
@@ -102,6 +104,59 @@ namespace Reports.Tests
 			var label = (Label)clone.Items.Single();
 			Assert.Equal("Page 2 of 3", label.Text);
 			Assert.NotSame(section.Items.Single(), label);
+		}
+
+		// A report twice as wide as the page: 800 px pages with no margins, content 1600 px wide.
+		private sealed class WideReport : IReportModelManager
+		{
+			private readonly DataDocument document = new DataDocument(new Infragistics.Reports.Section());
+			public DataDocument ReportDocument { get { return this.document; } }
+			public Report ReportDefinition { get { return null; } }
+			public Assembly ReportAssembly { get { return null; } }
+			public string ReportName { get { return null; } }
+			public IEnumerable<DataSource> ReportDataSources { get { return null; } }
+			public DataSource GetDataSourceByName(string dataSourceName) { return null; }
+			public ParseResult GetEffectiveDataContext(IHierarchy item) { return null; }
+			public SectionBase ReportHeader { get { return null; } }
+			public SectionBase ReportFooter { get { return null; } }
+			public SectionBase ReportBody { get { return null; } }
+			public PageSection PageHeader { get { return null; } }
+			public PageSection PageFooter { get { return null; } }
+			public PageSettings PageSettings { get; set; } = new PageSettingsData { Width = 800, Height = 1000 }.ToPageSettings();
+			public Margin Margins { get { return null; } }
+			public double TopMargin { get { return 0; } }
+			public double BottomMargin { get { return 0; } }
+			public double LeftMargin { get { return 0; } }
+			public double RightMargin { get { return 0; } }
+			public double ReportWidth { get { return 1600; } }
+			public double ContentWidth { get { return 1600; } }
+			public double ContentHeight { get { return 0; } }
+			public Color ContentBackground { get { return default(Color); } }
+			public void SaveInStorage() { }
+		}
+
+		// FragmentsPaginator lays each row of content out on as many page columns as the content is pages wide.
+		[Fact]
+		public void PagesSideBySideShareTheirPageRow()
+		{
+			var serviceModel = StorageTests.OpenServiceModel(Guid.NewGuid().ToString(), false);
+			serviceModel.RegisterService<IReportModelManager>(new WideReport());
+			var fragments = serviceModel.GetService<IFragmentsManager, ProcessedPagesTests>();
+			fragments.PageHeader = fragments.PageFooter = null;
+			var pages = new List<Page>();
+			serviceModel.GetService<IPagesManager, ProcessedPagesTests>().PageCreatedHandler += (sender, e) => pages.Add(e.Page);
+			serviceModel.GetService<IControlModelManager, ProcessedPagesTests>().Register(typeof(Section), (Func<ReportItem, IControlPaginatorHost, IReportItemPaginator>)((item, host) => new DefaultControlPaginator(item, host)));
+			var fragment = new Fragment();
+			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, Visible = true });
+			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, Visible = true });
+			var paginator = serviceModel.GetService<IFragmentPaginator, ProcessedPagesTests>();
+
+			paginator.Reset();
+			paginator.Validate();
+			paginator.ProcessFragment(fragment, true);
+			serviceModel.GetService<IReportStorage, ProcessedPagesTests>().CleanupCurrentSession();
+
+			Assert.Equal(new[] { "1:0,1", "2:0,2", "3:1,1", "4:1,2" }, pages.Select(p => p.PageNumber + ":" + p.PageRow + "," + p.PageColumn));
 		}
 
 		// ReportProcessor.PostProcess hands a page to the post-processor, which must reach the page-number labels.

@@ -428,11 +428,11 @@ namespace Infragistics.Reports.Engine.Pagination
                     currentSectionY = section.InstanceRect.Bottom;
                 }
 
-                this.PageRow++;
-
                 // Only the rightmost page of the final row is marked finished.
                 this.AddCurrentPage(this.PageColumn == this.PageColumns && lastFragment && this.paginators.All(p => p.SplitState == PaginatorSplitState.Finished));
             }
+
+            this.PageRow++;
         }
 
         /// <summary>
