@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Infragistics.Models.Data;
 using Infragistics.Reports;
 using Infragistics.Reports.Client;
@@ -135,28 +136,47 @@ namespace Reports.Tests
 			public void SaveInStorage() { }
 		}
 
-		// FragmentsPaginator lays each row of content out on as many page columns as the content is pages wide.
-		[Fact]
-		public void PagesSideBySideShareTheirPageRow()
+		// Two 600 px sections on 1000 px pages of a WideReport; a paging without end stops at 20 pages.
+		private static List<Page> PaginateTwoSections(Func<ReportItem, IControlPaginatorHost, IReportItemPaginator> sectionPaginator)
 		{
 			var serviceModel = StorageTests.OpenServiceModel(Guid.NewGuid().ToString(), false);
 			serviceModel.RegisterService<IReportModelManager>(new WideReport());
 			var fragments = serviceModel.GetService<IFragmentsManager, ProcessedPagesTests>();
 			fragments.PageHeader = fragments.PageFooter = null;
 			var pages = new List<Page>();
-			serviceModel.GetService<IPagesManager, ProcessedPagesTests>().PageCreatedHandler += (sender, e) => pages.Add(e.Page);
-			serviceModel.GetService<IControlModelManager, ProcessedPagesTests>().Register(typeof(Section), (Func<ReportItem, IControlPaginatorHost, IReportItemPaginator>)((item, host) => new DefaultControlPaginator(item, host)));
+			serviceModel.GetService<IPagesManager, ProcessedPagesTests>().PageCreatedHandler += (sender, e) => { pages.Add(e.Page); if (pages.Count > 20) throw new TimeoutException(); };
+			serviceModel.GetService<IControlModelManager, ProcessedPagesTests>().Register(typeof(Section), sectionPaginator);
 			var fragment = new Fragment();
-			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, Visible = true });
-			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, Visible = true });
+			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, SafeHeight = 600, Visible = true });
+			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, SafeHeight = 600, Visible = true });
 			var paginator = serviceModel.GetService<IFragmentPaginator, ProcessedPagesTests>();
 
 			paginator.Reset();
 			paginator.Validate();
 			paginator.ProcessFragment(fragment, true);
 			serviceModel.GetService<IReportStorage, ProcessedPagesTests>().CleanupCurrentSession();
+			return pages;
+		}
+
+		// FragmentsPaginator lays each row of content out on as many page columns as the content is pages wide.
+		[Fact]
+		public void PagesSideBySideShareTheirPageRow()
+		{
+			var pages = PaginateTwoSections((item, host) => new DefaultControlPaginator(item, host));
 
 			Assert.Equal(new[] { "1:0,1", "2:0,2", "3:1,1", "4:1,2" }, pages.Select(p => p.PageNumber + ":" + p.PageRow + "," + p.PageColumn));
+		}
+
+		// FragmentsPaginator drops a section once SectionPaginator has given its last piece; the second one keeps together.
+		[Fact]
+		public async Task SectionPaginatorEndsWithTheLastSection()
+		{
+			var pagination = Task.Run(() => PaginateTwoSections(SectionPaginator.SectionPaginatorFactory));
+
+			Assert.Same(pagination, await Task.WhenAny(pagination, Task.Delay(TimeSpan.FromSeconds(10))));
+			var pages = await pagination;
+			Assert.Equal(new[] { "1:0,1", "2:0,2", "3:1,1", "4:1,2" }, pages.Select(p => p.PageNumber + ":" + p.PageRow + "," + p.PageColumn));
+			Assert.Equal(new[] { "600,400", "600,400" }, pages.Where(p => p.PageColumn == 1).Select(p => string.Join(",", p.Sections.Select(s => s.HeightInPx))));
 		}
 
 		// ReportProcessor.PostProcess hands a page to the post-processor, which must reach the page-number labels.
