@@ -138,8 +138,8 @@ namespace Infragistics.Reports.Engine
             CleanFinishedPaginators();
             if (SplitState == PaginatorSplitState.Analizing && !Paginators.Any())
             {
-                // All children are gone, there is space left, no build has started and no break is
-                // pending. The state becomes CannotProcess.
+                // All children are gone, there is space left, more parts are expected and no break
+                // is pending. The state becomes CannotProcess.
                 if (currentAvailableHeight > 0 && BuildState == PaginatorBuildState.None && !PenddingBreakBefore && !PenddingBreakAfter)
                 {
                     SplitState = PaginatorSplitState.CannotProcess;

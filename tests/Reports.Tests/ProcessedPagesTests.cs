@@ -136,33 +136,48 @@ namespace Reports.Tests
 			public void SaveInStorage() { }
 		}
 
-		// Two 600 px sections on 1000 px pages of a WideReport; a paging without end stops at 20 pages.
-		private static List<Page> PaginateTwoSections(Func<ReportItem, IControlPaginatorHost, IReportItemPaginator> sectionPaginator)
+		private static Section TallSection(double height, bool splitted = false)
+		{
+			return new Section(new Infragistics.Reports.Section()) { HeightInPx = height, SafeHeight = height, Visible = true, SplittedItem = splitted };
+		}
+
+		// Paginates the fragments on 1000 px pages of a WideReport; a paging without end stops at 20 pages.
+		private static List<Page> Paginate(Func<ReportItem, IControlPaginatorHost, IReportItemPaginator> sectionPaginator, params Section[][] fragments)
 		{
 			var serviceModel = StorageTests.OpenServiceModel(Guid.NewGuid().ToString(), false);
 			serviceModel.RegisterService<IReportModelManager>(new WideReport());
-			var fragments = serviceModel.GetService<IFragmentsManager, ProcessedPagesTests>();
-			fragments.PageHeader = fragments.PageFooter = null;
+			var fragmentsManager = serviceModel.GetService<IFragmentsManager, ProcessedPagesTests>();
+			fragmentsManager.PageHeader = fragmentsManager.PageFooter = null;
 			var pages = new List<Page>();
 			serviceModel.GetService<IPagesManager, ProcessedPagesTests>().PageCreatedHandler += (sender, e) => { pages.Add(e.Page); if (pages.Count > 20) throw new TimeoutException(); };
 			serviceModel.GetService<IControlModelManager, ProcessedPagesTests>().Register(typeof(Section), sectionPaginator);
-			var fragment = new Fragment();
-			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, SafeHeight = 600, Visible = true });
-			fragment.Items.Add(new Section(new Infragistics.Reports.Section()) { HeightInPx = 600, SafeHeight = 600, Visible = true });
 			var paginator = serviceModel.GetService<IFragmentPaginator, ProcessedPagesTests>();
 
 			paginator.Reset();
 			paginator.Validate();
-			paginator.ProcessFragment(fragment, true);
+			foreach (var sections in fragments)
+			{
+				var fragment = new Fragment();
+				fragment.Items.AddRange(sections);
+				paginator.ProcessFragment(fragment, sections == fragments.Last());
+			}
 			serviceModel.GetService<IReportStorage, ProcessedPagesTests>().CleanupCurrentSession();
 			return pages;
+		}
+
+		private static async Task<string[]> PaginatedRows(params Section[][] fragments)
+		{
+			var pagination = Task.Run(() => Paginate(SectionPaginator.SectionPaginatorFactory, fragments));
+			Assert.Same(pagination, await Task.WhenAny(pagination, Task.Delay(TimeSpan.FromSeconds(10))));
+			// Each row as the section heights on its first page column.
+			return (await pagination).Where(p => p.PageColumn == 1).Select(p => p.PageRow + ":" + string.Join(",", p.Sections.Select(s => s.HeightInPx))).ToArray();
 		}
 
 		// FragmentsPaginator lays each row of content out on as many page columns as the content is pages wide.
 		[Fact]
 		public void PagesSideBySideShareTheirPageRow()
 		{
-			var pages = PaginateTwoSections((item, host) => new DefaultControlPaginator(item, host));
+			var pages = Paginate((item, host) => new DefaultControlPaginator(item, host), new[] { TallSection(600), TallSection(600) });
 
 			Assert.Equal(new[] { "1:0,1", "2:0,2", "3:1,1", "4:1,2" }, pages.Select(p => p.PageNumber + ":" + p.PageRow + "," + p.PageColumn));
 		}
@@ -171,12 +186,14 @@ namespace Reports.Tests
 		[Fact]
 		public async Task SectionPaginatorEndsWithTheLastSection()
 		{
-			var pagination = Task.Run(() => PaginateTwoSections(SectionPaginator.SectionPaginatorFactory));
+			Assert.Equal(new[] { "0:600,400", "1:600,400" }, await PaginatedRows(new[] { TallSection(600), TallSection(600) }));
+		}
 
-			Assert.Same(pagination, await Task.WhenAny(pagination, Task.Delay(TimeSpan.FromSeconds(10))));
-			var pages = await pagination;
-			Assert.Equal(new[] { "1:0,1", "2:0,2", "3:1,1", "4:1,2" }, pages.Select(p => p.PageNumber + ":" + p.PageRow + "," + p.PageColumn));
-			Assert.Equal(new[] { "600,400", "600,400" }, pages.Where(p => p.PageColumn == 1).Select(p => string.Join(",", p.Sections.Select(s => s.HeightInPx))));
+		// A section split across two fragments takes its second part once that arrives, and comes out whole.
+		[Fact]
+		public async Task SectionSplitAcrossFragmentsComesOutWhole()
+		{
+			Assert.Equal(new[] { "0:600,400" }, await PaginatedRows(new[] { TallSection(300, true) }, new[] { TallSection(300) }));
 		}
 
 		// ReportProcessor.PostProcess hands a page to the post-processor, which must reach the page-number labels.

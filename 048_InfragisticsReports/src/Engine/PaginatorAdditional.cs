@@ -10,17 +10,17 @@ namespace Infragistics.Reports.Engine
     {
         MorePartsExpected,
         Completed,
-        Building,
-        Complete,
-        Finished,
-        Intermediate,
-        InProgress,
-        Ready,
-        Built,
-        Finalized,
-        Started,
-        Inited,
-        None,
+        Building = MorePartsExpected,
+        Complete = Completed,
+        Finished = Completed,
+        Intermediate = MorePartsExpected,
+        InProgress = MorePartsExpected,
+        Ready = Completed,
+        Built = Completed,
+        Finalized = Completed,
+        Started = MorePartsExpected,
+        Inited = MorePartsExpected,
+        None = MorePartsExpected,
     }
 
     /// <summary>
