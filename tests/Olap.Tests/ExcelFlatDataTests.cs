@@ -41,6 +41,21 @@ namespace Olap.Tests
             return buffer;
         }
 
+        private static ExcelDataConnectionSettings Load(XSSFWorkbook workbook, string typeName)
+        {
+            var buffer = new MemoryStream();
+            workbook.Write(buffer, true);
+            buffer.Position = 0;
+            var loaded = new ManualResetEventSlim();
+            var settings = new ExcelDataConnectionSettings();
+            settings.ItemsSourceChanged += (s, e) => loaded.Set();
+            settings.WorksheetName = "Sheet1";
+            settings.GeneratedTypeName = typeName;
+            settings.FileStream = buffer;
+            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
+            return settings;
+        }
+
         [Fact]
         public void LoadsAWorksheetAsFlatDataAndPivotsIt()
         {
@@ -80,19 +95,7 @@ namespace Olap.Tests
             first.GetCell(0).CellStyle = date;
             first.CreateCell(1).SetCellValue(1.0);
             sheet.CreateRow(2).CreateCell(1).SetCellValue(2.0);
-            var buffer = new MemoryStream();
-            workbook.Write(buffer, true);
-            buffer.Position = 0;
-
-            var loaded = new ManualResetEventSlim();
-            var settings = new ExcelDataConnectionSettings();
-            settings.ItemsSourceChanged += (s, e) => loaded.Set();
-            settings.WorksheetName = "Sheet1";
-            settings.GeneratedTypeName = "ExcelDates";
-            settings.FileStream = buffer;
-
-            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
-            Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
+            Assert.Equal(2, Load(workbook, "ExcelDates").ItemsSource.Cast<object>().Count());
         }
 
         [Fact]
@@ -107,19 +110,7 @@ namespace Olap.Tests
             var second = sheet.CreateRow(2);
             second.CreateCell(0).SetCellValue("Sofia");
             second.CreateCell(1).SetCellValue(2.0);
-            var buffer = new MemoryStream();
-            workbook.Write(buffer, true);
-            buffer.Position = 0;
-
-            var loaded = new ManualResetEventSlim();
-            var settings = new ExcelDataConnectionSettings();
-            settings.ItemsSourceChanged += (s, e) => loaded.Set();
-            settings.WorksheetName = "Sheet1";
-            settings.GeneratedTypeName = "ExcelBlank";
-            settings.FileStream = buffer;
-
-            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
-            Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
+            Assert.Equal(2, Load(workbook, "ExcelBlank").ItemsSource.Cast<object>().Count());
         }
 
         [Fact]
@@ -132,19 +123,7 @@ namespace Olap.Tests
             var second = sheet.CreateRow(2);
             second.CreateCell(0).SetCellValue(2.0);
             second.CreateCell(1).SetCellValue("note");
-            var buffer = new MemoryStream();
-            workbook.Write(buffer, true);
-            buffer.Position = 0;
-
-            var loaded = new ManualResetEventSlim();
-            var settings = new ExcelDataConnectionSettings();
-            settings.ItemsSourceChanged += (s, e) => loaded.Set();
-            settings.WorksheetName = "Sheet1";
-            settings.GeneratedTypeName = "ExcelWide";
-            settings.FileStream = buffer;
-
-            Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
-            Assert.Equal(2, settings.ItemsSource.Cast<object>().Count());
+            Assert.Equal(2, Load(workbook, "ExcelWide").ItemsSource.Cast<object>().Count());
         }
     }
 }
