@@ -33,6 +33,26 @@ namespace Olap.Tests
             "<CellData><Cell CellOrdinal=\"0\"><Value>3</Value><FmtValue>3.00</FmtValue></Cell><Cell CellOrdinal=\"1\"><Value>12.5</Value><FmtValue>12.50</FmtValue></Cell></CellData>" +
             "</root></return></ExecuteResponse></soap:Body></soap:Envelope>";
 
+        // Sales of the Sales Cube on columns, the [City] hierarchy's All member on rows.
+        private static Ssas.Query SalesByCity()
+        {
+            var cube = new Ssas.Cube("Sales Cube", "Sales Cube", string.Empty, Ssas.CubeType.Cube, "Db", DateTime.Now, DateTime.Now);
+            var measure = new Ssas.Measure("Sales", "[Measures].[Sales]", "Sales", string.Empty, string.Empty, string.Empty, MeasureAggregator.Sum);
+            var columns = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
+            {
+                new Ssas.QueryMeasureSet(new OlapElementCollection<IMeasure>(new List<IMeasure> { measure }))
+            }));
+            var city = new Ssas.Member(null, "[City].[City].[All]", null, null, null, 0, null, 0, false, false, false);
+            var rows = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
+            {
+                new Ssas.QueryMemberSet(new ReadOnlyCollection<ITuple>(new List<ITuple>
+                {
+                    new Ssas.Tuple(new OlapElementCollection<IMember>(new List<IMember> { city }))
+                }), new OlapElementCollection<IMember>(new List<IMember>()), false)
+            }));
+            return new Ssas.Query(rows, columns, null, cube);
+        }
+
         [Fact]
         public void SendsTheMdxOfAQueryAndReadsTheDataSetIntoAResult()
         {
@@ -42,26 +62,10 @@ namespace Olap.Tests
                 var connection = new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri });
                 var command = new XmlaCommand(connection);
 
-                var cube = new Ssas.Cube("Sales Cube", "Sales Cube", string.Empty, Ssas.CubeType.Cube, "Db", DateTime.Now, DateTime.Now);
-                var measure = new Ssas.Measure("Sales", "[Measures].[Sales]", "Sales", string.Empty, string.Empty, string.Empty, MeasureAggregator.Sum);
-                var columns = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
-                {
-                    new Ssas.QueryMeasureSet(new OlapElementCollection<IMeasure>(new List<IMeasure> { measure }))
-                }));
-                var city = new Ssas.Member(null, "[City].[City].[All]", null, null, null, 0, null, 0, false, false, false);
-                var rows = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
-                {
-                    new Ssas.QueryMemberSet(new ReadOnlyCollection<ITuple>(new List<ITuple>
-                    {
-                        new Ssas.Tuple(new OlapElementCollection<IMember>(new List<IMember> { city }))
-                    }), new OlapElementCollection<IMember>(new List<IMember>()), false)
-                }));
-                var query = new Ssas.Query(rows, columns, null, cube);
-
                 ExecuteCommandCompletedEventArgs completed = null;
                 var done = new ManualResetEventSlim();
                 command.ExecuteCommandCompleted += (s, e) => { completed = e; done.Set(); };
-                command.ExecuteCommandAsync(query);
+                command.ExecuteCommandAsync(SalesByCity());
 
                 Assert.True(done.Wait(TimeSpan.FromSeconds(30)), "request: " + server.Request);
                 Assert.Null(completed.Error);
@@ -118,26 +122,12 @@ namespace Olap.Tests
             using (var server = new LoopbackXmla(Answer))
             {
                 var command = new XmlaCommand(new XmlaConnection(new XmlaConnectionSettings { ServerUri = server.Uri }));
-                var cube = new Ssas.Cube("Sales Cube", "Sales Cube", string.Empty, Ssas.CubeType.Cube, "Db", DateTime.Now, DateTime.Now);
-                var measure = new Ssas.Measure("Sales", "[Measures].[Sales]", "Sales", string.Empty, string.Empty, string.Empty, MeasureAggregator.Sum);
-                var columns = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
-                {
-                    new Ssas.QueryMeasureSet(new OlapElementCollection<IMeasure>(new List<IMeasure> { measure }))
-                }));
-                var city = new Ssas.Member(null, "[City].[City].[All]", null, null, null, 0, null, 0, false, false, false);
-                var rows = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet>
-                {
-                    new Ssas.QueryMemberSet(new ReadOnlyCollection<ITuple>(new List<ITuple>
-                    {
-                        new Ssas.Tuple(new OlapElementCollection<IMember>(new List<IMember> { city }))
-                    }), new OlapElementCollection<IMember>(new List<IMember>()), false)
-                }));
                 ExecuteCommandCompletedEventArgs completed = null;
                 var done = new ManualResetEventSlim();
                 command.ExecuteCommandCompleted += (s, e) => { completed = e; done.Set(); };
 
                 command.ExecuteCommandCancelAsync();
-                command.ExecuteCommandAsync(new Ssas.Query(rows, columns, null, cube));
+                command.ExecuteCommandAsync(SalesByCity());
 
                 Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
                 Assert.False(completed.Cancelled);
