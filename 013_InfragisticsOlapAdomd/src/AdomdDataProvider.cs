@@ -75,8 +75,8 @@ namespace Infragistics.Olap.Adomd
 
         public override void LoadSchemaAsync()
         {
-            // These flags gate the measure group workers, which spin until they are set. Resetting
-            // them here makes those workers wait for a fresh load after a schema reload.
+            // These flags gate the measure group workers. Resetting them here makes those workers
+            // wait for a fresh load after a schema reload (the dimensions one only while a load runs).
             _measureGroupsLoaded = false;
             _dimensionsLoaded = false;
             _loadSchemaWorker.RunWorkerAsync();
@@ -586,10 +586,9 @@ namespace Infragistics.Olap.Adomd
         private void LoadMeasureGroupDimensionsWorkerDoWork(object sender, DoWorkEventArgs e)
         {
             // Measure group dimensions are attached to dimensions that must already be on the
-            // cube, so this waits for LoadDimensionsWorkerDoWork to set the flag. LoadSchemaAsync
-            // and LoadDimensionsAsync reset the flag, and a missing cube in that worker leaves it
-            // false.
-            while (!_dimensionsLoaded)
+            // cube, so this waits while LoadDimensionsWorkerDoWork runs and has not set the flag.
+            // With no dimensions load running, the dimensions already on the cube are used.
+            while (!_dimensionsLoaded && _loadDimensionsWorker.IsBusy)
             {
                 Thread.Sleep(100);
             }
