@@ -53,6 +53,36 @@ namespace Olap.Tests
             return new Ssas.Query(rows, columns, null, cube);
         }
 
+        private static Ssas.Member City(string name)
+        {
+            return new Ssas.Member(null, "[City].[City].&[" + name + "]", null, null, null, 0, null, 0, false, false, false);
+        }
+
+        private static IQuerySet Set(params IMember[][] tuples)
+        {
+            return new Ssas.QueryMemberSet(new ReadOnlyCollection<ITuple>(Array.ConvertAll(tuples, t => (ITuple)new Ssas.Tuple(new OlapElementCollection<IMember>(t)))), new OlapElementCollection<IMember>(new IMember[0]), true);
+        }
+
+        private static string Mdx(IQueryAxis rows, IQueryAxis slicer)
+        {
+            return MdxOf.Of(new Ssas.Query(rows, null, slicer, SalesByCity().Cube));
+        }
+
+        private abstract class MdxOf : XmlaCommand
+        {
+            protected MdxOf() : base(null) { }
+
+            public static string Of(IQuery query) { return GenerateCommand(query); }
+        }
+
+        [Fact]
+        public void TheTuplesOfAnAxisSetAreListedWithCommasInOneSet()
+        {
+            var rows = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new[] { Set(new IMember[] { City("Sofia") }, new IMember[] { City("Varna") }) }));
+
+            Assert.Contains("Hierarchize({AddCalculatedMembers({[City].[City].&[Sofia]}),AddCalculatedMembers({[City].[City].&[Varna]})})", Mdx(rows, null));
+        }
+
         [Fact]
         public void SendsTheMdxOfAQueryAndReadsTheDataSetIntoAResult()
         {

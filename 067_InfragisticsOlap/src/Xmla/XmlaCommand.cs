@@ -319,14 +319,26 @@ namespace Infragistics.Olap.Xmla
                     commandText.Append(OpenBracketStringConstant);
                 }
 
+                // The tuples are listed, comma separated, in one set, so Except and Hierarchize
+                // each get a single set argument.
+                commandText.Append(OpenCurlyBracketStringConstant);
+                var useCommaSeparator = false;
                 foreach (ITuple tuple in set.Tuples)
                 {
+                    if (useCommaSeparator)
+                    {
+                        commandText.Append(CommaStringConstant);
+                    }
+
                     // Every tuple is wrapped in AddCalculatedMembers, so calculated members at the
                     // same levels are returned too.
                     commandText.Append(AddCalculatedMembersStringConstant).Append(OpenBracketStringConstant);
                     RenderTuple(commandText, tuple);
                     commandText.Append(CloseBracketStringConstant);
+                    useCommaSeparator = true;
                 }
+
+                commandText.Append(CloseCurlyBracketStringConstant);
 
                 if (set.ExceptMembers.Count > 0)
                 {
