@@ -83,6 +83,21 @@ namespace Olap.Tests
             Assert.Contains("Hierarchize({AddCalculatedMembers({[City].[City].&[Sofia]}),AddCalculatedMembers({[City].[City].&[Varna]})})", Mdx(rows, null));
         }
 
+        private abstract class Kin : DataProviderBase
+        {
+            public static void Add(Ssas.Member parent, IMember child) { AddMember(parent, child); }
+        }
+
+        [Fact]
+        public void TheChildrenOfAggregatedSlicerMembersFollowAfterAComma()
+        {
+            var sofia = City("Sofia");
+            Kin.Add(sofia, City("Center"));
+            var slicer = new Ssas.QueryAxis(new ReadOnlyCollection<IQuerySet>(new[] { Set(new IMember[] { sofia, City("Varna") }) }));
+
+            Assert.Contains("Aggregate({[City].[City].&[Sofia],[City].[City].&[Varna],[City].[City].&[Center]})", Mdx(SalesByCity().RowAxis, slicer));
+        }
+
         [Fact]
         public void SendsTheMdxOfAQueryAndReadsTheDataSetIntoAResult()
         {

@@ -653,8 +653,8 @@ namespace Infragistics.Olap.Xmla
         private static void RenderMembersList(StringBuilder commandText, ICollection<IMember> members)
         {
             // This writes every member, then all of their children, then all of the grandchildren,
-            // as one flat comma list, one level of depth per call. A comma separating one level
-            // from the next is written only within a level.
+            // as one flat comma list, one level of depth per call. A comma also separates one level
+            // from the next.
             if (members != null && members.Count > 0)
             {
                 var expressionMembers = new List<IMember>();
@@ -669,6 +669,11 @@ namespace Infragistics.Olap.Xmla
                     commandText.Append(expressionMember.UniqueName);
                     expressionMembers.AddRange(expressionMember.Members);
                     useCommaSeparator = true;
+                }
+
+                if (expressionMembers.Count > 0)
+                {
+                    commandText.Append(CommaStringConstant);
                 }
 
                 // The recursion ends when a level yields no children.
