@@ -76,7 +76,7 @@ namespace Infragistics.Olap.Adomd
         public override void LoadSchemaAsync()
         {
             // These flags gate the measure group workers. Resetting them here makes those workers
-            // wait for a fresh load after a schema reload (the dimensions one only while a load runs).
+            // wait for a fresh load after a schema reload, while one runs.
             _measureGroupsLoaded = false;
             _dimensionsLoaded = false;
             _loadSchemaWorker.RunWorkerAsync();
@@ -559,15 +559,17 @@ namespace Infragistics.Olap.Adomd
 
         private void LoadMeasureGroupsWorkerDoWork(object sender, DoWorkEventArgs e)
         {
-            // Measure groups come from LoadMeasuresWorkerDoWork, so this polls every 100 ms until
-            // that worker sets the flag. If measures are never loaded for this schema, this
-            // thread keeps spinning.
-            while (!_measureGroupsLoaded)
+            // Measure groups come from LoadMeasuresWorkerDoWork, so this polls every 100 ms while
+            // that worker runs and has not set the flag. With no measures load running and no
+            // groups loaded, none are added.
+            while (!_measureGroupsLoaded && _loadMeasuresWorker.IsBusy)
             {
                 Thread.Sleep(100);
             }
             var cube = (ICube)e.Argument;
             e.Result = cube;
+            if (!_measureGroupsLoaded)
+                return;
 
             // Groups are added to the cube in the order built by the measures worker, with the
             // catch-all group first.
