@@ -16,6 +16,7 @@ namespace ModelsData.Tests
 		public static readonly DataProperty AgeProperty = DataProperty.Create(DataTypeInstance, "Age", typeof(int), 0, DataPropertyFlags.None);
 		public static readonly DataProperty PartnerProperty = DataProperty.Create(DataTypeInstance, "Partner", typeof(Person), null, DataPropertyFlags.None);
 		public static readonly DataProperty FriendsProperty = DataProperty.Create(DataTypeInstance, "Friends", typeof(DataCollection<Person>), null, DataPropertyFlags.None);
+		public static readonly DataProperty TagsProperty = DataProperty.Create(DataTypeInstance, "Tags", typeof(DataCollection<string>), null, DataPropertyFlags.Extension);
 
 		private string _name;
 		private int _age;
@@ -59,6 +60,7 @@ namespace ModelsData.Tests
 			collection.Add(AgeProperty);
 			collection.Add(PartnerProperty);
 			collection.Add(FriendsProperty);
+			collection.Add(TagsProperty);
 		}
 
 		public override DataType GetDataType() { return DataTypeInstance; }

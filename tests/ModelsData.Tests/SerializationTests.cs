@@ -100,6 +100,17 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void CollectionAttributeKeepsAnEscapedCommaInsideItsItem()
+		{
+			var person = new Person();
+			Person.TagsProperty.SetValue(person, new DataCollection<string>());
+
+			DataXmlReader.UpdateFromString(person, @"<Person xmlns='urn:tests:models' Tags='a\,b,c' />");
+
+			Assert.Equal(new[] { "a,b", "c" }, (DataCollection<string>)Person.TagsProperty.GetValue(person));
+		}
+
+		[Fact]
 		public void OldModelIsMigratedWhileReading()
 		{
 			var manager = new DataMigrationManager();

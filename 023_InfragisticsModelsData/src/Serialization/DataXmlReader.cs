@@ -1697,10 +1697,12 @@ namespace Infragistics.Models.Data.Serialization
 				var count = 0;
 				while (start < value.Length)
 				{
-					// Items are split on every comma before unescaping, so an escaped comma inside
-					// an item is still treated as a separator by this loop.
-					var comma = value.IndexOf(',', start);
-					if (comma == -1)
+					// Items are split on the next comma that no backslash escapes; a backslash
+					// escapes the character after it, and Unescape then drops the backslashes.
+					var comma = start;
+					while (comma < value.Length && value[comma] != ',')
+						comma += value[comma] == '\\' ? 2 : 1;
+					if (comma > value.Length)
 						comma = value.Length;
 
 					var itemStr = value.Substring(start, comma - start);
