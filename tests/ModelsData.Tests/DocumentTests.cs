@@ -127,6 +127,18 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void BreadthFirstVisitReachesTheItemsOfANestedCollection()
+		{
+			var outer = new DataCollection<DataObject> { new Person { Name = "Bob" }, new DataCollection<Person> { new Person { Name = "Cid" } } };
+			var visited = new System.Collections.Generic.List<DataObject>();
+
+			DataVisitor.BreadthFirstVisit(outer, o => { visited.Add(o); return VisitorAction.Continue; });
+
+			Assert.Equal(new[] { "Bob", "Cid" }, visited.OfType<Person>().Select(p => p.Name));
+			Assert.Equal(4, visited.Count);
+		}
+
+		[Fact]
 		public void CloneKeepsUuidOnlyWhenAsked()
 		{
 			var root = SerializationTests.Sample();

@@ -89,7 +89,8 @@ namespace Infragistics.Models.Data.Visitors
 
         /// <summary>
         /// FIFO of data objects. A dequeued non-empty collection becomes the current collection,
-        /// and its items are handed out before any queued entry.
+        /// and its items are handed out before any queued entry; a non-empty collection among
+        /// them goes to the end of the queue.
         /// </summary>
         private class CollectionQueue
         {
@@ -123,7 +124,7 @@ namespace Infragistics.Models.Data.Visitors
             {
                 DataObject item;
 
-                if (_currentCollection != null)
+                while (_currentCollection != null)
                 {
                     // Items that are not DataObjects come out as null, and null is then passed to
                     // OnVisit.
@@ -137,7 +138,12 @@ namespace Infragistics.Models.Data.Visitors
                         _currentIndex = 0;
                     }
 
-                    return item;
+                    // A non-empty collection among the items is queued instead, so it becomes the
+                    // current collection when it comes out of the linked entries.
+                    var nested = item as IDataCollection;
+                    if (nested == null || nested.Count == 0)
+                        return item;
+                    this.Enqueue(item);
                 }
 
                 item = _first.Object;
