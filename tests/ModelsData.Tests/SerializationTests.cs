@@ -111,6 +111,23 @@ namespace ModelsData.Tests
 		}
 
 		[Fact]
+		public void ValueEndingInABraceWithoutAnOpeningOneIsNoBinding()
+		{
+			var settings = new DataXmlReaderSettings { BindingsSerializer = new FailingBindings() };
+
+			var read = DataXmlReader.LoadFromString<Person>("<Person xmlns='urn:tests:models' Name='AB}' />", settings);
+
+			Assert.Equal("AB}", read.Name);
+		}
+
+		private class FailingBindings : IDataBindingsSerializer
+		{
+			public void BeginRead() { }
+			public void EndRead() { }
+			public void Read(DataObject obj, DataProperty property, string bindings) { throw new InvalidOperationException(bindings); }
+		}
+
+		[Fact]
 		public void OldModelIsMigratedWhileReading()
 		{
 			var manager = new DataMigrationManager();

@@ -1861,9 +1861,11 @@ namespace Infragistics.Models.Data.Serialization
 							break;
 					}
 
-					// Drops the opening brace at i and the closing brace at the end. If no opening
-					// brace was found, i is -1 and the whole value minus its last character is
-					// taken.
+					// Without an opening brace the value holds no binding and stays as it is.
+					if (i < 0)
+						return null;
+
+					// Drops the opening brace at i and the closing brace at the end.
 					var bindingString = value.Substring(i + 1, value.Length - i - 2);
 					bindingString = XmlUtility.RemoveDoubleBraces(bindingString);
 
